@@ -1,0 +1,26 @@
+using System.Runtime.CompilerServices;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Media.Effects;
+using System.Windows.Threading;
+using MahApps.Metro.Native;
+using Elravo.UI.Core.Resources;
+using Elravo.UI.Core.ViewModels;
+using Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog;
+using Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog.Parts;
+
+namespace Elravo.UI.Wpf.Views.AdvancedScanSettingDialog.Parts
+{
+    /// <summary>
+    /// AutoColorDetectAdjustmentView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class AutoColorDetectAdjustmentView : UserControl
+    {
+        public AutoColorDetectAdjustmentView()
+        {
+            // The view has no logic of its own; InitializeComponent loads the XAML and its
+            // bindings.
+            this.InitializeComponent();
+        }
+    }
+}

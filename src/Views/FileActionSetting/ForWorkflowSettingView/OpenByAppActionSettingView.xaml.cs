@@ -1,0 +1,32 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+using Elravo.UI.Wpf.Views.Helper;
+
+namespace Elravo.UI.Wpf.Views.FileActionSetting.ForWorkflowSettingView
+{
+    /// <summary>
+    /// OpenByAppActionSettingView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class OpenByAppActionSettingView : UserControl
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public OpenByAppActionSettingView()
+        {
+            InitializeComponent();
+        }
+
+        #region Event Handler
+
+        /// <summary>
+        /// The workflow view forwards combo box keys to the shared accessibility helper.
+        /// </summary>
+        private void ComboBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            AccessibilityHandler.OnComboBoxPreviewKeyDown(sender, e);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,29 @@
+using Elravo.UI.Wpf.Views.Helper;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Elravo.UI.Wpf.Views.FileActionSetting.ForWorkflowSettingView
+{
+    /// <summary>
+    /// SaveActionSettingView.xaml の相互作用ロジック
+    /// </summary>
+    public partial class SaveActionSettingView : UserControl
+    {
+        public SaveActionSettingView()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// ComboBoxのPreviewKeyDownイベントのイベントハンドラ
+        /// </summary>
+        /// <param name="sender">イベント発生元オブジェクト</param>
+        /// <param name="e">イベントデータ</param>
+        private void ComboBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            // Key handling for the combo boxes is routed through the shared AccessibilityHandler
+            // so every settings view behaves the same way on the keyboard.
+            AccessibilityHandler.OnComboBoxPreviewKeyDown(sender, e);
+        }
+    }
+}

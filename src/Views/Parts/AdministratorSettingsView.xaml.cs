@@ -1,0 +1,16 @@
+using Elravo.UI.Wpf.ViewModels.Parts.Settings;
+using System.Windows.Controls;
+
+namespace Elravo.UI.Wpf.Views.Parts
+{
+    public partial class AdministratorSettingsView : UserControl
+    {
+        /// <summary>
+        /// No logic in code-behind; layout and bindings come from the XAML loaded here.
+        /// </summary>
+        public AdministratorSettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using MahApps.Metro.Controls;
+using Elravo.Common.Log;
+using Elravo.UI.Wpf.Views.Helper;
+using System.Linq;
+using System.Windows;
+
+namespace Elravo.UI.Wpf.Views
+{
+  /// <summary>
+  /// ProgressView.xaml の相互作用ロジック
+  /// </summary>
+  public partial class ProgressView : MetroWindow
+  {
+    public ProgressView()
+    {
+      InitializeComponent();
+
+      Loaded += (s, e) =>
+      {
+        // Metroによると、親コントロールにアニメーションを使用してますので、
+        // 数字を入力した後モニターが閉じたら、入力済み数字ボタンが触らない、Nullは返す状況が発生する。
+        // 無効するところが必要
+        // Tips [2020-12-18] Metroバグ  
+        var content = this.Descendants<MetroContentControl>().FirstOrDefault();
+        // Disabling transitions after load avoids buttons becoming untouchable or returning null
+        // after the window closes.
+        if (content != null)
+        {
+          content.TransitionsEnabled = false;
+        }
+      };
+    }
+
+    /// <summary>
+    /// Logs the load trace without blocking; async void hides failures from any caller.
+    /// </summary>
+    private async void MetroWindow_Loaded(object sender, RoutedEventArgs e)
+    {
+      await LogOutput.GetInstance().WriteAsync(LogOutput.Event.TraceMethod, "TraceView", 1);
+    }
+  }
+}

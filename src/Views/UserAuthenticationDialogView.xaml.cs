@@ -1,0 +1,44 @@
+using MahApps.Metro.Controls;
+using Elravo.Common.Log;
+using Elravo.UI.Wpf.Views.Helper;
+using System;
+using System.Linq;
+using System.Windows;
+
+namespace Elravo.UI.Wpf.Views
+{
+  /// <summary>
+  /// UserAuthenticationDialogView.xaml の相互作用ロジック
+  /// </summary>
+  public partial class UserAuthenticationDialogView : MetroWindow
+  {
+    public UserAuthenticationDialogView()
+    {
+      InitializeComponent();
+
+      Loaded += (s, e) =>
+      {
+        // Metroによると、親コントロールにアニメーションを使用してますので、
+        // 数字を入力した後モニターが閉じたら、入力済み数字ボタンが触らない、Nullは返す状況が発生する。
+        // 無効するところが必要
+        // Tips [2020-12-18] Metroバグ  
+        var content = this.Descendants<MetroContentControl>().FirstOrDefault();
+        // Turning off transitions keeps the animated parent from leaving entered number buttons
+        // unresponsive once the window closes.
+        if (content != null)
+        {
+          content.TransitionsEnabled = false;
+        }
+      };
+    }
+
+    /// <summary>
+    /// The async void handler lets the UI thread continue while the load trace is written; an
+    /// exception here cannot be caught by the caller.
+    /// </summary>
+    private async void MetroWindow_Loaded(object sender, RoutedEventArgs e)
+    {
+      await LogOutput.GetInstance().WriteAsync(LogOutput.Event.TraceMethod, "TraceView", 1);
+    }
+  }
+}
