@@ -1,0 +1,14 @@
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// 地域・言語の情報
+    /// </summary>
+    public interface ILocalizeService
+    {
+        /// <summary>現在の地域 (二文字の国コード: "US", "CA", ...)</summary>
+        string GetCurrentRegion();
+
+        /// <summary>長さをインチで表示する地域か</summary>
+        bool IsInchNotationArea();
+    }
+}

@@ -1,0 +1,24 @@
+using System.Globalization;
+
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// 地域・言語の情報 (OS の地域設定から取得)
+    /// </summary>
+    public class LocalizeService : ILocalizeService
+    {
+        public string GetCurrentRegion()
+        {
+            return RegionInfo.CurrentRegion.TwoLetterISORegionName;
+        }
+
+        /// <summary>
+        /// 米国とカナダはインチ表記
+        /// </summary>
+        public bool IsInchNotationArea()
+        {
+            var region = GetCurrentRegion();
+            return region == Region.US || region == Region.Canada;
+        }
+    }
+}
