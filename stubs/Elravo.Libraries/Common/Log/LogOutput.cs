@@ -75,14 +75,13 @@ namespace Elravo.Common.Log
 
         public static object[] oc(params object[] objects) => objects;
 
-        public static Task<bool> LogWriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] objects = null,
+        public static Task<bool> LogWriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] logArgs = null,
             string s1 = "", string s2 = "", string s3 = "", int i1 = 0, int i2 = 0,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
-            => instance.WriteAsync(logEvent, message, keyword, errorInformation, objects, s1, s2, s3, i1, i2, callerFilePath, callerMethod, callerLineNumber);
+            => instance.WriteAsync(logEvent, message, keyword, errorInformation, logArgs, s1, s2, s3, i1, i2, callerFilePath, callerMethod, callerLineNumber);
 
-        public static Task<bool> LogWriteAsync(Event logEvent, string message, object[] objects,
-            [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
-            => instance.WriteAsync(logEvent, message, 1, null, objects, "", "", "", 0, 0, callerFilePath, callerMethod, callerLineNumber);
+        public static Task<bool> LogWriteAsync(Event logEvent, string message, params object[] logArgs)
+            => instance.WriteAsync(logEvent, message, 1, null, logArgs);
 
         public static Task<bool> LogWriteAsync(LogLevel level, string message,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
@@ -108,7 +107,7 @@ namespace Elravo.Common.Log
             return Task.FromResult(false);
         }
 
-        public Task<bool> WriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] objects = null,
+        public Task<bool> WriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] logArgs = null,
             string s1 = "", string s2 = "", string s3 = "", int i1 = 0, int i2 = 0,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
         {
@@ -117,9 +116,9 @@ namespace Elravo.Common.Log
             {
                 text += "\t" + errorInformation;
             }
-            if (objects != null && objects.Length > 0)
+            if (logArgs != null && logArgs.Length > 0)
             {
-                text += "\t[" + string.Join(", ", objects.Select(o => o?.ToString() ?? "null")) + "]";
+                text += "\t[" + string.Join(", ", logArgs.Select(o => o?.ToString() ?? "null")) + "]";
             }
             return Task.Run(() => WriteLine(text));
         }
