@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using MahApps.Metro.Controls;
-using MahApps.Metro.Controls.Dialogs;
 using Elravo.Common.Log;
 using Elravo.UI.Wpf.Views.Helper;
 

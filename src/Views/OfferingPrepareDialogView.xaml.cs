@@ -3,7 +3,6 @@ using Elravo.UI.Wpf.Views.Helper;
 using System.Linq;
 using System.Windows;
 using Elravo.Common;
-using Elravo.Common.Presentation.Transfer;
 
 namespace Elravo.UI.Wpf.Views
 {

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows;
 using Elravo.Common;
 using Elravo.Common.Log;
-using Elravo.Common.Presentation.Transfer;
 using Elravo.UI.Wpf.Views.Helper;
 using static Elravo.Common.Log.LogOutput;
 

@@ -2,8 +2,6 @@ using System.Linq;
 using System.Windows;
 using Elravo.Common;
 using Elravo.Common.Log;
-using Elravo.Common.Presentation.Transfer;
-using Elravo.Common.Presentation.Util;
 using Elravo.UI.Wpf.Views.Helper;
 using static Elravo.Common.Log.LogOutput;
 
