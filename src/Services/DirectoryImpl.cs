@@ -1,9 +1,7 @@
 using System;
 using System.IO;
-using Elravo.Common.Exception;
 using Elravo.Common.Log;
 using Elravo.UI.Core.Services;
-using Elravo.UI.Core.Windows.Services;
 
 namespace Elravo.UI.Wpf.Services
 {
