@@ -1,10 +1,6 @@
-using AppControl;
-using OfferingService.Activate.Common;
 using Elravo.Common.Log;
 using System;
 using System.Windows;
-using Elravo.UI.Core.Constants;
-using Elravo.UI.Core.Controls;
 
 namespace Elravo.UI.Wpf.Views
 {
