@@ -5,7 +5,6 @@ namespace Elravo.UI.Wpf.Services
     using Elravo.UI.Core.Services;
     using Elravo.UI.Core.ViewModels;
     using Elravo.UI.Core.ViewModels.WorkflowHandling;
-    using Elravo.UI.Wpf.Resources;
     using System.Windows;
 
     /// <summary>navigation service.</summary>

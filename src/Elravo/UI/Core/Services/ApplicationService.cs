@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Elravo.Common.Log;
 
 namespace Elravo.UI.Core.Services
 {
@@ -20,6 +21,34 @@ namespace Elravo.UI.Core.Services
 
         /// <summary>機能カスタマイズ設定</summary>
         public FeatureCustomizeSetting FeatureCustomizeSetting { get; set; } = new FeatureCustomizeSetting();
+
+        /// <summary>表示中の画面</summary>
+        public Pages CurrentPage { get; set; } = Pages.NONE;
+
+        /// <summary>画面を表示してよいか (どの画面も表示できる)</summary>
+        public bool CanNavigate(Pages nextPage)
+        {
+            return true;
+        }
+
+        /// <summary>前の画面に戻れるか (ホーム画面からは戻れない)</summary>
+        public bool CanNavigateBack()
+        {
+            return CurrentPage != Pages.NONE;
+        }
+
+        /// <summary>画面を表示した</summary>
+        public void OnNavigate(Pages nextPage)
+        {
+            LogOutput.LogWriteAsync(LogOutput.Event.UIOperation, $"Navigate to {nextPage}");
+        }
+
+        /// <summary>前の画面に戻った (戻り先はホーム画面)</summary>
+        public void OnNavigateBack()
+        {
+            LogOutput.LogWriteAsync(LogOutput.Event.UIOperation, $"Navigate back from {CurrentPage}");
+            CurrentPage = Pages.NONE;
+        }
 
         /// <summary>終了を拒否する関数を追加する</summary>
         public void AddCanCloseFunctionListWithThreadSafe(Func<bool> func)

@@ -1,0 +1,11 @@
+using MvvmCross.Core.ViewModels;
+
+namespace Elravo.UI.Core.ViewModels
+{
+    /// <summary>
+    /// ScanBefore 画面
+    /// </summary>
+    public class ScanBeforeViewModel : MvxViewModel
+    {
+    }
+}
