@@ -133,7 +133,7 @@ namespace Elravo.UI.Wpf.Services
             {
                 closingCommandAction();
             }
-            messageDialogService.Show(this, MessageDialogType.ERROR, title, message, buttons, false, isUserResolvableErrorDialog: true);
+            messageDialogService.Show(this, MessageDialogType.ERROR, title, message, buttons, false);
         }
 
         private Window CreateWindow()

@@ -123,10 +123,10 @@ namespace Elravo.Common.Log
             return Task.Run(() => WriteLine(text));
         }
 
-        public void Write(Event logEvent, string message = "", Exception exception = null,
+        public void Write(Event logEvent, string message = "", object errorInformation = null,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
         {
-            WriteAsync(logEvent, message, 1, exception, null, "", "", "", 0, 0, callerFilePath, callerMethod, callerLineNumber).Wait();
+            WriteAsync(logEvent, message, 1, errorInformation, null, "", "", "", 0, 0, callerFilePath, callerMethod, callerLineNumber).Wait();
         }
 
         public void SetBFirstOperationLogUserInfo(string a, string b, string c)

@@ -11,5 +11,21 @@ namespace Elravo.UI.Core.Services
         /// <summary>対応機種表に無い機種も選択できる</summary>
         [DataMember]
         public bool CanSelectAllDevice { get; set; }
+
+        /// <summary>既定の Web ページダイアログを閉じられる</summary>
+        [DataMember]
+        public bool CanCloseWebViewDefaultDialog { get; set; }
+
+        /// <summary>Web ページダイアログの閉じるボタンを表示する</summary>
+        [DataMember]
+        public bool CanViewWebViewCloseButton { get; set; }
+    }
+
+    /// <summary>
+    /// 機能カスタマイズ設定の読み込み
+    /// </summary>
+    public interface IFeatureCustomizeSettingService
+    {
+        FeatureCustomizeSetting LoadSetting(IDataStoreService service);
     }
 }

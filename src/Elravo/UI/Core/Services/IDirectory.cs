@@ -3,32 +3,33 @@ using System;
 namespace Elravo.UI.Core.Services
 {
     /// <summary>
-    /// フォルダ
+    /// フォルダまたはファイル
     /// </summary>
-    public interface IDirectory
+    public interface IEntry
     {
         string Path { get; }
         string Name { get; }
         bool IsShortcut { get; }
-        bool HasParent { get; }
         DateTime CreationTime { get; }
         DateTime UpdatedTime { get; }
         FileSystemResult<IDirectory> GetParent();
+    }
+
+    /// <summary>
+    /// フォルダ
+    /// </summary>
+    public interface IDirectory : IEntry
+    {
+        bool HasParent { get; }
         bool Equals(IDirectory obj);
     }
 
     /// <summary>
     /// ファイル
     /// </summary>
-    public interface IFile
+    public interface IFile : IEntry
     {
-        string Path { get; }
-        string Name { get; }
-        bool IsShortcut { get; }
-        DateTime CreationTime { get; }
-        DateTime UpdatedTime { get; }
         long Length { get; }
-        FileSystemResult<IDirectory> GetParent();
         bool Equals(IFile obj);
         void Refresh();
     }
