@@ -23,7 +23,7 @@ namespace Elravo.Common.Descriptor.Device
         public string ModelName { get; private set; } = "";
         public string SerialNumber { get; private set; } = "";
         public Types.PanelType PanelType { get; private set; }
-        public ConnectionInfo ConnectionInfo { get; private set; } = new ConnectionInfo();
+        public DeviceConnectionInfo ConnectionInfo { get; private set; } = new DeviceConnectionInfo();
 
         public static Builder CreateBuilder() => new Builder();
 
@@ -40,7 +40,7 @@ namespace Elravo.Common.Descriptor.Device
             public string ModelName { get => result.ModelName; set => result.ModelName = value ?? ""; }
             public string SerialNumber { get => result.SerialNumber; set => result.SerialNumber = value ?? ""; }
             public Types.PanelType PanelType { get => result.PanelType; set => result.PanelType = value; }
-            public ConnectionInfo ConnectionInfo { get => result.ConnectionInfo; set => result.ConnectionInfo = value ?? new ConnectionInfo(); }
+            public DeviceConnectionInfo ConnectionInfo { get => result.ConnectionInfo; set => result.ConnectionInfo = value ?? new DeviceConnectionInfo(); }
 
             public DeviceInfoCapability Build() => (DeviceInfoCapability)result.MemberwiseClone();
         }
@@ -59,7 +59,7 @@ namespace Elravo.Common.Descriptor.Element
     }
 
     /// <summary>The address of a device.</summary>
-    public sealed class ConnectionInfo
+    public sealed class DeviceConnectionInfo
     {
         public ConnectionType Interface { get; private set; }
         public string IpAddress { get; private set; } = "";
@@ -70,14 +70,14 @@ namespace Elravo.Common.Descriptor.Element
 
         public sealed class Builder
         {
-            private readonly ConnectionInfo result = new ConnectionInfo();
+            private readonly DeviceConnectionInfo result = new DeviceConnectionInfo();
 
             public ConnectionType Interface { get => result.Interface; set => result.Interface = value; }
             public string IpAddress { get => result.IpAddress; set => result.IpAddress = value ?? ""; }
             public string NodeName { get => result.NodeName; set => result.NodeName = value ?? ""; }
             public string MacAddress { get => result.MacAddress; set => result.MacAddress = value ?? ""; }
 
-            public ConnectionInfo Build() => (ConnectionInfo)result.MemberwiseClone();
+            public DeviceConnectionInfo Build() => (DeviceConnectionInfo)result.MemberwiseClone();
         }
     }
 }
