@@ -56,7 +56,6 @@ namespace Elravo.Common.Log
         private static readonly LogOutput instance = new LogOutput();
         private static readonly object fileLock = new object();
         private static Func<string, string> appInfo = t => t;
-        private readonly List<IDictionary<string, string>> pendingUploads = new List<IDictionary<string, string>>();
 
         /// <summary>The file the entries are appended to.</summary>
         public static string LogFilePath { get; set; } = Path.Combine(
@@ -87,25 +86,12 @@ namespace Elravo.Common.Log
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
             => instance.WriteAsync(Event.Default, message, (uint)level, null, null, "", "", "", 0, 0, callerFilePath, callerMethod, callerLineNumber);
 
-        /// <summary>Keeps a usage record for the next upload and writes it to the log.</summary>
+        /// <summary>Writes a usage record to the log.</summary>
         public static Task<bool> LogWriteAsync(IDictionary<string, string> record)
-        {
-            lock (instance.pendingUploads)
-            {
-                instance.pendingUploads.Add(record);
-            }
-            return instance.WriteAsync(Event.UsageLog, string.Join(", ", record.Select(kv => kv.Key + "=" + kv.Value)));
-        }
+            => instance.WriteAsync(Event.UsageLog, string.Join(", ", record.Select(kv => kv.Key + "=" + kv.Value)));
 
-        /// <summary>Hands the kept usage records on; there is no log server here, so they are only dropped.</summary>
-        public static Task<bool> LogForceUpload()
-        {
-            lock (instance.pendingUploads)
-            {
-                instance.pendingUploads.Clear();
-            }
-            return Task.FromResult(false);
-        }
+        /// <summary>There is no log server here, so nothing is uploaded.</summary>
+        public static Task<bool> LogForceUpload() => Task.FromResult(false);
 
         public Task<bool> WriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] logArgs = null,
             string s1 = "", string s2 = "", string s3 = "", int i1 = 0, int i2 = 0,
