@@ -13,6 +13,11 @@ namespace Elravo.UI.Core.ViewModels
     /// </summary>
     public class DeviceSearchResultViewModel : MvxViewModel
     {
+        /// <summary>
+        /// 全検索結果で共有するロック: 追加の通知から両方の一覧を同期しても互いを待たない
+        /// </summary>
+        private static readonly object poolLock = new object();
+
         private readonly ConnectionType[] interfaces;
         private DeviceSearcher searcher;
         private IReadOnlyList<DeviceInfoCapability> foundDeviceInfoCollection = new List<DeviceInfoCapability>();
@@ -42,7 +47,7 @@ namespace Elravo.UI.Core.ViewModels
             searcher = new DeviceSearcher();
             searcher.Start(builder.Build(), status => { }, result =>
             {
-                lock (FoundDevicePool)
+                lock (poolLock)
                 {
                     FoundDevicePool.Add(result.DeviceInfoCapability);
                 }
@@ -58,7 +63,7 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary>見つかったデバイスを画面の一覧に反映する</summary>
         public void SyncFoundDeviceInfoColection()
         {
-            lock (FoundDevicePool)
+            lock (poolLock)
             {
                 FoundDeviceInfoCollection = FoundDevicePool.ToList();
             }
