@@ -1,6 +1,5 @@
 using MahApps.Metro.Controls;
 using Elravo.Common.Log;
-using Elravo.UI.Core.ViewModels.CommonMessageModalDialog;
 using Elravo.UI.Wpf.Views.Helper;
 using System.Linq;
 using System.Windows;

@@ -1,4 +1,3 @@
-using Elravo.UI.Core.ViewModels.CopyView;
 using System.Windows.Markup;
 
 namespace Elravo.UI.Wpf.Views.CopyView

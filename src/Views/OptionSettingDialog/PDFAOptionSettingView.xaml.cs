@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Elravo.UI.Wpf.Views.Helper;
-using static Elravo.Common.PortableUtility;
 
 namespace Elravo.UI.Wpf.Views.OptionSettingDialog
 {

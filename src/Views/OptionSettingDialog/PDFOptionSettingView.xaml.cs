@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using Elravo.UI.Wpf.Views.Helper;
-using static Elravo.Common.PortableUtility;
 
 namespace Elravo.UI.Wpf.Views.OptionSettingDialog
 {

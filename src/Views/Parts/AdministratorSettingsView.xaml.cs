@@ -1,4 +1,3 @@
-using Elravo.UI.Wpf.ViewModels.Parts.Settings;
 using System.Windows.Controls;
 
 namespace Elravo.UI.Wpf.Views.Parts

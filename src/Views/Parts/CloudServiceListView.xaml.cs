@@ -1,4 +1,3 @@
-using Elravo.UI.Wpf.ViewModels.Parts.Settings;
 using System.Windows;
 using System.Windows.Controls;
 

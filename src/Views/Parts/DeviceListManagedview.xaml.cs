@@ -1,4 +1,3 @@
-using Elravo.UI.Wpf.Common.Parts;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -4,7 +4,6 @@ using System.Windows;
 using Elravo.UI.Core.ViewModels;
 using Elravo.UI.Wpf.Views.Helper;
 using Elravo.Common;
-using Elravo.Common.Presentation.Transfer;
 
 
 namespace Elravo.UI.Wpf.Views.PushFunctionSetting

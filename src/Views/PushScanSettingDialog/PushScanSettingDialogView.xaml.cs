@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Elravo.Common;
 using Elravo.Common.Log;
-using Elravo.Common.Presentation.Transfer;
 using Elravo.UI.Wpf.Utils;
 using Elravo.UI.Wpf.Views.Helper;
 using static Elravo.Common.Log.LogOutput;

@@ -3,11 +3,8 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
-using MahApps.Metro.Native;
-using Elravo.UI.Core.Resources;
 using Elravo.UI.Core.ViewModels;
 using Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog;
-using Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog.Parts;
 
 namespace Elravo.UI.Wpf.Views.AdvancedScanSettingDialog.Parts
 {

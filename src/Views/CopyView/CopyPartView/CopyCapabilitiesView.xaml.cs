@@ -1,4 +1,3 @@
-using Elravo.UI.Core.ViewModels.CopyView.CopyPartView;
 using System.Windows.Controls;
 using System.Windows.Markup;
 

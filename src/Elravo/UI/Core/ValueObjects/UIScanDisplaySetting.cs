@@ -5,5 +5,7 @@ namespace Elravo.UI.Core.ValueObjects
     /// </summary>
     public class UIScanDisplaySetting
     {
+        /// <summary> インプリンターで印字する文字列 </summary>
+        public string ImprinterString { get; set; }
     }
 }

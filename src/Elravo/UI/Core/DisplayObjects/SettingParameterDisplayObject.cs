@@ -1,0 +1,13 @@
+using Elravo.UI.Core.ValueObjects;
+
+namespace Elravo.UI.Core.DisplayObjects
+{
+    /// <summary>
+    /// 設定項目の値ひとつの表示情報
+    /// </summary>
+    public class SettingParameterDisplayObject
+    {
+        /// <summary> 値の種類 </summary>
+        public SettingType SettingType { get; set; }
+    }
+}

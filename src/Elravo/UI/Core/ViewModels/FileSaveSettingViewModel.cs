@@ -1,0 +1,16 @@
+using MvvmCross.Core.ViewModels;
+
+namespace Elravo.UI.Core.ViewModels
+{
+    /// <summary>
+    /// ファイル保存設定(ファイル名ルール)
+    /// </summary>
+    public class FileSaveSettingViewModel : MvxViewModel
+    {
+        /// <summary> ファイル名のもとになる文字列 </summary>
+        public string BaseFileName { get; set; }
+
+        /// <summary> ファイル名ルールの編集 </summary>
+        public NameRuleEditor NameRule { get; } = new NameRuleEditor();
+    }
+}

@@ -1,0 +1,18 @@
+using MvvmCross.Core.ViewModels;
+
+namespace Elravo.UI.Core.ViewModels.PushFunctionSetting
+{
+    /// <summary>
+    /// プッシュ機能設定のウィザード
+    /// </summary>
+    public class PushFunctionSettingWizardViewModel : MvxViewModel
+    {
+        /// <summary>
+        /// ウィンドウを閉じてよいか(止める処理はまだないので、いつでも閉じられる)
+        /// </summary>
+        public bool CanClose()
+        {
+            return true;
+        }
+    }
+}
