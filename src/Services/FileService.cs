@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;
 using Elravo.Common.Error;
-using Elravo.Common.Exception;
 using Elravo.Common.Log;
 using Elravo.UI.Core.Services;
 using MvvmCross.Platform;

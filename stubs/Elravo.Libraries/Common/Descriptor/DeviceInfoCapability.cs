@@ -1,6 +1,10 @@
 // Stand-in for the maker's device descriptor messages (Elravo.Common.Descriptor.*), in the
-// immutable message + Builder form of the old protobuf port that the program uses.
+// immutable message + Builder form of the old protobuf port that the program uses; the wire
+// format is written and read by Google.Protobuf.
+using System.Collections.Generic;
+using System.IO;
 using Elravo.Common.Descriptor.Element;
+using Google.Protobuf;
 
 namespace Elravo.Common.Descriptor.Device
 {
@@ -18,16 +22,108 @@ namespace Elravo.Common.Descriptor.Device
                 Line,
                 ELL,
             }
+
+            /// <summary>The kind of device; spellings that name the same kind share one value.</summary>
+            public enum DeviceCategory
+            {
+                Undetermined,
+                MFP,
+                Printer,
+                Inkjet, InkJet = Inkjet,
+                Laser,
+                PagePrinter,
+                PagePrinterColor,
+                PagePrinterCopyColor,
+                PagePrinterCopyColorScanner,
+            }
+
+            /// <summary>A function the device offers.</summary>
+            public enum SupportFunction
+            {
+                DeviceScan,
+                DevicePrint,
+                Scan,
+                Print,
+                Copy,
+                Fax,
+                ColorMatch,
+                BasketLink,
+                BocService,
+                ButtonRegistration,
+                GetDeviceStatus3,
+                Iprint,
+                PrintDriverTypeIppDevice,
+                PushWorkFlow,
+                TcpIp,
+            }
         }
+
+        private List<Types.SupportFunction> supportedFunctions = new List<Types.SupportFunction>();
 
         public string ModelName { get; private set; } = "";
         public string SerialNumber { get; private set; } = "";
+        public string UniqueId { get; private set; } = "";
         public Types.PanelType PanelType { get; private set; }
+        public Types.DeviceCategory Category { get; private set; }
+        public bool IsHighEndModel { get; private set; }
         public DeviceConnectionInfo ConnectionInfo { get; private set; } = new DeviceConnectionInfo();
+        public IList<Types.SupportFunction> SupportedFunctionsList => supportedFunctions.AsReadOnly();
 
         public static Builder CreateBuilder() => new Builder();
 
-        public Builder ToBuilder() => new Builder((DeviceInfoCapability)MemberwiseClone());
+        public Builder ToBuilder() => new Builder(Copy());
+
+        public static DeviceInfoCapability ParseFrom(byte[] data) => new Builder().MergeFrom(new MemoryStream(data)).Build();
+
+        public byte[] ToByteArray()
+        {
+            var stream = new MemoryStream();
+            var coded = new CodedOutputStream(stream, true);
+            WriteString(coded, 1, ModelName);
+            WriteString(coded, 2, SerialNumber);
+            WriteString(coded, 3, UniqueId);
+            WriteEnum(coded, 4, (int)PanelType);
+            WriteEnum(coded, 5, (int)Category);
+            if (IsHighEndModel)
+            {
+                coded.WriteTag(6, WireFormat.WireType.Varint);
+                coded.WriteBool(true);
+            }
+            coded.WriteTag(7, WireFormat.WireType.LengthDelimited);
+            coded.WriteBytes(ByteString.CopyFrom(ConnectionInfo.ToByteArray()));
+            foreach (var function in supportedFunctions)
+            {
+                coded.WriteTag(8, WireFormat.WireType.Varint);
+                coded.WriteEnum((int)function);
+            }
+            coded.Flush();
+            return stream.ToArray();
+        }
+
+        internal static void WriteString(CodedOutputStream coded, int field, string value)
+        {
+            if (value.Length > 0)
+            {
+                coded.WriteTag(field, WireFormat.WireType.LengthDelimited);
+                coded.WriteString(value);
+            }
+        }
+
+        internal static void WriteEnum(CodedOutputStream coded, int field, int value)
+        {
+            if (value != 0)
+            {
+                coded.WriteTag(field, WireFormat.WireType.Varint);
+                coded.WriteEnum(value);
+            }
+        }
+
+        private DeviceInfoCapability Copy()
+        {
+            var copy = (DeviceInfoCapability)MemberwiseClone();
+            copy.supportedFunctions = new List<Types.SupportFunction>(supportedFunctions);
+            return copy;
+        }
 
         public sealed class Builder
         {
@@ -42,7 +138,38 @@ namespace Elravo.Common.Descriptor.Device
             public Types.PanelType PanelType { get => result.PanelType; set => result.PanelType = value; }
             public DeviceConnectionInfo ConnectionInfo { get => result.ConnectionInfo; set => result.ConnectionInfo = value ?? new DeviceConnectionInfo(); }
 
-            public DeviceInfoCapability Build() => (DeviceInfoCapability)result.MemberwiseClone();
+            public Builder SetModelName(string value) { ModelName = value; return this; }
+            public Builder SetSerialNumber(string value) { SerialNumber = value; return this; }
+            public Builder SetUniqueId(string value) { result.UniqueId = value ?? ""; return this; }
+            public Builder SetCategory(Types.DeviceCategory value) { result.Category = value; return this; }
+            public Builder SetIsHighEndModel(bool value) { result.IsHighEndModel = value; return this; }
+            public Builder SetConnectionInfo(DeviceConnectionInfo value) { ConnectionInfo = value; return this; }
+            public Builder AddSupportedFunctions(Types.SupportFunction value) { result.supportedFunctions.Add(value); return this; }
+
+            /// <summary>Reads the fields of a serialized message; unknown fields are skipped.</summary>
+            public Builder MergeFrom(Stream input)
+            {
+                var coded = new CodedInputStream(input, true);
+                uint tag;
+                while ((tag = coded.ReadTag()) != 0)
+                {
+                    switch (WireFormat.GetTagFieldNumber(tag))
+                    {
+                        case 1: result.ModelName = coded.ReadString(); break;
+                        case 2: result.SerialNumber = coded.ReadString(); break;
+                        case 3: result.UniqueId = coded.ReadString(); break;
+                        case 4: result.PanelType = (Types.PanelType)coded.ReadEnum(); break;
+                        case 5: result.Category = (Types.DeviceCategory)coded.ReadEnum(); break;
+                        case 6: result.IsHighEndModel = coded.ReadBool(); break;
+                        case 7: result.ConnectionInfo = DeviceConnectionInfo.ParseFrom(coded.ReadBytes().ToByteArray()); break;
+                        case 8: result.supportedFunctions.Add((Types.SupportFunction)coded.ReadEnum()); break;
+                        default: coded.SkipLastField(); break;
+                    }
+                }
+                return this;
+            }
+
+            public DeviceInfoCapability Build() => result.Copy();
         }
     }
 }
@@ -68,6 +195,37 @@ namespace Elravo.Common.Descriptor.Element
 
         public static Builder CreateBuilder() => new Builder();
 
+        public static DeviceConnectionInfo ParseFrom(byte[] data)
+        {
+            var builder = new Builder();
+            var coded = new CodedInputStream(data);
+            uint tag;
+            while ((tag = coded.ReadTag()) != 0)
+            {
+                switch (WireFormat.GetTagFieldNumber(tag))
+                {
+                    case 1: builder.Interface = (ConnectionType)coded.ReadEnum(); break;
+                    case 2: builder.IpAddress = coded.ReadString(); break;
+                    case 3: builder.NodeName = coded.ReadString(); break;
+                    case 4: builder.MacAddress = coded.ReadString(); break;
+                    default: coded.SkipLastField(); break;
+                }
+            }
+            return builder.Build();
+        }
+
+        public byte[] ToByteArray()
+        {
+            var stream = new MemoryStream();
+            var coded = new CodedOutputStream(stream, true);
+            Device.DeviceInfoCapability.WriteEnum(coded, 1, (int)Interface);
+            Device.DeviceInfoCapability.WriteString(coded, 2, IpAddress);
+            Device.DeviceInfoCapability.WriteString(coded, 3, NodeName);
+            Device.DeviceInfoCapability.WriteString(coded, 4, MacAddress);
+            coded.Flush();
+            return stream.ToArray();
+        }
+
         public sealed class Builder
         {
             private readonly DeviceConnectionInfo result = new DeviceConnectionInfo();
@@ -76,6 +234,10 @@ namespace Elravo.Common.Descriptor.Element
             public string IpAddress { get => result.IpAddress; set => result.IpAddress = value ?? ""; }
             public string NodeName { get => result.NodeName; set => result.NodeName = value ?? ""; }
             public string MacAddress { get => result.MacAddress; set => result.MacAddress = value ?? ""; }
+
+            public Builder SetInterface(ConnectionType value) { Interface = value; return this; }
+            public Builder SetIpAddress(string value) { IpAddress = value; return this; }
+            public Builder SetNodeName(string value) { NodeName = value; return this; }
 
             public DeviceConnectionInfo Build() => (DeviceConnectionInfo)result.MemberwiseClone();
         }

@@ -93,6 +93,9 @@ namespace Elravo.Common.Log
         /// <summary>There is no log server here, so nothing is uploaded.</summary>
         public static Task<bool> LogForceUpload() => Task.FromResult(false);
 
+        public Task<bool> WriteAsync(Event logEvent, string message, params object[] logArgs)
+            => WriteAsync(logEvent, message, 1, null, logArgs);
+
         public Task<bool> WriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] logArgs = null,
             string s1 = "", string s2 = "", string s3 = "", int i1 = 0, int i2 = 0,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Log;
 
 namespace Elravo.UI.Core.Services
@@ -21,6 +22,12 @@ namespace Elravo.UI.Core.Services
 
         /// <summary>機能カスタマイズ設定</summary>
         public FeatureCustomizeSetting FeatureCustomizeSetting { get; set; } = new FeatureCustomizeSetting();
+
+        /// <summary>使ったことのあるデバイスの記録 (起動時に作る)</summary>
+        public DeviceManager DeviceManager { get; set; }
+
+        /// <summary>選択中のデバイス</summary>
+        public DeviceInfoCapability CurrentDevice { get; set; }
 
         /// <summary>表示中の画面</summary>
         public Pages CurrentPage { get; set; } = Pages.NONE;

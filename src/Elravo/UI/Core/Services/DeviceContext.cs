@@ -1,0 +1,28 @@
+using System.Linq;
+using Elravo.Common.Descriptor.Device;
+
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// 使ったことのあるデバイスひとつの記録
+    /// </summary>
+    public class DeviceContext
+    {
+        public DeviceContext(DeviceInfoCapability deviceInfoCapability)
+        {
+            DeviceInfoCapability = deviceInfoCapability;
+        }
+
+        /// <summary> デバイスの情報 </summary>
+        public DeviceInfoCapability DeviceInfoCapability { get; private set; }
+
+        /// <summary>
+        /// 上位機種かを機能から決め直す(カラーマッチに対応する機種が上位機種)
+        /// </summary>
+        public void UpdateIsHighEndModel()
+        {
+            var isHighEndModel = DeviceInfoCapability.SupportedFunctionsList.Contains(DeviceInfoCapability.Types.SupportFunction.ColorMatch);
+            DeviceInfoCapability = DeviceInfoCapability.ToBuilder().SetIsHighEndModel(isHighEndModel).Build();
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Elravo.Common.Descriptor.Device;
+
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// 使ったことのあるデバイスの記録を、デバイスごとのファイルに保存して管理する
+    /// </summary>
+    public class DeviceManager
+    {
+        private const string Extension = ".dev";
+
+        private readonly string directory;
+        private readonly List<DeviceContext> deviceHistoryList = new List<DeviceContext>();
+
+        /// <summary>
+        /// 保存先のフォルダから記録を読み込む(読めないファイルは飛ばす)
+        /// </summary>
+        public DeviceManager(string directory)
+        {
+            this.directory = directory;
+            Directory.CreateDirectory(directory);
+            foreach (var file in Directory.GetFiles(directory, "*" + Extension).OrderBy(f => f))
+            {
+                try
+                {
+                    deviceHistoryList.Add(new DeviceContext(DeviceInfoCapability.ParseFrom(File.ReadAllBytes(file))));
+                }
+                catch (System.Exception)
+                {
+                    // 壊れた記録は使わない
+                }
+            }
+        }
+
+        /// <summary> 使ったことのあるデバイス </summary>
+        public IReadOnlyList<DeviceContext> DeviceHistoryList
+        {
+            get
+            {
+                lock (deviceHistoryList)
+                {
+                    return deviceHistoryList.ToList();
+                }
+            }
+        }
+
+        /// <summary> 選択中のデバイス </summary>
+        public DeviceContext CurrentDevice { get; set; }
+
+        /// <summary>
+        /// デバイスの記録を返す。記録がなければ新しい記録(まだ保存しない)
+        /// </summary>
+        public DeviceContext GetDeviceContext(DeviceInfoCapability deviceInfo)
+        {
+            lock (deviceHistoryList)
+            {
+                return deviceHistoryList.FirstOrDefault(c => IsSameDevice(c.DeviceInfoCapability, deviceInfo)) ?? new DeviceContext(deviceInfo);
+            }
+        }
+
+        /// <summary>
+        /// 記録を保存する。初めてのデバイスなら一覧に加える
+        /// </summary>
+        public Task SaveDeviceContextAsync(DeviceContext context)
+        {
+            return UpdateDeviceContextAsync(context);
+        }
+
+        /// <summary>
+        /// 一覧の同じデバイスの記録をこの記録に置き換えて保存する
+        /// </summary>
+        public Task UpdateDeviceContextAsync(DeviceContext context)
+        {
+            lock (deviceHistoryList)
+            {
+                var index = deviceHistoryList.FindIndex(c => IsSameDevice(c.DeviceInfoCapability, context.DeviceInfoCapability));
+                if (index < 0)
+                {
+                    deviceHistoryList.Add(context);
+                }
+                else
+                {
+                    deviceHistoryList[index] = context;
+                }
+            }
+            var bytes = context.DeviceInfoCapability.ToByteArray();
+            return Task.Run(() =>
+            {
+                var path = GetFilePath(context.DeviceInfoCapability);
+                var temporary = path + ".tmp";
+                File.WriteAllBytes(temporary, bytes);
+                if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
+                File.Move(temporary, path);
+            });
+        }
+
+        private static bool IsSameDevice(DeviceInfoCapability a, DeviceInfoCapability b)
+        {
+            return GetKey(a) == GetKey(b);
+        }
+
+        /// <summary> デバイスを見分けるキー(固有IDがなければ機種名とシリアル番号) </summary>
+        private static string GetKey(DeviceInfoCapability deviceInfo)
+        {
+            return string.IsNullOrEmpty(deviceInfo.UniqueId) ? deviceInfo.ModelName + "_" + deviceInfo.SerialNumber : deviceInfo.UniqueId;
+        }
+
+        private string GetFilePath(DeviceInfoCapability deviceInfo)
+        {
+            var name = string.Concat(GetKey(deviceInfo).Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
+            return Path.Combine(directory, name + Extension);
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using Elravo.Common.Descriptor.Device;
+using Elravo.Common.Log;
+using Elravo.UI.Core.Services;
+
+namespace Elravo.UI.Wpf.Services
+{
+    /// <summary>
+    /// 設定を利用者のアプリケーションデータのフォルダに保存し、読み込む
+    /// </summary>
+    public class SettingStoreService : ISettingStoreService
+    {
+        private static readonly string currentDevice = "CurrentDevice";
+
+        private readonly IDataStoreService dataStoreService;
+        private readonly IFileService fileService;
+
+        public SettingStoreService(IDataStoreService dataStoreService, IFileService fileService)
+        {
+            this.dataStoreService = dataStoreService;
+            this.fileService = fileService;
+        }
+
+        /// <summary>
+        /// 選択中のデバイスを保存する
+        /// </summary>
+        public void SaveCurrentDevice(DeviceInfoCapability deviceInfo)
+        {
+            var path = GetCurrentDevicePath();
+            if (deviceInfo == null)
+            {
+                // 選択が外れたら記録を消す
+                fileService.Delete(path);
+                return;
+            }
+            var bytes = deviceInfo.ToByteArray();
+            using (var stream = fileService.GetFileStream(path, FileOpenMode.Create))
+            {
+                if (stream == null)
+                {
+                    LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to save " + currentDevice + ".");
+                    return;
+                }
+                stream.Write(bytes, 0, bytes.Length);
+            }
+        }
+
+        /// <summary>
+        /// 保存されている選択中のデバイスを読む。なければ、または読めなければ null
+        /// </summary>
+        public DeviceInfoCapability LoadCurrentDevice()
+        {
+            var path = GetCurrentDevicePath();
+            if (!fileService.FileExists(path))
+            {
+                return null;
+            }
+            try
+            {
+                return DeviceInfoCapability.ParseFrom(fileService.ReadAllBytesInFile(path));
+            }
+            catch (Exception e)
+            {
+                LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to load " + currentDevice + ".", new object[] { e });
+                return null;
+            }
+        }
+
+        private string GetCurrentDevicePath()
+        {
+            return Path.Combine(dataStoreService.GetUserApplicationDataDirectory().Path, currentDevice);
+        }
+    }
+}
