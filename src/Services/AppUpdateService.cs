@@ -19,7 +19,6 @@ using Elravo.Common.Descriptor.Element;
 using Elravo.Common.DI;
 using Elravo.Common.ExecutionEnvironment;
 using Elravo.Common.Log;
-using Elravo.Common.WorkflowCommand.Values;
 using Elravo.UI.Core.Services;
 using MvvmCross.Platform;
 using Elravo.UI.Core;

@@ -76,15 +76,16 @@ namespace Elravo.Common.Log
 
         public static Task<bool> LogWriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] logArgs = null,
             string s1 = "", string s2 = "", string s3 = "", int i1 = 0, int i2 = 0,
+            System.Exception ex = null, object oc = null, object object1 = null, object object2 = null, object[] container = null,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
-            => instance.WriteAsync(logEvent, message, keyword, errorInformation, logArgs, s1, s2, s3, i1, i2, callerFilePath, callerMethod, callerLineNumber);
+            => instance.WriteAsync(logEvent, message, keyword, errorInformation, logArgs, s1, s2, s3, i1, i2, ex, oc, object1, object2, container, callerFilePath, callerMethod, callerLineNumber);
 
         public static Task<bool> LogWriteAsync(Event logEvent, string message, params object[] logArgs)
             => instance.WriteAsync(logEvent, message, 1, null, logArgs);
 
         public static Task<bool> LogWriteAsync(LogLevel level, string message,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
-            => instance.WriteAsync(Event.Default, message, (uint)level, null, null, "", "", "", 0, 0, callerFilePath, callerMethod, callerLineNumber);
+            => instance.WriteAsync(Event.Default, message, (uint)level, callerFilePath: callerFilePath, callerMethod: callerMethod, callerLineNumber: callerLineNumber);
 
         /// <summary>Writes a usage record to the log.</summary>
         public static Task<bool> LogWriteAsync(IDictionary<string, string> record)
@@ -96,10 +97,17 @@ namespace Elravo.Common.Log
         public Task<bool> WriteAsync(Event logEvent, string message, params object[] logArgs)
             => WriteAsync(logEvent, message, 1, null, logArgs);
 
+        /// <summary>Writes one line: the event, the message and whatever objects come with it.</summary>
         public Task<bool> WriteAsync(Event logEvent, string message = "", uint keyword = 1, object errorInformation = null, object[] logArgs = null,
             string s1 = "", string s2 = "", string s3 = "", int i1 = 0, int i2 = 0,
+            System.Exception ex = null, object oc = null, object object1 = null, object object2 = null, object[] container = null,
             [CallerFilePath] string callerFilePath = "", [CallerMemberName] string callerMethod = "", [CallerLineNumber] int callerLineNumber = 0)
         {
+            var objects = new[] { ex, oc, object1, object2 }.Where(o => o != null).Concat(container ?? new object[0]).ToArray();
+            if (objects.Length > 0)
+            {
+                logArgs = (logArgs ?? new object[0]).Concat(objects).ToArray();
+            }
             var text = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff}\t{logEvent}\t{keyword}\t{Path.GetFileName(callerFilePath)}:{callerLineNumber} {callerMethod}\t{message}";
             if (errorInformation != null)
             {

@@ -1,0 +1,31 @@
+// Stand-in for the maker's execution environment information (Elravo.Common.ExecutionEnvironment,
+// with its Windows implementation): the running operating system's version.
+using System;
+using Elravo.Common.ExecutionEnvironment;
+
+namespace Elravo.Common.ExecutionEnvironment
+{
+    /// <summary>The operating system's version numbers, as text.</summary>
+    public class PlatformInfo
+    {
+        public string MajorVersion { get; set; }
+        public string MinorVersion { get; set; }
+    }
+
+    public interface IExecutionEnvironmentInfo
+    {
+        PlatformInfo GetPlatformInfo();
+    }
+}
+
+namespace Elravo.Libraries.Windows.ExecutionEnvironment
+{
+    public class ExecutionEnvironmentInfo : IExecutionEnvironmentInfo
+    {
+        public PlatformInfo GetPlatformInfo()
+        {
+            var version = Environment.OSVersion.Version;
+            return new PlatformInfo { MajorVersion = version.Major.ToString(), MinorVersion = version.Minor.ToString() };
+        }
+    }
+}
