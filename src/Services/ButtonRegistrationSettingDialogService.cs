@@ -2,7 +2,6 @@ using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ViewModels;
 using Elravo.UI.Wpf.Views;
 using MvvmCross.Platform;
-using Elravo.UI.Core.Helpers;
 
 namespace Elravo.UI.Wpf.Services
 {

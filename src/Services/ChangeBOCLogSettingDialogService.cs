@@ -3,7 +3,6 @@ using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ViewModels;
 using Elravo.UI.Wpf.Views;
 using System.Windows;
-using Elravo.UI.Core.Helpers;
 
 namespace Elravo.UI.Wpf.Services
 {
