@@ -1,0 +1,14 @@
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// デバイスとアカウントを結び付ける進み具合のダイアログ
+    /// </summary>
+    public interface IBocBolLinkProgressDialogService
+    {
+        void ShowDialog();
+        void Dismiss();
+        void OnNext();
+        void OnFailed();
+        void OnCompleted();
+    }
+}

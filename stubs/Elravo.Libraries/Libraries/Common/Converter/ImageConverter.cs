@@ -1,0 +1,51 @@
+// Stand-in for the maker's image conversion library (Elravo.Libraries.Common.Converter): the
+// conversions the program asks for, done with System.Drawing.
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace Elravo.Libraries.Common.Converter
+{
+    public interface IImageConverter
+    {
+        /// <summary>Inverts black and white in a TIFF file, in place; false when it cannot be read or written.</summary>
+        Task<bool> ConvertTiffToInvertBlackAndWhite(string filePath);
+    }
+
+    public class ImageConverter : IImageConverter
+    {
+        public Task<bool> ConvertTiffToInvertBlackAndWhite(string filePath)
+        {
+            return Task.Run(() =>
+            {
+                try
+                {
+                    Bitmap inverted;
+                    using (var source = new Bitmap(new MemoryStream(File.ReadAllBytes(filePath))))
+                    {
+                        inverted = new Bitmap(source.Width, source.Height, PixelFormat.Format32bppArgb);
+                        inverted.SetResolution(source.HorizontalResolution, source.VerticalResolution);
+                        for (var y = 0; y < source.Height; y++)
+                        {
+                            for (var x = 0; x < source.Width; x++)
+                            {
+                                var color = source.GetPixel(x, y);
+                                inverted.SetPixel(x, y, Color.FromArgb(color.A, 255 - color.R, 255 - color.G, 255 - color.B));
+                            }
+                        }
+                    }
+                    using (inverted)
+                    {
+                        inverted.Save(filePath, ImageFormat.Tiff);
+                    }
+                    return true;
+                }
+                catch (System.Exception)
+                {
+                    return false;
+                }
+            });
+        }
+    }
+}
