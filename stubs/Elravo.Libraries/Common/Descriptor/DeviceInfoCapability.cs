@@ -192,6 +192,8 @@ namespace Elravo.Common.Descriptor.Element
         public string IpAddress { get; private set; } = "";
         public string NodeName { get; private set; } = "";
         public string MacAddress { get; private set; } = "";
+        public int VendorId { get; private set; }
+        public int ProductId { get; private set; }
 
         public static Builder CreateBuilder() => new Builder();
 
@@ -208,6 +210,8 @@ namespace Elravo.Common.Descriptor.Element
                     case 2: builder.IpAddress = coded.ReadString(); break;
                     case 3: builder.NodeName = coded.ReadString(); break;
                     case 4: builder.MacAddress = coded.ReadString(); break;
+                    case 5: builder.VendorId = coded.ReadInt32(); break;
+                    case 6: builder.ProductId = coded.ReadInt32(); break;
                     default: coded.SkipLastField(); break;
                 }
             }
@@ -222,6 +226,8 @@ namespace Elravo.Common.Descriptor.Element
             Device.DeviceInfoCapability.WriteString(coded, 2, IpAddress);
             Device.DeviceInfoCapability.WriteString(coded, 3, NodeName);
             Device.DeviceInfoCapability.WriteString(coded, 4, MacAddress);
+            Device.DeviceInfoCapability.WriteEnum(coded, 5, VendorId);
+            Device.DeviceInfoCapability.WriteEnum(coded, 6, ProductId);
             coded.Flush();
             return stream.ToArray();
         }
@@ -234,6 +240,8 @@ namespace Elravo.Common.Descriptor.Element
             public string IpAddress { get => result.IpAddress; set => result.IpAddress = value ?? ""; }
             public string NodeName { get => result.NodeName; set => result.NodeName = value ?? ""; }
             public string MacAddress { get => result.MacAddress; set => result.MacAddress = value ?? ""; }
+            public int VendorId { get => result.VendorId; set => result.VendorId = value; }
+            public int ProductId { get => result.ProductId; set => result.ProductId = value; }
 
             public Builder SetInterface(ConnectionType value) { Interface = value; return this; }
             public Builder SetIpAddress(string value) { IpAddress = value; return this; }

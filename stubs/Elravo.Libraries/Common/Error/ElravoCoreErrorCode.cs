@@ -3,7 +3,7 @@ namespace Elravo.Common.Error
 {
     public enum ElravoCoreErrorCode
     {
-        ERROR_NONE = 0,
+        ERROR_NONE = 0x28FFFF,
         Success = ERROR_NONE,
         ACCEPT_JOB_CANCEL_BY_USER,
         AbandonChangesII,
