@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
-using Google.ProtocolBuffers.Collections;
 using MvvmCross.Platform;
 using Elravo.Common;
 using Elravo.Common.DI;
@@ -22,6 +21,8 @@ using Elravo.UI.Core.ViewModels;
 using static Elravo.Common.Descriptor.Element.ScanAdvancedOption.Types;
 using static Elravo.Common.Descriptor.Element.EdgeRectSize.Types;
 using static Elravo.Common.Descriptor.Element.FileSaveSplit.Types;
+using FileType = Elravo.Common.Descriptor.Element.FileType;
+using FileNameRule = Elravo.UI.Core.ViewModels.FileNameRule;
 
 namespace Elravo.UI.Wpf.Services
 {

@@ -3,6 +3,151 @@ using System.Collections.Generic;
 
 namespace Elravo.Common.Descriptor.Element
 {
+    public enum FileType
+    {
+        Unknown,
+        PNG,
+        Png = PNG,
+        JPEG,
+        Jpeg = JPEG,
+        TIFF,
+        Tiff = TIFF,
+        BMP,
+        Bmp = BMP,
+        PDF,
+        Pdf = PDF,
+        PDFA,
+        Pdfa = PDFA,
+        TXT,
+        Txt = TXT,
+        XPS,
+        EXCEL,
+        POWERPOINT,
+        OFFICEDOCUMENT,
+        ZIP,
+    }
+
+    public enum ScanColorType
+    {
+        BlackWhiteSettings,
+        GrayScaleSettings,
+        ColorSettings,
+        NatureColorSettings,
+        ColorAutoSettings,
+    }
+
+    public enum Duplex
+    {
+        SimplexTypeUnknown,
+        LongSide,
+        ShortSide,
+    }
+
+    public enum DocumentSize
+    {
+        A4,
+        A5,
+        A6,
+        B5,
+        Letter,
+        Legal,
+        Executive,
+        Photo4x6,
+        Photo101x152,
+        Photo5x7,
+        Photo8x10,
+        PhotoL,
+        User1,
+        User2,
+        User3,
+        User8,
+        User9,
+        User10,
+        User11,
+        User21,
+        User22,
+        User23,
+        User31,
+        UserInfo1,
+    }
+
+    public enum MediaSize
+    {
+        A4,
+        Letter,
+        Legal,
+        Executive,
+        Photo4x6,
+        Photo101x152,
+        PhotoL,
+        PhotoHagaki,
+        User1,
+        User2,
+        UserInfo1,
+    }
+
+    public enum PrintQualityType
+    {
+        Standard,
+        Draft,
+        Highest,
+        FastestDraft,
+        Auto,
+    }
+
+    public enum PrintColor
+    {
+        Color,
+        Monochrome,
+    }
+
+    public enum PrintMediaType
+    {
+        Unknown,
+        GlossyPhotoPaper,
+        FilmPhotoPaper,
+    }
+
+    public enum LayoutType
+    {
+        NoLayout,
+        SideLayout,
+        SideLayoutAlt,
+    }
+
+    public enum TiffCompressionType
+    {
+        TiffcompNone,
+        TiffcompCcitt4,
+        TiffcompCcitt3,
+        TiffcompLzw,
+    }
+
+    public sealed class Resolution : DescriptorMessage<Resolution, Resolution.Builder>
+    {
+        public int Xdpi => Get<int>();
+        public int Ydpi => Get<int>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public int Xdpi => Get<int>();
+            public Builder SetXdpi(int value) => Set(value);
+            public int Ydpi => Get<int>();
+            public Builder SetYdpi(int value) => Set(value);
+        }
+    }
+
+    public sealed class ScanDocument : DescriptorMessage<ScanDocument, ScanDocument.Builder>
+    {
+        public DocumentSize DocumentSize => Get<DocumentSize>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public DocumentSize DocumentSize => Get<DocumentSize>();
+            public Builder SetDocumentSize(DocumentSize value) => Set(value);
+        }
+    }
+
     public sealed class DropOutCustomColor : DescriptorMessage<DropOutCustomColor, DropOutCustomColor.Builder>
     {
         public int Red => Get<int>();
@@ -23,6 +168,265 @@ namespace Elravo.Common.Descriptor.Element
             public Builder SetLevel(int value) => Set(value);
             public bool KeepDarkColor => Get<bool>();
             public Builder SetKeepDarkColor(bool value) => Set(value);
+        }
+    }
+
+    public sealed class EdgeRectSize : DescriptorMessage<EdgeRectSize, EdgeRectSize.Builder>
+    {
+        public static class Types
+        {
+            public enum Unit
+            {
+                UnitTypeUnknown,
+                Mm,
+                Inch,
+            }
+        }
+
+        public float Left => Get<float>();
+        public float Top => Get<float>();
+        public float Right => Get<float>();
+        public float Bottom => Get<float>();
+        public Types.Unit Unit => Get<Types.Unit>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public float Left => Get<float>();
+            public Builder SetLeft(float value) => Set(value);
+            public float Top => Get<float>();
+            public Builder SetTop(float value) => Set(value);
+            public float Right => Get<float>();
+            public Builder SetRight(float value) => Set(value);
+            public float Bottom => Get<float>();
+            public Builder SetBottom(float value) => Set(value);
+            public Types.Unit Unit => Get<Types.Unit>();
+            public Builder SetUnit(Types.Unit value) => Set(value);
+        }
+    }
+
+    public sealed class ScanAdvancedOption : DescriptorMessage<ScanAdvancedOption, ScanAdvancedOption.Builder>
+    {
+        public static class Types
+        {
+            public enum SmoothingType
+            {
+                Blur,
+                Color,
+            }
+            public enum FillColor
+            {
+                White,
+                Black,
+            }
+            public enum DropColor
+            {
+                NoDropOut,
+                Red,
+                Green,
+                Blue,
+                White,
+                Custom,
+            }
+            public enum ScanDoubleFeedDetection
+            {
+                ScanDoubleFeedDetectionOff,
+                ScanDoubleFeedDetectionLow,
+                ScanDoubleFeedDetectionNormal,
+            }
+            public enum CharacterCorrectionTypeEnum
+            {
+                BlurredCharacterCorrection,
+                BoldfaceFormatting,
+            }
+        }
+
+        public bool AutoSizeDetection => Get<bool>();
+        public bool AutoDiscardBlank => Get<bool>();
+        public int AutoDiscardBlankLevel => Get<int>();
+        public bool AutoDeskew => Get<bool>();
+        public bool AutoRotate => Get<bool>();
+        public IList<string> AutoRotateLanguagesList => GetList<string>();
+        public bool DetectPageEnd => Get<bool>();
+        public bool SmoothingFlag => Get<bool>();
+        public Types.SmoothingType SmoothingType => Get<Types.SmoothingType>();
+        public int SmoothingLevel => Get<int>();
+        public bool EdgeFillFlag => Get<bool>();
+        public EdgeRectSize EdgeFillRect => Get<EdgeRectSize>();
+        public Types.FillColor EdgeFillColor => Get<Types.FillColor>();
+        public Types.DropColor ScanDropColor => Get<Types.DropColor>();
+        public DropOutCustomColor DropOutCustomColor => Get<DropOutCustomColor>();
+        public bool EdgeEnhanceFlag => Get<bool>();
+        public int EdgeEnhanceLevel => Get<int>();
+        public bool DotTextCombine => Get<bool>();
+        public bool ThickTextFlag => Get<bool>();
+        public int ThickTextLevel => Get<int>();
+        public Types.ScanDoubleFeedDetection ScanDoubleFeedDetection => Get<Types.ScanDoubleFeedDetection>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public bool AutoSizeDetection => Get<bool>();
+            public Builder SetAutoSizeDetection(bool value) => Set(value);
+            public bool AutoDiscardBlank => Get<bool>();
+            public Builder SetAutoDiscardBlank(bool value) => Set(value);
+            public int AutoDiscardBlankLevel => Get<int>();
+            public Builder SetAutoDiscardBlankLevel(int value) => Set(value);
+            public bool AutoDeskew => Get<bool>();
+            public Builder SetAutoDeskew(bool value) => Set(value);
+            public bool AutoRotate => Get<bool>();
+            public Builder SetAutoRotate(bool value) => Set(value);
+            public IList<string> AutoRotateLanguagesList => GetList<string>();
+            public Builder AddAutoRotateLanguages(string value) => Add(value);
+            public Builder AddRangeAutoRotateLanguages(IEnumerable<string> values) => AddRange(values);
+            public Builder SetAutoRotateLanguages(int index, string value) => SetAt(index, value);
+            public Builder ClearAutoRotateLanguages() => Clear();
+            public bool DetectPageEnd => Get<bool>();
+            public Builder SetDetectPageEnd(bool value) => Set(value);
+            public bool SmoothingFlag => Get<bool>();
+            public Builder SetSmoothingFlag(bool value) => Set(value);
+            public Types.SmoothingType SmoothingType => Get<Types.SmoothingType>();
+            public Builder SetSmoothingType(Types.SmoothingType value) => Set(value);
+            public int SmoothingLevel => Get<int>();
+            public Builder SetSmoothingLevel(int value) => Set(value);
+            public bool EdgeFillFlag => Get<bool>();
+            public Builder SetEdgeFillFlag(bool value) => Set(value);
+            public EdgeRectSize EdgeFillRect => Get<EdgeRectSize>();
+            public Builder SetEdgeFillRect(EdgeRectSize value) => Set(value);
+            public Types.FillColor EdgeFillColor => Get<Types.FillColor>();
+            public Builder SetEdgeFillColor(Types.FillColor value) => Set(value);
+            public Types.DropColor ScanDropColor => Get<Types.DropColor>();
+            public Builder SetScanDropColor(Types.DropColor value) => Set(value);
+            public DropOutCustomColor DropOutCustomColor => Get<DropOutCustomColor>();
+            public Builder SetDropOutCustomColor(DropOutCustomColor value) => Set(value);
+            public bool EdgeEnhanceFlag => Get<bool>();
+            public Builder SetEdgeEnhanceFlag(bool value) => Set(value);
+            public int EdgeEnhanceLevel => Get<int>();
+            public Builder SetEdgeEnhanceLevel(int value) => Set(value);
+            public bool DotTextCombine => Get<bool>();
+            public Builder SetDotTextCombine(bool value) => Set(value);
+            public bool ThickTextFlag => Get<bool>();
+            public Builder SetThickTextFlag(bool value) => Set(value);
+            public int ThickTextLevel => Get<int>();
+            public Builder SetThickTextLevel(int value) => Set(value);
+            public Types.ScanDoubleFeedDetection ScanDoubleFeedDetection => Get<Types.ScanDoubleFeedDetection>();
+            public Builder SetScanDoubleFeedDetection(Types.ScanDoubleFeedDetection value) => Set(value);
+        }
+    }
+
+    public sealed class ScanImageQualityOption : DescriptorMessage<ScanImageQualityOption, ScanImageQualityOption.Builder>
+    {
+        public bool AutoColorTone => Get<bool>();
+        public int Brightness => Get<int>();
+        public int Contrast => Get<int>();
+        public int Shadow => Get<int>();
+        public int Highlight => Get<int>();
+        public float Gamma => Get<float>();
+        public int ErrorDiffusionBrightness => Get<int>();
+        public int ErrorDiffusionContrast => Get<int>();
+        public uint BwThreshold => Get<uint>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public bool AutoColorTone => Get<bool>();
+            public Builder SetAutoColorTone(bool value) => Set(value);
+            public int Brightness => Get<int>();
+            public Builder SetBrightness(int value) => Set(value);
+            public int Contrast => Get<int>();
+            public Builder SetContrast(int value) => Set(value);
+            public int Shadow => Get<int>();
+            public Builder SetShadow(int value) => Set(value);
+            public int Highlight => Get<int>();
+            public Builder SetHighlight(int value) => Set(value);
+            public float Gamma => Get<float>();
+            public Builder SetGamma(float value) => Set(value);
+            public int ErrorDiffusionBrightness => Get<int>();
+            public Builder SetErrorDiffusionBrightness(int value) => Set(value);
+            public int ErrorDiffusionContrast => Get<int>();
+            public Builder SetErrorDiffusionContrast(int value) => Set(value);
+            public uint BwThreshold => Get<uint>();
+            public Builder SetBwThreshold(uint value) => Set(value);
+        }
+    }
+
+    public sealed class NameBlock : DescriptorMessage<NameBlock, NameBlock.Builder>
+    {
+        public string Body => Get<string>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public string Body => Get<string>();
+            public Builder SetBody(string value) => Set(value);
+        }
+    }
+
+    public sealed class FileNameRule : DescriptorMessage<FileNameRule, FileNameRule.Builder>
+    {
+        public IList<NameBlock> NameBlockList => GetList<NameBlock>();
+        public bool IncludesInvariantDateTime => Get<bool>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public IList<NameBlock> NameBlockList => GetList<NameBlock>();
+            public Builder AddNameBlock(NameBlock value) => Add(value);
+            public Builder AddRangeNameBlock(IEnumerable<NameBlock> values) => AddRange(values);
+            public Builder SetNameBlock(int index, NameBlock value) => SetAt(index, value);
+            public Builder ClearNameBlock() => Clear();
+            public bool IncludesInvariantDateTime => Get<bool>();
+            public Builder SetIncludesInvariantDateTime(bool value) => Set(value);
+        }
+    }
+
+    public sealed class FileSaveSplit : DescriptorMessage<FileSaveSplit, FileSaveSplit.Builder>
+    {
+        public static class Types
+        {
+            public enum SplitType
+            {
+                SplitByPageCount,
+                SplitByDocCount,
+            }
+        }
+
+        public bool Enabled => Get<bool>();
+        public Types.SplitType Type => Get<Types.SplitType>();
+        public int PagesCount => Get<int>();
+        public int DocumentsCount => Get<int>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public bool Enabled => Get<bool>();
+            public Builder SetEnabled(bool value) => Set(value);
+            public Types.SplitType Type => Get<Types.SplitType>();
+            public Builder SetType(Types.SplitType value) => Set(value);
+            public int PagesCount => Get<int>();
+            public Builder SetPagesCount(int value) => Set(value);
+            public int DocumentsCount => Get<int>();
+            public Builder SetDocumentsCount(int value) => Set(value);
+        }
+    }
+
+    public sealed class FileSaveSetting : DescriptorMessage<FileSaveSetting, FileSaveSetting.Builder>
+    {
+        public FileType FileTypeOption => Get<FileType>();
+        public int CompressionLevel => Get<int>();
+        public FileNameRule FileNameRule => Get<FileNameRule>();
+        public string OutputDirectory => Get<string>();
+        public TiffCompressionType TiffCompressionType => Get<TiffCompressionType>();
+        public FileSaveSplit SplitOption => Get<FileSaveSplit>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public FileType FileTypeOption => Get<FileType>();
+            public Builder SetFileTypeOption(FileType value) => Set(value);
+            public int CompressionLevel => Get<int>();
+            public Builder SetCompressionLevel(int value) => Set(value);
+            public FileNameRule FileNameRule => Get<FileNameRule>();
+            public Builder SetFileNameRule(FileNameRule value) => Set(value);
+            public string OutputDirectory => Get<string>();
+            public Builder SetOutputDirectory(string value) => Set(value);
+            public TiffCompressionType TiffCompressionType => Get<TiffCompressionType>();
+            public Builder SetTiffCompressionType(TiffCompressionType value) => Set(value);
+            public FileSaveSplit SplitOption => Get<FileSaveSplit>();
+            public Builder SetSplitOption(FileSaveSplit value) => Set(value);
         }
     }
 }

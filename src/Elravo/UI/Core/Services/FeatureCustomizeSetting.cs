@@ -19,6 +19,14 @@ namespace Elravo.UI.Core.Services
         /// <summary>Web ページダイアログの閉じるボタンを表示する</summary>
         [DataMember]
         public bool CanViewWebViewCloseButton { get; set; }
+
+        /// <summary>サービスの紹介を出さない</summary>
+        [DataMember]
+        public bool DisableServiceReferrals { get; set; }
+
+        /// <summary>B+ の紹介を出さない</summary>
+        [DataMember]
+        public bool DisableBplusReferrals { get; set; }
     }
 
     /// <summary>

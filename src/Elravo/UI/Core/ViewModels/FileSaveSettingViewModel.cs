@@ -7,6 +7,9 @@ namespace Elravo.UI.Core.ViewModels
     /// </summary>
     public class FileSaveSettingViewModel : MvxViewModel
     {
+        /// <summary> 基本モードのスキャンで使う既定のファイル名 </summary>
+        public static readonly string DefaultFileNameForBasicScanMode = "Scan";
+
         /// <summary> ファイル名のもとになる文字列 </summary>
         public string BaseFileName { get; set; }
 

@@ -1,0 +1,14 @@
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// ホーム画面の機能
+    /// </summary>
+    public enum Function
+    {
+        Print,
+        Scan,
+        Copy,
+        Service,
+        Bplus,
+    }
+}

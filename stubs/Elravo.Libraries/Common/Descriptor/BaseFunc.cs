@@ -1,0 +1,102 @@
+// Stand-in for the maker's base function parameter messages (Elravo.Common.Descriptor.BaseFunc): what a scan or a print job is run with.
+using System.Collections.Generic;
+
+namespace Elravo.Common.Descriptor.BaseFunc
+{
+    public sealed class ScanParam : DescriptorMessage<ScanParam, ScanParam.Builder>
+    {
+        public Element.ScanColorType ScanColorType => Get<Element.ScanColorType>();
+        public Element.Resolution Resolution => Get<Element.Resolution>();
+        public Element.ScanDocument ScanDocument => Get<Element.ScanDocument>();
+        public Element.ScanAdvancedOption ScanAdvancedSettings => Get<Element.ScanAdvancedOption>();
+        public Element.ScanImageQualityOption ScanImageQualityOption => Get<Element.ScanImageQualityOption>();
+        public Element.Duplex Duplex => Get<Element.Duplex>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public Element.ScanColorType ScanColorType => Get<Element.ScanColorType>();
+            public Builder SetScanColorType(Element.ScanColorType value) => Set(value);
+            public Element.Resolution Resolution => Get<Element.Resolution>();
+            public Builder SetResolution(Element.Resolution value) => Set(value);
+            public Element.ScanDocument ScanDocument => Get<Element.ScanDocument>();
+            public Builder SetScanDocument(Element.ScanDocument value) => Set(value);
+            public Element.ScanAdvancedOption ScanAdvancedSettings => Get<Element.ScanAdvancedOption>();
+            public Builder SetScanAdvancedSettings(Element.ScanAdvancedOption value) => Set(value);
+            public Element.ScanImageQualityOption ScanImageQualityOption => Get<Element.ScanImageQualityOption>();
+            public Builder SetScanImageQualityOption(Element.ScanImageQualityOption value) => Set(value);
+            public Element.Duplex Duplex => Get<Element.Duplex>();
+            public Builder SetDuplex(Element.Duplex value) => Set(value);
+        }
+    }
+
+    public sealed class PrintTicket : DescriptorMessage<PrintTicket, PrintTicket.Builder>
+    {
+        public Element.PrintQualityType Quality => Get<Element.PrintQualityType>();
+        public Element.PrintColor Color => Get<Element.PrintColor>();
+        public Element.MediaSize MediaSize => Get<Element.MediaSize>();
+        public Element.PrintMediaType MediaType => Get<Element.PrintMediaType>();
+        public bool BorderLess => Get<bool>();
+        public Element.LayoutType LayoutType => Get<Element.LayoutType>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public Element.PrintQualityType Quality => Get<Element.PrintQualityType>();
+            public Builder SetQuality(Element.PrintQualityType value) => Set(value);
+            public Element.PrintColor Color => Get<Element.PrintColor>();
+            public Builder SetColor(Element.PrintColor value) => Set(value);
+            public Element.MediaSize MediaSize => Get<Element.MediaSize>();
+            public Builder SetMediaSize(Element.MediaSize value) => Set(value);
+            public Element.PrintMediaType MediaType => Get<Element.PrintMediaType>();
+            public Builder SetMediaType(Element.PrintMediaType value) => Set(value);
+            public bool BorderLess => Get<bool>();
+            public Builder SetBorderLess(bool value) => Set(value);
+            public Element.LayoutType LayoutType => Get<Element.LayoutType>();
+            public Builder SetLayoutType(Element.LayoutType value) => Set(value);
+        }
+    }
+
+    public sealed class PrintParam : DescriptorMessage<PrintParam, PrintParam.Builder>
+    {
+        public PrintTicket DefaultTicket => Get<PrintTicket>();
+        public Element.Duplex Duplex => Get<Element.Duplex>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public PrintTicket DefaultTicket => Get<PrintTicket>();
+            public Builder SetDefaultTicket(PrintTicket value) => Set(value);
+            public Element.Duplex Duplex => Get<Element.Duplex>();
+            public Builder SetDuplex(Element.Duplex value) => Set(value);
+        }
+    }
+
+    public sealed class PrintProviderParam : DescriptorMessage<PrintProviderParam, PrintProviderParam.Builder>
+    {
+        public PrintParam PrintParam => Get<PrintParam>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public PrintParam PrintParam => Get<PrintParam>();
+            public Builder SetPrintParam(PrintParam value) => Set(value);
+        }
+    }
+
+    public enum ScanAdvancedFunction
+    {
+        WATERMARK_EMBED,
+        Ppt,
+    }
+
+    public sealed class ScanCapability : DescriptorMessage<ScanCapability, ScanCapability.Builder>
+    {
+        public IList<ScanAdvancedFunction> AdvancedFunctionsList => GetList<ScanAdvancedFunction>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public IList<ScanAdvancedFunction> AdvancedFunctionsList => GetList<ScanAdvancedFunction>();
+            public Builder AddAdvancedFunctions(ScanAdvancedFunction value) => Add(value);
+            public Builder AddRangeAdvancedFunctions(IEnumerable<ScanAdvancedFunction> values) => AddRange(values);
+            public Builder SetAdvancedFunctions(int index, ScanAdvancedFunction value) => SetAt(index, value);
+            public Builder ClearAdvancedFunctions() => Clear();
+        }
+    }
+}
