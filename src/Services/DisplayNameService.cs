@@ -1,16 +1,14 @@
 using Elravo.Common.Descriptor.Application;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.Element;
-using Elravo.Notifier.Entities;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
 using Elravo.UI.Core.ValueObjects.WorkflowHandling;
 using Elravo.UI.Core.ViewModels;
-using Elravo.UI.Wpf.Controls;
-using Elravo.UI.Wpf.Models;
 using Elravo.UI.Wpf.Properties;
 using System;
 using System.Collections.Generic;
+using FileType = Elravo.UI.Core.ValueObjects.FileType;
 
 
 namespace Elravo.UI.Wpf.Services

@@ -45,6 +45,7 @@ namespace Elravo.Common.Descriptor.Application
             {
                 SAVE,
                 SavePc = SAVE,
+                Local = SAVE,
                 REVIEW_IMAGE,
                 SaveToLocal = REVIEW_IMAGE,
                 LaunchApp = REVIEW_IMAGE,

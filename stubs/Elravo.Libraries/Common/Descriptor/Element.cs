@@ -30,17 +30,25 @@ namespace Elravo.Common.Descriptor.Element
     public enum ScanColorType
     {
         BlackWhiteSettings,
+        Mono = BlackWhiteSettings,
         GrayScaleSettings,
+        Gray = GrayScaleSettings,
         ColorSettings,
+        Color = ColorSettings,
         NatureColorSettings,
         ColorAutoSettings,
+        Auto = ColorAutoSettings,
+        TrueGray,
     }
 
     public enum Duplex
     {
         SimplexTypeUnknown,
+        OFF = SimplexTypeUnknown,
         LongSide,
+        LONG_EDGE = LongSide,
         ShortSide,
+        SHORT_EDGE = ShortSide,
     }
 
     public enum DocumentSize
@@ -49,14 +57,31 @@ namespace Elravo.Common.Descriptor.Element
         A5,
         A6,
         B5,
+        B4,
+        B6,
+        A3,
         Letter,
+        HalfLetter,
         Legal,
+        Ledger,
         Executive,
+        Folio,
+        MEXICO_LEGAL,
+        INDIA_LEGAL,
+        Postcard,
+        Postcard2Above_Sano,
+        Hagaki,
+        BusinessCard,
+        BusinessCard_90_60,
+        IndexCard_Inch,
+        LongPaper_narrowWidth,
+        LongPaper_normalWidth,
         Photo4x6,
         Photo101x152,
         Photo5x7,
         Photo8x10,
         PhotoL,
+        Photo2L,
         User1,
         User2,
         User3,
@@ -74,13 +99,25 @@ namespace Elravo.Common.Descriptor.Element
     public enum MediaSize
     {
         A4,
+        A3,
+        A5,
+        B4,
+        B5,
         Letter,
+        HalfLetter,
         Legal,
+        Ledger,
         Executive,
+        MEXICO_LEGAL,
+        INDIA_LEGAL,
         Photo4x6,
+        _4x6 = Photo4x6,
         Photo101x152,
         PhotoL,
+        PHOTOL = PhotoL,
+        PHOTO2L,
         PhotoHagaki,
+        HAGAKI = PhotoHagaki,
         User1,
         User2,
         UserInfo1,
@@ -92,35 +129,202 @@ namespace Elravo.Common.Descriptor.Element
         Draft,
         Highest,
         FastestDraft,
+        Fastest,
         Auto,
+        Photo,
+        HqPhoto,
+        Eco,
     }
 
     public enum PrintColor
     {
         Color,
         Monochrome,
+        Mono = Monochrome,
+        Auto,
     }
 
     public enum PrintMediaType
     {
         Unknown,
+        NORMAL,
+        INKJET,
         GlossyPhotoPaper,
+        GLOSSY = GlossyPhotoPaper,
         FilmPhotoPaper,
     }
 
     public enum LayoutType
     {
         NoLayout,
+        Off = NoLayout,
         SideLayout,
         SideLayoutAlt,
+        ID1,
+        Poster3,
     }
 
     public enum TiffCompressionType
     {
         TiffcompNone,
         TiffcompCcitt4,
+        G4 = TiffcompCcitt4,
         TiffcompCcitt3,
+        G3 = TiffcompCcitt3,
         TiffcompLzw,
+        Lzw = TiffcompLzw,
+    }
+
+    public enum PDFCompatibility
+    {
+        Pdf_1a,
+        Pdf_1b,
+        Pdf_3a,
+    }
+
+    public enum CloudServiceType
+    {
+        OneDrive,
+        Dropbox,
+        GoogleDrive,
+        OutlookCom,
+        SharePointOnline,
+    }
+
+    public enum SeparationType
+    {
+        BlankPage,
+        PageNumber,
+        Barcode,
+        ZonalOcr,
+    }
+
+    public enum CopyColorMode
+    {
+        COLOR,
+        MONOCHROME,
+    }
+
+    public enum CopyLayoutOrientation
+    {
+        PORTRAIT,
+        LANDSCAPE,
+    }
+
+    public enum CopyLayout
+    {
+        OFF,
+        TWO_IN_ONE_PORTRAIT,
+        TWO_IN_ONE_ID_PORTRAIT,
+        TWO_IN_ONE_ID_LANDSCAPE,
+        FOUR_IN_ONE_PORTRAIT,
+        POSTER_3X3_PORTRAIT,
+    }
+
+    public enum CopyEnlargeReduceType
+    {
+        CUSTOM_MAGNIFICATION,
+        FIT_TO_PAGE,
+    }
+
+    public enum CopyRemoveBackgroundMono
+    {
+        OFF,
+        AUTO,
+        LOW,
+        MEDIUM,
+        HIGH,
+    }
+
+    public enum CopyRemoveBackgroundColor
+    {
+        OFF,
+        LOW,
+        MEDIUM,
+        HIGH,
+    }
+
+    public enum CopyPaperSizeScale
+    {
+        AB200,
+        LETTER200,
+        A141,
+        A97,
+        A93,
+        A69,
+        A47,
+        A46,
+        L_A4,
+        HAGAKI_A4,
+        A4_A3,
+        LETTER_LEDGER,
+        A4_B4,
+        A5_B5,
+        B4_A3,
+        B5_A4,
+        EXECUTIVE_LETTER,
+        A3_B4,
+        A4_B5,
+        LETTER_EXECUTIVE,
+        LEGAL_A4,
+        B4_A4,
+        B5_A5,
+        LEGAL_LETTER,
+        A4_NARROW,
+        A3_A4,
+        B4_B5,
+        LEDGER_LETTER,
+        A4_HAGAKI,
+        HAGAKI_L,
+        L_HAGAKI,
+        A93_IN,
+    }
+
+    public enum CopySelection5
+    {
+        DEFAULT,
+        PLUS_2,
+        PLUS_1,
+        MINUS_1,
+        MINUS_2,
+    }
+
+    public enum CopyQuality
+    {
+        QUALITY_NORMAL,
+        QUALITY_BEST,
+    }
+
+    public enum CopyPaperType
+    {
+        PLAIN,
+        INKJET_BEST,
+        BP71,
+        OTHER_GLOSSY,
+    }
+
+    public enum CopyPaperSize
+    {
+        A4,
+        A5,
+        _4x6_INCH,
+        LETTER,
+        A3,
+        A5_LONG_EDGE,
+        A6,
+        B4,
+        B5,
+        B6,
+        LEGAL,
+        EXECUTIVE,
+        NARROW_4x6,
+        _5x7_INCH,
+        _5x8_INCH,
+        HAGAKI,
+        LEDGER,
+        FOLIO,
+        MEXICO_LEGAL,
+        INDIA_LEGAL,
     }
 
     public sealed class Resolution : DescriptorMessage<Resolution, Resolution.Builder>
@@ -237,6 +441,13 @@ namespace Elravo.Common.Descriptor.Element
             {
                 BlurredCharacterCorrection,
                 BoldfaceFormatting,
+            }
+            public enum RotateDegree
+            {
+                RotateOff,
+                RotateClockwise90,
+                RotateClockwise180,
+                RotateClockwise270,
             }
         }
 
@@ -382,7 +593,9 @@ namespace Elravo.Common.Descriptor.Element
             public enum SplitType
             {
                 SplitByPageCount,
+                Page = SplitByPageCount,
                 SplitByDocCount,
+                Document = SplitByDocCount,
             }
         }
 

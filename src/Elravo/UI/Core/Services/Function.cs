@@ -10,5 +10,7 @@ namespace Elravo.UI.Core.Services
         Copy,
         Service,
         Bplus,
+        Photo,
+        PrintPreview,
     }
 }

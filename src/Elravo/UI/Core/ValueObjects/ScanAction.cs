@@ -1,7 +1,7 @@
 namespace Elravo.UI.Core.ValueObjects
 {
     /// <summary>
-    /// スキャン後のアクション
+    /// スキャン後のアクション。同じアクションの別の書き方は同じ値にする
     /// </summary>
     public enum ScanAction
     {
@@ -13,5 +13,17 @@ namespace Elravo.UI.Core.ValueObjects
         SharePoint,
         FTP,
         None,
+        ShowSaveToPC,
+        LocalSave = ShowSaveToPC,
+        SaveToApplication,
+        ScanToApp = SaveToApplication,
+        AttachToEmail,
+        SaveToCloud,
+        SaveToSharePoint,
+        SaveToShareSite = SaveToSharePoint,
+        SendEmail,
+        SendToEmail = SendEmail,
+        SaveToFTP,
+        SaveToSharePointOnline,
     }
 }

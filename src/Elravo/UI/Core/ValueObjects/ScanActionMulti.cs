@@ -1,0 +1,11 @@
+namespace Elravo.UI.Core.ValueObjects
+{
+    /// <summary>
+    /// 複数の宛先に送るスキャン後のアクション
+    /// </summary>
+    public enum ScanActionMulti
+    {
+        SendEmailMulti,
+        SaveToSharePointMulti,
+    }
+}
