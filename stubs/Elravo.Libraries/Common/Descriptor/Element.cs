@@ -617,6 +617,30 @@ namespace Elravo.Common.Descriptor.Element
         }
     }
 
+    public sealed class IndexFileSetting : DescriptorMessage<IndexFileSetting, IndexFileSetting.Builder>
+    {
+
+        public sealed class Builder : BuilderBase
+        {
+        }
+    }
+
+    public sealed class MetadataSetting : DescriptorMessage<MetadataSetting, MetadataSetting.Builder>
+    {
+
+        public sealed class Builder : BuilderBase
+        {
+        }
+    }
+
+    public sealed class SeparationSetting : DescriptorMessage<SeparationSetting, SeparationSetting.Builder>
+    {
+
+        public sealed class Builder : BuilderBase
+        {
+        }
+    }
+
     public sealed class FileSaveSetting : DescriptorMessage<FileSaveSetting, FileSaveSetting.Builder>
     {
         public FileType FileTypeOption => Get<FileType>();

@@ -1,3 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
+using Elravo.Common.Descriptor.BaseFunc;
+using Elravo.Common.Descriptor.Device;
+using Elravo.Common.Descriptor.Element;
+using Elravo.UI.Core.Services;
+
 namespace Elravo.UI.Core.ValueObjects
 {
     /// <summary>
@@ -5,6 +12,15 @@ namespace Elravo.UI.Core.ValueObjects
     /// </summary>
     public class UIScanDisplayCapability
     {
+        /// <summary> 原稿サイズ(自動検知ができれば先頭に自動検知) </summary>
+        public IList<UIDocumentSize> UIDocumentSizeList { get; set; } = new List<UIDocumentSize>();
+
+        public IList<ScanColorType> ScanColorTypeList { get; set; } = new List<ScanColorType>();
+
+        public IList<Resolution> ResolutionList { get; set; } = new List<Resolution>();
+
+        public IList<Duplex> DuplexList { get; set; } = new List<Duplex>();
+
         /// <summary> 重送検知ができる </summary>
         public bool CanMultiFeedDetection { get; set; }
 
@@ -34,5 +50,29 @@ namespace Elravo.UI.Core.ValueObjects
 
         /// <summary> 罫線除去ができる </summary>
         public bool CanRuledLineRemoval { get; set; }
+    
+
+        /// <summary>
+        /// デバイスのスキャン能力から作る。キャリアシートと連続スキャンは、機種表で止められている機種では選ばせない。
+        /// プッシュスキャン(デバイスのボタンから始めるスキャン)では、連続スキャンを選ばせない
+        /// </summary>
+        public static UIScanDisplayCapability CreateUIScanDisplayCapability(ScanCapability capability, DeviceInfoCapability deviceInfo, bool isPushScan)
+        {
+            var deviceTable = new DeviceTableService();
+            var documentSizes = capability.DocumentSizesList.Select(UIDocumentSize.CreateStandardSize);
+            if (capability.CanAutoSizeDetection)
+            {
+                documentSizes = new[] { UIDocumentSize.CreateAutoDetectionSize() }.Concat(documentSizes);
+            }
+            return new UIScanDisplayCapability
+            {
+                UIDocumentSizeList = documentSizes.ToList(),
+                ScanColorTypeList = capability.ScanColorTypesList.ToList(),
+                ResolutionList = capability.ResolutionsList.ToList(),
+                DuplexList = capability.DuplexesList.ToList(),
+                CanCarrieSheet = !deviceTable.ShouldDisableCarrieSheetMode(deviceInfo?.ModelName),
+                CanContinuousScan = !isPushScan && !deviceTable.ShouldDisableContinuousScan(deviceInfo?.ModelName),
+            };
+        }
     }
 }
