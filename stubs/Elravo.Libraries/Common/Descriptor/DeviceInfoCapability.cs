@@ -35,6 +35,12 @@ namespace Elravo.Common.Descriptor.Device
                 PagePrinterColor,
                 PagePrinterCopyColor,
                 PagePrinterCopyColorScanner,
+                SingleMainUnit,
+                MultipleLumpController,
+                MultipleCashCounter,
+                MultipleCashRegister,
+                MultipleCheckout,
+                MultiplePosClerk,
             }
 
             /// <summary>A function the device offers.</summary>

@@ -31,24 +31,31 @@ namespace Elravo.Common.Descriptor.Element
     {
         BlackWhiteSettings,
         Mono = BlackWhiteSettings,
+        Binary = BlackWhiteSettings,
         GrayScaleSettings,
         Gray = GrayScaleSettings,
+        PseudoGrayScale = GrayScaleSettings,
         ColorSettings,
         Color = ColorSettings,
+        FullColor = ColorSettings,
         NatureColorSettings,
         ColorAutoSettings,
         Auto = ColorAutoSettings,
         TrueGray,
+        Grayscale = TrueGray,
     }
 
     public enum Duplex
     {
         SimplexTypeUnknown,
         OFF = SimplexTypeUnknown,
+        Off = SimplexTypeUnknown,
         LongSide,
         LONG_EDGE = LongSide,
+        LongEdge = LongSide,
         ShortSide,
         SHORT_EDGE = ShortSide,
+        ShortEdge = ShortSide,
     }
 
     public enum DocumentSize
@@ -126,6 +133,7 @@ namespace Elravo.Common.Descriptor.Element
     public enum PrintQualityType
     {
         Standard,
+        Normal = Standard,
         Draft,
         Highest,
         FastestDraft,
@@ -134,6 +142,7 @@ namespace Elravo.Common.Descriptor.Element
         Photo,
         HqPhoto,
         Eco,
+        Fine,
     }
 
     public enum PrintColor
@@ -141,16 +150,41 @@ namespace Elravo.Common.Descriptor.Element
         Color,
         Monochrome,
         Mono = Monochrome,
+        MonoChrome = Monochrome,
         Auto,
+        AutoChrome = Auto,
+    }
+
+    public enum PrintInputTray
+    {
+        Auto,
+        Tray1,
+        Tray2,
+        Tray3,
+        Tray4,
+        ManualFeed,
+    }
+
+    public enum PrintOutputBin
+    {
+        CenterTray,
+        RightTray,
+        E,
+        MFinisher,
+        Cover,
+        Offset,
     }
 
     public enum PrintMediaType
     {
         Unknown,
         NORMAL,
+        Plain = NORMAL,
         INKJET,
+        InkJet = INKJET,
         GlossyPhotoPaper,
         GLOSSY = GlossyPhotoPaper,
+        Glossy = GlossyPhotoPaper,
         FilmPhotoPaper,
     }
 
@@ -158,10 +192,13 @@ namespace Elravo.Common.Descriptor.Element
     {
         NoLayout,
         Off = NoLayout,
+        Layout1In1 = NoLayout,
         SideLayout,
         SideLayoutAlt,
         ID1,
         Poster3,
+        Layout2In1,
+        Layout4In1,
     }
 
     public enum TiffCompressionType
@@ -188,6 +225,7 @@ namespace Elravo.Common.Descriptor.Element
         Dropbox,
         GoogleDrive,
         OutlookCom,
+        Outlook = OutlookCom,
         SharePointOnline,
     }
 
@@ -208,17 +246,25 @@ namespace Elravo.Common.Descriptor.Element
     public enum CopyLayoutOrientation
     {
         PORTRAIT,
+        Portrait = PORTRAIT,
         LANDSCAPE,
+        Landscape = LANDSCAPE,
     }
 
     public enum CopyLayout
     {
         OFF,
+        Layout1In1 = OFF,
         TWO_IN_ONE_PORTRAIT,
+        Layout2In1 = TWO_IN_ONE_PORTRAIT,
         TWO_IN_ONE_ID_PORTRAIT,
+        Layout2In1ID = TWO_IN_ONE_ID_PORTRAIT,
         TWO_IN_ONE_ID_LANDSCAPE,
+        Layout2In1ID4Pages,
         FOUR_IN_ONE_PORTRAIT,
+        Layout4In1 = FOUR_IN_ONE_PORTRAIT,
         POSTER_3X3_PORTRAIT,
+        Poster3x3 = POSTER_3X3_PORTRAIT,
     }
 
     public enum CopyEnlargeReduceType
@@ -230,18 +276,27 @@ namespace Elravo.Common.Descriptor.Element
     public enum CopyRemoveBackgroundMono
     {
         OFF,
+        Off = OFF,
         AUTO,
+        Auto = AUTO,
         LOW,
+        Low = LOW,
         MEDIUM,
+        Medium = MEDIUM,
         HIGH,
+        High = HIGH,
     }
 
     public enum CopyRemoveBackgroundColor
     {
         OFF,
+        Off = OFF,
         LOW,
+        Low = LOW,
         MEDIUM,
+        Medium = MEDIUM,
         HIGH,
+        High = HIGH,
     }
 
     public enum CopyPaperSizeScale
@@ -283,24 +338,35 @@ namespace Elravo.Common.Descriptor.Element
     public enum CopySelection5
     {
         DEFAULT,
+        Standard = DEFAULT,
         PLUS_2,
+        Plus2 = PLUS_2,
         PLUS_1,
+        Plus1 = PLUS_1,
         MINUS_1,
+        Minus1 = MINUS_1,
         MINUS_2,
+        Minus2 = MINUS_2,
     }
 
     public enum CopyQuality
     {
         QUALITY_NORMAL,
+        Normal = QUALITY_NORMAL,
         QUALITY_BEST,
+        Best = QUALITY_BEST,
     }
 
     public enum CopyPaperType
     {
         PLAIN,
+        Plain = PLAIN,
         INKJET_BEST,
+        InkJet = INKJET_BEST,
         BP71,
+        BF71 = BP71,
         OTHER_GLOSSY,
+        Photo = OTHER_GLOSSY,
     }
 
     public enum CopyPaperSize

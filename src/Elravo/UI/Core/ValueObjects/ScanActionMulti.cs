@@ -6,6 +6,8 @@ namespace Elravo.UI.Core.ValueObjects
     public enum ScanActionMulti
     {
         SendEmailMulti,
+        Mail = SendEmailMulti,
         SaveToSharePointMulti,
+        SharePoint = SaveToSharePointMulti,
     }
 }

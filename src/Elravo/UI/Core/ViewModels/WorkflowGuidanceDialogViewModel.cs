@@ -14,6 +14,10 @@ namespace Elravo.UI.Core.ViewModels
             GettingInformation,
             LaunchNotifier,
             KeyCreation,
+            Custom,
+            InputKey,
+            Worflow,
+            RefectWorkflowStart,
         }
 
         /// <summary> 案内する内容の種類 </summary>
@@ -23,6 +27,9 @@ namespace Elravo.UI.Core.ViewModels
             HasSeparator,
             Advanced,
             MetadataExtraction,
+            HighModel,
+            MonochromeHighModel,
+            MonochromeStandard,
         }
     }
 }
