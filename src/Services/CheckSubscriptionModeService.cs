@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Threading.Tasks;
 using Elravo.Functions.Device;
 using Elravo.Functions.Device.DeviceStatus;
-using Elravo.Libraries.WinDesktop.Settings;
 using Elravo.UI.Core.Services;
 using MvvmCross.Platform;
 

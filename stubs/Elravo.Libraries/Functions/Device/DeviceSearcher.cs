@@ -73,6 +73,16 @@ namespace Elravo.Functions.Device
             Stop();
         }
 
+        /// <summary>The stand-in device's model: ELRAVO_STANDIN_DEVICE, or "Stand-in Scanner" when unset.</summary>
+        internal static string StandInModelName
+        {
+            get
+            {
+                var model = Environment.GetEnvironmentVariable("ELRAVO_STANDIN_DEVICE");
+                return string.IsNullOrEmpty(model) ? "Stand-in Scanner" : model;
+            }
+        }
+
         /// <summary>
         /// The stand-in device over one connection. Over the network it answers at the configured
         /// host, and only if that address is among the search addresses when any are given.
@@ -100,10 +110,9 @@ namespace Elravo.Functions.Device
                 connectionInfo.IpAddress = address.ToString();
                 connectionInfo.NodeName = host;
             }
-            var model = Environment.GetEnvironmentVariable("ELRAVO_STANDIN_DEVICE");
             return new DeviceInfoCapability.Builder
             {
-                ModelName = string.IsNullOrEmpty(model) ? "Stand-in Scanner" : model,
+                ModelName = StandInModelName,
                 ConnectionInfo = connectionInfo.Build(),
             }.Build();
         }

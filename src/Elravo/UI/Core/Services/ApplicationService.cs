@@ -29,6 +29,9 @@ namespace Elravo.UI.Core.Services
         /// <summary>選択中のデバイス</summary>
         public DeviceInfoCapability CurrentDevice { get; set; }
 
+        /// <summary>選択中のデバイスの状態 (受け取るまでは null)</summary>
+        public DeviceStatusService DeviceStatusService { get; set; }
+
         /// <summary>表示中の画面</summary>
         public Pages CurrentPage { get; set; } = Pages.NONE;
 
