@@ -17,13 +17,13 @@ namespace Elravo.UI.Wpf.Services
         {
             if (string.IsNullOrEmpty(name) || name.Length == 0)
             {
-                return FileNameError.Empty;
+                return FileNameError.EmptyFileName;
             }
 
             // The limit is 100 characters, including any extension.
             if (name.Length > 100)
             {
-                return FileNameError.TooLong;
+                return FileNameError.FileNameTooLong;
             }
 
             var invalidChars = new List<char>();
@@ -38,7 +38,7 @@ namespace Elravo.UI.Wpf.Services
 
             if (name.IndexOfAny(invalidChars.Distinct().ToArray()) >= 0)
             {
-                return FileNameError.InvalidCharacter;
+                return FileNameError.UnusableCharacter;
             }
 
             return FileNameError.None;

@@ -43,6 +43,18 @@ namespace Elravo.Common.Descriptor.Device
                 MultiplePosClerk,
             }
 
+            /// <summary>The kind of panel the device shows sign-in guidance on.</summary>
+            public enum BolAuthPanelType
+            {
+                DefaultPannel,
+                Lcd,
+                Lcd2,
+                Line,
+                Led,
+                Led2,
+                Led3,
+            }
+
             /// <summary>A function the device offers.</summary>
             public enum SupportFunction
             {
