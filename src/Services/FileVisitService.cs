@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using Elravo.UI.Core.Common;
 using Elravo.UI.Core.Services;
 
 
