@@ -32,6 +32,24 @@ namespace Elravo.UI.Core.Services
         /// <summary>選択中のデバイスの状態 (受け取るまでは null)</summary>
         public DeviceStatusService DeviceStatusService { get; set; }
 
+        /// <summary>ホーム画面に消耗品を買うボタンを出すか</summary>
+        public bool IsShowBuySuppliesButton { get; set; }
+
+        /// <summary>
+        /// デバイスの状態を問い合わせるか: USB では USB で状態を返す機種、ネットワークでは状態の監視に対応する機種
+        /// </summary>
+        public bool ShouldGetDeviceStatus(DeviceInfoCapability deviceInfo)
+        {
+            if (deviceInfo == null)
+            {
+                return false;
+            }
+            var deviceTable = new DeviceTableService();
+            return deviceInfo.ConnectionInfo.Interface == Common.Descriptor.Element.ConnectionType.Usb
+                ? deviceTable.SupportsGetUSBStatus(deviceInfo.ModelName)
+                : deviceTable.SupportsMonitoring(deviceInfo.ModelName);
+        }
+
         /// <summary>表示中の画面</summary>
         public Pages CurrentPage { get; set; } = Pages.NONE;
 

@@ -12,5 +12,12 @@ namespace Elravo.UI.Core.Services
         Bplus,
         Photo,
         PrintPreview,
+        Fax,
+        InkStatus,
+        EWS,
+        BasketIn,
+        SubscriptionService,
+        SubscriptionService_USStore,
+        Unknown,
     }
 }

@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 
 namespace Elravo.UI.Core.Services
 {
@@ -12,6 +13,11 @@ namespace Elravo.UI.Core.Services
             return RegionInfo.CurrentRegion.TwoLetterISORegionName;
         }
 
+        public string GetCurrentLanguage()
+        {
+            return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+        }
+
         /// <summary>
         /// 米国とカナダはインチ表記
         /// </summary>
@@ -19,6 +25,15 @@ namespace Elravo.UI.Core.Services
         {
             var region = GetCurrentRegion();
             return region == Region.US || region == Region.Canada;
+        }
+    
+
+        /// <summary>
+        /// ヨーロッパ経済領域の国、英国とスイス
+        /// </summary>
+        public bool IsEuropeanArea()
+        {
+            return Region.Europe.Contains(GetCurrentRegion());
         }
     }
 }

@@ -1,0 +1,14 @@
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// クラウドのサービスを見せるかの判断
+    /// </summary>
+    public interface IServiceVisibilityChecker
+    {
+        /// <summary> 画面に Web ページを出す部品(WebView2)が入っているか </summary>
+        bool IsWebView2RutimeInstalled();
+
+        /// <summary> B+ のサービスがある国か </summary>
+        bool CheckBPlusCountry(bool isUpdateNeeded = false);
+    }
+}
