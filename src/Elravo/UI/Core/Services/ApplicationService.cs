@@ -13,6 +13,12 @@ namespace Elravo.UI.Core.Services
     {
         public static ApplicationService Instance { get; } = new ApplicationService();
 
+        /// <summary>会社名</summary>
+        public static readonly string CompanyName = "Rendatix";
+
+        /// <summary>アプリケーション名</summary>
+        public static readonly string ApplicationName = "Elravo";
+
         /// <summary>終了を拒否できる関数 (false を返すと終了しない)</summary>
         private readonly List<Func<bool>> canCloseFunctionList = new List<Func<bool>>();
 

@@ -11,6 +11,9 @@ namespace Elravo.UI.Core.Services
         /// <summary>現在の言語 (二文字の言語コード: "en", "ja", ...)</summary>
         string GetCurrentLanguage();
 
+        /// <summary>画面の言語 (言語と地域: "en-US", "ja-JP", ...)</summary>
+        string GetCurrentUILanguage();
+
         /// <summary>長さをインチで表示する地域か</summary>
         bool IsInchNotationArea();
 

@@ -7,5 +7,7 @@ namespace Elravo.UI.Core.Services
     {
         Version,
         License,
+        PrivacyPolicy,
+        OfferingPermissionDescription,
     }
 }

@@ -18,6 +18,11 @@ namespace Elravo.UI.Core.Services
             return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
         }
 
+        public string GetCurrentUILanguage()
+        {
+            return CultureInfo.CurrentUICulture.Name;
+        }
+
         /// <summary>
         /// 米国とカナダはインチ表記
         /// </summary>

@@ -49,3 +49,15 @@ namespace Elravo.Libraries.Common.Converter
         }
     }
 }
+
+namespace Elravo.Libraries.Common.Converter
+{
+    /// <summary>What the OCR engine's licence is checked with: the licensee, the product, the key and the licence file.</summary>
+    public interface ICSDKLicenseHandler
+    {
+        string GetCompanyNameString();
+        string GetProductNameString();
+        string GetKey();
+        string GetLicenseFilePath();
+    }
+}
