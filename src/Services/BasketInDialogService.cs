@@ -8,7 +8,6 @@ using System.Windows;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.Element;
 using Elravo.Functions.Device;
-using Elravo.Functions.Device.DeviceStatus;
 using Elravo.UI.Core.DisplayObjects;
 using Elravo.UI.Core.Log;
 using Elravo.UI.Core.Services;

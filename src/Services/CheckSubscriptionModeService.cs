@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Threading.Tasks;
 using Elravo.Functions.Device;
-using Elravo.Functions.Device.DeviceStatus;
 using Elravo.UI.Core.Services;
 using MvvmCross.Platform;
 

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Xml;
 using System.Xml.Serialization;
 using Elravo.Common.Log;
-using Elravo.Functions.Device.DeviceStatus;
+using static Elravo.Functions.Device.DeviceStatus;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
 

@@ -1,5 +1,5 @@
 using Elravo.Common.Descriptor.Device;
-using Elravo.Functions.Device.DeviceStatus;
+using Elravo.Functions.Device;
 
 namespace Elravo.UI.Core.Services
 {

@@ -1,4 +1,4 @@
-// Stand-in for the maker's device status library (Elravo.Functions.Device.DeviceStatus). Only the
+// Stand-in for the maker's device status library (Elravo.Functions.Device). Only the
 // stand-in device answers: it is ready (status code "0") and reports no subscription; any other
 // device cannot be reached.
 using System;
@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Error;
 
-namespace Elravo.Functions.Device.DeviceStatus
+namespace Elravo.Functions.Device
 {
     /// <summary>The status a device reports.</summary>
     public class DeviceStatus
@@ -17,6 +17,11 @@ namespace Elravo.Functions.Device.DeviceStatus
         {
             /// <summary>"On" while the device runs in subscription mode.</summary>
             public string InSubscriptionMode { get; set; }
+        }
+
+        /// <summary>The state of one supply (ink, toner, drum...).</summary>
+        public class SupplyStatus
+        {
         }
 
         /// <summary>"0" when the device is ready; other codes name its error.</summary>

@@ -1,0 +1,46 @@
+namespace Elravo.UI.Core.ValueObjects
+{
+    /// <summary>
+    /// アプリケーションの設定(XML で保存する)
+    /// </summary>
+    public class ApplicationSetting
+    {
+        /// <summary> 管理者の設定 </summary>
+        public AdministratorSetting AdministratorSetting { get; set; } = new AdministratorSetting();
+
+        /// <summary> お知らせの設定 </summary>
+        public NotificationSetting NotificationSetting { get; set; } = new NotificationSetting();
+    }
+
+    /// <summary>
+    /// 管理者の設定: 制限を解くパスワード(暗号化したもの)と、制限する操作
+    /// </summary>
+    public class AdministratorSetting
+    {
+        public byte[] EncryptedPassword { get; set; }
+
+        /// <summary> ワークフローを変えられなくする </summary>
+        public bool IsRestrictWorkflowModify { get; set; }
+
+        /// <summary> メール送信の設定を変えられなくする </summary>
+        public bool IsRestrictMailSendSettingsModify { get; set; }
+    }
+
+    /// <summary>
+    /// お知らせの設定
+    /// </summary>
+    public class NotificationSetting
+    {
+        /// <summary> キャンペーンなどのお知らせを受け取る </summary>
+        public bool IsAgreeReceiveOfferings { get; set; }
+
+        /// <summary> 常駐している </summary>
+        public bool IsStationed { get; set; }
+
+        /// <summary> 消耗品の情報を受け取る </summary>
+        public bool IsReceiveSupplyInformation { get; set; }
+
+        /// <summary> サービスの情報を受け取る </summary>
+        public bool IsReceiveServiceInformation { get; set; }
+    }
+}
