@@ -1,5 +1,4 @@
 using Elravo.Common.Descriptor.Element;
-using Elravo.UI.Core.DisplayObjects.Options;
 using Elravo.UI.Core.Services;
 
 namespace Elravo.UI.Wpf.Services

@@ -17,4 +17,9 @@ namespace Elravo.UI.Core.Services
     public interface IDocumentFileFilterService : IFileFilterService
     {
     }
+
+    /// <summary> 写真ファイルの選び方 </summary>
+    public interface IPhotoFileFilterService : IFileFilterService
+    {
+    }
 }
