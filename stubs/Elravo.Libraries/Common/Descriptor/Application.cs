@@ -113,6 +113,7 @@ namespace Elravo.Common.Descriptor.Application
             {
                 ScanKeyFile,
                 File = ScanKeyFile,
+                Scan = ScanKeyFile,
                 ScanKeyImage,
                 Image = ScanKeyImage,
                 ScanKeyOcr,
@@ -120,6 +121,8 @@ namespace Elravo.Common.Descriptor.Application
                 OCR = ScanKeyOcr,
                 ScanKeyMail,
                 Email = ScanKeyMail,
+                Protocol,
+                Pdf,
             }
         }
 
