@@ -2,7 +2,6 @@ namespace Elravo.UI.Wpf.Services
 {
     using Elravo.UI.Core.Services;
     using Elravo.UI.Core.ValueObjects;
-    using Elravo.UI.Wpf.Resources;
     using System.Collections.Generic;
 
     /// <summary>SettingTypeFilteringService class.</summary>

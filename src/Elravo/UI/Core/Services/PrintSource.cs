@@ -7,5 +7,6 @@ namespace Elravo.UI.Core.Services
     {
         PrintPhoto, PHOTO = PrintPhoto,
         PrintDocument, DOCUMENT = PrintDocument,
+        WIFI_DOC,
     }
 }

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Elravo.Common.Descriptor.Element;
+
+namespace Elravo.UI.Core.ValueObjects
+{
+    /// <summary>
+    /// デバイスが選ばせるコピー設定の値
+    /// </summary>
+    public class UICopyCapability
+    {
+        public IList<CopyColorMode> ColorModeList { get; set; } = new List<CopyColorMode>();
+
+        public IList<CopyPaperSizeScale> PaperSizeScaleList { get; set; } = new List<CopyPaperSizeScale>();
+
+        public IList<CopySelection5> DensityList { get; set; } = new List<CopySelection5>();
+
+        public IList<CopyPaperSize> PaperSizeList { get; set; } = new List<CopyPaperSize>();
+
+        public IList<CopyLayout> LayoutList { get; set; } = new List<CopyLayout>();
+
+        public IList<CopyQuality> QualityList { get; set; } = new List<CopyQuality>();
+
+        public IList<CopyPaperType> PaperTypeList { get; set; } = new List<CopyPaperType>();
+
+        public IList<CopyRemoveBackgroundColor> RemoveBackgroundColorList { get; set; } = new List<CopyRemoveBackgroundColor>();
+
+        public IList<CopyRemoveBackgroundMono> RemoveBackgroundMonoList { get; set; } = new List<CopyRemoveBackgroundMono>();
+    }
+}
