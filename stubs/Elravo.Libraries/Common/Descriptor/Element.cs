@@ -224,8 +224,10 @@ namespace Elravo.Common.Descriptor.Element
         OneDrive,
         Dropbox,
         GoogleDrive,
+        Evernote,
         OutlookCom,
         Outlook = OutlookCom,
+        MicrosoftExchangeEmail,
         SharePointOnline,
     }
 
