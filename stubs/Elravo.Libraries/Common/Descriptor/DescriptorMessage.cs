@@ -6,7 +6,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
+using Google.Protobuf;
 
 namespace Elravo.Common.Descriptor
 {
@@ -21,6 +23,16 @@ namespace Elravo.Common.Descriptor
         public static TBuilder CreateBuilder() => new TBuilder();
 
         public static TBuilder CreateBuilder(TMessage prototype) => new TBuilder().MergeFrom(prototype);
+
+        /// <summary>Reads a message written by ToByteArray; unknown fields are skipped.</summary>
+        public static TMessage ParseFrom(byte[] data) => new TMessage { fields = WireFormatting.Read(typeof(TMessage), data) };
+
+        public static TMessage ParseFrom(Google.ProtocolBuffers.ByteString data) => ParseFrom(data.ToByteArray());
+
+        /// <summary>The protobuf wire form: each field numbered by its place among the message's properties.</summary>
+        public byte[] ToByteArray() => WireFormatting.Write(typeof(TMessage), fields);
+
+        public Google.ProtocolBuffers.ByteString ToByteString() => Google.ProtocolBuffers.ByteString.CopyFrom(ToByteArray());
 
         public TBuilder ToBuilder() => CreateBuilder((TMessage)this);
 
@@ -153,6 +165,152 @@ namespace Elravo.Common.Descriptor
             public TMessage Build() => new TMessage { fields = Copy(fields) };
 
             public TMessage BuildPartial() => Build();
+        }
+    }
+
+    /// <summary>
+    /// Writes and reads descriptor messages in the protobuf wire form. A message's fields are the
+    /// properties it declares, numbered from 1 in declaration order (a repeated field is its
+    /// "...List" property); messages, strings and byte strings are length-delimited, the rest varints
+    /// or fixed-width numbers.
+    /// </summary>
+    internal static class WireFormatting
+    {
+        private static readonly Dictionary<Type, PropertyInfo[]> fieldsOf = new Dictionary<Type, PropertyInfo[]>();
+
+        private static PropertyInfo[] FieldsOf(Type type)
+        {
+            lock (fieldsOf)
+            {
+                if (!fieldsOf.TryGetValue(type, out var properties))
+                {
+                    properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                        .Where(p => p.GetMethod != null && p.GetIndexParameters().Length == 0)
+                        .OrderBy(p => p.MetadataToken).ToArray();
+                    fieldsOf[type] = properties;
+                }
+                return properties;
+            }
+        }
+
+        private static string FieldName(PropertyInfo property)
+        {
+            var isList = property.PropertyType.IsGenericType && property.PropertyType.GetGenericTypeDefinition() == typeof(IList<>);
+            return isList ? property.Name.Substring(0, property.Name.Length - "List".Length) : property.Name;
+        }
+
+        private static Type ElementType(PropertyInfo property)
+        {
+            var type = property.PropertyType;
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IList<>) ? type.GetGenericArguments()[0] : type;
+        }
+
+        public static byte[] Write(Type messageType, Dictionary<string, object> values)
+        {
+            var stream = new System.IO.MemoryStream();
+            var output = new CodedOutputStream(stream, true);
+            var properties = FieldsOf(messageType);
+            for (var i = 0; i < properties.Length; i++)
+            {
+                if (!values.TryGetValue(FieldName(properties[i]), out var value))
+                {
+                    continue;
+                }
+                var items = value is IList list && !(value is byte[]) ? list.Cast<object>() : new[] { value };
+                foreach (var item in items)
+                {
+                    WriteValue(output, i + 1, ElementType(properties[i]), item);
+                }
+            }
+            output.Flush();
+            return stream.ToArray();
+        }
+
+        private static void WriteValue(CodedOutputStream output, int number, Type type, object value)
+        {
+            if (type == typeof(string))
+            {
+                output.WriteTag(number, WireFormat.WireType.LengthDelimited);
+                output.WriteString((string)value);
+            }
+            else if (type == typeof(Google.ProtocolBuffers.ByteString))
+            {
+                output.WriteTag(number, WireFormat.WireType.LengthDelimited);
+                output.WriteBytes(ByteString.CopyFrom(((Google.ProtocolBuffers.ByteString)value).ToByteArray()));
+            }
+            else if (type == typeof(float))
+            {
+                output.WriteTag(number, WireFormat.WireType.Fixed32);
+                output.WriteFloat((float)value);
+            }
+            else if (type == typeof(double))
+            {
+                output.WriteTag(number, WireFormat.WireType.Fixed64);
+                output.WriteDouble((double)value);
+            }
+            else if (type == typeof(bool) || type == typeof(int) || type == typeof(uint) || type == typeof(long) || type == typeof(ulong) || type.IsEnum)
+            {
+                output.WriteTag(number, WireFormat.WireType.Varint);
+                output.WriteInt64(Convert.ToInt64(value));
+            }
+            else
+            {
+                // A nested message: its own fields, length-delimited.
+                var method = type.GetMethod("ToByteArray", Type.EmptyTypes);
+                output.WriteTag(number, WireFormat.WireType.LengthDelimited);
+                output.WriteBytes(ByteString.CopyFrom((byte[])method.Invoke(value, null)));
+            }
+        }
+
+        public static Dictionary<string, object> Read(Type messageType, byte[] data)
+        {
+            var values = new Dictionary<string, object>();
+            var input = new CodedInputStream(data);
+            var properties = FieldsOf(messageType);
+            uint tag;
+            while ((tag = input.ReadTag()) != 0)
+            {
+                var number = WireFormat.GetTagFieldNumber(tag);
+                if (number < 1 || number > properties.Length)
+                {
+                    input.SkipLastField();
+                    continue;
+                }
+                var property = properties[number - 1];
+                var type = ElementType(property);
+                var value = ReadValue(input, type);
+                var name = FieldName(property);
+                if (type != property.PropertyType)
+                {
+                    if (!values.TryGetValue(name, out var list))
+                    {
+                        list = Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+                        values[name] = list;
+                    }
+                    ((IList)list).Add(value);
+                }
+                else
+                {
+                    values[name] = value;
+                }
+            }
+            return values;
+        }
+
+        private static object ReadValue(CodedInputStream input, Type type)
+        {
+            if (type == typeof(string)) return input.ReadString();
+            if (type == typeof(Google.ProtocolBuffers.ByteString)) return Google.ProtocolBuffers.ByteString.CopyFrom(input.ReadBytes().ToByteArray());
+            if (type == typeof(float)) return input.ReadFloat();
+            if (type == typeof(double)) return input.ReadDouble();
+            if (type == typeof(bool)) return input.ReadInt64() != 0;
+            if (type == typeof(int)) return (int)input.ReadInt64();
+            if (type == typeof(uint)) return (uint)input.ReadInt64();
+            if (type == typeof(long)) return input.ReadInt64();
+            if (type == typeof(ulong)) return (ulong)input.ReadInt64();
+            if (type.IsEnum) return Enum.ToObject(type, input.ReadInt64());
+            var parse = type.GetMethod("ParseFrom", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy, null, new[] { typeof(byte[]) }, null);
+            return parse.Invoke(null, new object[] { input.ReadBytes().ToByteArray() });
         }
     }
 }
