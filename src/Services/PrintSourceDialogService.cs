@@ -2,7 +2,6 @@ namespace Elravo.UI.Wpf.Services
 {
     using Elravo.UI.Core.Services;
     using Elravo.UI.Core.ViewModels;
-    using Elravo.UI.Wpf.Resources;
     using Elravo.UI.Wpf.Views;
     using System.Windows;
 

@@ -152,4 +152,11 @@ namespace Elravo.Common.Log
             }
         }
     }
+
+    /// <summary>The detail level a log line is filed under (the keyword of WriteAsync).</summary>
+    public static class ElravoLogDetailClassification
+    {
+        public const uint LOG_L01 = 1;
+        public const uint LOG_L04 = 4;
+    }
 }

@@ -1,0 +1,12 @@
+using System;
+using Elravo.UI.Core.ViewModels;
+
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// 残りページ数の設定ダイアログ
+    /// </summary>
+    public interface IRemainingPageSettingDialogService
+    {
+    }
+}
