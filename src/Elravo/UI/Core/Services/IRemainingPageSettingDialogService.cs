@@ -8,5 +8,7 @@ namespace Elravo.UI.Core.Services
     /// </summary>
     public interface IRemainingPageSettingDialogService
     {
+        void Show(RemainingPageURLService remainingPageURLService);
+        void Dismiss();
     }
 }

@@ -5,8 +5,8 @@ namespace Elravo.UI.Core.Services
     /// </summary>
     public enum PrintSource
     {
-        PrintPhoto, PHOTO = PrintPhoto,
-        PrintDocument, DOCUMENT = PrintDocument,
+        PrintPhoto, PHOTO = PrintPhoto, Device = PrintPhoto,
+        PrintDocument, DOCUMENT = PrintDocument, Drive = PrintDocument,
         WIFI_DOC,
     }
 }
