@@ -8,7 +8,5 @@ namespace Elravo.UI.Core.Services
     /// </summary>
     public interface IRemainingPageSettingDialogService
     {
-        void Show(RemainingPageURLService remainingPageURLService);
-        void Dismiss();
     }
 }
