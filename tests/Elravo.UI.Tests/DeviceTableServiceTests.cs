@@ -18,16 +18,16 @@ namespace Elravo.UI.Tests
         {
             var table = Resolve();
 
-            Assert.True(table.Supports("Brother DCP-7090"));
+            Assert.True(table.Supports("DCP-7090"));
             Assert.True(table.Supports("dcp-7090"));
             Assert.True(table.Supports("ADS-2400N"));
             Assert.True(table.SupportsMonitoring("DCP-7090"));
-            Assert.False(table.SupportsMonitoring("Brother ADS-2400N"));
+            Assert.False(table.SupportsMonitoring("ADS-2400N"));
 
-            Assert.True(table.SupportsPushScan("Brother ADS-2200e"));
-            Assert.False(table.SupportsPushScan("Brother ADS-2200"));
-            Assert.False(table.SupportsPushScan("Brother ADS-1350W"));
-            Assert.True(table.SupportsPushScan("Brother ADS-1800W"));
+            Assert.True(table.SupportsPushScan("ADS-2200e"));
+            Assert.False(table.SupportsPushScan("ADS-2200"));
+            Assert.False(table.SupportsPushScan("ADS-1350W"));
+            Assert.True(table.SupportsPushScan("ADS-1800W"));
         }
 
         [Fact]
@@ -35,15 +35,15 @@ namespace Elravo.UI.Tests
         {
             var table = Resolve();
 
-            Assert.False(table.Supports("Brother XY-1000"));
-            Assert.False(table.SupportsMonitoring("Brother XY-1000"));
-            Assert.True(table.SupportsPushScan("Brother XY-1000"));
+            Assert.False(table.Supports("XY-1000"));
+            Assert.False(table.SupportsMonitoring("XY-1000"));
+            Assert.True(table.SupportsPushScan("XY-1000"));
 
             ApplicationService.Instance.FeatureCustomizeSetting.CanSelectAllDevice = true;
             try
             {
-                Assert.True(table.Supports("Brother XY-1000"));
-                Assert.False(table.SupportsMonitoring("Brother XY-1000"));
+                Assert.True(table.Supports("XY-1000"));
+                Assert.False(table.SupportsMonitoring("XY-1000"));
             }
             finally
             {
