@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Elravo.Common.DI;
 using Elravo.Common.ExecutionEnvironment;
 using Elravo.Libraries.Windows.ExecutionEnvironment;
@@ -16,7 +17,9 @@ namespace Elravo.UI.Tests
         [Fact]
         public void UpdateIsCheckedOnlyWhenTheRegistryFlagIsSetAndTheStandInHasNone()
         {
-            var keyPath = Environment.Is64BitProcess ? @"SOFTWARE\WOW6432Node\Rendatix\iPrint&Scan" : @"SOFTWARE\Rendatix\iPrint&Scan";
+            // The key the service reads its flags from, as the service names it.
+            var keyField = Environment.Is64BitProcess ? "ipsRegistryKey64" : "ipsRegistryKey32";
+            var keyPath = (string)typeof(AppUpdateService).GetField(keyField, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Mvx.Initialize();
             var service = new AppUpdateService();
 
