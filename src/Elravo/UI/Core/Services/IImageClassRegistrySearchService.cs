@@ -11,7 +11,7 @@ namespace Elravo.UI.Core.Services
     public interface IImageClassRegistrySearchService
     {
         void SetLogger(Action<int, string, object[]> logger);
-        bool SearchScanKeyHandlerAppByIP(string ipAddress, string needle = "iPSMonitor.exe");
-        bool SearchScanKeyHandlerAppByVidPid(int vendorId, int productId, string needle = "iPSMonitor.exe");
+        bool SearchScanKeyHandlerAppByIP(string ipAddress, string needle);
+        bool SearchScanKeyHandlerAppByVidPid(int vendorId, int productId, string needle);
     }
 }
