@@ -126,9 +126,13 @@ namespace Elravo.Common.Descriptor.Application
             }
         }
 
+        public bool IsSetPushScan => Get<bool>();
+        public bool HasIsSetPushScan => Has("IsSetPushScan");
 
         public sealed class Builder : BuilderBase
         {
+            public bool IsSetPushScan => Get<bool>();
+            public Builder SetIsSetPushScan(bool value) => Set(value);
         }
     }
 }

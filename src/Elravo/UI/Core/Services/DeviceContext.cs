@@ -1,4 +1,5 @@
 using System.Linq;
+using Elravo.Common.Descriptor.Application;
 using Elravo.Common.Descriptor.Device;
 
 namespace Elravo.UI.Core.Services
@@ -15,6 +16,9 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> デバイスの情報 </summary>
         public DeviceInfoCapability DeviceInfoCapability { get; private set; }
+
+        /// <summary> プッシュスキャン(デバイスのボタン)の設定 </summary>
+        public PushScanSettingInfo PushScanSettingInfo { get; set; }
 
         /// <summary>
         /// 上位機種かを機能から決め直す(カラーマッチに対応する機種が上位機種)

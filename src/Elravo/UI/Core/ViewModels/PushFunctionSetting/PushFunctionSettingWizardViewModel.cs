@@ -1,4 +1,6 @@
+using Elravo.UI.Core.Services.PushFunctionSetting;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels.PushFunctionSetting
 {
@@ -7,12 +9,31 @@ namespace Elravo.UI.Core.ViewModels.PushFunctionSetting
     /// </summary>
     public class PushFunctionSettingWizardViewModel : MvxViewModel
     {
+        private MvxViewModel currentViewModel;
+        private bool needCancelCheck;
+
+        /// <summary> 表示中のページ </summary>
+        public MvxViewModel CurrentViewModel
+        {
+            get { return currentViewModel; }
+            private set { SetProperty(ref currentViewModel, value); }
+        }
+
         /// <summary>
-        /// ウィンドウを閉じてよいか(止める処理はまだないので、いつでも閉じられる)
+        /// ページを替える。途中のページでは、閉じる時にやめてよいかを尋ねる
+        /// </summary>
+        public void UpdateCurrentViewModel(MvxViewModel viewModel, bool needCancelCheck)
+        {
+            this.needCancelCheck = needCancelCheck;
+            CurrentViewModel = viewModel;
+        }
+
+        /// <summary>
+        /// ウィンドウを閉じてよいか
         /// </summary>
         public bool CanClose()
         {
-            return true;
+            return !needCancelCheck || Mvx.Resolve<IPushFunctionSettingCancelDialogService>().Show();
         }
     }
 }
