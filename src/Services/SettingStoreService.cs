@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Elravo.Common.Descriptor.Device;
+using Elravo.Common.Descriptor.Workflow;
 using Elravo.Common.Log;
 using Elravo.UI.Core.Services;
 
@@ -12,6 +14,8 @@ namespace Elravo.UI.Wpf.Services
     public class SettingStoreService : ISettingStoreService
     {
         private static readonly string currentDevice = "CurrentDevice";
+        private static readonly string workflows = "Workflows";
+        private static readonly string workflowExtension = ".wf";
 
         private readonly IDataStoreService dataStoreService;
         private readonly IFileService fileService;
@@ -65,6 +69,55 @@ namespace Elravo.UI.Wpf.Services
                 LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to load " + currentDevice + ".", new object[] { e });
                 return null;
             }
+        }
+
+        /// <summary>
+        /// ワークフローをIDのファイルに保存する
+        /// </summary>
+        public void SaveWorkflow(string uuid, Workflow workflow)
+        {
+            var directory = GetWorkflowDirectory();
+            Directory.CreateDirectory(directory);
+            var bytes = workflow.ToByteArray();
+            using (var stream = fileService.GetFileStream(Path.Combine(directory, uuid + workflowExtension), FileOpenMode.Create))
+            {
+                if (stream == null)
+                {
+                    LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to save " + workflows + ".");
+                    return;
+                }
+                stream.Write(bytes, 0, bytes.Length);
+            }
+        }
+
+        /// <summary>
+        /// 保存されているワークフローを読む(読めないファイルは飛ばす)
+        /// </summary>
+        public IEnumerable<Workflow> LoadWorkflows()
+        {
+            var result = new List<Workflow>();
+            var directory = GetWorkflowDirectory();
+            if (!Directory.Exists(directory))
+            {
+                return result;
+            }
+            foreach (var path in Directory.GetFiles(directory, "*" + workflowExtension))
+            {
+                try
+                {
+                    result.Add(Workflow.ParseFrom(fileService.ReadAllBytesInFile(path)));
+                }
+                catch (Exception e)
+                {
+                    LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to load " + path + ".", new object[] { e });
+                }
+            }
+            return result;
+        }
+
+        private string GetWorkflowDirectory()
+        {
+            return Path.Combine(dataStoreService.GetUserApplicationDataDirectory().Path, workflows);
         }
 
         private string GetCurrentDevicePath()

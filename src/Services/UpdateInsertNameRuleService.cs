@@ -7,7 +7,6 @@ namespace Elravo.UI.Wpf.Services
     using Elravo.Common.Descriptor.Workflow;
     using Elravo.Common.DI;
     using Elravo.Common.Log;
-    using Elravo.Common.Util;
     using Elravo.Libraries.Common.Util;
     using Elravo.UI.Core.Services;
     using Elravo.UI.Core.ValueObjects.WorkflowHandling;

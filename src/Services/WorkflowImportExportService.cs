@@ -13,6 +13,7 @@ using Elravo.UI.Core;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.Util;
 using Elravo.UI.Core.ValueObjects;
+using Descriptor = Elravo.Common.Descriptor;
 using FileActionType = Elravo.Common.Descriptor.Application.FileActionSetting.Types.FileActionType;
 
 namespace Elravo.UI.Wpf.Services

@@ -46,6 +46,7 @@ namespace Elravo.Common.Descriptor.Application
                 SAVE,
                 SavePc = SAVE,
                 Local = SAVE,
+                SpecificFolder = SAVE,
                 REVIEW_IMAGE,
                 SaveToLocal = REVIEW_IMAGE,
                 LaunchApp = REVIEW_IMAGE,
@@ -72,6 +73,7 @@ namespace Elravo.Common.Descriptor.Application
         public Types.FileActionType FileActionType => Get<Types.FileActionType>();
         public Element.FileType CurrentFileType => Get<Element.FileType>();
         public IList<FileActionParam> ParamsByFileTypeList => GetList<FileActionParam>();
+        public int ParamsByFileTypeCount => ParamsByFileTypeList.Count;
         public string SharepointUrl => Get<string>();
         public bool ShouldOpenSharepointPage => Get<bool>();
         public string SharepointOnlineServerUrl => Get<string>();
@@ -87,6 +89,7 @@ namespace Elravo.Common.Descriptor.Application
             public Builder SetCurrentFileType(Element.FileType value) => Set(value);
             public IList<FileActionParam> ParamsByFileTypeList => GetList<FileActionParam>();
             public Builder AddParamsByFileType(FileActionParam value) => Add(value);
+            public Builder AddParamsByFileType(FileActionParam.Builder builder) => Add(builder.Build());
             public Builder AddRangeParamsByFileType(IEnumerable<FileActionParam> values) => AddRange(values);
             public Builder SetParamsByFileType(int index, FileActionParam value) => SetAt(index, value);
             public Builder ClearParamsByFileType() => Clear();
@@ -124,15 +127,80 @@ namespace Elravo.Common.Descriptor.Application
                 Protocol,
                 Pdf,
             }
+
+            public sealed class ScanKeySetting : DescriptorMessage<ScanKeySetting, ScanKeySetting.Builder>
+            {
+                public FileActionSetting FileActionSetting => Get<FileActionSetting>();
+
+                public sealed class Builder : BuilderBase
+                {
+                    public FileActionSetting FileActionSetting => Get<FileActionSetting>();
+                    public Builder SetFileActionSetting(FileActionSetting value) => Set(value);
+                }
+            }
         }
 
         public bool IsSetPushScan => Get<bool>();
+        public IList<Types.ScanKeySetting> ScanKeySettingsList => GetList<Types.ScanKeySetting>();
+        public int ScanKeySettingsCount => ScanKeySettingsList.Count;
         public bool HasIsSetPushScan => Has("IsSetPushScan");
 
         public sealed class Builder : BuilderBase
         {
             public bool IsSetPushScan => Get<bool>();
             public Builder SetIsSetPushScan(bool value) => Set(value);
+            public IList<Types.ScanKeySetting> ScanKeySettingsList => GetList<Types.ScanKeySetting>();
+            public Builder AddScanKeySettings(Types.ScanKeySetting value) => Add(value);
+            public Builder AddScanKeySettings(Types.ScanKeySetting.Builder builder) => Add(builder.Build());
+            public Builder AddRangeScanKeySettings(IEnumerable<Types.ScanKeySetting> values) => AddRange(values);
+            public Builder SetScanKeySettings(int index, Types.ScanKeySetting value) => SetAt(index, value);
+            public Builder ClearScanKeySettings() => Clear();
+        }
+    }
+
+    public sealed class ScanActionSetting : DescriptorMessage<ScanActionSetting, ScanActionSetting.Builder>
+    {
+        public IList<FileActionSetting> FileActionSettingsList => GetList<FileActionSetting>();
+        public int FileActionSettingsCount => FileActionSettingsList.Count;
+
+        public sealed class Builder : BuilderBase
+        {
+            public IList<FileActionSetting> FileActionSettingsList => GetList<FileActionSetting>();
+            public Builder AddFileActionSettings(FileActionSetting value) => Add(value);
+            public Builder AddFileActionSettings(FileActionSetting.Builder builder) => Add(builder.Build());
+            public Builder AddRangeFileActionSettings(IEnumerable<FileActionSetting> values) => AddRange(values);
+            public Builder SetFileActionSettings(int index, FileActionSetting value) => SetAt(index, value);
+            public Builder ClearFileActionSettings() => Clear();
+        }
+    }
+
+    public sealed class ButtonRegistrationSettingInfo : DescriptorMessage<ButtonRegistrationSettingInfo, ButtonRegistrationSettingInfo.Builder>
+    {
+        public static class Types
+        {
+            public sealed class ButtonRegistrationSetting : DescriptorMessage<ButtonRegistrationSetting, ButtonRegistrationSetting.Builder>
+            {
+                public Workflow.Workflow ButtonRegistrationParam => Get<Workflow.Workflow>();
+
+                public sealed class Builder : BuilderBase
+                {
+                    public Workflow.Workflow ButtonRegistrationParam => Get<Workflow.Workflow>();
+                    public Builder SetButtonRegistrationParam(Workflow.Workflow value) => Set(value);
+                }
+            }
+        }
+
+        public IList<Types.ButtonRegistrationSetting> ButtonRegistrationSettingsList => GetList<Types.ButtonRegistrationSetting>();
+        public int ButtonRegistrationSettingsCount => ButtonRegistrationSettingsList.Count;
+
+        public sealed class Builder : BuilderBase
+        {
+            public IList<Types.ButtonRegistrationSetting> ButtonRegistrationSettingsList => GetList<Types.ButtonRegistrationSetting>();
+            public Builder AddButtonRegistrationSettings(Types.ButtonRegistrationSetting value) => Add(value);
+            public Builder AddButtonRegistrationSettings(Types.ButtonRegistrationSetting.Builder builder) => Add(builder.Build());
+            public Builder AddRangeButtonRegistrationSettings(IEnumerable<Types.ButtonRegistrationSetting> values) => AddRange(values);
+            public Builder SetButtonRegistrationSettings(int index, Types.ButtonRegistrationSetting value) => SetAt(index, value);
+            public Builder ClearButtonRegistrationSettings() => Clear();
         }
     }
 }

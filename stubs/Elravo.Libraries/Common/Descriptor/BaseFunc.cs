@@ -89,11 +89,16 @@ namespace Elravo.Common.Descriptor.BaseFunc
     public sealed class ScanCapability : DescriptorMessage<ScanCapability, ScanCapability.Builder>
     {
         public IList<Element.ScanColorType> ScanColorTypesList => GetList<Element.ScanColorType>();
+        public int ScanColorTypesCount => ScanColorTypesList.Count;
         public IList<Element.Resolution> ResolutionsList => GetList<Element.Resolution>();
+        public int ResolutionsCount => ResolutionsList.Count;
         public IList<Element.Duplex> DuplexesList => GetList<Element.Duplex>();
+        public int DuplexesCount => DuplexesList.Count;
         public IList<Element.DocumentSize> DocumentSizesList => GetList<Element.DocumentSize>();
+        public int DocumentSizesCount => DocumentSizesList.Count;
         public bool CanAutoSizeDetection => Get<bool>();
         public IList<ScanAdvancedFunction> AdvancedFunctionsList => GetList<ScanAdvancedFunction>();
+        public int AdvancedFunctionsCount => AdvancedFunctionsList.Count;
 
         public sealed class Builder : BuilderBase
         {
@@ -104,6 +109,7 @@ namespace Elravo.Common.Descriptor.BaseFunc
             public Builder ClearScanColorTypes() => Clear();
             public IList<Element.Resolution> ResolutionsList => GetList<Element.Resolution>();
             public Builder AddResolutions(Element.Resolution value) => Add(value);
+            public Builder AddResolutions(Element.Resolution.Builder builder) => Add(builder.Build());
             public Builder AddRangeResolutions(IEnumerable<Element.Resolution> values) => AddRange(values);
             public Builder SetResolutions(int index, Element.Resolution value) => SetAt(index, value);
             public Builder ClearResolutions() => Clear();

@@ -7,6 +7,7 @@ namespace Elravo.Common.Descriptor.Converter
     {
         public bool IsSearchable => Get<bool>();
         public IList<string> OCRLanguagesList => GetList<string>();
+        public int OCRLanguagesCount => OCRLanguagesList.Count;
 
         public sealed class Builder : BuilderBase
         {

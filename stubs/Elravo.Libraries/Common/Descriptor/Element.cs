@@ -525,6 +525,7 @@ namespace Elravo.Common.Descriptor.Element
         public bool AutoDeskew => Get<bool>();
         public bool AutoRotate => Get<bool>();
         public IList<string> AutoRotateLanguagesList => GetList<string>();
+        public int AutoRotateLanguagesCount => AutoRotateLanguagesList.Count;
         public bool DetectPageEnd => Get<bool>();
         public bool SmoothingFlag => Get<bool>();
         public Types.SmoothingType SmoothingType => Get<Types.SmoothingType>();
@@ -628,10 +629,24 @@ namespace Elravo.Common.Descriptor.Element
 
     public sealed class NameBlock : DescriptorMessage<NameBlock, NameBlock.Builder>
     {
+        public static class Types
+        {
+            public enum NamingTypeEnum
+            {
+                Text,
+                JobNumber,
+                Macro,
+                Date,
+            }
+        }
+
+        public Types.NamingTypeEnum NamingType => Get<Types.NamingTypeEnum>();
         public string Body => Get<string>();
 
         public sealed class Builder : BuilderBase
         {
+            public Types.NamingTypeEnum NamingType => Get<Types.NamingTypeEnum>();
+            public Builder SetNamingType(Types.NamingTypeEnum value) => Set(value);
             public string Body => Get<string>();
             public Builder SetBody(string value) => Set(value);
         }
@@ -640,12 +655,14 @@ namespace Elravo.Common.Descriptor.Element
     public sealed class FileNameRule : DescriptorMessage<FileNameRule, FileNameRule.Builder>
     {
         public IList<NameBlock> NameBlockList => GetList<NameBlock>();
+        public int NameBlockCount => NameBlockList.Count;
         public bool IncludesInvariantDateTime => Get<bool>();
 
         public sealed class Builder : BuilderBase
         {
             public IList<NameBlock> NameBlockList => GetList<NameBlock>();
             public Builder AddNameBlock(NameBlock value) => Add(value);
+            public Builder AddNameBlock(NameBlock.Builder builder) => Add(builder.Build());
             public Builder AddRangeNameBlock(IEnumerable<NameBlock> values) => AddRange(values);
             public Builder SetNameBlock(int index, NameBlock value) => SetAt(index, value);
             public Builder ClearNameBlock() => Clear();
@@ -709,6 +726,34 @@ namespace Elravo.Common.Descriptor.Element
         }
     }
 
+    public sealed class SpecialFolderInfo : DescriptorMessage<SpecialFolderInfo, SpecialFolderInfo.Builder>
+    {
+        public static class Types
+        {
+            public enum SpecialFolderType
+            {
+                Other,
+                CommonDesktop,
+                CommonDocument,
+                CommonPicture,
+                Desktop,
+                Document,
+                Picture,
+            }
+        }
+
+        public Types.SpecialFolderType SpecialFolderType => Get<Types.SpecialFolderType>();
+        public string PathBelowSpecialFolder => Get<string>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public Types.SpecialFolderType SpecialFolderType => Get<Types.SpecialFolderType>();
+            public Builder SetSpecialFolderType(Types.SpecialFolderType value) => Set(value);
+            public string PathBelowSpecialFolder => Get<string>();
+            public Builder SetPathBelowSpecialFolder(string value) => Set(value);
+        }
+    }
+
     public sealed class FileSaveSetting : DescriptorMessage<FileSaveSetting, FileSaveSetting.Builder>
     {
         public FileType FileTypeOption => Get<FileType>();
@@ -717,6 +762,7 @@ namespace Elravo.Common.Descriptor.Element
         public string OutputDirectory => Get<string>();
         public TiffCompressionType TiffCompressionType => Get<TiffCompressionType>();
         public FileSaveSplit SplitOption => Get<FileSaveSplit>();
+        public SpecialFolderInfo SpecialFolderInfo => Get<SpecialFolderInfo>();
 
         public sealed class Builder : BuilderBase
         {
@@ -732,6 +778,8 @@ namespace Elravo.Common.Descriptor.Element
             public Builder SetTiffCompressionType(TiffCompressionType value) => Set(value);
             public FileSaveSplit SplitOption => Get<FileSaveSplit>();
             public Builder SetSplitOption(FileSaveSplit value) => Set(value);
+            public SpecialFolderInfo SpecialFolderInfo => Get<SpecialFolderInfo>();
+            public Builder SetSpecialFolderInfo(SpecialFolderInfo value) => Set(value);
         }
     }
 }

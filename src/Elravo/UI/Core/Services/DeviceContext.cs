@@ -17,6 +17,15 @@ namespace Elravo.UI.Core.Services
         /// <summary> デバイスの情報 </summary>
         public DeviceInfoCapability DeviceInfoCapability { get; private set; }
 
+        /// <summary> 設定を最後に保存したアプリのバージョン </summary>
+        public string AppVersion { get; set; }
+
+        /// <summary> スキャン後の動作の設定 </summary>
+        public ScanActionSetting ScanActionSetting { get; set; }
+
+        /// <summary> デバイスのボタンに登録したワークフロー </summary>
+        public ButtonRegistrationSettingInfo ButtonRegistrationSettingInfo { get; set; }
+
         /// <summary> プッシュスキャン(デバイスのボタン)の設定 </summary>
         public PushScanSettingInfo PushScanSettingInfo { get; set; }
 

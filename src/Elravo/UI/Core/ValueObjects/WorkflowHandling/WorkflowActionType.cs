@@ -7,8 +7,11 @@ namespace Elravo.UI.Core.ValueObjects.WorkflowHandling
     {
         Advanced,
         Scan,
+        SCAN = Scan,
         SaveToPC,
         Pc = SaveToPC,
+        OUTPUT = SaveToPC,
+        OutputToFile = SaveToPC,
         SaveToApp,
         App = SaveToApp,
         SendMail,
