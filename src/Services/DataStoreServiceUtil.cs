@@ -21,6 +21,9 @@ namespace Elravo.UI.Wpf.Services
 
         public static IDirectory GetScanToSharePointOnlineDirectory(IDataStoreService dataStoreService) => Get(dataStoreService, "ScanToSharePointOnline");
 
+        /// <summary> サービスのアイコンを置くフォルダ </summary>
+        public static IDirectory GetServiceIconDirectory(IDataStoreService dataStoreService) => Get(dataStoreService, "ServiceIcon");
+
         private static IDirectory Get(IDataStoreService dataStoreService, string name)
         {
             return dataStoreService.GetDirectory(dataStoreService.GetUserApplicationDataDirectory(), name, true);

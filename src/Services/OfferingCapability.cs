@@ -1,6 +1,4 @@
 using BolService.BOL.API;
-using BolService.BOL.MIB;
-using BolService.Service;
 using MvvmCross.Platform;
 using Elravo.Common.DI;
 using Elravo.Common.Descriptor.Device;
@@ -245,9 +243,8 @@ namespace Elravo.UI.Wpf.Services
                     offering.ShowUrl = offering.AccessUrl;
                 }
 
-                // The offer was changed in place, so it always equals its own list entry and this
-                // branch never adds it; updateOfferList stays empty unless this comparison
-                // changes.
+                // The offer is a copy of its list entry, so an offer that got display data here
+                // differs from the entry: the entry is replaced and the offer is written back.
                 if (!offering.Equals(showOfferingList[num]))
                 {
                     showOfferingList[num] = offering;
@@ -1258,12 +1255,12 @@ namespace Elravo.UI.Wpf.Services
             if (urlString.Contains("(ModelNameShort)"))
             {
                 string item = offer.ShowModel;
-                // The 7 characters skipped are "Rendatix" plus the following space. For example,
+                // The vendor name is skipped and the following space trimmed. For example,
                 // "Rendatix MFC-J1010DW" becomes "MFC-J1010DW"; text before the vendor name is
                 // dropped as well.
                 if (item.Contains("Rendatix"))
                 {
-                    item = item.Substring(item.IndexOf("Rendatix") + 7);
+                    item = item.Substring(item.IndexOf("Rendatix") + "Rendatix".Length);
                     item = item.TrimStart();
                     item = item.TrimEnd();
                 }

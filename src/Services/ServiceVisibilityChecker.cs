@@ -3,7 +3,6 @@ namespace Elravo.UI.Wpf.Services
     using BolService.BOL;
     using BolService.BOL.API;
     using BolService.BOL.Exceptions;
-    using BolService.BOL.MIB;
     using BolService.Service;
     using Microsoft.Win32;
     using Elravo.Common.Descriptor.Device;
@@ -11,7 +10,6 @@ namespace Elravo.UI.Wpf.Services
     using Elravo.UI.Core.Log;
     using Elravo.UI.Core.Services;
     using Elravo.UI.Core.ValueObjects;
-    using Elravo.UI.Wpf.Resources;
     using System;
     using System.Collections.Generic;
     using System.Threading.Tasks;

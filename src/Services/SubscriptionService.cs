@@ -3,6 +3,7 @@ using Google.ProtocolBuffers;
 using MvvmCross.Platform;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Log;
+using Elravo.Libraries.Common.Util;
 using Elravo.UI.Core.Services;
 using System;
 using System.IO;

@@ -88,6 +88,7 @@ namespace Elravo.Common.Descriptor.Application
             public Element.FileType CurrentFileType => Get<Element.FileType>();
             public Builder SetCurrentFileType(Element.FileType value) => Set(value);
             public IList<FileActionParam> ParamsByFileTypeList => GetList<FileActionParam>();
+            public int ParamsByFileTypeCount => ParamsByFileTypeList.Count;
             public Builder AddParamsByFileType(FileActionParam value) => Add(value);
             public Builder AddParamsByFileType(FileActionParam.Builder builder) => Add(builder.Build());
             public Builder AddRangeParamsByFileType(IEnumerable<FileActionParam> values) => AddRange(values);
@@ -150,6 +151,7 @@ namespace Elravo.Common.Descriptor.Application
             public bool IsSetPushScan => Get<bool>();
             public Builder SetIsSetPushScan(bool value) => Set(value);
             public IList<Types.ScanKeySetting> ScanKeySettingsList => GetList<Types.ScanKeySetting>();
+            public int ScanKeySettingsCount => ScanKeySettingsList.Count;
             public Builder AddScanKeySettings(Types.ScanKeySetting value) => Add(value);
             public Builder AddScanKeySettings(Types.ScanKeySetting.Builder builder) => Add(builder.Build());
             public Builder AddRangeScanKeySettings(IEnumerable<Types.ScanKeySetting> values) => AddRange(values);
@@ -166,6 +168,7 @@ namespace Elravo.Common.Descriptor.Application
         public sealed class Builder : BuilderBase
         {
             public IList<FileActionSetting> FileActionSettingsList => GetList<FileActionSetting>();
+            public int FileActionSettingsCount => FileActionSettingsList.Count;
             public Builder AddFileActionSettings(FileActionSetting value) => Add(value);
             public Builder AddFileActionSettings(FileActionSetting.Builder builder) => Add(builder.Build());
             public Builder AddRangeFileActionSettings(IEnumerable<FileActionSetting> values) => AddRange(values);
@@ -196,6 +199,7 @@ namespace Elravo.Common.Descriptor.Application
         public sealed class Builder : BuilderBase
         {
             public IList<Types.ButtonRegistrationSetting> ButtonRegistrationSettingsList => GetList<Types.ButtonRegistrationSetting>();
+            public int ButtonRegistrationSettingsCount => ButtonRegistrationSettingsList.Count;
             public Builder AddButtonRegistrationSettings(Types.ButtonRegistrationSetting value) => Add(value);
             public Builder AddButtonRegistrationSettings(Types.ButtonRegistrationSetting.Builder builder) => Add(builder.Build());
             public Builder AddRangeButtonRegistrationSettings(IEnumerable<Types.ButtonRegistrationSetting> values) => AddRange(values);

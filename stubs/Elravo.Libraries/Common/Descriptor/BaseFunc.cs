@@ -103,22 +103,26 @@ namespace Elravo.Common.Descriptor.BaseFunc
         public sealed class Builder : BuilderBase
         {
             public IList<Element.ScanColorType> ScanColorTypesList => GetList<Element.ScanColorType>();
+            public int ScanColorTypesCount => ScanColorTypesList.Count;
             public Builder AddScanColorTypes(Element.ScanColorType value) => Add(value);
             public Builder AddRangeScanColorTypes(IEnumerable<Element.ScanColorType> values) => AddRange(values);
             public Builder SetScanColorTypes(int index, Element.ScanColorType value) => SetAt(index, value);
             public Builder ClearScanColorTypes() => Clear();
             public IList<Element.Resolution> ResolutionsList => GetList<Element.Resolution>();
+            public int ResolutionsCount => ResolutionsList.Count;
             public Builder AddResolutions(Element.Resolution value) => Add(value);
             public Builder AddResolutions(Element.Resolution.Builder builder) => Add(builder.Build());
             public Builder AddRangeResolutions(IEnumerable<Element.Resolution> values) => AddRange(values);
             public Builder SetResolutions(int index, Element.Resolution value) => SetAt(index, value);
             public Builder ClearResolutions() => Clear();
             public IList<Element.Duplex> DuplexesList => GetList<Element.Duplex>();
+            public int DuplexesCount => DuplexesList.Count;
             public Builder AddDuplexes(Element.Duplex value) => Add(value);
             public Builder AddRangeDuplexes(IEnumerable<Element.Duplex> values) => AddRange(values);
             public Builder SetDuplexes(int index, Element.Duplex value) => SetAt(index, value);
             public Builder ClearDuplexes() => Clear();
             public IList<Element.DocumentSize> DocumentSizesList => GetList<Element.DocumentSize>();
+            public int DocumentSizesCount => DocumentSizesList.Count;
             public Builder AddDocumentSizes(Element.DocumentSize value) => Add(value);
             public Builder AddRangeDocumentSizes(IEnumerable<Element.DocumentSize> values) => AddRange(values);
             public Builder SetDocumentSizes(int index, Element.DocumentSize value) => SetAt(index, value);
@@ -126,6 +130,7 @@ namespace Elravo.Common.Descriptor.BaseFunc
             public bool CanAutoSizeDetection => Get<bool>();
             public Builder SetCanAutoSizeDetection(bool value) => Set(value);
             public IList<ScanAdvancedFunction> AdvancedFunctionsList => GetList<ScanAdvancedFunction>();
+            public int AdvancedFunctionsCount => AdvancedFunctionsList.Count;
             public Builder AddAdvancedFunctions(ScanAdvancedFunction value) => Add(value);
             public Builder AddRangeAdvancedFunctions(IEnumerable<ScanAdvancedFunction> values) => AddRange(values);
             public Builder SetAdvancedFunctions(int index, ScanAdvancedFunction value) => SetAt(index, value);

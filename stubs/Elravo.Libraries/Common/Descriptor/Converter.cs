@@ -14,6 +14,7 @@ namespace Elravo.Common.Descriptor.Converter
             public bool IsSearchable => Get<bool>();
             public Builder SetIsSearchable(bool value) => Set(value);
             public IList<string> OCRLanguagesList => GetList<string>();
+            public int OCRLanguagesCount => OCRLanguagesList.Count;
             public Builder AddOCRLanguages(string value) => Add(value);
             public Builder AddRangeOCRLanguages(IEnumerable<string> values) => AddRange(values);
             public Builder SetOCRLanguages(int index, string value) => SetAt(index, value);

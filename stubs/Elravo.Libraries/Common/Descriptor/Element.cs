@@ -555,6 +555,7 @@ namespace Elravo.Common.Descriptor.Element
             public bool AutoRotate => Get<bool>();
             public Builder SetAutoRotate(bool value) => Set(value);
             public IList<string> AutoRotateLanguagesList => GetList<string>();
+            public int AutoRotateLanguagesCount => AutoRotateLanguagesList.Count;
             public Builder AddAutoRotateLanguages(string value) => Add(value);
             public Builder AddRangeAutoRotateLanguages(IEnumerable<string> values) => AddRange(values);
             public Builder SetAutoRotateLanguages(int index, string value) => SetAt(index, value);
@@ -661,6 +662,7 @@ namespace Elravo.Common.Descriptor.Element
         public sealed class Builder : BuilderBase
         {
             public IList<NameBlock> NameBlockList => GetList<NameBlock>();
+            public int NameBlockCount => NameBlockList.Count;
             public Builder AddNameBlock(NameBlock value) => Add(value);
             public Builder AddNameBlock(NameBlock.Builder builder) => Add(builder.Build());
             public Builder AddRangeNameBlock(IEnumerable<NameBlock> values) => AddRange(values);

@@ -1,6 +1,6 @@
 // Stand-in for the maker's device status library (Elravo.Functions.Device). Only the
-// stand-in device answers: it is ready (status code "0") and reports no subscription; any other
-// device cannot be reached.
+// stand-in device answers: it is ready (status code "0") and reports no subscription, supplies or
+// page counter; any other device cannot be reached.
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
@@ -19,13 +19,50 @@ namespace Elravo.Functions.Device
             public string InSubscriptionMode { get; set; }
         }
 
+        /// <summary>A code with its name, as the device reports it.</summary>
+        public class IdName
+        {
+            public string ID { get; set; }
+
+            public string Name { get; set; }
+        }
+
         /// <summary>The state of one supply (ink, toner, drum...).</summary>
         public class SupplyStatus
         {
+            /// <summary>Which supply: the colour of ink or toner, drum, ...</summary>
+            public IdName SupplyType { get; set; }
+
+            /// <summary>Its state code (near end, empty, not genuine, ...).</summary>
+            public IdName SupplyStatusType { get; set; }
+
+            /// <summary>Remaining amount in percent; null when not reported.</summary>
+            public string CurrentNum { get; set; }
+
+            /// <summary>Remaining drum life in percent; null when not reported.</summary>
+            public string DrumLife { get; set; }
+
+            /// <summary>Remaining life of a drum that is a supply of its own; null when not reported.</summary>
+            public string SingleDrumLife { get; set; }
+
+            /// <summary>The supply type this genuine-status entry is about.</summary>
+            public string GenuineColor { get; set; }
+
+            /// <summary>Whether the supply is genuine, as a code.</summary>
+            public string GenuineType { get; set; }
+        }
+
+        /// <summary>The supplies the device reports.</summary>
+        public class SuppliesClass
+        {
+            public SupplyStatus[] SupplyStatus { get; set; }
         }
 
         /// <summary>"0" when the device is ready; other codes name its error.</summary>
         public string StatusCode { get; set; }
+
+        /// <summary>Null when the device reports no supplies.</summary>
+        public SuppliesClass Supplies { get; set; }
 
         /// <summary>Null when the device reports no subscription.</summary>
         public SubscInformationClass SubscInformation { get; set; }
@@ -35,6 +72,13 @@ namespace Elravo.Functions.Device
     public class DeviceStatusResult
     {
         public DeviceStatus DeviceStatus { get; set; }
+    }
+
+    /// <summary>The device's page counter.</summary>
+    public class TotalPageInformation
+    {
+        /// <summary>The number of pages printed so far; null when the device keeps no counter.</summary>
+        public string TotalPageInfo { get; set; }
     }
 
     public class DeviceStatusProvider2
@@ -59,6 +103,12 @@ namespace Elravo.Functions.Device
         public Task<DeviceStatusResult> GetDeviceStatus(bool includeSubscription)
         {
             return Task.FromResult(reachable ? new DeviceStatusResult { DeviceStatus = new DeviceStatus { StatusCode = "0" } } : null);
+        }
+
+        /// <summary>The page counter; the stand-in scanner keeps none, and an unreachable device gives null.</summary>
+        public Task<TotalPageInformation> GetTotalPageInformation()
+        {
+            return Task.FromResult(reachable ? new TotalPageInformation() : null);
         }
     }
 }

@@ -17,6 +17,15 @@ namespace Elravo.UI.Core.Services
         /// <summary> デバイスの情報 </summary>
         public DeviceInfoCapability DeviceInfoCapability { get; private set; }
 
+        /// <summary> ステータスモニターで見守っている </summary>
+        public bool IsWatching { get; set; }
+
+        /// <summary> デバイスをクラウドのアカウントに結び付けた </summary>
+        public bool IsBocBolLinked { get; set; }
+
+        /// <summary> デバイスが使えるクラウドのサービス(まだ知らなければ null) </summary>
+        public ServiceInformation ServiceInformation { get; set; }
+
         /// <summary> 設定を最後に保存したアプリのバージョン </summary>
         public string AppVersion { get; set; }
 

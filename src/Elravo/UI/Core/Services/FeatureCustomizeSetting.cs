@@ -27,6 +27,10 @@ namespace Elravo.UI.Core.Services
         /// <summary>B+ の紹介を出さない</summary>
         [DataMember]
         public bool DisableBplusReferrals { get; set; }
+
+        /// <summary>サポートサーバーの環境(Prod, Qas, Dev。ないか読めなければ Prod)</summary>
+        [DataMember]
+        public string SSSConfig { get; set; }
     }
 
     /// <summary>

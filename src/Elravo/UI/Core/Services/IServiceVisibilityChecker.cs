@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+
 namespace Elravo.UI.Core.Services
 {
     /// <summary>
@@ -10,5 +12,11 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> B+ のサービスがある国か </summary>
         bool CheckBPlusCountry(bool isUpdateNeeded = false);
+
+        /// <summary> クラウドのアカウントのトークン(サインインしていなければ空) </summary>
+        Task<string> GetBolAccountToken();
+
+        /// <summary> デバイスがクラウドのアカウントに結び付いているか </summary>
+        Task<bool> CheckBocBolLink(DeviceContext context);
     }
 }

@@ -22,5 +22,11 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> デバイスによらないアカウントのサービスの情報 </summary>
         public BolServiceCapability BolServiceCapability { get; set; }
+
+        /// <summary> デバイスによらないサービスの情報をサーバーに問い合わせたか </summary>
+        public bool IsBolServiceCapabilityAccessed { get; set; }
+
+        /// <summary> 会員サービスに加入しているか(確かめるまでは加入していない) </summary>
+        public bool IsEnrollBPlus { get; set; }
     }
 }

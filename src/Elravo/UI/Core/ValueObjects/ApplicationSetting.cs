@@ -10,6 +10,15 @@ namespace Elravo.UI.Core.ValueObjects
 
         /// <summary> お知らせの設定 </summary>
         public NotificationSetting NotificationSetting { get; set; } = new NotificationSetting();
+
+        /// <summary> アプリを更新する前にお知らせを受け取ることに同意していたか(まだ決めていなければ null) </summary>
+        public bool? WasAgreeOfferingsBeforeUpdate { get; set; }
+
+        /// <summary> 会員サービスのある国か(最後に確かめたとき。まだなら null) </summary>
+        public bool? IsBPlusCountry { get; set; }
+
+        /// <summary> IsBPlusCountry を確かめたときの国 </summary>
+        public string CountryCode { get; set; }
     }
 
     /// <summary>
