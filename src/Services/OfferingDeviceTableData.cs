@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Elravo.UI.Core.Util;
 
 namespace Elravo.UI.Wpf.Services
 {
@@ -21,12 +22,13 @@ namespace Elravo.UI.Wpf.Services
             // name would throw instead of returning false.
             if (modelName == null)
                 return false;
-            // Callers may pass the name with or without the vendor prefix, and the lists always
+            // Callers may pass the name with or without the vendor prefix (the device's company
+            // name is dropped first), and the lists always
             // store it with the prefix. "HL-L2460DW" becomes "Brother HL-L2460DW" before the
             // lookup. StartsWith here is culture-sensitive and case-sensitive, so a lower-case
             // "brother " prefix gets a second prefix added and then fails to match.
             if (!modelName.StartsWith(Prefix))
-                modelName = Prefix + modelName;
+                modelName = Prefix + modelName.RemoveCompanyNameIfNeeded();
 
             // The country switch compares exact strings, so the code must be upper case, as in
             // "JP". A lower-case "jp" misses every named case and reaches the default branch.
