@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reactive.Linq;
 using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Text;
@@ -12,19 +11,13 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 
-using BfLogger;
 
 using BolService;
 using BolService.BOL.API;
-using BolService.BOL.MIB;
 
-using Elravo.Common.Base;
 using Elravo.Common.DI;
-using Elravo.Common.Descriptor.AppControl;
-using Elravo.Common.Descriptor.BiddableInk;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Log;
-using Elravo.Common.Util;
 using Elravo.Functions.Device;
 using Elravo.Libraries.Common.Util;
 using Elravo.UI.Core;
@@ -559,11 +552,11 @@ namespace Elravo.UI.Wpf.Services
                 val = inAppOffering.Condition.SupplyServiceStatus.ToString();
                 OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_SUBSCRIPTION_STATUS, val, offeringCapability.GetTempFilePath());
 
-                val = inAppOffering.Condition.ServiceInfo?.BrotherPlusUS == null ? "2" : inAppOffering.Condition.ServiceInfo?.BrotherPlusUS.ToString();
-                OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_BROTHER_PLUS_US, val, offeringCapability.GetTempFilePath());
+                val = inAppOffering.Condition.ServiceInfo?.RendatixPlusUS == null ? "2" : inAppOffering.Condition.ServiceInfo?.RendatixPlusUS.ToString();
+                OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_RENDATIX_PLUS_US, val, offeringCapability.GetTempFilePath());
 
-                val = inAppOffering.Condition.ServiceInfo?.BrotherPlusEU == null ? "2" : inAppOffering.Condition.ServiceInfo?.BrotherPlusEU.ToString();
-                OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_BROTHER_PLUS_EU, val, offeringCapability.GetTempFilePath());
+                val = inAppOffering.Condition.ServiceInfo?.RendatixPlusEU == null ? "2" : inAppOffering.Condition.ServiceInfo?.RendatixPlusEU.ToString();
+                OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_RENDATIX_PLUS_EU, val, offeringCapability.GetTempFilePath());
 
                 val = GetOfferingBehavior(inAppOffering.AccessUrl);
                 OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_BEHAVIOR_WHEN_CLICKED, val, offeringCapability.GetTempFilePath());
@@ -695,7 +688,7 @@ namespace Elravo.UI.Wpf.Services
         }
         else if (url.StartsWith("guide_brother_plus"))
         {
-          return ((int)OfferingAction.BrotherPlus).ToString();
+          return ((int)OfferingAction.RendatixPlus).ToString();
         }
         else if (url.StartsWith("guide_one_benefit"))
         {
@@ -830,7 +823,7 @@ namespace Elravo.UI.Wpf.Services
       {
         var checkedOffering = checkedOfferings[i];
         bool isShow = false;
-        bool isBplusShow = offeringCapability.CheckBrotherPlusStatus(checkedOffering);
+        bool isBplusShow = offeringCapability.CheckRendatixPlusStatus(checkedOffering);
         foreach (var item in deviceStatusList)
         {
           DeviceStatus deviceStatus = item.Value;

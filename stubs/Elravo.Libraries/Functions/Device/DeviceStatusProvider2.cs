@@ -81,7 +81,7 @@ namespace Elravo.Functions.Device
         public string TotalPageInfo { get; set; }
     }
 
-    public class DeviceStatusProvider2
+    public class DeviceStatusProvider2 : IDisposable
     {
         private readonly bool reachable;
 
@@ -103,6 +103,10 @@ namespace Elravo.Functions.Device
         public Task<DeviceStatusResult> GetDeviceStatus(bool includeSubscription)
         {
             return Task.FromResult(reachable ? new DeviceStatusResult { DeviceStatus = new DeviceStatus { StatusCode = "0" } } : null);
+        }
+
+        public void Dispose()
+        {
         }
 
         /// <summary>The page counter; the stand-in scanner keeps none, and an unreachable device gives null.</summary>

@@ -1,3 +1,6 @@
+using Elravo.Common.Descriptor.Device;
+using Elravo.UI.Core.Services;
+
 namespace Elravo.UI.Core.DisplayObjects
 {
     /// <summary>
@@ -5,6 +8,16 @@ namespace Elravo.UI.Core.DisplayObjects
     /// </summary>
     public class DeviceInfoDisplayObject
     {
+        private readonly IDisplayNameService displayNameService;
+
+        public DeviceInfoDisplayObject(IDisplayNameService displayNameService)
+        {
+            this.displayNameService = displayNameService;
+        }
+
+        /// <summary> 表示するデバイス </summary>
+        public DeviceInfoCapability DeviceInfo { get; set; }
+
         /// <summary> 設置場所 </summary>
         public string Location { get; set; }
     }

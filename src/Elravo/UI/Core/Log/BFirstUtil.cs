@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Elravo.Common.Descriptor.Device;
 
 namespace Elravo.UI.Core.Log
 {
@@ -7,6 +8,31 @@ namespace Elravo.UI.Core.Log
     /// </summary>
     public static class BFirstUtil
     {
+        /// <summary>
+        /// 更新を促した画面の記録: どこから開いたか
+        /// </summary>
+        public static Dictionary<string, string> CreateUpdateCallingDictionary(string from)
+        {
+            return new Dictionary<string, string>
+            {
+                { "Event", "ForceUpdate" },
+                { "From", from },
+            };
+        }
+
+        /// <summary>
+        /// 更新を促した画面で選んだことの記録: 選んだこと(update, later)と機種
+        /// </summary>
+        public static Dictionary<string, string> CreateUpdateEvent(DeviceInfoCapability deviceInfo, string eventName)
+        {
+            return new Dictionary<string, string>
+            {
+                { "Event", "ForceUpdate" },
+                { "Action", eventName },
+                { "Model", deviceInfo?.ModelName },
+            };
+        }
+
         /// <summary>
         /// アプリケーション更新の記録: 更新プログラム、そのバージョン、終了コード
         /// </summary>

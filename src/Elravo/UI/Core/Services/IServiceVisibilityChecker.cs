@@ -18,5 +18,8 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> デバイスがクラウドのアカウントに結び付いているか </summary>
         Task<bool> CheckBocBolLink(DeviceContext context);
+
+        /// <summary> 会員サービスに加入しているかを確かめ、UserAuthenticationService に記す </summary>
+        Task CheckBplusEnrolledAsync(DeviceContext context);
     }
 }

@@ -19,6 +19,15 @@ namespace Elravo.UI.Core.ValueObjects
 
         /// <summary> IsBPlusCountry を確かめたときの国 </summary>
         public string CountryCode { get; set; }
+
+        /// <summary> メッセージのアカウントに最後に知らせたタイムゾーン </summary>
+        public string TimeZone { get; set; }
+
+        /// <summary> メッセージのアカウントに最後に知らせた言語 </summary>
+        public string Language { get; set; }
+
+        /// <summary> メッセージのアカウントに最後に知らせたアプリのバージョン </summary>
+        public string AppVersion { get; set; }
     }
 
     /// <summary>

@@ -30,6 +30,9 @@ namespace Elravo.UI.Core.ValueObjects
 
         public bool IsAlreadyRead { get; set; }
 
+        /// <summary> 閲覧の記録をサーバーの記録にまとめた </summary>
+        public bool IsMerged { get; set; }
+
         /// <summary> 出した日時 </summary>
         public string SendDate { get; }
     }
