@@ -1,0 +1,92 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using BolService.SSS;
+using Elravo.Common.DI;
+using Elravo.Libraries.Common.Util;
+using Elravo.UI.Core;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Wpf.Services;
+using MvvmCross.Platform;
+using Xunit;
+
+namespace Elravo.UI.Tests
+{
+    public class ForceUpdateTests : IDisposable
+    {
+        private readonly HttpListener server = new HttpListener();
+        private string answer;
+        private HttpStatusCode status = HttpStatusCode.OK;
+
+        public ForceUpdateTests()
+        {
+            Mvx.Initialize();
+            Mvx.RegisterType<ILocalizeService, LocalizeService>();
+            Mvx.RegisterType<IDataStoreService, DataStoreService>();
+            Mvx.RegisterType<IFileService, FileService>();
+            Mvx.RegisterType<IDisplayStringService, DisplayStringService>();
+            Mvx.RegisterType<IDisplayNameService, DisplayNameService>();
+            Mvx.RegisterType<IApplicationInformationService, ApplicationInformationService>();
+            Mvx.RegisterType<IAppUpdateService, AppUpdateService>();
+            Mvx.RegisterType<IGetMonthlyAvgCountService, GetMonthlyAvgCntService>();
+            Mvx.RegisterType<IOfferingCapability, OfferingCapability>();
+            Mvx.RegisterType<IOfferingCapabilityRequestService, OfferingCapabilityRequestService>();
+            RDI.RegisterType<IEncryptionService, EncryptionService>();
+
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            var prefix = "http://localhost:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            server.Prefixes.Add(prefix);
+            server.Start();
+            Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    var context = server.GetContext();
+                    var body = Encoding.UTF8.GetBytes(answer);
+                    context.Response.StatusCode = (int)status;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            Environment.SetEnvironmentVariable(ShenlongSupportServerService.ServerSetting, prefix);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable(ShenlongSupportServerService.ServerSetting, null);
+            server.Close();
+        }
+
+        private static string Minimum(string serviceId, string version)
+        {
+            return "{\"Capabilities\":{\"ServiceCapabilities\":[{\"ID\":\"" + serviceId + "\",\"Parameters\":{\"Requirements\":{\"iprintscan_win\":\"" + version + "\"}}}]}}";
+        }
+
+        /// <summary>
+        /// The gate compares this minimum with the app's version in CheckNeedForceUpdate, which
+        /// shows its dialog through WPF and so cannot run under Mono: the lookup it rests on is
+        /// tested here.
+        /// </summary>
+        [Fact]
+        public void MinimumVersionIsLookedUpPerServiceAndAFailedLookupKeepsNoMinimum()
+        {
+            var service = new ForceUpdateService();
+
+            answer = Minimum("BuySupplies", "99.0");
+            Assert.Equal(("99.0", ResultCode.Succeeded), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.OnClickSupplyButton).Result);
+            Assert.Equal(("0,0,0", ResultCode.Succeeded), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.Subscription).Result);
+
+            answer = Minimum("BplusService", "0.1");
+            Assert.Equal(("0.1", ResultCode.Succeeded), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.BplusSetup).Result);
+
+            status = HttpStatusCode.NotFound;
+            Assert.Equal(("0,0,0", ResultCode.ServiceNotFound), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.MyPage).Result);
+            Environment.SetEnvironmentVariable(ShenlongSupportServerService.ServerSetting, null);
+            Assert.Equal(("0,0,0", ResultCode.Others), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.MyPage).Result);
+        }
+    }
+}
