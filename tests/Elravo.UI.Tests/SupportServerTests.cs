@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using BolService.SSS;
 using Elravo.Common.DI;
+using Elravo.Common.Descriptor.Device;
 using Elravo.Libraries.Common.Util;
 using Elravo.UI.Core;
 using Elravo.UI.Core.Services;
@@ -14,13 +15,13 @@ using Xunit;
 
 namespace Elravo.UI.Tests
 {
-    public class ForceUpdateTests : IDisposable
+    public class SupportServerTests : IDisposable
     {
         private readonly HttpListener server = new HttpListener();
         private string answer;
         private HttpStatusCode status = HttpStatusCode.OK;
 
-        public ForceUpdateTests()
+        public SupportServerTests()
         {
             Mvx.Initialize();
             Mvx.RegisterType<ILocalizeService, LocalizeService>();
@@ -33,6 +34,9 @@ namespace Elravo.UI.Tests
             Mvx.RegisterType<IGetMonthlyAvgCountService, GetMonthlyAvgCntService>();
             Mvx.RegisterType<IOfferingCapability, OfferingCapability>();
             Mvx.RegisterType<IOfferingCapabilityRequestService, OfferingCapabilityRequestService>();
+            Mvx.RegisterType<ISettingStoreToXMLService, SettingStoreToXMLService>();
+            Mvx.RegisterType<ISubscriptionService, SubscriptionService>();
+            Mvx.RegisterType<ICheckUseBrYnSvcService, CheckUseBrYnSvcService>();
             RDI.RegisterType<IEncryptionService, EncryptionService>();
 
             var port = new TcpListener(IPAddress.Loopback, 0);
@@ -87,6 +91,41 @@ namespace Elravo.UI.Tests
             Assert.Equal(("0,0,0", ResultCode.ServiceNotFound), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.MyPage).Result);
             Environment.SetEnvironmentVariable(ShenlongSupportServerService.ServerSetting, null);
             Assert.Equal(("0,0,0", ResultCode.Others), service.GetMiniVersionForDistributorService("DCP-100", ForceUpdateCaller.MyPage).Result);
+        }
+
+        [Fact]
+        public void DeviceWithoutThePlanServiceIsNotOfferedThePlanFlows()
+        {
+            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
+            ApplicationService.Instance.DeviceManager = new DeviceManager(folder);
+            try
+            {
+                var device = DeviceInfoCapability.CreateBuilder().SetModelName("Stand-in Scanner").SetUniqueId("U1").SetSerialNumber("S1").Build();
+                var subscription = new SubscriptionService();
+                answer = "{\"Capabilities\":{\"ApiCapabilities\":[{\"ID\":\"BOL_API\",\"Parameters\":{\"BaseUrl\":\"https://account.test\",\"LoginUrl\":\"https://account.test/login\",\"Version\":\"2\"}}]}}";
+
+                var information = subscription.GetCapability(device, null).Result;
+                Assert.True(information.HasBolServiceCapability);
+                Assert.False(information.HasSubscriptionServiceCapability);
+                Assert.Equal("https://account.test", UserAuthenticationService.Instance.BolServiceCapability.BaseUrl);
+
+                // The account stand-in has nobody signed in, so the device is not linked and the plan is not shown.
+                var context = new DeviceContext(device) { ServiceInformation = information, IsBocBolLinked = true };
+                Assert.False(new ServiceVisibilityChecker().CheckBocBolLink(context).Result);
+                Assert.False(context.IsBocBolLinked);
+                Assert.False(new CheckSubscriptionModeService().CheckSubscriptionMode(context).Result);
+
+                // Without the server, what the device had is kept.
+                Environment.SetEnvironmentVariable(ShenlongSupportServerService.ServerSetting, null);
+                Assert.True(subscription.GetCapability(device, information).Result.HasBolServiceCapability);
+                Assert.False(subscription.GetCapability(device, null).Result.HasBolServiceCapability);
+            }
+            finally
+            {
+                ApplicationService.Instance.DeviceManager = null;
+                UserAuthenticationService.Instance.BolServiceCapability = null;
+                System.IO.Directory.Delete(folder, true);
+            }
         }
     }
 }
