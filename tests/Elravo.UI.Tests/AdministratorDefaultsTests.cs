@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Elravo.Common.Descriptor.Application;
 using Elravo.Common.Descriptor.BaseFunc;
 using Elravo.Common.Descriptor.Device;
@@ -22,6 +23,35 @@ namespace Elravo.UI.Tests
             Mvx.Initialize();
             Mvx.RegisterType<IDataStoreService, DataStoreService>();
             RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
+        }
+
+        [Fact]
+        public void HomeFunctionsAreThoseTheDeviceHasAndNothingHides()
+        {
+            Mvx.RegisterType<ILocalizeService, LocalizeService>();
+            Mvx.RegisterType<ISettingStoreToXMLService, SettingStoreToXMLService>();
+            Mvx.RegisterType<ISubscriptionService, SubscriptionService>();
+            Mvx.RegisterType<IServiceVisibilityChecker, ServiceVisibilityChecker>();
+            var service = new FunctionListService();
+            var device = DeviceInfoCapability.CreateBuilder().SetModelName("Stand-in Scanner")
+                .AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Scan).AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Copy).Build();
+
+            Assert.Equal(new[] { Function.Scan, Function.Copy }, service.GetFunctionList(device).ToArray());
+            Assert.Equal(new[] { Function.Print, Function.Scan }, service.GetFunctionList(null).ToArray());
+            Assert.Equal(new[] { Function.Scan }, service.GetWFLFunctionList(null).ToArray());
+            ApplicationService.Instance.IsShowBuySuppliesButton = true;
+            try
+            {
+                Assert.Equal(Function.BasketIn, service.GetFunctionList(device).Last());
+            }
+            finally
+            {
+                ApplicationService.Instance.IsShowBuySuppliesButton = false;
+            }
+
+            var display = new FunctionDisplayService();
+            Assert.Equal("Start scan process", display.GetDisplayName(Function.Scan));
+            Assert.Equal("Unknown", display.GetDisplayName(Function.Fax));
         }
 
         [Fact]
