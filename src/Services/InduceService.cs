@@ -249,7 +249,7 @@ namespace Elravo.UI.Wpf.Services
                 .Where(d => d.IsWatching)
                 .Select(d => d.DeviceInfoCapability)
                 .ToList();
-            offeringCapability.GetOfferingInfo(offeringVersionList, offeringList, isDisplayPromotion: false);
+            offeringCapability.GetOfferingInfo(offeringVersionList, offeringList, needCheckExpired: false);
             try
             {
                 // First throws when nothing matches; the catch turns that into a null result.

@@ -17,6 +17,9 @@ namespace Elravo.UI.Wpf.Services
         /// <summary> お知らせを画面の中の Web ページで出す </summary>
         public const string DISPLAY_MODAL_WEB = "modal_web";
 
+        /// <summary> 画面の中の Web ページで出すお知らせか </summary>
+        public static bool IsWebviewOffering(this Elravo.UI.Core.ValueObjects.CheckedOffering offering) => offering.Display == DISPLAY_MODAL_WEB;
+
         public const string KEY_ACCESS_URL = "AccessUrl";
         public const string KEY_ACTION_TITLE = "ActionTitle";
         public const string KEY_BEHAVIOR_WHEN_CLICKED = "BehaviorWhenClicked";

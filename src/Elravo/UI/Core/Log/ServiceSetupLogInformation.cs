@@ -8,6 +8,15 @@ namespace Elravo.UI.Core.Log
     /// </summary>
     public class ServiceSetupLogInformation
     {
+        public static ServiceSetupLogInformation Instance { get; } = new ServiceSetupLogInformation();
+
+        private ServiceSetupLogInformation()
+        {
+        }
+
+        /// <summary> 設定の手順の記録を送るか(ネットワークにつながらないときは送らない) </summary>
+        public bool ShouldUploadLog { get; set; } = true;
+
         /// <summary>
         /// デバイスがサーバーに知らせたエラーがあれば、機種とともにログに書いてログを送る
         /// </summary>

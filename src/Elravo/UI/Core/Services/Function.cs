@@ -17,6 +17,7 @@ namespace Elravo.UI.Core.Services
         EWS,
         BasketIn,
         SubscriptionService,
+        Subscription = SubscriptionService,
         SubscriptionService_USStore,
         Unknown,
     }

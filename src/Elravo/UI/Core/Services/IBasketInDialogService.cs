@@ -1,3 +1,6 @@
+using Elravo.UI.Core.DisplayObjects;
+using Elravo.UI.Core.Log;
+
 namespace Elravo.UI.Core.Services
 {
     /// <summary>
@@ -6,6 +9,9 @@ namespace Elravo.UI.Core.Services
     public interface IBasketInDialogService
     {
         /// <summary>バスケットインダイアログを閉じる</summary>
+        /// <summary> 消耗品をオンラインで買うダイアログを出す(お知らせから開いたら、終わったことを知らせる) </summary>
+        void Show(DeviceStatusDisplayObject deviceStatusDisplayObject, StartFrom startFrom, bool showInWindowCenter = false, string offeringId = "", System.Action<bool, InduceError> onOfferingCompleted = null);
+
         void Dismiss();
     }
 }

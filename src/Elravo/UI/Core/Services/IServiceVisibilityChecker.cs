@@ -21,5 +21,8 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> 会員サービスに加入しているかを確かめ、UserAuthenticationService に記す </summary>
         Task CheckBplusEnrolledAsync(DeviceContext context);
+
+        /// <summary> サービスを見せるか、利用者が使っているサービスと会員サービスへの加入を確かめ直す </summary>
+        Task CheckUserAuthenticationServiceAsync(DeviceContext context);
     }
 }

@@ -1,0 +1,29 @@
+using Elravo.Common.Descriptor.Device;
+using Elravo.Functions.Device;
+
+namespace Elravo.UI.Core.DisplayObjects
+{
+    /// <summary>
+    /// デバイスの状態の表示情報
+    /// </summary>
+    public class DeviceStatusDisplayObject
+    {
+        /// <summary> 状態を表示するデバイス </summary>
+        public DeviceInfoDisplayObject CurrentDevice { get; set; }
+
+        /// <summary> デバイスが知らせた状態 </summary>
+        public DeviceStatus DeviceStatus { get; set; }
+    }
+
+    /// <summary>
+    /// 消耗品をオンラインで買うダイアログに渡す、デバイスとその状態
+    /// </summary>
+    public class DeviceStatusBasketinDisplayObject : DeviceStatusDisplayObject
+    {
+        public DeviceStatusBasketinDisplayObject(DeviceInfoCapability deviceInfo, DeviceStatus deviceStatus)
+        {
+            CurrentDevice = new DeviceInfoDisplayObject(null) { DeviceInfo = deviceInfo };
+            DeviceStatus = deviceStatus;
+        }
+    }
+}

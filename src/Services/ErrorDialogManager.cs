@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Elravo.UI.Core.Services;
+using MvvmCross.Platform;
+
+namespace Elravo.UI.Wpf.Services
+{
+    /// <summary>
+    /// エラーのメッセージダイアログを出す(OK で閉じる)
+    /// </summary>
+    public class ErrorDialogManager : IMessageDialogListener
+    {
+        public void ShowError(string title, string message)
+        {
+            var okButton = new MessageDialogButton { Title = Mvx.Resolve<IDisplayStringService>().GetString("APP_OK_FUNCTION") };
+            Mvx.Resolve<IMessageDialogService>().Show(this, MessageDialogType.ERROR, title, message, new List<MessageDialogButton> { okButton });
+        }
+
+        public void MessageDialogButtonSelected(IMessageDialogService dialogService, MessageDialogButton button)
+        {
+            dialogService.Dismiss();
+        }
+    }
+}
