@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Elravo.UI.Core.Services;
 using MvvmCross.Platform;
@@ -9,10 +10,10 @@ namespace Elravo.UI.Wpf.Services
     /// </summary>
     public class ErrorDialogManager : IMessageDialogListener
     {
-        public void ShowError(string title, string message)
+        public void ShowError(string title, string message, Action dialogClosedAction = null)
         {
             var okButton = new MessageDialogButton { Title = Mvx.Resolve<IDisplayStringService>().GetString("APP_OK_FUNCTION") };
-            Mvx.Resolve<IMessageDialogService>().Show(this, MessageDialogType.ERROR, title, message, new List<MessageDialogButton> { okButton });
+            Mvx.Resolve<IMessageDialogService>().Show(this, MessageDialogType.ERROR, title, message, new List<MessageDialogButton> { okButton }, dialogClosedAciton: dialogClosedAction);
         }
 
         public void MessageDialogButtonSelected(IMessageDialogService dialogService, MessageDialogButton button)

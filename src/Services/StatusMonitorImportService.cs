@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using AppControl.WinDesktop;
 using Microsoft.Win32;
 using MvvmCross.Platform;
 using Elravo.Common.Descriptor.Device;
@@ -672,7 +671,7 @@ namespace Elravo.UI.Wpf.Services
 
                         // Add DeviceContext
                         CopyDriverInfo(GetDriverNameByModelName(deviceInfo.ModelName));
-                        var newCtx = ApplicationService.Instance.DeviceManager.GetDeviceContext(deviceInfo, null);
+                        var newCtx = ApplicationService.Instance.DeviceManager.GetDeviceContext(deviceInfo);
                         newCtx.IsJustImported = true;
                         newCtx.IsWatching = true;
                         await newCtx.Update(deviceInfo, found_printerName).ConfigureAwait(false);
@@ -820,9 +819,9 @@ namespace Elravo.UI.Wpf.Services
                 Registry.CurrentUser,
                 REG_KEY_BROTHER_IPS_DEVICE_INFO,
                 true,
-                logFailure: (key, exception) => LogOutput.LogWriteAsync(LogOutput.Event.Error,
+                reportFailure: (key, exception) => LogOutput.LogWriteAsync(LogOutput.Event.Error,
                     "Failed to ensure LOCAL SERVICE access on '" + key + "' - " + exception.Message),
-                repairKey: GrantLocalServiceReadAccess);
+                grantAccess: GrantLocalServiceReadAccess);
         }
 
         private static void GrantLocalServiceReadAccess(RegistryKey key)

@@ -234,7 +234,7 @@ namespace Elravo.UI.Wpf.Utils
         /// <param name="tcpIpPortMatches">TCP/IP ポートの判定（テスト用に差し替え可能）</param>
         /// <returns>見つかったプリンタキュー。見つからないときは null</returns>
         internal static LocalPrinterQueueResolver.PrinterQueue FindInstalledQueue(
-            DeviceInfoCapability deviceInfo,
+            this DeviceInfoCapability deviceInfo,
             IReadOnlyList<LocalPrinterQueueResolver.PrinterQueue> queues,
             IReadOnlyList<LocalPrinterQueueResolver.PrinterRegistration> registrations,
             Func<string, bool> tcpIpPortMatches = null)

@@ -53,5 +53,23 @@ namespace Elravo.UI.Tests
                 Environment.SetEnvironmentVariable("ELRAVO_STANDIN_DEVICE_HOST", null);
             }
         }
+
+        /// <summary>
+        /// The status monitor import finds each old device again this way; the import service
+        /// itself holds its windows and cannot be loaded under Mono.
+        /// </summary>
+        [Fact]
+        public void ImportedDeviceIsFoundAgainOverItsConnection()
+        {
+            var usb = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), "Stand-in Scanner");
+            Assert.True(usb.Item1);
+            Assert.Equal(ConnectionType.Usb, usb.Item2.ConnectionInfo.Interface);
+            Assert.False(TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), "MFC-9").Item1);
+
+            var lan = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(true, "127.0.0.1", "Desk"), null);
+            Assert.True(lan.Item1);
+            Assert.Equal("127.0.0.1", lan.Item2.ConnectionInfo.IpAddress);
+            Assert.False(TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(true, "192.0.2.1", null), null).Item1);
+        }
     }
 }

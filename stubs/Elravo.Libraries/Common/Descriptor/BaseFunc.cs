@@ -86,6 +86,20 @@ namespace Elravo.Common.Descriptor.BaseFunc
         Ppt,
     }
 
+    public sealed class PrintCapability : DescriptorMessage<PrintCapability, PrintCapability.Builder>
+    {
+        public string QueueName => Get<string>();
+        public int ColorsCount => Get<int>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public string QueueName => Get<string>();
+            public Builder SetQueueName(string value) => Set(value);
+            public int ColorsCount => Get<int>();
+            public Builder SetColorsCount(int value) => Set(value);
+        }
+    }
+
     public sealed class ScanCapability : DescriptorMessage<ScanCapability, ScanCapability.Builder>
     {
         public IList<Element.ScanColorType> ScanColorTypesList => GetList<Element.ScanColorType>();

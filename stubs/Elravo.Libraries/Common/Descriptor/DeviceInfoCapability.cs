@@ -86,6 +86,10 @@ namespace Elravo.Common.Descriptor.Device
         public bool IsHighEndModel { get; private set; }
         public DeviceConnectionInfo ConnectionInfo { get; private set; } = new DeviceConnectionInfo();
         public IList<Types.SupportFunction> SupportedFunctionsList => supportedFunctions.AsReadOnly();
+        public string VendorName { get; private set; } = "";
+
+        /// <summary>The device prints through the IPP class driver.</summary>
+        public bool IsIPPDriverIsUsed { get; private set; }
 
         public static Builder CreateBuilder() => new Builder();
 
@@ -113,6 +117,12 @@ namespace Elravo.Common.Descriptor.Device
             {
                 coded.WriteTag(8, WireFormat.WireType.Varint);
                 coded.WriteEnum((int)function);
+            }
+            WriteString(coded, 9, VendorName);
+            if (IsIPPDriverIsUsed)
+            {
+                coded.WriteTag(10, WireFormat.WireType.Varint);
+                coded.WriteBool(true);
             }
             coded.Flush();
             return stream.ToArray();
@@ -153,12 +163,15 @@ namespace Elravo.Common.Descriptor.Device
 
             public string ModelName { get => result.ModelName; set => result.ModelName = value ?? ""; }
             public string SerialNumber { get => result.SerialNumber; set => result.SerialNumber = value ?? ""; }
+            public string UniqueId { get => result.UniqueId; set => result.UniqueId = value ?? ""; }
             public Types.PanelType PanelType { get => result.PanelType; set => result.PanelType = value; }
             public DeviceConnectionInfo ConnectionInfo { get => result.ConnectionInfo; set => result.ConnectionInfo = value ?? new DeviceConnectionInfo(); }
 
             public Builder SetModelName(string value) { ModelName = value; return this; }
             public Builder SetSerialNumber(string value) { SerialNumber = value; return this; }
-            public Builder SetUniqueId(string value) { result.UniqueId = value ?? ""; return this; }
+            public Builder SetUniqueId(string value) { UniqueId = value; return this; }
+            public Builder SetVendorName(string value) { result.VendorName = value ?? ""; return this; }
+            public Builder SetIsIPPDriverIsUsed(bool value) { result.IsIPPDriverIsUsed = value; return this; }
             public Builder SetCategory(Types.DeviceCategory value) { result.Category = value; return this; }
             public Builder SetIsHighEndModel(bool value) { result.IsHighEndModel = value; return this; }
             public Builder SetConnectionInfo(DeviceConnectionInfo value) { ConnectionInfo = value; return this; }
@@ -181,6 +194,8 @@ namespace Elravo.Common.Descriptor.Device
                         case 6: result.IsHighEndModel = coded.ReadBool(); break;
                         case 7: result.ConnectionInfo = DeviceConnectionInfo.ParseFrom(coded.ReadBytes().ToByteArray()); break;
                         case 8: result.supportedFunctions.Add((Types.SupportFunction)coded.ReadEnum()); break;
+                        case 9: result.VendorName = coded.ReadString(); break;
+                        case 10: result.IsIPPDriverIsUsed = coded.ReadBool(); break;
                         default: coded.SkipLastField(); break;
                     }
                 }
@@ -213,6 +228,11 @@ namespace Elravo.Common.Descriptor.Element
         public int VendorId { get; private set; }
         public int ProductId { get; private set; }
 
+        /// <summary>The MAC addresses of all the device's network interfaces.</summary>
+        public IList<string> AllNicMacAddressesList => allNicMacAddresses.AsReadOnly();
+
+        private List<string> allNicMacAddresses = new List<string>();
+
         public static Builder CreateBuilder() => new Builder();
 
         public static DeviceConnectionInfo ParseFrom(byte[] data)
@@ -230,6 +250,7 @@ namespace Elravo.Common.Descriptor.Element
                     case 4: builder.MacAddress = coded.ReadString(); break;
                     case 5: builder.VendorId = coded.ReadInt32(); break;
                     case 6: builder.ProductId = coded.ReadInt32(); break;
+                    case 7: builder.AddAllNicMacAddresses(coded.ReadString()); break;
                     default: coded.SkipLastField(); break;
                 }
             }
@@ -246,6 +267,10 @@ namespace Elravo.Common.Descriptor.Element
             Device.DeviceInfoCapability.WriteString(coded, 4, MacAddress);
             Device.DeviceInfoCapability.WriteEnum(coded, 5, VendorId);
             Device.DeviceInfoCapability.WriteEnum(coded, 6, ProductId);
+            foreach (var address in allNicMacAddresses)
+            {
+                Device.DeviceInfoCapability.WriteString(coded, 7, address);
+            }
             coded.Flush();
             return stream.ToArray();
         }
@@ -264,8 +289,14 @@ namespace Elravo.Common.Descriptor.Element
             public Builder SetInterface(ConnectionType value) { Interface = value; return this; }
             public Builder SetIpAddress(string value) { IpAddress = value; return this; }
             public Builder SetNodeName(string value) { NodeName = value; return this; }
+            public Builder AddAllNicMacAddresses(string value) { result.allNicMacAddresses.Add(value); return this; }
 
-            public DeviceConnectionInfo Build() => (DeviceConnectionInfo)result.MemberwiseClone();
+            public DeviceConnectionInfo Build()
+            {
+                var copy = (DeviceConnectionInfo)result.MemberwiseClone();
+                copy.allNicMacAddresses = new List<string>(result.allNicMacAddresses);
+                return copy;
+            }
         }
     }
 }

@@ -61,6 +61,15 @@ namespace Elravo.Functions.Device
             }, token);
         }
 
+        /// <summary>
+        /// Asks a found device for its whole capability; the stand-in device reports at search
+        /// all it has, so that is what comes back.
+        /// </summary>
+        public Task<DeviceInfoCapability> UpdateDeviceCapabilityAsync(DeviceInfoCapability deviceInfo)
+        {
+            return Task.FromResult(deviceInfo);
+        }
+
         /// <summary>Stops the running search; nothing more is reported.</summary>
         public void Stop()
         {

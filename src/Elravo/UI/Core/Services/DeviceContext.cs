@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Elravo.Common.Descriptor.Application;
+using Elravo.Common.Descriptor.BaseFunc;
 using Elravo.Common.Descriptor.Device;
 
 namespace Elravo.UI.Core.Services
@@ -16,6 +18,12 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> デバイスの情報 </summary>
         public DeviceInfoCapability DeviceInfoCapability { get; private set; }
+
+        /// <summary> 印刷の機能(プリンターのキュー) </summary>
+        public PrintCapability PrintCapability { get; set; }
+
+        /// <summary> 古いステータスモニターから引き継いだばかり </summary>
+        public bool IsJustImported { get; set; }
 
         /// <summary> ステータスモニターで見守っている </summary>
         public bool IsWatching { get; set; }
@@ -37,6 +45,19 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> プッシュスキャン(デバイスのボタン)の設定 </summary>
         public PushScanSettingInfo PushScanSettingInfo { get; set; }
+
+        /// <summary>
+        /// デバイスの情報を新しくし、プリンターのキューがわかればそれを記す
+        /// </summary>
+        public Task Update(DeviceInfoCapability deviceInfoCapability, string printerName)
+        {
+            DeviceInfoCapability = deviceInfoCapability;
+            if (!string.IsNullOrEmpty(printerName))
+            {
+                PrintCapability = (PrintCapability == null ? PrintCapability.CreateBuilder() : PrintCapability.ToBuilder()).SetQueueName(printerName).Build();
+            }
+            return Task.CompletedTask;
+        }
 
         /// <summary>
         /// 上位機種かを機能から決め直す(カラーマッチに対応する機種が上位機種)

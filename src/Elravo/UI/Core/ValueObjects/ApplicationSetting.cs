@@ -49,6 +49,58 @@ namespace Elravo.UI.Core.ValueObjects
     /// </summary>
     public class NotificationSetting
     {
+        /// <summary> デバイスのエラーを知らせるとき </summary>
+        public enum DisplayConditions
+        {
+            WheneverOccurs,
+            DuringPrinting,
+        }
+
+        /// <summary> 知らせるときの音 </summary>
+        public enum Sounds
+        {
+            None,
+            Chime,
+            Note,
+        }
+
+        /// <summary> 警告を知らせ直す間隔 </summary>
+        public enum WarningReminders
+        {
+            NoReminder,
+            Once,
+            Repeat12Hours,
+            Repeat24Hours,
+        }
+
+        /// <summary> 印刷の結果を出しておく秒数 </summary>
+        public enum DisplayDurations
+        {
+            InfinityTime,
+            Five,
+            Ten,
+        }
+
+        /// <summary> デバイスのエラーを知らせる </summary>
+        public bool IsNotifyDeviceError { get; set; } = true;
+
+        public DisplayConditions DeviceErrorDisplayCondition { get; set; }
+
+        public Sounds Sound { get; set; }
+
+        public WarningReminders WarningReminder { get; set; } = WarningReminders.Once;
+
+        /// <summary> エラーのときに FAQ を開く </summary>
+        public bool IsAutomaticallyOpenFAQ { get; set; }
+
+        /// <summary> つながらなくなったデバイスの接続を直す </summary>
+        public bool IsAutoRepairConnection { get; set; }
+
+        /// <summary> 印刷の結果を知らせる </summary>
+        public bool IsNotifyPrintResult { get; set; }
+
+        public DisplayDurations PrintResultDisplayDuration { get; set; } = DisplayDurations.Five;
+
         /// <summary> キャンペーンなどのお知らせを受け取る </summary>
         public bool IsAgreeReceiveOfferings { get; set; }
 
