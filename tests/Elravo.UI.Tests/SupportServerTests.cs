@@ -127,5 +127,22 @@ namespace Elravo.UI.Tests
                 System.IO.Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void OnlineShopIsTheSuppliesPageTheSupportServerNames()
+        {
+            var service = new SupplyURLService(Mvx.Resolve<ILocalizeService>(), null);
+            var device = DeviceInfoCapability.CreateBuilder().SetModelName("Rendatix DCP-100").SetSerialNumber("S 1").Build();
+            answer = "{\"Capabilities\":{\"ServiceCapabilities\":[{\"ID\":\"BuySupplies\",\"Parameters\":{\"LinkTo\":\"https://shop.test/ink?lang=en\"}}]}}";
+
+            Assert.Equal(OnlineShopExistenceResult.Exist, service.OnlineShopExists("DCP-100").Result);
+            Assert.Equal("https://shop.test/ink?lang=en&prod2=Rendatix%20DCP-100&serial=S%201", service.GetOnlineShopURL("DCP-100", device));
+            Assert.Equal(string.Empty, service.GetOnlineShopURL("MFC-9", device));
+
+            answer = Minimum("BuySupplies", "1.0");
+            Assert.Equal(OnlineShopExistenceResult.NotExist, service.OnlineShopExists("MFC-9").Result);
+            status = HttpStatusCode.InternalServerError;
+            Assert.Equal(OnlineShopExistenceResult.Failed, service.OnlineShopExists("MFC-9").Result);
+        }
     }
 }

@@ -88,6 +88,9 @@ namespace Elravo.Common.Descriptor.Device
         public IList<Types.SupportFunction> SupportedFunctionsList => supportedFunctions.AsReadOnly();
         public string VendorName { get; private set; } = "";
 
+        /// <summary>The country the device is made for; empty when it did not say.</summary>
+        public string LocalizationCountry { get; private set; } = "";
+
         /// <summary>The device prints through the IPP class driver.</summary>
         public bool IsIPPDriverIsUsed { get; private set; }
 
@@ -119,6 +122,7 @@ namespace Elravo.Common.Descriptor.Device
                 coded.WriteEnum((int)function);
             }
             WriteString(coded, 9, VendorName);
+            WriteString(coded, 11, LocalizationCountry);
             if (IsIPPDriverIsUsed)
             {
                 coded.WriteTag(10, WireFormat.WireType.Varint);
@@ -171,6 +175,7 @@ namespace Elravo.Common.Descriptor.Device
             public Builder SetSerialNumber(string value) { SerialNumber = value; return this; }
             public Builder SetUniqueId(string value) { UniqueId = value; return this; }
             public Builder SetVendorName(string value) { result.VendorName = value ?? ""; return this; }
+            public Builder SetLocalizationCountry(string value) { result.LocalizationCountry = value ?? ""; return this; }
             public Builder SetIsIPPDriverIsUsed(bool value) { result.IsIPPDriverIsUsed = value; return this; }
             public Builder SetCategory(Types.DeviceCategory value) { result.Category = value; return this; }
             public Builder SetIsHighEndModel(bool value) { result.IsHighEndModel = value; return this; }
@@ -196,6 +201,7 @@ namespace Elravo.Common.Descriptor.Device
                         case 8: result.supportedFunctions.Add((Types.SupportFunction)coded.ReadEnum()); break;
                         case 9: result.VendorName = coded.ReadString(); break;
                         case 10: result.IsIPPDriverIsUsed = coded.ReadBool(); break;
+                        case 11: result.LocalizationCountry = coded.ReadString(); break;
                         default: coded.SkipLastField(); break;
                     }
                 }

@@ -81,6 +81,13 @@ namespace Elravo.Functions.Device
         public string TotalPageInfo { get; set; }
     }
 
+    /// <summary>The country the device is made for.</summary>
+    public class LocalizationCountryInformation
+    {
+        /// <summary>Empty when the device does not say.</summary>
+        public string LocalizationCountry { get; set; }
+    }
+
     public class DeviceStatusProvider2 : IDisposable
     {
         private readonly bool reachable;
@@ -107,6 +114,12 @@ namespace Elravo.Functions.Device
 
         public void Dispose()
         {
+        }
+
+        /// <summary>The country the device is made for; the stand-in device does not say, and an unreachable device gives null.</summary>
+        public Task<LocalizationCountryInformation> GetLocalizationCountry()
+        {
+            return Task.FromResult(reachable ? new LocalizationCountryInformation { LocalizationCountry = string.Empty } : null);
         }
 
         /// <summary>The page counter; the stand-in scanner keeps none, and an unreachable device gives null.</summary>

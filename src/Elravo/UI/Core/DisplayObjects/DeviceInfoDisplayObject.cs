@@ -1,5 +1,6 @@
 using Elravo.Common.Descriptor.Device;
 using Elravo.UI.Core.Services;
+using Elravo.UI.Core.Util;
 
 namespace Elravo.UI.Core.DisplayObjects
 {
@@ -17,6 +18,9 @@ namespace Elravo.UI.Core.DisplayObjects
 
         /// <summary> 表示するデバイス </summary>
         public DeviceInfoCapability DeviceInfo { get; set; }
+
+        /// <summary> 会社名を除いた機種名 </summary>
+        public string ShortDeviceName => DeviceInfo?.ModelName.RemoveCompanyNameIfNeeded();
 
         /// <summary> 設置場所 </summary>
         public string Location { get; set; }

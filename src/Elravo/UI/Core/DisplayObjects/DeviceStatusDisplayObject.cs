@@ -1,5 +1,7 @@
+using System.Collections.ObjectModel;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Functions.Device;
+using Elravo.UI.Core.ValueObjects;
 
 namespace Elravo.UI.Core.DisplayObjects
 {
@@ -13,6 +15,12 @@ namespace Elravo.UI.Core.DisplayObjects
 
         /// <summary> デバイスが知らせた状態 </summary>
         public DeviceStatus DeviceStatus { get; set; }
+
+        /// <summary> 状態の種類 </summary>
+        public DeviceStatusType StatusType { get; set; }
+
+        /// <summary> インク・トナーの残量 </summary>
+        public ObservableCollection<InkTonerSupplyStatusDisplayObject> InkTonerSupplyStatusDisplayObjectCollection { get; } = new ObservableCollection<InkTonerSupplyStatusDisplayObject>();
     }
 
     /// <summary>

@@ -1,3 +1,5 @@
+using Elravo.Functions.Device;
+
 namespace Elravo.UI.Core.DisplayObjects
 {
     /// <summary>
@@ -5,5 +7,12 @@ namespace Elravo.UI.Core.DisplayObjects
     /// </summary>
     public class InkTonerSupplyStatusDisplayObject
     {
+        public InkTonerSupplyStatusDisplayObject(DeviceStatus.SupplyStatus supplyStatus)
+        {
+            SupplyStatus = supplyStatus;
+        }
+
+        /// <summary> デバイスが知らせた消耗品の状態 </summary>
+        public DeviceStatus.SupplyStatus SupplyStatus { get; }
     }
 }
