@@ -16,6 +16,11 @@ namespace Elravo.UI.Wpf.Services
             Mvx.Resolve<IMessageDialogService>().Show(this, MessageDialogType.ERROR, title, message, new List<MessageDialogButton> { okButton }, dialogClosedAciton: dialogClosedAction);
         }
 
+        public void ShowError(ErrorInfo errorInfo, Action dialogClosedAction)
+        {
+            ShowError(errorInfo.Title, errorInfo.Message, dialogClosedAction);
+        }
+
         public void MessageDialogButtonSelected(IMessageDialogService dialogService, MessageDialogButton button)
         {
             dialogService.Dismiss();

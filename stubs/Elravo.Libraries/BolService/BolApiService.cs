@@ -1,7 +1,9 @@
 // Stand-in for the maker's cloud account client (BolService.BOL, BolService.BOL.API,
-// BolService.BOL.Exceptions, BolService.Service). There is no cloud account server here and no
-// account is ever signed in: no account is stored, and every request answers "not signed in" (no
-// value, with the reason as its exception). The stand-in device answers no MIB queries.
+// BolService.BOL.Exceptions, BolService.BOL.OAuth, BolService.BOL.Setup, BolService.Data,
+// BolService.Service). There is no cloud account server here and no account is ever signed in: no
+// account is stored, every request answers "not signed in" (no value, with the reason as its
+// exception), the sign-in page is refused and linking a device to an account fails. The stand-in
+// device answers no MIB queries and reports no replacement counts.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -14,10 +16,145 @@ namespace BolService.BOL
         Unknown,
     }
 
-    public static class DeviceErrorCodeExtensions
+    /// <summary>What the account server is told about a device's supplies to decide its plans.</summary>
+    public class ReplaceCountInfo
     {
-        /// <summary>The code as the error log writes it.</summary>
-        public static string ConvertToString(this DeviceErrorCode errorCode) => errorCode.ToString();
+        public enum DeviceCategory
+        {
+            Undetermined,
+            Inkjet,
+            Laser,
+            EuEligibleEll,
+            NotEligible,
+            IsolationMark,
+        }
+
+        public enum ColorType
+        {
+            Undetermined,
+            Color,
+            Mono,
+        }
+
+        public ReplaceCountInfo(DeviceCategory category, ColorType colorType, int black, int cyan, int magenta, int yellow)
+        {
+            Category = category;
+            Color = colorType;
+            BlackReplaceCount = black;
+            CyanReplaceCount = cyan;
+            MagentaReplaceCount = magenta;
+            YellowReplaceCount = yellow;
+        }
+
+        public DeviceCategory Category { get; }
+        public ColorType Color { get; }
+
+        /// <summary>How often each ink or toner was replaced; -1 when unknown.</summary>
+        public int BlackReplaceCount { get; }
+        public int CyanReplaceCount { get; }
+        public int MagentaReplaceCount { get; }
+        public int YellowReplaceCount { get; }
+    }
+
+    /// <summary>Signs the user in to the account in the browser.</summary>
+    public interface IBolLoginService
+    {
+        void Initialize(Action<OAuth.OAuthState> onStateChanged);
+
+        void OpenBolLoginPage(string loginUrl, string serialNumber, string redirectHtml, string country, string language, Data.UtmParamInfo utmParamInfo);
+
+        void CancelLogin();
+    }
+
+    public class BolLoginService : IBolLoginService
+    {
+        private Action<OAuth.OAuthState> onStateChanged;
+
+        public void Initialize(Action<OAuth.OAuthState> onStateChanged) => this.onStateChanged = onStateChanged;
+
+        /// <summary>There is no sign-in server: the sign-in is refused at once.</summary>
+        public void OpenBolLoginPage(string loginUrl, string serialNumber, string redirectHtml, string country, string language, Data.UtmParamInfo utmParamInfo)
+        {
+            onStateChanged?.Invoke(OAuth.OAuthState.Denied);
+        }
+
+        public void CancelLogin() => onStateChanged?.Invoke(OAuth.OAuthState.Canceled);
+    }
+}
+
+namespace BolService.BOL.OAuth
+{
+    public enum OAuthState
+    {
+        Approved,
+        Denied,
+        Canceled,
+    }
+}
+
+namespace BolService.Data
+{
+    /// <summary>The campaign parameters added to the account pages' URLs.</summary>
+    public class UtmParamInfo
+    {
+        public UtmParamInfo(string source, string medium, string campaign, string content)
+        {
+            Source = source;
+            Medium = medium;
+            Campaign = campaign;
+            Content = content;
+        }
+
+        public string Source { get; }
+        public string Medium { get; }
+        public string Campaign { get; }
+        public string Content { get; }
+    }
+}
+
+namespace BolService.BOL.Setup
+{
+    using BolService.BOL.API;
+
+    /// <summary>How far linking a device to the account has come.</summary>
+    public enum RegisterServiceState
+    {
+        PotosApiStart,
+        EulaApiSuccess,
+        EulaApiFailed,
+        BocRegistered,
+        BocRegisterFailed,
+        BolRegistered,
+        BolRegisterFailed,
+        HasError,
+    }
+
+    /// <summary>Links a device to the signed-in account.</summary>
+    public interface ISetupService
+    {
+        /// <summary>Reports each step to the callback; ends with the step that failed and why.</summary>
+        Task RegisterService(Func<RegisterServiceState, Exception, Task> onStateChanged, object options);
+
+        Task AbortRegisterService();
+    }
+
+    public class SetupService : ISetupService
+    {
+        private readonly IBolApiService bolApiService;
+
+        public SetupService(string ipAddress, IBolApiService bolApiService, object deviceAccess)
+        {
+            this.bolApiService = bolApiService;
+        }
+
+        /// <summary>Nobody is signed in, so the account refuses the link at its first step.</summary>
+        public async Task RegisterService(Func<RegisterServiceState, Exception, Task> onStateChanged, object options)
+        {
+            var token = await bolApiService.GetLoginTokenWithoutDevice().ConfigureAwait(false);
+            await onStateChanged(RegisterServiceState.EulaApiFailed, token.Exception).ConfigureAwait(false);
+        }
+
+        public Task AbortRegisterService() => Task.CompletedTask;
     }
 }
 
@@ -27,6 +164,17 @@ namespace BolService.BOL.Exceptions
     public class DeviceException : Exception
     {
         public BolService.BOL.DeviceErrorCode ErrorCode { get; set; }
+    }
+
+    /// <summary>The device's online settings stopped the request; the cause is its initialization error.</summary>
+    public class OnlineConfigException : Exception
+    {
+        public OnlineConfigException(Exception initialization)
+            : base(initialization?.Message, initialization)
+        {
+        }
+
+        public Exception ToInitialization() => InnerException;
     }
 
     /// <summary>The account's sign-in is missing or has expired.</summary>

@@ -47,6 +47,7 @@ namespace Elravo.Common.Descriptor.Device
             public enum BolAuthPanelType
             {
                 DefaultPannel,
+                Undetermined = DefaultPannel,
                 Lcd,
                 Lcd2,
                 Line,
@@ -81,6 +82,9 @@ namespace Elravo.Common.Descriptor.Device
         public string ModelName { get; private set; } = "";
         public string SerialNumber { get; private set; } = "";
         public string UniqueId { get; private set; } = "";
+
+        /// <summary>The same identifier as UniqueId, under the name some callers use.</summary>
+        public string DeviceId => UniqueId;
         public Types.PanelType PanelType { get; private set; }
         public Types.DeviceCategory Category { get; private set; }
         public bool IsHighEndModel { get; private set; }

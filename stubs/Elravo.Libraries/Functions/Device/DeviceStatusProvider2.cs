@@ -52,6 +52,12 @@ namespace Elravo.Functions.Device
             public string GenuineType { get; set; }
         }
 
+        /// <summary>A code, as the device reports it.</summary>
+        public class CodeClass
+        {
+            public int ID { get; set; }
+        }
+
         /// <summary>The supplies the device reports.</summary>
         public class SuppliesClass
         {
@@ -60,6 +66,9 @@ namespace Elravo.Functions.Device
 
         /// <summary>"0" when the device is ready; other codes name its error.</summary>
         public string StatusCode { get; set; }
+
+        /// <summary>How the device gets its supplies; null when not reported.</summary>
+        public CodeClass SupplyMethodType { get; set; }
 
         /// <summary>Null when the device reports no supplies.</summary>
         public SuppliesClass Supplies { get; set; }
@@ -79,6 +88,20 @@ namespace Elravo.Functions.Device
     {
         /// <summary>The number of pages printed so far; null when the device keeps no counter.</summary>
         public string TotalPageInfo { get; set; }
+    }
+
+    /// <summary>How often the device's inks or toners were replaced.</summary>
+    public class ReplaceCountInformation
+    {
+        public class Counts
+        {
+            public int BlackInkTonnerReplaceCount { get; set; }
+            public int CyanInkTonnerReplaceCount { get; set; }
+            public int MagentaInkTonnerReplaceCount { get; set; }
+            public int YellowInkTonnerReplaceCount { get; set; }
+        }
+
+        public Counts ReplaceCountInfo { get; set; }
     }
 
     /// <summary>The country the device is made for.</summary>
@@ -120,6 +143,12 @@ namespace Elravo.Functions.Device
         public Task<LocalizationCountryInformation> GetLocalizationCountry()
         {
             return Task.FromResult(reachable ? new LocalizationCountryInformation { LocalizationCountry = string.Empty } : null);
+        }
+
+        /// <summary>The replacement counts; the stand-in device keeps none, so the answer is null.</summary>
+        public Task<ReplaceCountInformation> GetReplaceCountInformation()
+        {
+            return Task.FromResult<ReplaceCountInformation>(null);
         }
 
         /// <summary>The page counter; the stand-in scanner keeps none, and an unreachable device gives null.</summary>

@@ -16,6 +16,12 @@ namespace Elravo.UI.Core.DisplayObjects
             this.displayNameService = displayNameService;
         }
 
+        public DeviceInfoDisplayObject(DeviceContext context, IDisplayNameService displayNameService)
+            : this(displayNameService)
+        {
+            DeviceInfo = context.DeviceInfoCapability;
+        }
+
         /// <summary> 表示するデバイス </summary>
         public DeviceInfoCapability DeviceInfo { get; set; }
 

@@ -17,6 +17,25 @@ namespace Elravo.UI.Core.Log
         /// <summary> 設定の手順の記録を送るか(ネットワークにつながらないときは送らない) </summary>
         public bool ShouldUploadLog { get; set; } = true;
 
+        /// <summary> 設定をどこから始めたか </summary>
+        public Services.SetupRoot Root { get; set; }
+
+        /// <summary> 利用規約への同意の結果と、それを出していた秒数 </summary>
+        public EventResult ApprovalResult { get; set; }
+        public int ApprovalDisplayTime { get; set; }
+
+        /// <summary> デバイスのサービスへの登録の結果と秒数 </summary>
+        public EventResult BocRegistResult { get; set; }
+        public int BocRegistDisplayTime { get; set; }
+
+        /// <summary> デバイスとアカウントの結び付けの結果と秒数 </summary>
+        public EventResult BolLinkResult { get; set; }
+        public int BolLinkDisplayTime { get; set; }
+
+        /// <summary> ファームウェアの更新の結果と秒数 </summary>
+        public EventResult FirmwareUpdateResult { get; set; }
+        public int FirmwareUpdateDisplayTime { get; set; }
+
         /// <summary>
         /// デバイスがサーバーに知らせたエラーがあれば、機種とともにログに書いてログを送る
         /// </summary>

@@ -38,6 +38,9 @@ namespace Elravo.UI.Core.Services
         /// <summary>選択中のデバイスの状態 (受け取るまでは null)</summary>
         public DeviceStatusService DeviceStatusService { get; set; }
 
+        /// <summary> ファームウェアの情報を読み直す </summary>
+        public bool IsNeedToUpdateFirmwareInfo { get; set; }
+
         /// <summary>ホーム画面に消耗品を買うボタンを出すか</summary>
         public bool IsShowBuySuppliesButton { get; set; }
 

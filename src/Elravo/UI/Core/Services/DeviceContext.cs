@@ -22,6 +22,9 @@ namespace Elravo.UI.Core.Services
         /// <summary> 印刷の機能(プリンターのキュー) </summary>
         public PrintCapability PrintCapability { get; set; }
 
+        /// <summary> ファームウェアの更新を断った日時(断っていなければ null) </summary>
+        public System.DateTime? FirmwareUpdateRejectedDate { get; set; }
+
         /// <summary> 古いステータスモニターから引き継いだばかり </summary>
         public bool IsJustImported { get; set; }
 

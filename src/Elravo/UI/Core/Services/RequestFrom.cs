@@ -1,0 +1,15 @@
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// アカウントのページをどこから開いたか(ページの URL に添える)
+    /// </summary>
+    public enum RequestFrom
+    {
+        Default,
+        BenefitSetup,
+        AccountInitial,
+        AccountSetting,
+        BenefitBanner,
+        BenefitOffer,
+    }
+}
