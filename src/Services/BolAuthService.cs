@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using BfPlatformLib.Windows.Services;
 using BolService.BOL.WebCallback;
-using Elravo.Common.Development.CustomAttributes;
-using Elravo.Common.Enums;
 using Elravo.Common.Log;
 using Elravo.UI.Core;
 using Elravo.UI.Core.Log;

@@ -16,7 +16,7 @@ namespace Elravo.UI.Wpf.Services
             Mvx.Resolve<IMessageDialogService>().Show(this, MessageDialogType.ERROR, title, message, new List<MessageDialogButton> { okButton }, dialogClosedAciton: dialogClosedAction);
         }
 
-        public void ShowError(ErrorInfo errorInfo, Action dialogClosedAction)
+        public void ShowError(ErrorInfo errorInfo, Action dialogClosedAction = null)
         {
             ShowError(errorInfo.Title, errorInfo.Message, dialogClosedAction);
         }

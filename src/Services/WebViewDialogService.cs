@@ -113,6 +113,20 @@ namespace Elravo.UI.Wpf.Services
             window.ShowDialog();
         }
 
+        /// <summary>
+        /// アカウントのページを出す。ページを閉じたあと nextAction を行う。閉じるボタンで閉じたら closeAction、
+        /// 読み込みが済んだら onLoadCompleted。このダイアログには最小化ボタン、外へのナビゲーション、エラーや
+        /// ナビゲーションのフックはないので、それらの指定は使わない(呼び出し元は指定しない)
+        /// </summary>
+        public void Show(WebViewDialogType webViewDialogType, string url, WebView2Settings webView2Settings, bool showMinimizeButton,
+            Action closingCommandAction, bool isAllowExternalNavigate, Action onLoadCompleted, Action onErrorOccur,
+            Func<string, bool> navigateFunction, Func<string, string> jsFunctionRedirect, Action nextAction = null, Action closeAction = null)
+        {
+            Show(webViewDialogType, url, webView2Settings, true, closingCommandAction,
+                webViewNavigationCompletedAction: onLoadCompleted, webViewClosedByClosebuttonAction: closeAction);
+            nextAction?.Invoke();
+        }
+
         public void ShowErrorDialog(string titleKey, string messageKey, Action closingCommandAction)
         {
             var messageDialogService = new MessageDialogService();

@@ -7,8 +7,13 @@ namespace Elravo.UI.Core.Log
     {
         None,
         Success,
+        SUCCESS = Success,
+        SuccessNextStepOfferingPage,
         Failure,
+        FAIL = Failure,
         Cancel,
+        Skip,
         AlreadyCompleted,
+        LEGACY_DONE,
     }
 }

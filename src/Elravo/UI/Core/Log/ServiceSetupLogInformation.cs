@@ -20,6 +20,9 @@ namespace Elravo.UI.Core.Log
         /// <summary> 設定をどこから始めたか </summary>
         public Services.SetupRoot Root { get; set; }
 
+        /// <summary> アカウントへのサインインの結果 </summary>
+        public AccountResult AccountResult { get; set; }
+
         /// <summary> 利用規約への同意の結果と、それを出していた秒数 </summary>
         public EventResult ApprovalResult { get; set; }
         public int ApprovalDisplayTime { get; set; }

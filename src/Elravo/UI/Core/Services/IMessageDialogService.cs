@@ -19,6 +19,7 @@ namespace Elravo.UI.Core.Services
         AppWarning,
         WarnError,
         AlertMessage,
+        Warning2,
         ERROR,
         Error = ERROR,
     }

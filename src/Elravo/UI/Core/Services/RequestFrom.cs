@@ -11,5 +11,7 @@ namespace Elravo.UI.Core.Services
         AccountSetting,
         BenefitBanner,
         BenefitOffer,
+        SetupWizard,
+        Worklist,
     }
 }

@@ -14,6 +14,9 @@ namespace Elravo.UI.Core.ValueObjects
         /// <summary> アプリを更新する前にお知らせを受け取ることに同意していたか(まだ決めていなければ null) </summary>
         public bool? WasAgreeOfferingsBeforeUpdate { get; set; }
 
+        /// <summary> 初めての設定でアカウントのサインインのページを出した </summary>
+        public bool FirstBolLoginHasShown { get; set; }
+
         /// <summary> 会員サービスのある国か(最後に確かめたとき。まだなら null) </summary>
         public bool? IsBPlusCountry { get; set; }
 
