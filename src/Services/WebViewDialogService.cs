@@ -127,6 +127,12 @@ namespace Elravo.UI.Wpf.Services
             nextAction?.Invoke();
         }
 
+        /// <summary> ページを出す。閉じたら cancelCallback </summary>
+        public void Show(WebViewDialogType webViewDialogType, string url, WebView2Settings webView2Settings, Action cancelCallback)
+        {
+            Show(webViewDialogType, url, webView2Settings, true, cancelCallback);
+        }
+
         public void ShowErrorDialog(string titleKey, string messageKey, Action closingCommandAction)
         {
             var messageDialogService = new MessageDialogService();

@@ -269,6 +269,9 @@ namespace BolService.BOL.API
 
         /// <summary>The names of the services the account uses with the device.</summary>
         Task<ApiResult<List<string>>> GetServiceStatus(string serialNumber);
+
+        /// <summary>The account's portal page of a service, for the device.</summary>
+        Task<ApiResult<string>> GetSupplyServicePortalUrl(string redirectUrl, string serialNumber, string requestFrom, string country, string language, string countryCode, Data.UtmParamInfo utmParamInfo);
     }
 
     public class BolApiService : IBolApiService
@@ -289,5 +292,8 @@ namespace BolService.BOL.API
         public Task<ApiResult<DeviceLinkStatusResponse>> GetLinkStatus(string serialNumber) => commandService.NotSignedIn<DeviceLinkStatusResponse>();
 
         public Task<ApiResult<List<string>>> GetServiceStatus(string serialNumber) => commandService.NotSignedIn<List<string>>();
+
+        public Task<ApiResult<string>> GetSupplyServicePortalUrl(string redirectUrl, string serialNumber, string requestFrom, string country, string language, string countryCode, Data.UtmParamInfo utmParamInfo)
+            => commandService.NotSignedIn<string>();
     }
 }

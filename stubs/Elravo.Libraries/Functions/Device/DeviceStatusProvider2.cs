@@ -1,6 +1,6 @@
 // Stand-in for the maker's device status library (Elravo.Functions.Device). Only the
-// stand-in device answers: it is ready (status code "0") and reports no subscription, supplies or
-// page counter; any other device cannot be reached.
+// stand-in device answers: it reports status code "0" (no state) and no subscription, supplies,
+// page counter or replacement counts; any other device cannot be reached.
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
@@ -143,6 +143,12 @@ namespace Elravo.Functions.Device
         public Task<LocalizationCountryInformation> GetLocalizationCountry()
         {
             return Task.FromResult(reachable ? new LocalizationCountryInformation { LocalizationCountry = string.Empty } : null);
+        }
+
+        /// <summary>Whether the device's firmware must be updated before its cloud services work; the stand-in's need not.</summary>
+        public Task<bool> IsFirmwareUpdateRequired()
+        {
+            return Task.FromResult(false);
         }
 
         /// <summary>The replacement counts; the stand-in device keeps none, so the answer is null.</summary>

@@ -20,6 +20,29 @@ namespace Elravo.UI.Core.Log
         /// <summary> 設定をどこから始めたか </summary>
         public Services.SetupRoot Root { get; set; }
 
+        /// <summary> 設定したサービス </summary>
+        public ServiceType Service { get; set; }
+
+        /// <summary> 始めたときのサインインの状態 </summary>
+        public LoginStatus InitialLoginResult { get; set; }
+
+        /// <summary> サインインの結果と、サインインのページを出していた秒数 </summary>
+        public EventResult LoginResult { get; set; }
+        public int LoginDisplayTime { get; set; }
+
+        /// <summary> 特典のページの結果、その種類、出していた秒数と読み込みの秒数 </summary>
+        public EventResult BenefitResult { get; set; }
+        public BenefitType BenefitType { get; set; }
+        public int BenefitDisplayTime { get; set; }
+        public int BenefitLoadTime { get; set; }
+
+        /// <summary> 会員サービスの API の同意の結果と秒数 </summary>
+        public EventResult BpssApiResult { get; set; }
+        public int BpssApiDisplayTime { get; set; }
+
+        /// <summary> サービスのポータルを開いた結果 </summary>
+        public EventResult OpenRedirectPageResult { get; set; }
+
         /// <summary> アカウントへのサインインの結果 </summary>
         public AccountResult AccountResult { get; set; }
 
@@ -38,6 +61,20 @@ namespace Elravo.UI.Core.Log
         /// <summary> ファームウェアの更新の結果と秒数 </summary>
         public EventResult FirmwareUpdateResult { get; set; }
         public int FirmwareUpdateDisplayTime { get; set; }
+
+        /// <summary>
+        /// 記録を始めの状態に戻す(送るかどうかはそのまま)
+        /// </summary>
+        public void Clear()
+        {
+            Root = Services.SetupRoot.Unknown;
+            Service = ServiceType.Unknown;
+            InitialLoginResult = LoginStatus.None;
+            AccountResult = AccountResult.LoginUnexecute;
+            LoginResult = ApprovalResult = BocRegistResult = BolLinkResult = FirmwareUpdateResult = BenefitResult = BpssApiResult = OpenRedirectPageResult = EventResult.None;
+            LoginDisplayTime = ApprovalDisplayTime = BocRegistDisplayTime = BolLinkDisplayTime = FirmwareUpdateDisplayTime = BenefitDisplayTime = BenefitLoadTime = BpssApiDisplayTime = 0;
+            BenefitType = BenefitType.None;
+        }
 
         /// <summary>
         /// デバイスがサーバーに知らせたエラーがあれば、機種とともにログに書いてログを送る

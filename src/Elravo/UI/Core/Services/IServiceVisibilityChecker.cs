@@ -24,5 +24,11 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> サービスを見せるか、利用者が使っているサービスと会員サービスへの加入を確かめ直す </summary>
         Task CheckUserAuthenticationServiceAsync(DeviceContext context);
+
+        /// <summary> 利用者がデバイスで使っているサービスの名前(結び付いていなければ空) </summary>
+        Task<System.Collections.Generic.List<string>> GetUserServicesAsync(DeviceContext context);
+
+        /// <summary> アカウントのトークンを確かめる </summary>
+        Task<string> CheckTokenValidAsync(DeviceContext context = null);
     }
 }

@@ -11,6 +11,7 @@ namespace Elravo.UI.Core.Services
         Default,
         Simple,
         WINDOW,
+        WINDOW_MODEL,
         Support,
         MachineSetting,
         Offering,
