@@ -3,20 +3,16 @@ namespace Elravo.UI.Wpf.Services
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
-    using System.Reactive.Linq;
     using System.Threading.Tasks;
     using System.Windows;
     using BolService.BOL;
     using BolService.BOL.WebCallback;
-    using Functions;
     using MvvmCross.Platform;
     using Elravo.Common.Log;
     using Elravo.UI.Core.Log;
     using Elravo.UI.Core.Services;
-    using Elravo.UI.Core.Services.WebView;
     using Elravo.UI.Core.ValueObjects;
     using Elravo.UI.Core.ViewModels;
-    using Elravo.UI.Services;
 
     /// <summary>
     /// Offer B+ Setup Service.
@@ -176,7 +172,7 @@ namespace Elravo.UI.Wpf.Services
                     {
                         // When a forced update is needed, the update flow takes over and this run
                         // ends with no page opened.
-                        if (await Mvx.Resolve<IForceUpdateService>().CheckNeedForceUpdate(context.DeviceInfoCapability, caller: ForceUpdateCaller.BplusSetup, forceIntroduction: true))
+                        if (await Mvx.Resolve<IForceUpdateService>().CheckNeedForceUpdate(context.DeviceInfoCapability, null, null, ForceUpdateCaller.BplusSetup))
                         {
                             this.mainThreadService.InvokeOnMainThreadSynchronously(() =>
                             {
@@ -319,7 +315,7 @@ namespace Elravo.UI.Wpf.Services
                             this.mainThreadService.InvokeOnMainThreadSynchronously(() =>
                             {
                                 webViewDialogService.Dismiss();
-                                this.subscriptionSetupService.GoNextFromIntroduction(context, forceIntroduction: true);
+                                this.subscriptionSetupService.GoNextFromIntroduction(context, null, isShowWebPage: true);
                             });
                             break;
                         case OneBenefitState.Skip:
@@ -349,7 +345,7 @@ namespace Elravo.UI.Wpf.Services
                 var requestfrom = ConvertToRequestFrom(ServiceSetupLogInformation.Instance.Root);
                 _ = Task.Run(async () =>
                 {
-                    var filter = await this.serviceVisibilityChecker.GetSubscInfomation(context);
+                    var filter = await GetSubscInfomation(context);
                     // The flag is sent as "1" only when IsEcoProRental contains "On"; a null
                     // filter or null value gives "0".
                     var isEcoProRental = filter?.IsEcoProRental?.Contains("On") == true ? "1" : "0";

@@ -17,6 +17,9 @@ namespace Elravo.Functions.Device
         {
             /// <summary>"On" while the device runs in subscription mode.</summary>
             public string InSubscriptionMode { get; set; }
+
+            /// <summary>"On" while the device is rented under the eco plan.</summary>
+            public string IsEcoProRental { get; set; }
         }
 
         /// <summary>A code with its name, as the device reports it.</summary>
@@ -64,7 +67,7 @@ namespace Elravo.Functions.Device
             public SupplyStatus[] SupplyStatus { get; set; }
         }
 
-        /// <summary>"0" when the device is ready; other codes name its error.</summary>
+        /// <summary>"0" when the device has no state to report; other codes name its state (ready, warnings, errors).</summary>
         public string StatusCode { get; set; }
 
         /// <summary>How the device gets its supplies; null when not reported.</summary>

@@ -13,6 +13,9 @@ namespace Elravo.UI.Core.Services
         /// <summary> サービスの紹介から次に進む </summary>
         void GoNextFromIntroduction(DeviceContext context, Action introductionDismiss, bool isShowWebPage = true);
 
+        /// <summary> 定期購入の特典のページを開く </summary>
+        void OpenSubscriptionBenefitPage(DeviceContext context);
+
         /// <summary> お知らせから誘導したとき、終わったことを知らせる先 </summary>
         void SetOfferingCompletedAction(Action<bool, InduceError> onOfferCompletedAction);
     }
