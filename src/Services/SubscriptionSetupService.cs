@@ -4,11 +4,9 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Windows;
 using Elravo.Functions.Device;
-using Elravo.Functions.Device.UpdateFirmware;
 using BolService.BOL;
 using BolService.BOL.API;
 using BolService.BOL.Exceptions;
-using BolService.BOL.MIB;
 using BolService.BOL.OAuth;
 using BolService.BOL.WebCallback;
 using BolService.Data;
@@ -906,7 +904,7 @@ namespace Elravo.UI.Wpf.Services
         stopwatch = Stopwatch.StartNew();
         // The extra null argument differs from the named-argument call in OpenNewBenefitPage, so
         // this relies on the positional order of Show's optional parameters.
-        service.Show(WebViewDialogType.LoadUrlToWebView, result.Url, webView2Settings, false, () => { subscriptionBenefitPageListenService.CancelListening(); }, false, null, null, null, null, onBeforeWindowDisposedAction);
+        service.Show(WebViewDialogType.LoadUrlToWebView, result.Url, webView2Settings, false, () => { subscriptionBenefitPageListenService.CancelListening(); }, false, null, null, null, null, onBeforeWindowDisposedAction: onBeforeWindowDisposedAction);
       }
       else
       {

@@ -25,6 +25,9 @@ namespace Elravo.UI.Wpf.Services
         private Window window;
         private WebViewDialogViewModel viewModel;
         private static WebViewDialogService instance;
+
+        /// <summary> ダイアログを片付ける前に行うこと(Show で渡されたもの) </summary>
+        private Action onBeforeWindowDisposedAction;
         private CircleIndicatorDialogService.Checker circleIndicatorDialogChecker = CircleIndicatorDialogService.Checker.Instance;
 
         private WebViewDialogService()
@@ -48,8 +51,9 @@ namespace Elravo.UI.Wpf.Services
                 WebView2Settings webView2Settings, bool shouldShowClosingButton = true,
                 Action closingCommandAction = null, bool shouldShowButtonArea = false,
                 WebViewDialogButton cancelButton = null, WebViewDialogButton actionButton = null,
-                string offeringTitle = null, string modelName = null,
-                Action webViewNavigationCompletedAction = null, Action webViewClosedByClosebuttonAction = null)
+                string offeringTitle = null, string modelNameObject = null,
+                Action webViewNavigationCompletedAction = null, Action webViewClosedByClosebuttonAction = null,
+                Action onBeforeWindowDisposedAction = null)
         {
             // When the indicator checker reports busy, the error dialog is queued to run once the
             // busy state is released, and nothing is shown now.
@@ -97,13 +101,14 @@ namespace Elravo.UI.Wpf.Services
                 ClosingCommandAction = closingCommandAction,
                 ShouldShowButtonArea = shouldShowButtonArea,
                 OfferingTitle = offeringTitle,
-                ModelName = modelName,
+                ModelName = modelNameObject,
                 WebViewNavigationCompletedAction = webViewNavigationCompletedAction,
                 WebViewClosedByCloseButtonCommandAction = webViewClosedByClosebuttonAction
             };
             // Kept so Dismiss can dispose the view model and ClearWebViewUserDataAsync can reach
             // it after the window is gone.
             viewModel = (WebViewDialogViewModel)window.DataContext;
+            this.onBeforeWindowDisposedAction = onBeforeWindowDisposedAction;
 
             // Load timing starts just before the modal loop, so it measures from dialog display
             // onward.
@@ -211,6 +216,9 @@ namespace Elravo.UI.Wpf.Services
                 window = null;
             }
 
+            var beforeDisposed = onBeforeWindowDisposedAction;
+            onBeforeWindowDisposedAction = null;
+            beforeDisposed?.Invoke();
             viewModel?.Dispose();
         }
 

@@ -6,6 +6,7 @@
 // device answers no MIB queries and reports no replacement counts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace BolService.BOL
@@ -109,6 +110,13 @@ namespace BolService.Data
         public string Medium { get; }
         public string Campaign { get; }
         public string Content { get; }
+
+        /// <summary>The parameters as a URL query (utm_source=...&amp;utm_medium=...), empty ones left out.</summary>
+        public string GetUtmQuery()
+        {
+            var pairs = new[] { ("utm_source", Source), ("utm_medium", Medium), ("utm_campaign", Campaign), ("utm_content", Content) };
+            return string.Join("&", pairs.Where(p => !string.IsNullOrEmpty(p.Item2)).Select(p => p.Item1 + "=" + p.Item2));
+        }
     }
 }
 

@@ -16,6 +16,7 @@ namespace BolService.SSS
     {
         Prod,
         Qas,
+        Qa = Qas,
         Dev,
     }
 

@@ -90,6 +90,8 @@ namespace Elravo.Common.Descriptor.Device
         public string LearnMorePage => Get<string>();
         public string NewBenefitPage => Get<string>();
         public string SubscriptionBenefitPage => Get<string>();
+        public bool HasNewBenefitPage => Has("NewBenefitPage");
+        public bool HasSubscriptionBenefitPage => Has("SubscriptionBenefitPage");
 
         public sealed class Builder : BuilderBase
         {

@@ -63,6 +63,22 @@ namespace Elravo.UI.Core.Log
         public int FirmwareUpdateDisplayTime { get; set; }
 
         /// <summary>
+        /// 送ることになっていれば、設定の手順の記録を機種とともにログに書いてログを送る
+        /// </summary>
+        public void UploadSetupLogIfNeeded(DeviceInfoCapability deviceInfo)
+        {
+            if (!ShouldUploadLog)
+            {
+                return;
+            }
+            LogOutput.LogWriteAsync(LogOutput.Event.Update, $"Service setup: service={Service}, from={Root}, initial login={InitialLoginResult}, account={AccountResult}, login={LoginResult} ({LoginDisplayTime}s), "
+                + $"approval={ApprovalResult} ({ApprovalDisplayTime}s), registration={BocRegistResult} ({BocRegistDisplayTime}s), link={BolLinkResult} ({BolLinkDisplayTime}s), "
+                + $"firmware={FirmwareUpdateResult} ({FirmwareUpdateDisplayTime}s), benefit={BenefitType} {BenefitResult} ({BenefitDisplayTime}s, loaded in {BenefitLoadTime}s), "
+                + $"api={BpssApiResult} ({BpssApiDisplayTime}s), portal={OpenRedirectPageResult} ({deviceInfo?.ModelName})").Wait();
+            LogOutput.LogForceUpload();
+        }
+
+        /// <summary>
         /// 記録を始めの状態に戻す(送るかどうかはそのまま)
         /// </summary>
         public void Clear()

@@ -22,6 +22,9 @@ namespace Elravo.UI.Core.Services
         /// <summary> 印刷の機能(プリンターのキュー) </summary>
         public PrintCapability PrintCapability { get; set; }
 
+        /// <summary> 定期購入サービスの紹介を出した </summary>
+        public bool IsServiceIntroductionShow { get; set; }
+
         /// <summary> ファームウェアの更新を断った日時(断っていなければ null) </summary>
         public System.DateTime? FirmwareUpdateRejectedDate { get; set; }
 

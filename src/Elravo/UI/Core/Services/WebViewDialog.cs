@@ -63,8 +63,9 @@ namespace Elravo.UI.Core.Services
                 WebView2Settings webView2Settings, bool shouldShowClosingButton = true,
                 Action closingCommandAction = null, bool shouldShowButtonArea = false,
                 WebViewDialogButton cancelButton = null, WebViewDialogButton actionButton = null,
-                string offeringTitle = null, string modelName = null,
-                Action webViewNavigationCompletedAction = null, Action webViewClosedByClosebuttonAction = null);
+                string offeringTitle = null, string modelNameObject = null,
+                Action webViewNavigationCompletedAction = null, Action webViewClosedByClosebuttonAction = null,
+                Action onBeforeWindowDisposedAction = null);
 
         void ShowErrorDialog(string titleKey, string messageKey, Action closingCommandAction);
 
