@@ -8,6 +8,11 @@ namespace Elravo.UI.Core.Log
     /// </summary>
     public static class OfferingLogInformation
     {
+        /// <summary> 設定を変えたところ: 初めての設定、利用規約の画面、お知らせの一覧 </summary>
+        public const string Initial = "initial";
+        public const string Eula = "eula";
+        public const string Offeringlist = "offering_list";
+
         /// <summary>
         /// お知らせを受け取る設定を変えたことを、対象のデバイスがあればその機種とともにログに書いてログを送る
         /// </summary>
