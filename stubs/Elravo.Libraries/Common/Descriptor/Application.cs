@@ -120,6 +120,7 @@ namespace Elravo.Common.Descriptor.Application
                 Scan = ScanKeyFile,
                 ScanKeyImage,
                 Image = ScanKeyImage,
+                Picture = ScanKeyImage,
                 ScanKeyOcr,
                 Ocr = ScanKeyOcr,
                 OCR = ScanKeyOcr,

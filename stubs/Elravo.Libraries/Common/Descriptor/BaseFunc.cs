@@ -113,6 +113,8 @@ namespace Elravo.Common.Descriptor.BaseFunc
         public bool CanAutoSizeDetection => Get<bool>();
         public IList<ScanAdvancedFunction> AdvancedFunctionsList => GetList<ScanAdvancedFunction>();
         public int AdvancedFunctionsCount => AdvancedFunctionsList.Count;
+        public IList<Element.ScanSupportPushScan> SupportPushScansList => GetList<Element.ScanSupportPushScan>();
+        public int SupportPushScansCount => SupportPushScansList.Count;
 
         public sealed class Builder : BuilderBase
         {
@@ -149,6 +151,12 @@ namespace Elravo.Common.Descriptor.BaseFunc
             public Builder AddRangeAdvancedFunctions(IEnumerable<ScanAdvancedFunction> values) => AddRange(values);
             public Builder SetAdvancedFunctions(int index, ScanAdvancedFunction value) => SetAt(index, value);
             public Builder ClearAdvancedFunctions() => Clear();
+            public IList<Element.ScanSupportPushScan> SupportPushScansList => GetList<Element.ScanSupportPushScan>();
+            public int SupportPushScansCount => SupportPushScansList.Count;
+            public Builder AddSupportPushScans(Element.ScanSupportPushScan value) => Add(value);
+            public Builder AddRangeSupportPushScans(IEnumerable<Element.ScanSupportPushScan> values) => AddRange(values);
+            public Builder SetSupportPushScans(int index, Element.ScanSupportPushScan value) => SetAt(index, value);
+            public Builder ClearSupportPushScans() => Clear();
         }
     }
 }

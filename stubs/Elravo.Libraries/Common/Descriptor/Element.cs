@@ -239,6 +239,14 @@ namespace Elravo.Common.Descriptor.Element
         ZonalOcr,
     }
 
+    public enum ScanSupportPushScan
+    {
+        ToPc,
+        ToImage,
+        ToVector,
+        ToEmail,
+    }
+
     public enum CopyColorMode
     {
         COLOR,

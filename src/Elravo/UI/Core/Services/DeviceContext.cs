@@ -19,6 +19,9 @@ namespace Elravo.UI.Core.Services
         /// <summary> デバイスの情報 </summary>
         public DeviceInfoCapability DeviceInfoCapability { get; private set; }
 
+        /// <summary> スキャンの機能(まだ知らなければ null) </summary>
+        public ScanCapability ScanCapability { get; set; }
+
         /// <summary> 印刷の機能(プリンターのキュー) </summary>
         public PrintCapability PrintCapability { get; set; }
 
