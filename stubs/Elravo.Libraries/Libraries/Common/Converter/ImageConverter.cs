@@ -1,12 +1,38 @@
 // Stand-in for the maker's image conversion library (Elravo.Libraries.Common.Converter): the
 // conversions the program asks for, done with System.Drawing.
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Threading.Tasks;
+using Elravo.Common.Descriptor.Element;
 
 namespace Elravo.Libraries.Common.Converter
 {
+    /// <summary>The file types the converter reads and writes.</summary>
+    public class ImageConverterCapability
+    {
+        public class SupportedFileTypes
+        {
+            public List<FileType> Input { get; } = new List<FileType>();
+            public List<FileType> Output { get; } = new List<FileType>();
+        }
+
+        public SupportedFileTypes supportedFileTypes { get; } = new SupportedFileTypes();
+
+        /// <summary>What this converter handles: the image files System.Drawing reads and writes.</summary>
+        public static ImageConverterCapability GetCapability()
+        {
+            var capability = new ImageConverterCapability();
+            foreach (var type in new[] { FileType.JPEG, FileType.PNG, FileType.TIFF, FileType.BMP })
+            {
+                capability.supportedFileTypes.Input.Add(type);
+                capability.supportedFileTypes.Output.Add(type);
+            }
+            return capability;
+        }
+    }
+
     public interface IImageConverter
     {
         /// <summary>Inverts black and white in a TIFF file, in place; false when it cannot be read or written.</summary>

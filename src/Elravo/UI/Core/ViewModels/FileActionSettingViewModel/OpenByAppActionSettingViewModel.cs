@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
+using FileType = Elravo.UI.Core.ValueObjects.FileType;
+
 namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
 {
     /// <summary>
@@ -5,5 +10,13 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
     /// </summary>
     public class OpenByAppActionSettingViewModel : FileActionSettingViewModelBase
     {
+        public OpenByAppActionSettingViewModel(FileActionSettingContainer settingContainer, IEnumerable<FileType> supportedFileTypes, ScanMode mode)
+            : base(settingContainer, supportedFileTypes)
+        {
+            Mode = mode;
+        }
+
+        /// <summary> スキャンの種類 </summary>
+        public ScanMode Mode { get; }
     }
 }
