@@ -12,7 +12,6 @@ using Brooklyn.AppDevKit.UpdateCheck.Communication.Proxy;
 using Brooklyn.AppDevKit.UpdateCheck.Enviroment;
 using Brooklyn.AppDevKit.UpdateCheck.Models;
 using Brooklyn.AppDevKit.UpdateCheck.Models.Devices;
-using Elravo.Common.Device;
 using Elravo.Common.Error;
 using Elravo.Common.Log;
 using Elravo.UI.Core.Services;

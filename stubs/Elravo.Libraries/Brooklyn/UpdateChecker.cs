@@ -1,5 +1,6 @@
 // Stand-in for the maker's application update check kit (Brooklyn.AppDevKit.UpdateCheck). There
-// is no update server here: every application asked about gets the answer "no update".
+// is no update server here: every application asked about gets the answer "no update", and no
+// device firmware has an update tool.
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -9,6 +10,7 @@ using Brooklyn.AppDevKit.UpdateCheck.Communication;
 using Brooklyn.AppDevKit.UpdateCheck.Enviroment;
 using Brooklyn.AppDevKit.UpdateCheck.Models;
 using Brooklyn.AppDevKit.UpdateCheck.Models.Applications;
+using Brooklyn.AppDevKit.UpdateCheck.Models.Devices;
 
 namespace Brooklyn.AppDevKit.UpdateCheck
 {
@@ -23,6 +25,13 @@ namespace Brooklyn.AppDevKit.UpdateCheck
                 new KeyValuePair<string, UpdateInformation>(v.ApplicationId, new UpdateInformation { Result = UpdateCheckResultType.NoUpdate })));
             return Task.FromResult(result);
         }
+
+        /// <summary>Answers that no firmware of the devices has an update tool: the result lists none.</summary>
+        public Task<FirmwareUpdateInformation> CheckUpdatesForUpdateToolAsnyc(IEnumerable<FirmwareInformation> firmwares, string userAgent, OSEnviroment enviroment,
+            IWebProxy proxy, InspectMode mode, CancellationToken? cancellationToken)
+        {
+            return Task.FromResult(new FirmwareUpdateInformation());
+        }
     }
 }
 
@@ -33,6 +42,7 @@ namespace Brooklyn.AppDevKit.UpdateCheck.Communication
     {
         None,
         Confirm,
+        IgnoreDownloadable,
     }
 }
 
@@ -106,5 +116,51 @@ namespace Brooklyn.AppDevKit.UpdateCheck.Models.Applications
         public string SerialNumber { get; }
         public string Language { get; }
         public IReadOnlyList<ApplicationVersion> Versions { get; }
+    }
+}
+
+namespace Brooklyn.AppDevKit.UpdateCheck.Models.Devices
+{
+    /// <summary>One firmware part of a device and its version.</summary>
+    public class FirmwareVersion
+    {
+        public FirmwareVersion(string firmId, string version)
+        {
+            FirmId = firmId;
+            Version = version;
+        }
+
+        public string FirmId { get; }
+        public string Version { get; }
+    }
+
+    /// <summary>A device's firmware, as the update server is asked about it.</summary>
+    public class FirmwareInformation
+    {
+        public FirmwareInformation(string modelName, string region, string serial, string spec, List<FirmwareVersion> versions)
+        {
+            ModelName = modelName;
+            Region = region;
+            Serial = serial;
+            Spec = spec;
+            Versions = versions;
+        }
+
+        public string ModelName { get; }
+        public string Region { get; }
+        public string Serial { get; }
+        public string Spec { get; }
+        public List<FirmwareVersion> Versions { get; }
+    }
+
+    /// <summary>The answer for one device: the update tool for each of its firmware parts.</summary>
+    public class FirmwareUpdateResult
+    {
+        public List<KeyValuePair<string, UpdateInformation>> UpdateCheckResults { get; } = new List<KeyValuePair<string, UpdateInformation>>();
+    }
+
+    public class FirmwareUpdateInformation
+    {
+        public List<FirmwareUpdateResult> FirmwareUpdateResultList { get; } = new List<FirmwareUpdateResult>();
     }
 }

@@ -95,10 +95,15 @@ namespace Elravo.Common.Descriptor.Device
         /// <summary>The country the device is made for; empty when it did not say.</summary>
         public string LocalizationCountry { get; private set; } = "";
 
+        /// <summary>The device has newer firmware to load.</summary>
+        public bool IsNewFirmware { get; private set; }
+
         /// <summary>The device prints through the IPP class driver.</summary>
         public bool IsIPPDriverIsUsed { get; private set; }
 
         public static Builder CreateBuilder() => new Builder();
+
+        public static Builder CreateBuilder(DeviceInfoCapability prototype) => prototype.ToBuilder();
 
         public Builder ToBuilder() => new Builder(Copy());
 
@@ -127,6 +132,11 @@ namespace Elravo.Common.Descriptor.Device
             }
             WriteString(coded, 9, VendorName);
             WriteString(coded, 11, LocalizationCountry);
+            if (IsNewFirmware)
+            {
+                coded.WriteTag(12, WireFormat.WireType.Varint);
+                coded.WriteBool(true);
+            }
             if (IsIPPDriverIsUsed)
             {
                 coded.WriteTag(10, WireFormat.WireType.Varint);
@@ -180,6 +190,7 @@ namespace Elravo.Common.Descriptor.Device
             public Builder SetUniqueId(string value) { UniqueId = value; return this; }
             public Builder SetVendorName(string value) { result.VendorName = value ?? ""; return this; }
             public Builder SetLocalizationCountry(string value) { result.LocalizationCountry = value ?? ""; return this; }
+            public Builder SetIsNewFirmware(bool value) { result.IsNewFirmware = value; return this; }
             public Builder SetIsIPPDriverIsUsed(bool value) { result.IsIPPDriverIsUsed = value; return this; }
             public Builder SetCategory(Types.DeviceCategory value) { result.Category = value; return this; }
             public Builder SetIsHighEndModel(bool value) { result.IsHighEndModel = value; return this; }
@@ -206,6 +217,7 @@ namespace Elravo.Common.Descriptor.Device
                         case 9: result.VendorName = coded.ReadString(); break;
                         case 10: result.IsIPPDriverIsUsed = coded.ReadBool(); break;
                         case 11: result.LocalizationCountry = coded.ReadString(); break;
+                        case 12: result.IsNewFirmware = coded.ReadBool(); break;
                         default: coded.SkipLastField(); break;
                     }
                 }

@@ -82,6 +82,9 @@ namespace Elravo.Functions.Device
             Stop();
         }
 
+        /// <summary>Whether a device is the stand-in device.</summary>
+        internal static bool IsStandIn(DeviceInfoCapability deviceInfo) => deviceInfo != null && deviceInfo.ModelName == StandInModelName;
+
         /// <summary>The stand-in device's model: ELRAVO_STANDIN_DEVICE, or "Stand-in Scanner" when unset.</summary>
         internal static string StandInModelName
         {

@@ -93,6 +93,26 @@ namespace Elravo.Functions.Device
         public string TotalPageInfo { get; set; }
     }
 
+    /// <summary>The device's firmware: its model, serial number, spec and the version of each firmware part.</summary>
+    public class DeviceFirmwareInformation
+    {
+        public class FirmVersionEntry
+        {
+            public string FirmID { get; set; }
+            public string Version { get; set; }
+        }
+
+        public class FirmVersionList
+        {
+            public FirmVersionEntry[] FirmVersion { get; set; } = new FirmVersionEntry[0];
+        }
+
+        public string ModelName { get; set; }
+        public string Serial { get; set; }
+        public string Spec { get; set; }
+        public FirmVersionList FirmVersions { get; set; } = new FirmVersionList();
+    }
+
     /// <summary>How often the device's inks or toners were replaced.</summary>
     public class ReplaceCountInformation
     {
@@ -114,8 +134,17 @@ namespace Elravo.Functions.Device
         public string LocalizationCountry { get; set; }
     }
 
+    /// <summary>The device's automatic firmware update setting.</summary>
+    public class FirmwareUpdateSetupResult
+    {
+        public FirmwareUpdateSetup FirmwareUpdateSetup { get; set; }
+    }
+
     public class DeviceStatusProvider2 : IDisposable
     {
+        /// <summary>The stand-in device's automatic firmware update setting.</summary>
+        internal static FirmwareUpdateSetup StandInFirmwareUpdateSetup { get; set; } = new FirmwareUpdateSetup();
+
         private readonly bool reachable;
 
         private DeviceStatusProvider2(bool reachable)
@@ -127,7 +156,7 @@ namespace Elravo.Functions.Device
         public static Task<(ElravoCoreErrorCode, DeviceStatusProvider2)> Create(DeviceInfoCapability deviceInfo, CultureInfo culture,
             TimeSpan timeout = default(TimeSpan), bool useBrYnSvc = false)
         {
-            var reachable = deviceInfo != null && deviceInfo.ModelName == DeviceSearcher.StandInModelName;
+            var reachable = DeviceSearcher.IsStandIn(deviceInfo);
             var code = reachable ? ElravoCoreErrorCode.Success : ElravoCoreErrorCode.AppCommunicationError;
             return Task.FromResult((code, new DeviceStatusProvider2(reachable)));
         }
@@ -146,6 +175,12 @@ namespace Elravo.Functions.Device
         public Task<LocalizationCountryInformation> GetLocalizationCountry()
         {
             return Task.FromResult(reachable ? new LocalizationCountryInformation { LocalizationCountry = string.Empty } : null);
+        }
+
+        /// <summary>The device's automatic firmware update setting; null when it cannot be reached.</summary>
+        public Task<FirmwareUpdateSetupResult> GetFirmwareUpdateSetup()
+        {
+            return Task.FromResult(reachable ? new FirmwareUpdateSetupResult { FirmwareUpdateSetup = new FirmwareUpdateSetup(StandInFirmwareUpdateSetup) } : null);
         }
 
         /// <summary>Whether the device's firmware must be updated before its cloud services work; the stand-in's need not.</summary>

@@ -19,8 +19,12 @@ namespace Elravo.UI.Core.DisplayObjects
         public DeviceInfoDisplayObject(DeviceContext context, IDisplayNameService displayNameService)
             : this(displayNameService)
         {
+            DeviceContext = context;
             DeviceInfo = context.DeviceInfoCapability;
         }
+
+        /// <summary> 表示するデバイスの記録(記録から作ったとき) </summary>
+        public DeviceContext DeviceContext { get; set; }
 
         /// <summary> 表示するデバイス </summary>
         public DeviceInfoCapability DeviceInfo { get; set; }

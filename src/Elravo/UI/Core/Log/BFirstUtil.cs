@@ -9,6 +9,19 @@ namespace Elravo.UI.Core.Log
     public static class BFirstUtil
     {
         /// <summary>
+        /// ファームウェアの自動更新の設定の記録: 機種と設定(Off, AutoCheck, AutoUpdate)
+        /// </summary>
+        public static Dictionary<string, string> CreateFWAutoUpdateSettingDictionary(DeviceInfoCapability deviceInfo, string method)
+        {
+            return new Dictionary<string, string>
+            {
+                { "Event", "FirmwareAutoUpdateSetting" },
+                { "Model", deviceInfo?.ModelName },
+                { "Method", method },
+            };
+        }
+
+        /// <summary>
         /// 更新を促した画面の記録: どこから開いたか
         /// </summary>
         public static Dictionary<string, string> CreateUpdateCallingDictionary(string from)

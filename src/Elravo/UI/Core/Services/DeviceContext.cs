@@ -28,8 +28,11 @@ namespace Elravo.UI.Core.Services
         /// <summary> 定期購入サービスの紹介を出した </summary>
         public bool IsServiceIntroductionShow { get; set; }
 
-        /// <summary> ファームウェアの更新を断った日時(断っていなければ null) </summary>
-        public System.DateTime? FirmwareUpdateRejectedDate { get; set; }
+        /// <summary> ファームウェアの更新を断った日時(断っていなければ最小値) </summary>
+        public System.DateTime FirmwareUpdateRejectedDate { get; set; }
+
+        /// <summary> 新しいファームウェアを知らせる </summary>
+        public bool IsFirmwareUpdate { get; set; }
 
         /// <summary> 古いステータスモニターから引き継いだばかり </summary>
         public bool IsJustImported { get; set; }
@@ -54,6 +57,14 @@ namespace Elravo.UI.Core.Services
 
         /// <summary> プッシュスキャン(デバイスのボタン)の設定 </summary>
         public PushScanSettingInfo PushScanSettingInfo { get; set; }
+
+        /// <summary>
+        /// デバイスの情報を置き換える
+        /// </summary>
+        public void UpdateDeviceInfoCapability(DeviceInfoCapability deviceInfoCapability)
+        {
+            DeviceInfoCapability = deviceInfoCapability;
+        }
 
         /// <summary>
         /// デバイスの情報を新しくし、プリンターのキューがわかればそれを記す

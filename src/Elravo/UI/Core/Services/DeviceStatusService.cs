@@ -28,6 +28,9 @@ namespace Elravo.UI.Core.Services
         /// <summary> 受け取った状態 </summary>
         public DeviceStatus DeviceStatus { get; set; }
 
+        /// <summary> デバイスのファームウェアの情報(まだ受け取っていなければ null) </summary>
+        public DeviceFirmwareInformation FirmwareInfo { get; set; }
+
         /// <summary>
         /// 純正品かの情報を持つ項目か
         /// </summary>

@@ -28,6 +28,10 @@ namespace Elravo.UI.Core.Services
         [DataMember]
         public bool DisableBplusReferrals { get; set; }
 
+        /// <summary>新しいファームウェアの知らせを断ったあと、また知らせるまでの秒数</summary>
+        [DataMember]
+        public int FirmwareUpdateReconfirmIntervalSeconds { get; set; }
+
         /// <summary>サポートサーバーの環境(Prod, Qas, Dev。ないか読めなければ Prod)</summary>
         [DataMember]
         public string SSSConfig { get; set; }

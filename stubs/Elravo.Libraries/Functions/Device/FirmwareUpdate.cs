@@ -1,0 +1,71 @@
+// Stand-in for the maker's device firmware libraries (Elravo.Libraries.Common.Umbrella: checking
+// and loading new firmware; Elravo.Common.Device: the automatic update setting). Only the stand-in
+// device answers: its firmware is up to date, and it keeps the automatic update setting it is given
+// (in memory, for as long as the program runs); any other device cannot be found.
+using System.Threading.Tasks;
+using Elravo.Common.Descriptor.Device;
+using Elravo.Common.Error;
+using Elravo.Functions.Device;
+
+namespace Elravo.Libraries.Common.Umbrella
+{
+    public interface ILoadFirmware
+    {
+        /// <summary>Whether the device has newer firmware to load.</summary>
+        Task<ElravoCoreErrorCode> DoCheckFirmwareUpdate(DeviceInfoCapability deviceInfo);
+
+        /// <summary>Loads the newer firmware into the device.</summary>
+        Task<ElravoCoreErrorCode> LoadFirmware(DeviceInfoCapability deviceInfo, string password);
+    }
+
+    public class LoadFirmwareWrapper : ILoadFirmware
+    {
+        public Task<ElravoCoreErrorCode> DoCheckFirmwareUpdate(DeviceInfoCapability deviceInfo)
+        {
+            return Task.FromResult(DeviceSearcher.IsStandIn(deviceInfo) ? ElravoCoreErrorCode.ERROR_DEV_NO_NEED_UPDATE : ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
+        }
+
+        public Task<ElravoCoreErrorCode> LoadFirmware(DeviceInfoCapability deviceInfo, string password)
+        {
+            return Task.FromResult(DeviceSearcher.IsStandIn(deviceInfo) ? ElravoCoreErrorCode.ERROR_DEV_NO_NEED_UPDATE : ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
+        }
+    }
+}
+
+namespace Elravo.Common.Device
+{
+    public interface IFirmwareUpdateSetup
+    {
+        /// <summary>Sets how the device updates its firmware.</summary>
+        Task<ElravoCoreErrorCode> UpdateAsync(DeviceInfoCapability deviceInfo, string password, FirmwareUpdateSetup setup);
+    }
+
+    public class FirmwareUpdateSetupWrapper : IFirmwareUpdateSetup
+    {
+        public Task<ElravoCoreErrorCode> UpdateAsync(DeviceInfoCapability deviceInfo, string password, FirmwareUpdateSetup setup)
+        {
+            if (!DeviceSearcher.IsStandIn(deviceInfo))
+            {
+                return Task.FromResult(ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
+            }
+            DeviceStatusProvider2.StandInFirmwareUpdateSetup = new FirmwareUpdateSetup(setup);
+            return Task.FromResult(ElravoCoreErrorCode.ERROR_DEV_SETUP_SUCCEED);
+        }
+    }
+}
+
+namespace Elravo.Common.Error
+{
+    /// <summary>An error code as the log records it.</summary>
+    public class ElravoErrorInfo
+    {
+        public ElravoErrorInfo(ElravoCoreErrorCode errorCode)
+        {
+            ErrorCode = errorCode;
+        }
+
+        public ElravoCoreErrorCode ErrorCode { get; }
+
+        public override string ToString() => ErrorCode.ToString();
+    }
+}
