@@ -1,6 +1,3 @@
-using System;
-using Elravo.UI.Core.ViewModels;
-
 namespace Elravo.UI.Core.Services
 {
     /// <summary>
@@ -8,5 +5,8 @@ namespace Elravo.UI.Core.Services
     /// </summary>
     public interface IRemainingPageSettingDialogService
     {
+        void Show(RemainingPageURLService remainingPageURLService);
+
+        void Dismiss();
     }
 }
