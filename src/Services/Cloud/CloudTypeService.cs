@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using Elravo.UI.Wpf.Views;
 using Elravo.UI.Core.ViewModels;
+using FileActionSettingViewModel = Elravo.UI.Core.ViewModels.FileActionSettingViewModel;
 
 namespace Elravo.UI.Wpf.Services.Cloud
 {

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Elravo.Common.Descriptor.Element;
+using System.Linq;
+using Elravo.UI.Core.Services.Cloud;
 using Elravo.UI.Core.ValueObjects;
+using MvvmCross.Platform;
 using FileType = Elravo.UI.Core.ValueObjects.FileType;
 
 namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
@@ -18,5 +21,17 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
 
         /// <summary> メタデータの設定(なければ null) </summary>
         public MetadataSetting MetadataSetting { get; }
+
+        /// <summary> 保存先に選べるクラウドのサービス </summary>
+        public IReadOnlyList<CloudServiceType> CloudServiceInfos { get; private set; } = new CloudServiceType[0];
+
+        /// <summary> 保存先のクラウドのサービス </summary>
+        public CloudServiceType SelectedService { get; set; }
+
+        /// <summary> 選べるクラウドのサービスを読み直す </summary>
+        public void LoadCloudServiceInfos()
+        {
+            CloudServiceInfos = Mvx.Resolve<ICloudTypeService>().GetSupportedCloudTypes().ToList();
+        }
     }
 }
