@@ -215,7 +215,7 @@ namespace Elravo.UI.Wpf.Services
             // The error dialog manager is created lazily on first use and then reused for every
             // later error from this service.
             _errorDialogManager = _errorDialogManager ?? new ErrorDialogManager();
-            string content = _errorMessageService.GetSaveFileToLocalErrorInfo(error);
+            var content = _errorMessageService.GetSaveFileToLocalErrorInfo(error);
             _errorDialogManager.ShowError(content, null);
         }
 

@@ -47,26 +47,33 @@ namespace Elravo.Common.Descriptor.Application
                 SavePc = SAVE,
                 Local = SAVE,
                 SpecificFolder = SAVE,
+                LocalSave = SAVE,
                 REVIEW_IMAGE,
                 SaveToLocal = REVIEW_IMAGE,
                 LaunchApp = REVIEW_IMAGE,
+                ScanToApp = REVIEW_IMAGE,
                 SEND,
                 AttachToEmail = SEND,
                 Email = SEND,
                 SAVE_CLOUD,
                 ScanToCloud = SAVE_CLOUD,
+                SaveToCloud = SAVE_CLOUD,
                 SAVE_SHAREPOINT,
                 ScanToSharePoint = SAVE_SHAREPOINT,
                 SessionSharePoint = SAVE_SHAREPOINT,
+                SaveToShareSite = SAVE_SHAREPOINT,
                 SEND_BY_EMAIL,
                 ScanToEmail = SEND_BY_EMAIL,
                 SendMail = SEND_BY_EMAIL,
+                SendToEmail = SEND_BY_EMAIL,
                 SAVE_FTP,
                 ScanToFtpServer = SAVE_FTP,
                 Ftp = SAVE_FTP,
+                SaveToFTP = SAVE_FTP,
                 SAVE_SHAREPOINT_ONLINE,
                 ScanToSharepointCloud = SAVE_SHAREPOINT_ONLINE,
                 SessionSharePointOnline = SAVE_SHAREPOINT_ONLINE,
+                SaveToSharePointOnline = SAVE_SHAREPOINT_ONLINE,
             }
         }
 
@@ -158,6 +165,14 @@ namespace Elravo.Common.Descriptor.Application
             public Builder AddRangeScanKeySettings(IEnumerable<Types.ScanKeySetting> values) => AddRange(values);
             public Builder SetScanKeySettings(int index, Types.ScanKeySetting value) => SetAt(index, value);
             public Builder ClearScanKeySettings() => Clear();
+        }
+    }
+
+    public sealed class SideMenuSetting : DescriptorMessage<SideMenuSetting, SideMenuSetting.Builder>
+    {
+
+        public sealed class Builder : BuilderBase
+        {
         }
     }
 

@@ -32,6 +32,13 @@ namespace Elravo.Common.Descriptor
         /// <summary>The protobuf wire form: each field numbered by its place among the message's properties.</summary>
         public byte[] ToByteArray() => WireFormatting.Write(typeof(TMessage), fields);
 
+        /// <summary>Writes the message in protobuf wire form.</summary>
+        public void WriteTo(System.IO.Stream output)
+        {
+            var bytes = ToByteArray();
+            output.Write(bytes, 0, bytes.Length);
+        }
+
         public Google.ProtocolBuffers.ByteString ToByteString() => Google.ProtocolBuffers.ByteString.CopyFrom(ToByteArray());
 
         public TBuilder ToBuilder() => CreateBuilder((TMessage)this);
@@ -161,6 +168,9 @@ namespace Elravo.Common.Descriptor
                 }
                 return (TBuilder)this;
             }
+
+            /// <summary>Merges the fields of a serialized message.</summary>
+            public TBuilder MergeFrom(byte[] data) => MergeFrom(ParseFrom(data));
 
             public TMessage Build() => new TMessage { fields = Copy(fields) };
 

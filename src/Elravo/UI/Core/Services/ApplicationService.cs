@@ -117,5 +117,11 @@ namespace Elravo.UI.Core.Services
             }
             return functions.All(func => func());
         }
+
+        /// <summary> メールを送る SMTP サーバー(設定から) </summary>
+        public Elravo.Libraries.Common.Email.EmailServerInfo GetEmailServerInfo()
+        {
+            return Email.EmailServerSettingService.GetEmailServerSettingInfo();
+        }
     }
 }

@@ -9,6 +9,7 @@ namespace Elravo.UI.Core.Services
     {
         Append,
         Create,
+        CreateOrOverwrite = Create,
         CreateNew,
         Open,
         OpenOrCreate,

@@ -11,6 +11,9 @@ namespace Elravo.UI.Core.ValueObjects
         /// <summary> お知らせの設定 </summary>
         public NotificationSetting NotificationSetting { get; set; } = new NotificationSetting();
 
+        /// <summary> メールを送るサーバーの設定 </summary>
+        public EmailServerSetting EmailServerSetting { get; set; } = new EmailServerSetting();
+
         /// <summary> アプリを更新する前にお知らせを受け取ることに同意していたか(まだ決めていなければ null) </summary>
         public bool? WasAgreeOfferingsBeforeUpdate { get; set; }
 
@@ -31,6 +34,19 @@ namespace Elravo.UI.Core.ValueObjects
 
         /// <summary> メッセージのアカウントに最後に知らせたアプリのバージョン </summary>
         public string AppVersion { get; set; }
+    }
+
+    /// <summary>
+    /// メールを送るサーバーの設定: SMTP サーバーか Outlook のアカウント
+    /// </summary>
+    public class EmailServerSetting
+    {
+        public string SmtpHost { get; set; }
+        public int SmtpPort { get; set; } = 25;
+        public bool SmtpUseSsl { get; set; }
+        public string SmtpUserName { get; set; }
+        public string SenderAddress { get; set; }
+        public string OutlookAccount { get; set; }
     }
 
     /// <summary>

@@ -1,0 +1,16 @@
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
+
+namespace Elravo.UI.Core.ViewModels
+{
+    /// <summary>
+    /// スキャン後の動作のダイアログ: アプリで開く
+    /// </summary>
+    public class ScanToAppDialogViewModel : ScanActionDialogViewModelBase
+    {
+        public ScanToAppDialogViewModel(IScanActionDialogService service, ScannedData scannedData, FileActionSettingContainer settingContainer)
+            : base(service, scannedData, settingContainer)
+        {
+        }
+    }
+}
