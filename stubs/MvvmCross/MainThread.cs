@@ -19,4 +19,14 @@ namespace MvvmCross.Platform.Core
             Dispatcher.RequestMainThreadAction(action, maskExceptions);
         }
     }
+
+    /// <summary>Helpers MvvmCross offers on any object.</summary>
+    public static class MvxDisposableExtensions
+    {
+        /// <summary>Disposes the object when it is disposable.</summary>
+        public static void DisposeIfDisposable(this object obj)
+        {
+            (obj as IDisposable)?.Dispose();
+        }
+    }
 }

@@ -250,6 +250,9 @@ namespace Elravo.Common.Descriptor.Element
         public int VendorId { get; private set; }
         public int ProductId { get; private set; }
 
+        /// <summary>Connected through a wired network.</summary>
+        public bool IsWiredLanConnection => Interface == ConnectionType.Lan;
+
         /// <summary>The MAC addresses of all the device's network interfaces.</summary>
         public IList<string> AllNicMacAddressesList => allNicMacAddresses.AsReadOnly();
 

@@ -159,4 +159,14 @@ namespace Elravo.Common.Log
         public const uint LOG_L01 = 1;
         public const uint LOG_L04 = 4;
     }
+
+    /// <summary>Short log calls: a message at a level, with objects written beside it.</summary>
+    public static class Log
+    {
+        public static void Debug(string message, params object[] args) => LogOutput.LogWriteAsync(LogOutput.Event.Debug, message, args);
+
+        public static void Information(string message, params object[] args) => LogOutput.LogWriteAsync(LogOutput.Event.Information, message, args);
+
+        public static void Error(string message, params object[] args) => LogOutput.LogWriteAsync(LogOutput.Event.Error, message, args);
+    }
 }

@@ -201,4 +201,21 @@ namespace Elravo.Functions.Device
             return Task.FromResult(reachable ? new TotalPageInformation() : null);
         }
     }
+
+    /// <summary>The device's log sending service (BOC): whether it has one and whether it sends logs.</summary>
+    public class BocProvider
+    {
+        private readonly DeviceInfoCapability deviceInfo;
+
+        public BocProvider(DeviceInfoCapability deviceInfo)
+        {
+            this.deviceInfo = deviceInfo;
+        }
+
+        /// <summary>Whether the service is available and sends logs; the stand-in device has no such service.</summary>
+        public Task<(bool, bool)> GetCurrentBOCLogSettingAsync()
+        {
+            return Task.FromResult((false, false));
+        }
+    }
 }

@@ -25,6 +25,12 @@ namespace Elravo.UI.Core.Services
         /// <summary> 印刷の機能(プリンターのキュー) </summary>
         public PrintCapability PrintCapability { get; set; }
 
+        /// <summary> このシリアル番号のデバイスに初めてつないだ </summary>
+        public bool IsSerialNumberNeverConnectedBefore { get; set; }
+
+        /// <summary> このシリアル番号のデバイスにネットワークで初めてつないだ </summary>
+        public bool IsSerialNumberNeverConnectedViaNetworkBefore { get; set; }
+
         /// <summary> 定期購入サービスの紹介を出した </summary>
         public bool IsServiceIntroductionShow { get; set; }
 

@@ -28,6 +28,10 @@ namespace Elravo.UI.Core.Services
         [DataMember]
         public bool DisableBplusReferrals { get; set; }
 
+        /// <summary>パソコンの起動時に常駐させない</summary>
+        [DataMember]
+        public bool DisableResidentSetting { get; set; }
+
         /// <summary>新しいファームウェアの知らせを断ったあと、また知らせるまでの秒数</summary>
         [DataMember]
         public int FirmwareUpdateReconfirmIntervalSeconds { get; set; }

@@ -115,6 +115,9 @@ namespace Elravo.UI.Core.ValueObjects
         /// <summary> つながらなくなったデバイスの接続を直す </summary>
         public bool IsAutoRepairConnection { get; set; }
 
+        /// <summary> スキャンの進み具合を知らせる(しなければエラーだけ) </summary>
+        public bool IsNotifyScanProgress { get; set; } = true;
+
         /// <summary> 印刷の結果を知らせる </summary>
         public bool IsNotifyPrintResult { get; set; }
 
