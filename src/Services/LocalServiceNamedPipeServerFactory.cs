@@ -2,7 +2,6 @@ using System;
 using System.IO.Pipes;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using AppControl.Fs.Interface;
 using Elravo.Common.Log;
 
 namespace Elravo.UI.Wpf.Services

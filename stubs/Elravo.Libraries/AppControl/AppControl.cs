@@ -77,6 +77,21 @@ namespace AppControl
         public abstract CommandResponse ProcessCommandResponse(CommandRequest request);
     }
 
+    /// <summary>The library's own registry: the implementations the program chooses for it (pipe stream factories, logger).</summary>
+    public static class DIContainer
+    {
+        private static readonly ConcurrentDictionary<Type, Func<object>> registrations = new ConcurrentDictionary<Type, Func<object>>();
+
+        public static void Register<TInterface, TImplementation>() where TImplementation : TInterface, new()
+            => registrations[typeof(TInterface)] = () => new TImplementation();
+
+        public static void RegisterInstance<TInterface>(TInterface instance) => registrations[typeof(TInterface)] = () => instance;
+
+        /// <summary>The registered implementation, or null.</summary>
+        public static TInterface TryResolve<TInterface>() where TInterface : class
+            => registrations.TryGetValue(typeof(TInterface), out var create) ? (TInterface)create() : null;
+    }
+
     /// <summary>The content conversions the commands use.</summary>
     public static class CommonCommand
     {
@@ -204,11 +219,15 @@ namespace AppControl.InterService
             {
                 while (!token.IsCancellationRequested)
                 {
-                    using (var pipe = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
+                    var factory = DIContainer.TryResolve<Interface.INamedPipeServerStreamFactory>();
+                    using (var server = factory != null
+                        ? factory.CreateServer(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous)
+                        : new WinDesktop.Impl.NamedPipeServerStreamAdaptor(new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous)))
                     {
+                        var pipe = server.Stream;
                         try
                         {
-                            await pipe.WaitForConnectionAsync(token).ConfigureAwait(false);
+                            await server.WaitForConnectionAsync(token).ConfigureAwait(false);
                             var request = PipeMessage.Read<CommandRequest>(pipe);
                             var response = plugins.TryGetValue(request.Category, out var plugin)
                                 ? plugin.ProcessCommandResponse(request)
@@ -229,5 +248,44 @@ namespace AppControl.InterService
         }
 
         public void StopServer() => cancellation?.Cancel();
+    }
+}
+
+namespace AppControl.InterService.Interface
+{
+    /// <summary>A pipe server stream as the command server uses it.</summary>
+    public interface INamedPipeServerStreamAdaptor : IDisposable
+    {
+        Stream Stream { get; }
+
+        Task WaitForConnectionAsync(CancellationToken cancellationToken);
+    }
+
+    /// <summary>Creates the command server's pipe streams (the program chooses who may connect).</summary>
+    public interface INamedPipeServerStreamFactory
+    {
+        INamedPipeServerStreamAdaptor CreateServer(string pipeName, PipeDirection direction, int maxNumber, PipeTransmissionMode mode, PipeOptions option);
+    }
+}
+
+namespace AppControl.WinDesktop.Impl
+{
+    using AppControl.InterService.Interface;
+
+    /// <summary>A .NET named pipe server stream as the command server uses it.</summary>
+    public class NamedPipeServerStreamAdaptor : INamedPipeServerStreamAdaptor
+    {
+        private readonly NamedPipeServerStream stream;
+
+        public NamedPipeServerStreamAdaptor(NamedPipeServerStream stream)
+        {
+            this.stream = stream;
+        }
+
+        public Stream Stream => stream;
+
+        public Task WaitForConnectionAsync(CancellationToken cancellationToken) => stream.WaitForConnectionAsync(cancellationToken);
+
+        public void Dispose() => stream.Dispose();
     }
 }
