@@ -38,16 +38,7 @@ namespace Elravo.UI.Wpf.Services
                 fileService.Delete(path);
                 return;
             }
-            var bytes = deviceInfo.ToByteArray();
-            using (var stream = fileService.GetFileStream(path, FileOpenMode.Create))
-            {
-                if (stream == null)
-                {
-                    LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to save " + currentDevice + ".");
-                    return;
-                }
-                stream.Write(bytes, 0, bytes.Length);
-            }
+            Save(path, deviceInfo.ToByteArray(), currentDevice);
         }
 
         /// <summary>
@@ -78,16 +69,7 @@ namespace Elravo.UI.Wpf.Services
         {
             var directory = GetWorkflowDirectory();
             Directory.CreateDirectory(directory);
-            var bytes = workflow.ToByteArray();
-            using (var stream = fileService.GetFileStream(Path.Combine(directory, uuid + workflowExtension), FileOpenMode.Create))
-            {
-                if (stream == null)
-                {
-                    LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to save " + workflows + ".");
-                    return;
-                }
-                stream.Write(bytes, 0, bytes.Length);
-            }
+            Save(Path.Combine(directory, uuid + workflowExtension), workflow.ToByteArray(), workflows);
         }
 
         /// <summary>
@@ -113,6 +95,22 @@ namespace Elravo.UI.Wpf.Services
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// ファイルに書く(開けなければ、何を保存できなかったかをログに書く)
+        /// </summary>
+        private void Save(string path, byte[] bytes, string name)
+        {
+            using (var stream = fileService.GetFileStream(path, FileOpenMode.Create))
+            {
+                if (stream == null)
+                {
+                    LogOutput.LogWriteAsync(LogOutput.Event.Error, "Failed to save " + name + ".");
+                    return;
+                }
+                stream.Write(bytes, 0, bytes.Length);
+            }
         }
 
         private string GetWorkflowDirectory()
