@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using Elravo.Common.Descriptor.Workflow;
 using Elravo.UI.Core.ValueObjects;
 using Elravo.UI.Core.ValueObjects.WorkflowHandling;
@@ -15,41 +15,34 @@ namespace Elravo.UI.Core.Services
         /// <summary> スキャンする入力ジョブのID </summary>
         public const string ScanJobId = "Scan";
 
-        private static readonly Dictionary<ScanAction, string> jobIds = new Dictionary<ScanAction, string>
+        /// <summary> アクションと、それを行う出力ジョブのID、ジョブのアクションの種類 </summary>
+        private static readonly (ScanAction Action, string JobId, WorkflowActionType ActionType)[] outputJobs =
         {
-            { ScanAction.ShowSaveToPC, "SaveFileToLocal" },
-            { ScanAction.SaveToApplication, "OpenWithApplication" },
-            { ScanAction.AttachToEmail, "AttachToEmail" },
-            { ScanAction.SaveToCloud, "SaveToCloud" },
-            { ScanAction.SaveToSharePoint, "SaveToSharePoint" },
-            { ScanAction.SendEmail, "SendByEmail" },
-            { ScanAction.SaveToFTP, "SaveToFtp" },
-            { ScanAction.SaveToSharePointOnline, "SaveToSharePointOnline" },
-        };
-
-        private static readonly Dictionary<string, WorkflowActionType> actionTypes = new Dictionary<string, WorkflowActionType>
-        {
-            { ScanJobId, WorkflowActionType.Scan },
-            { "SaveFileToLocal", WorkflowActionType.SaveToPC },
-            { "OpenWithApplication", WorkflowActionType.SaveToApp },
-            { "AttachToEmail", WorkflowActionType.SendMail },
-            { "SaveToCloud", WorkflowActionType.SaveToCloud },
-            { "SaveToSharePoint", WorkflowActionType.SaveToSharePoint },
-            { "SendByEmail", WorkflowActionType.SendToEmail },
-            { "SaveToFtp", WorkflowActionType.SaveToFTP },
-            { "SaveToSharePointOnline", WorkflowActionType.SaveToSharePointOnline },
+            (ScanAction.ShowSaveToPC, "SaveFileToLocal", WorkflowActionType.SaveToPC),
+            (ScanAction.SaveToApplication, "OpenWithApplication", WorkflowActionType.SaveToApp),
+            (ScanAction.AttachToEmail, "AttachToEmail", WorkflowActionType.SendMail),
+            (ScanAction.SaveToCloud, "SaveToCloud", WorkflowActionType.SaveToCloud),
+            (ScanAction.SaveToSharePoint, "SaveToSharePoint", WorkflowActionType.SaveToSharePoint),
+            (ScanAction.SendEmail, "SendByEmail", WorkflowActionType.SendToEmail),
+            (ScanAction.SaveToFTP, "SaveToFtp", WorkflowActionType.SaveToFTP),
+            (ScanAction.SaveToSharePointOnline, "SaveToSharePointOnline", WorkflowActionType.SaveToSharePointOnline),
         };
 
         /// <summary> アクションを行う出力ジョブのID(出力ジョブのないアクションは空文字) </summary>
         public static string GetJobId(ScanAction scanAction)
         {
-            return jobIds.TryGetValue(scanAction, out var jobId) ? jobId : string.Empty;
+            return outputJobs.FirstOrDefault(j => j.Action == scanAction).JobId ?? string.Empty;
         }
 
         /// <summary> ジョブのアクションの種類(知らないジョブは Advanced) </summary>
         public static WorkflowActionType GetWorkflowActionType(this SerializedJob job)
         {
-            return actionTypes.TryGetValue(job.JobId, out var actionType) ? actionType : WorkflowActionType.Advanced;
+            if (job.JobId == ScanJobId)
+            {
+                return WorkflowActionType.Scan;
+            }
+            var outputJob = outputJobs.FirstOrDefault(j => j.JobId == job.JobId);
+            return outputJob.JobId == null ? WorkflowActionType.Advanced : outputJob.ActionType;
         }
 
         /// <summary> スキャンジョブのパラメーター。ジョブがないか読めなければ null </summary>
