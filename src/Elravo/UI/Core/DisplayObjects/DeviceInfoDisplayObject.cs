@@ -9,15 +9,12 @@ namespace Elravo.UI.Core.DisplayObjects
     /// </summary>
     public class DeviceInfoDisplayObject
     {
-        private readonly IDisplayNameService displayNameService;
-
+        /// <summary> 表示名はまだ何も読まないので、表示名のサービスは受け取るだけ </summary>
         public DeviceInfoDisplayObject(IDisplayNameService displayNameService)
         {
-            this.displayNameService = displayNameService;
         }
 
         public DeviceInfoDisplayObject(DeviceContext context, IDisplayNameService displayNameService)
-            : this(displayNameService)
         {
             DeviceContext = context;
             DeviceInfo = context.DeviceInfoCapability;
