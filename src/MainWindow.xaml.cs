@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using MahApps.Metro.Controls;
 using MvvmCross.Wpf.Views;
 using Elravo.UI.Core.Services;
-using Elravo.UI.Wpf.Controls.Behavior;
 using Elravo.UI.Wpf.Services;
 using Elravo.UI.Wpf.Views.Helper;
 

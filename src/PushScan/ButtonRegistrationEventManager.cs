@@ -9,24 +9,18 @@ using Elravo.Common.Descriptor.Application;
 using Elravo.Common.Descriptor.Element;
 using Elravo.Common.Descriptor.Workflow;
 using Elravo.Common.Descriptor.BaseFunc;
-using Elravo.Common.Device;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Error;
 using Elravo.Common.Log;
-using Elravo.Common.TService.Utils;
 using Elravo.Functions;
 using Elravo.Functions.WF;
-using Elravo.Functions.Log;
-using Elravo.Functions.Log.Context;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects.WorkflowHandling;
 using Elravo.UI.Core.ViewModels.WorkflowHandling;
 using Elravo.UI.Shared.Wpf;
 using Elravo.UI.Wpf.Properties;
 using Elravo.Libraries.Common.Util;
-using Elravo.UI.WorkflowCommand;
 using MvvmCross.Platform;
-using Elravo.Common.Acl.Device;
 
 namespace Elravo.UI.Wpf.PushScan
 {
@@ -307,7 +301,7 @@ namespace Elravo.UI.Wpf.PushScan
         // the in-progress notice, while any job may update the output folder.
         case JobState.Waiting:
         case JobState.Complete:
-          if (progress.JobKind == Job.JobKind.Capture && progress.Stage == WorkflowStage.Device)
+          if (progress.JobKind == Functions.WF.Job.JobKind.Capture && progress.Stage == WorkflowStage.Device)
           {
             workflowState = new PushScanState
             {

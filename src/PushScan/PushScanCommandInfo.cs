@@ -6,7 +6,6 @@ using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.BaseFunc;
 using Elravo.Common.Descriptor.Element;
 using Elravo.Common.Descriptor.Application;
-using Elravo.Common.Descriptor.Error;
 using Elravo.Common.Log;
 using Elravo.UI.Core.Services;
 

@@ -5,7 +5,6 @@ using Elravo.Common.Descriptor.Workflow;
 using Elravo.Common.DI;
 using Elravo.Common.Error;
 using Elravo.Common.Log;
-using Elravo.Functions.Log;
 using Elravo.Functions.WF;
 using Elravo.Functions.WF.Job;
 using Elravo.Functions.WF.Job.Input;

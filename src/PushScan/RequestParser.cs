@@ -1,6 +1,5 @@
 using Elravo.Common.Log;
 using Elravo.Functions.WF;
-using Elravo.Functions.WF.Handler;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ViewModels;
 using Elravo.UI.Shared.Wpf;
@@ -40,7 +39,7 @@ namespace Elravo.UI.Wpf.PushScan
 
 					// Only data types 0, 2, 3 and 4 are handled. Any other value starts nothing,
 					// but the guard is still removed afterwards.
-					switch (dataObj.DataType)
+					switch ((int)dataObj.DataType)
 					{
 						// Push Scan 機能（Wait機能呼び出し「タイマー」で設定した時刻になると本プロセスが起動する等）
 						case 0:

@@ -13,7 +13,6 @@ using Elravo.Functions.WF;
 using Elravo.Functions.WF.Job.Input;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.Services.Email;
-using Elravo.UI.Wpf.Modules.CopyScan;
 using Elravo.UI.Wpf.Properties;
 using Elravo.UI.Shared.Wpf;
 using Google.ProtocolBuffers;
@@ -150,10 +149,10 @@ namespace Elravo.UI.Wpf.PushScan
 						// Cancel, so every access goes through lockObj.
 						lock (lockObj)
 						{
-							// Key and value are both the registerID; Add throws if the same ID is
-							// already registered, and that is caught and logged by the inner
-							// catch.
-							registerIdDictionary.Add(registerID, registerID);
+							// The key is the request's ID, by which Cancel finds the job, and the
+							// value the registerID; Add throws if the same ID is already
+							// registered, and that is caught and logged by the inner catch.
+							registerIdDictionary.Add(GetShatikuID(), registerID);
 						}
 
 						// Blocks a pool thread, not the caller, until the state callback sees
@@ -289,15 +288,15 @@ namespace Elravo.UI.Wpf.PushScan
 			{
 				if(registerIdDictionary.ContainsValue(registerID))
 				{
-					registerIdDictionary.Remove(registerID);
+					registerIdDictionary.Remove(GetShatikuID());
 				}
 				registerID = null;
 			}
 		}
 
 		/// <summary>
-		/// commandId must be a registerID returned by Enqueue, because the dictionary is keyed by
-		/// that ID.
+		/// commandId is the ID of the request that started the job, by which the dictionary is
+		/// keyed.
 		/// </summary>
 		public  static bool Cancel(string commandId)
 		{

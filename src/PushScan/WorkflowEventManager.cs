@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using MvvmCross.Platform;
 using Google.ProtocolBuffers;
-using Elravo.Functions.Log;
 using Elravo.Common.DI;
 using Elravo.Common.Descriptor;
 using Elravo.Common.Descriptor.BaseFunc;

@@ -6,7 +6,6 @@ using System.Windows;
 using Elravo.Common.DI;
 using Elravo.Common.Error;
 using Elravo.Common.Log;
-using Elravo.Common.Device;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.Element;
 using Elravo.Functions.Device;

@@ -133,7 +133,7 @@ namespace Elravo.UI.Wpf.Services
             return await this.Start(this.GetDesktopPathFromMonitor(), args).ConfigureAwait(false);
         }
 
-        public async Task<int> StartMonitorFromDesktop(string args)
+        public async Task<int> StartMonitorFromDesktop(string args = null)
         {
 
             // With no args just the wake flag is passed. Otherwise it is appended directly with no

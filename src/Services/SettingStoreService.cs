@@ -115,7 +115,7 @@ namespace Elravo.UI.Wpf.Services
 
         private string GetWorkflowDirectory()
         {
-            return Path.Combine(dataStoreService.GetUserApplicationDataDirectory().Path, workflows);
+            return dataStoreService.GetWorkflowDataDirectory().Path;
         }
 
         private string GetCurrentDevicePath()

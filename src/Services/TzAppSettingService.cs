@@ -1,4 +1,3 @@
-using Google.ProtocolBuffers.DescriptorProtos;
 using Google.Protobuf.WellKnownTypes;
 using Grpc.Net.Client;
 using Elravo.Common.Descriptor.Application;
@@ -8,7 +7,6 @@ using Elravo.UI.Core.Services;
 using Elravo.UI.Grpc;
 using Elravo.UI.Grpc.PB;
 using static Elravo.UI.Grpc.PB.AppSettingService;
-using Elravo.UI.Wpf.Resources.Function.V1;
 using Elravo.UI.Wpf.Services;
 using AppSettings = Elravo.UI.Grpc.PB.AppSettings;
 

@@ -29,6 +29,16 @@ namespace WorkflowCommand.Common
             GetWorkflowDetail = 15,
         }
 
+        /// <summary>How a command ended.</summary>
+        public enum ResponseStatus : byte
+        {
+            Complete = 0x00,
+            WrongParameter = 0x80,
+            NgWorkflow = 0x81,
+            RequestedCommandsIsNotfound = 0xC0,
+            RequestParameterFormatError = 0xC1,
+        }
+
         /// <summary>The device service that registers network devices.</summary>
         public const int DeviceServicePluginNumber = 1;
         public const string AppControlPipeName = "Elravo.AppControl";
@@ -61,7 +71,7 @@ namespace AppControl
     {
         public int Category { get; set; }
         public int CommandKind { get; set; }
-        public int Result { get; set; }
+        public byte Status { get; set; }
         public byte[] Content { get; set; }
     }
 
@@ -74,7 +84,15 @@ namespace AppControl
     /// <summary>Handles the commands of one category.</summary>
     public abstract class ServicePlugin
     {
+        /// <summary>Writes to the logger the program registered in the library's registry.</summary>
+        protected readonly PluginLogger logger = new PluginLogger();
+
         public abstract CommandResponse ProcessCommandResponse(CommandRequest request);
+    }
+
+    public class PluginLogger
+    {
+        public void OutputLog(string message) => DIContainer.TryResolve<AppControl.Interface.ILogger>()?.Write(message);
     }
 
     /// <summary>The library's own registry: the implementations the program chooses for it (pipe stream factories, logger).</summary>
@@ -181,7 +199,8 @@ namespace AppControl.InterService
             };
             try
             {
-                using (var pipe = new NamedPipeClientStream(".", pipeName, PipeDirection.InOut))
+                var factory = DIContainer.TryResolve<Interface.INamedPipeClientStreamFactory>();
+                using (var pipe = factory?.CreateClient(".", pipeName, PipeDirection.InOut) ?? new NamedPipeClientStream(".", pipeName, PipeDirection.InOut))
                 {
                     pipe.Connect(timeout);
                     PipeMessage.Write(pipe, request);
@@ -231,16 +250,17 @@ namespace AppControl.InterService
                             var request = PipeMessage.Read<CommandRequest>(pipe);
                             var response = plugins.TryGetValue(request.Category, out var plugin)
                                 ? plugin.ProcessCommandResponse(request)
-                                : new CommandResponse { Category = request.Category, CommandKind = request.CommandKind, Result = -1 };
+                                : new CommandResponse { Category = request.Category, CommandKind = request.CommandKind, Status = (byte)WorkflowCommand.Common.Definition.ResponseStatus.RequestedCommandsIsNotfound };
                             PipeMessage.Write(pipe, response);
                         }
                         catch (OperationCanceledException)
                         {
                             return;
                         }
-                        catch (IOException)
+                        catch (IOException e)
                         {
                             // 切れた接続は捨てて次を待つ
+                            DIContainer.TryResolve<AppControl.Interface.ILogger>()?.Write($"{pipeName}: {e.Message}");
                         }
                     }
                 }
@@ -266,6 +286,21 @@ namespace AppControl.InterService.Interface
     {
         INamedPipeServerStreamAdaptor CreateServer(string pipeName, PipeDirection direction, int maxNumber, PipeTransmissionMode mode, PipeOptions option);
     }
+
+    /// <summary>Creates the command client's pipe streams.</summary>
+    public interface INamedPipeClientStreamFactory
+    {
+        NamedPipeClientStream CreateClient(string serverName, string pipeName, PipeDirection direction);
+    }
+}
+
+namespace AppControl.Interface
+{
+    /// <summary>Where the library writes what goes wrong on its pipes.</summary>
+    public interface ILogger
+    {
+        void Write(string message);
+    }
 }
 
 namespace AppControl.WinDesktop.Impl
@@ -287,5 +322,12 @@ namespace AppControl.WinDesktop.Impl
         public Task WaitForConnectionAsync(CancellationToken cancellationToken) => stream.WaitForConnectionAsync(cancellationToken);
 
         public void Dispose() => stream.Dispose();
+    }
+
+    /// <summary>A client pipe on which the server may act as the connecting user.</summary>
+    public class NamedPipeClientFactoryWithImpersonationOnWindows : INamedPipeClientStreamFactory
+    {
+        public NamedPipeClientStream CreateClient(string serverName, string pipeName, PipeDirection direction)
+            => new NamedPipeClientStream(serverName, pipeName, direction, PipeOptions.None, System.Security.Principal.TokenImpersonationLevel.Impersonation);
     }
 }

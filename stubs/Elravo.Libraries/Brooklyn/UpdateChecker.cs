@@ -1,6 +1,7 @@
 // Stand-in for the maker's application update check kit (Brooklyn.AppDevKit.UpdateCheck). There
 // is no update server here: every application asked about gets the answer "no update", and no
-// device firmware has an update tool.
+// device firmware has an update tool. A device's firmware is described with the device kit's
+// FirmwareInformation (Elravo.ADK.Devices).
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
@@ -11,6 +12,7 @@ using Brooklyn.AppDevKit.UpdateCheck.Enviroment;
 using Brooklyn.AppDevKit.UpdateCheck.Models;
 using Brooklyn.AppDevKit.UpdateCheck.Models.Applications;
 using Brooklyn.AppDevKit.UpdateCheck.Models.Devices;
+using Elravo.ADK.Devices;
 
 namespace Brooklyn.AppDevKit.UpdateCheck
 {
@@ -134,6 +136,22 @@ namespace Brooklyn.AppDevKit.UpdateCheck.Models.Devices
         public string Version { get; }
     }
 
+    /// <summary>The answer for one device: the update tool for each of its firmware parts.</summary>
+    public class FirmwareUpdateResult
+    {
+        public List<KeyValuePair<string, UpdateInformation>> UpdateCheckResults { get; } = new List<KeyValuePair<string, UpdateInformation>>();
+    }
+
+    public class FirmwareUpdateInformation
+    {
+        public List<FirmwareUpdateResult> FirmwareUpdateResultList { get; } = new List<FirmwareUpdateResult>();
+    }
+}
+
+namespace Elravo.ADK.Devices
+{
+    using Brooklyn.AppDevKit.UpdateCheck.Models.Devices;
+
     /// <summary>A device's firmware, as the update server is asked about it.</summary>
     public class FirmwareInformation
     {
@@ -151,16 +169,5 @@ namespace Brooklyn.AppDevKit.UpdateCheck.Models.Devices
         public string Serial { get; }
         public string Spec { get; }
         public List<FirmwareVersion> Versions { get; }
-    }
-
-    /// <summary>The answer for one device: the update tool for each of its firmware parts.</summary>
-    public class FirmwareUpdateResult
-    {
-        public List<KeyValuePair<string, UpdateInformation>> UpdateCheckResults { get; } = new List<KeyValuePair<string, UpdateInformation>>();
-    }
-
-    public class FirmwareUpdateInformation
-    {
-        public List<FirmwareUpdateResult> FirmwareUpdateResultList { get; } = new List<FirmwareUpdateResult>();
     }
 }

@@ -1,6 +1,4 @@
-using Elravo.Common.Constant;
 using Elravo.Common.DI;
-using Elravo.Common.Descriptor.Algorithm.Preview;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.Element;
 using Elravo.Common.Descriptor.Workflow;
@@ -14,15 +12,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using WorkflowCommand.Common.Definition;
+using static WorkflowCommand.Common.Definition;
 using WorkflowCommand.Message;
-using Elravo.Common.Descriptor.Objects;
-using Elravo.Common.Platform;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
-using Elravo.Libraries.Common.Definition.Device;
 
 namespace Elravo.UI.PushWorkflow
 {

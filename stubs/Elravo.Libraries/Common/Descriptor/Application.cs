@@ -17,12 +17,21 @@ namespace Elravo.Common.Descriptor.Application
         }
     }
 
+    public sealed class EmailSetting : DescriptorMessage<EmailSetting, EmailSetting.Builder>
+    {
+
+        public sealed class Builder : BuilderBase
+        {
+        }
+    }
+
     public sealed class FileActionParam : DescriptorMessage<FileActionParam, FileActionParam.Builder>
     {
         public Element.FileSaveSetting FileSaveSetting => Get<Element.FileSaveSetting>();
         public Converter.CSDKParam FileConvertOption => Get<Converter.CSDKParam>();
         public ExternalAppSetting LaunchAppOption => Get<ExternalAppSetting>();
         public bool UseHighCompressionModeForPdf => Get<bool>();
+        public EmailSetting EmailOption => Get<EmailSetting>();
 
         public sealed class Builder : BuilderBase
         {
@@ -34,6 +43,8 @@ namespace Elravo.Common.Descriptor.Application
             public Builder SetLaunchAppOption(ExternalAppSetting value) => Set(value);
             public bool UseHighCompressionModeForPdf => Get<bool>();
             public Builder SetUseHighCompressionModeForPdf(bool value) => Set(value);
+            public EmailSetting EmailOption => Get<EmailSetting>();
+            public Builder SetEmailOption(EmailSetting value) => Set(value);
         }
     }
 
@@ -140,11 +151,14 @@ namespace Elravo.Common.Descriptor.Application
             public sealed class ScanKeySetting : DescriptorMessage<ScanKeySetting, ScanKeySetting.Builder>
             {
                 public FileActionSetting FileActionSetting => Get<FileActionSetting>();
+                public BaseFunc.ScanParam ScanParam => Get<BaseFunc.ScanParam>();
 
                 public sealed class Builder : BuilderBase
                 {
                     public FileActionSetting FileActionSetting => Get<FileActionSetting>();
                     public Builder SetFileActionSetting(FileActionSetting value) => Set(value);
+                    public BaseFunc.ScanParam ScanParam => Get<BaseFunc.ScanParam>();
+                    public Builder SetScanParam(BaseFunc.ScanParam value) => Set(value);
                 }
             }
         }
@@ -193,27 +207,47 @@ namespace Elravo.Common.Descriptor.Application
         }
     }
 
+    public sealed class TzAppSettings : DescriptorMessage<TzAppSettings, TzAppSettings.Builder>
+    {
+        public int Pollinginterval => Get<int>();
+        public int OpenMenuTrigger => Get<int>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public int Pollinginterval => Get<int>();
+            public Builder SetPollinginterval(int value) => Set(value);
+            public int OpenMenuTrigger => Get<int>();
+            public Builder SetOpenMenuTrigger(int value) => Set(value);
+        }
+    }
+
     public sealed class ButtonRegistrationSettingInfo : DescriptorMessage<ButtonRegistrationSettingInfo, ButtonRegistrationSettingInfo.Builder>
     {
         public static class Types
         {
             public sealed class ButtonRegistrationSetting : DescriptorMessage<ButtonRegistrationSetting, ButtonRegistrationSetting.Builder>
             {
+                public int ButtonNumber => Get<int>();
                 public Workflow.Workflow ButtonRegistrationParam => Get<Workflow.Workflow>();
 
                 public sealed class Builder : BuilderBase
                 {
+                    public int ButtonNumber => Get<int>();
+                    public Builder SetButtonNumber(int value) => Set(value);
                     public Workflow.Workflow ButtonRegistrationParam => Get<Workflow.Workflow>();
                     public Builder SetButtonRegistrationParam(Workflow.Workflow value) => Set(value);
                 }
             }
         }
 
+        public bool IsSetButtonRegistration => Get<bool>();
         public IList<Types.ButtonRegistrationSetting> ButtonRegistrationSettingsList => GetList<Types.ButtonRegistrationSetting>();
         public int ButtonRegistrationSettingsCount => ButtonRegistrationSettingsList.Count;
 
         public sealed class Builder : BuilderBase
         {
+            public bool IsSetButtonRegistration => Get<bool>();
+            public Builder SetIsSetButtonRegistration(bool value) => Set(value);
             public IList<Types.ButtonRegistrationSetting> ButtonRegistrationSettingsList => GetList<Types.ButtonRegistrationSetting>();
             public int ButtonRegistrationSettingsCount => ButtonRegistrationSettingsList.Count;
             public Builder AddButtonRegistrationSettings(Types.ButtonRegistrationSetting value) => Add(value);

@@ -11,6 +11,7 @@ namespace Elravo.Common.Descriptor.BaseFunc
         public Element.ScanAdvancedOption ScanAdvancedSettings => Get<Element.ScanAdvancedOption>();
         public Element.ScanImageQualityOption ScanImageQualityOption => Get<Element.ScanImageQualityOption>();
         public Element.Duplex Duplex => Get<Element.Duplex>();
+        public bool IsPushScan => Get<bool>();
 
         public sealed class Builder : BuilderBase
         {
@@ -26,6 +27,8 @@ namespace Elravo.Common.Descriptor.BaseFunc
             public Builder SetScanImageQualityOption(Element.ScanImageQualityOption value) => Set(value);
             public Element.Duplex Duplex => Get<Element.Duplex>();
             public Builder SetDuplex(Element.Duplex value) => Set(value);
+            public bool IsPushScan => Get<bool>();
+            public Builder SetIsPushScan(bool value) => Set(value);
         }
     }
 
@@ -115,6 +118,7 @@ namespace Elravo.Common.Descriptor.BaseFunc
         public int AdvancedFunctionsCount => AdvancedFunctionsList.Count;
         public IList<Element.ScanSupportPushScan> SupportPushScansList => GetList<Element.ScanSupportPushScan>();
         public int SupportPushScansCount => SupportPushScansList.Count;
+        public int ColorToneDefaultCount => Get<int>();
 
         public sealed class Builder : BuilderBase
         {
@@ -157,6 +161,8 @@ namespace Elravo.Common.Descriptor.BaseFunc
             public Builder AddRangeSupportPushScans(IEnumerable<Element.ScanSupportPushScan> values) => AddRange(values);
             public Builder SetSupportPushScans(int index, Element.ScanSupportPushScan value) => SetAt(index, value);
             public Builder ClearSupportPushScans() => Clear();
+            public int ColorToneDefaultCount => Get<int>();
+            public Builder SetColorToneDefaultCount(int value) => Set(value);
         }
     }
 }

@@ -107,7 +107,14 @@ namespace Elravo.Common.Descriptor
 
             protected T Get<T>([CallerMemberName] string name = null) => Read<T>(fields, name);
 
-            protected IList<T> GetList<T>([CallerMemberName] string name = null) => ReadList<T>(fields, name.Substring(0, name.Length - "List".Length)).AsReadOnly();
+            /// <summary>A repeated field, read through its "...List" property: the builder's own list, so adding to it adds to the field.</summary>
+            protected IList<T> GetList<T>([CallerMemberName] string name = null)
+            {
+                var field = name.Substring(0, name.Length - "List".Length);
+                var list = ReadList<T>(fields, field);
+                fields[field] = list;
+                return list;
+            }
 
             /// <summary>Sets the field named after the calling "Set..." method.</summary>
             protected TBuilder Set<T>(T value, [CallerMemberName] string name = null)
@@ -172,7 +179,8 @@ namespace Elravo.Common.Descriptor
             /// <summary>Merges the fields of a serialized message.</summary>
             public TBuilder MergeFrom(byte[] data) => MergeFrom(ParseFrom(data));
 
-            public TMessage Build() => new TMessage { fields = Copy(fields) };
+            /// <summary>A repeated field left empty is not set.</summary>
+            public TMessage Build() => new TMessage { fields = Copy(fields.Where(f => !(f.Value is IList list && !(f.Value is byte[]) && list.Count == 0)).ToDictionary(f => f.Key, f => f.Value)) };
 
             public TMessage BuildPartial() => Build();
         }

@@ -85,6 +85,9 @@ namespace Elravo.Common.Descriptor.Device
 
         /// <summary>The same identifier as UniqueId, under the name some callers use.</summary>
         public string DeviceId => UniqueId;
+
+        /// <summary>Whether a model name was set.</summary>
+        public bool HasModelName => ModelName.Length > 0;
         public Types.PanelType PanelType { get; private set; }
         public Types.DeviceCategory Category { get; private set; }
         public bool IsHighEndModel { get; private set; }
@@ -234,8 +237,8 @@ namespace Elravo.Common.Descriptor.Element
     /// <summary>How a device is connected. Spellings that name the same connection share one value.</summary>
     public enum ConnectionType
     {
-        Usb, USB = Usb, CtUsb = Usb,
-        Lan, LAN = Lan, Network = Lan, Net = Lan, CtNetwork = Lan, Tcpip = Lan, Ip = Lan,
+        Usb, USB = Usb, CtUsb = Usb, Connection_OVER_USB = Usb,
+        Lan, LAN = Lan, Network = Lan, Connection_OVER_NETWORK = Lan, Net = Lan, CtNetwork = Lan, Tcpip = Lan, Ip = Lan,
         WirelessLan, Wifi = WirelessLan,
         Cloud,
     }

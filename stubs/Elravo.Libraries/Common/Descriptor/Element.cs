@@ -529,6 +529,7 @@ namespace Elravo.Common.Descriptor.Element
 
         public bool AutoSizeDetection => Get<bool>();
         public bool AutoDiscardBlank => Get<bool>();
+        public bool ShowDiscardedBlankPagesCount => Get<bool>();
         public int AutoDiscardBlankLevel => Get<int>();
         public bool AutoDeskew => Get<bool>();
         public bool AutoRotate => Get<bool>();
@@ -556,6 +557,8 @@ namespace Elravo.Common.Descriptor.Element
             public Builder SetAutoSizeDetection(bool value) => Set(value);
             public bool AutoDiscardBlank => Get<bool>();
             public Builder SetAutoDiscardBlank(bool value) => Set(value);
+            public bool ShowDiscardedBlankPagesCount => Get<bool>();
+            public Builder SetShowDiscardedBlankPagesCount(bool value) => Set(value);
             public int AutoDiscardBlankLevel => Get<int>();
             public Builder SetAutoDiscardBlankLevel(int value) => Set(value);
             public bool AutoDeskew => Get<bool>();

@@ -28,6 +28,52 @@ namespace Elravo.Common.Descriptor.Workflow
         }
     }
 
+    public sealed class WFLog : DescriptorMessage<WFLog, WFLog.Builder>
+    {
+        public string Key => Get<string>();
+        public string Value => Get<string>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public string Key => Get<string>();
+            public Builder SetKey(string value) => Set(value);
+            public string Value => Get<string>();
+            public Builder SetValue(string value) => Set(value);
+        }
+    }
+
+    public sealed class JobCommon : DescriptorMessage<JobCommon, JobCommon.Builder>
+    {
+        public static class Types
+        {
+            public enum Interactivity
+            {
+                AlwaysNotification,
+                NeverNotification,
+            }
+        }
+
+        public string JobId => Get<string>();
+        public Types.Interactivity ExeValidationMode => Get<Types.Interactivity>();
+        public Types.Interactivity PreExeValidationMode => Get<Types.Interactivity>();
+        public bool SuccesiveInputJobExecution => Get<bool>();
+        public string Uuid => Get<string>();
+
+        public sealed class Builder : BuilderBase
+        {
+            public string JobId => Get<string>();
+            public Builder SetJobId(string value) => Set(value);
+            public Types.Interactivity ExeValidationMode => Get<Types.Interactivity>();
+            public Builder SetExeValidationMode(Types.Interactivity value) => Set(value);
+            public Types.Interactivity PreExeValidationMode => Get<Types.Interactivity>();
+            public Builder SetPreExeValidationMode(Types.Interactivity value) => Set(value);
+            public bool SuccesiveInputJobExecution => Get<bool>();
+            public Builder SetSuccesiveInputJobExecution(bool value) => Set(value);
+            public string Uuid => Get<string>();
+            public Builder SetUuid(string value) => Set(value);
+        }
+    }
+
     public sealed class Workflow : DescriptorMessage<Workflow, Workflow.Builder>
     {
         public static class Types
@@ -35,11 +81,13 @@ namespace Elravo.Common.Descriptor.Workflow
             public enum WorkflowType
             {
                 Scan,
+                Workflow = Scan,
+                Local,
             }
         }
 
         public string Uuid => Get<string>();
-        public Types.WorkflowType Type => Get<Types.WorkflowType>();
+        public Types.WorkflowType WorkflowType => Get<Types.WorkflowType>();
         public IList<SerializedJob> InputJobsList => GetList<SerializedJob>();
         public int InputJobsCount => InputJobsList.Count;
         public IList<SerializedJob> FilterJobsList => GetList<SerializedJob>();
@@ -54,13 +102,15 @@ namespace Elravo.Common.Descriptor.Workflow
         public WorkflowDescription Description => Get<WorkflowDescription>();
         public bool IsPushWorkflowForImport => Get<bool>();
         public bool IsExportWorkflow => Get<bool>();
+        public IList<WFLog> LogDictionalyList => GetList<WFLog>();
+        public int LogDictionalyCount => LogDictionalyList.Count;
 
         public sealed class Builder : BuilderBase
         {
             public string Uuid => Get<string>();
             public Builder SetUuid(string value) => Set(value);
-            public Types.WorkflowType Type => Get<Types.WorkflowType>();
-            public Builder SetType(Types.WorkflowType value) => Set(value);
+            public Types.WorkflowType WorkflowType => Get<Types.WorkflowType>();
+            public Builder SetWorkflowType(Types.WorkflowType value) => Set(value);
             public IList<SerializedJob> InputJobsList => GetList<SerializedJob>();
             public int InputJobsCount => InputJobsList.Count;
             public Builder AddInputJobs(SerializedJob value) => Add(value);
@@ -98,6 +148,13 @@ namespace Elravo.Common.Descriptor.Workflow
             public Builder SetIsPushWorkflowForImport(bool value) => Set(value);
             public bool IsExportWorkflow => Get<bool>();
             public Builder SetIsExportWorkflow(bool value) => Set(value);
+            public IList<WFLog> LogDictionalyList => GetList<WFLog>();
+            public int LogDictionalyCount => LogDictionalyList.Count;
+            public Builder AddLogDictionaly(WFLog value) => Add(value);
+            public Builder AddLogDictionaly(WFLog.Builder builder) => Add(builder.Build());
+            public Builder AddRangeLogDictionaly(IEnumerable<WFLog> values) => AddRange(values);
+            public Builder SetLogDictionaly(int index, WFLog value) => SetAt(index, value);
+            public Builder ClearLogDictionaly() => Clear();
         }
     }
 
@@ -105,6 +162,8 @@ namespace Elravo.Common.Descriptor.Workflow
     {
         public Device.DeviceInfoCapability DeviceInfo => Get<Device.DeviceInfoCapability>();
         public BaseFunc.ScanParam ScanParam => Get<BaseFunc.ScanParam>();
+        public JobCommon JobCommon => Get<JobCommon>();
+        public bool HasDeviceInfo => Has("DeviceInfo");
 
         public sealed class Builder : BuilderBase
         {
@@ -112,6 +171,8 @@ namespace Elravo.Common.Descriptor.Workflow
             public Builder SetDeviceInfo(Device.DeviceInfoCapability value) => Set(value);
             public BaseFunc.ScanParam ScanParam => Get<BaseFunc.ScanParam>();
             public Builder SetScanParam(BaseFunc.ScanParam value) => Set(value);
+            public JobCommon JobCommon => Get<JobCommon>();
+            public Builder SetJobCommon(JobCommon value) => Set(value);
         }
     }
 
@@ -119,6 +180,7 @@ namespace Elravo.Common.Descriptor.Workflow
     {
         public Application.FileActionSetting FileActionSetting => Get<Application.FileActionSetting>();
         public bool AutoCreateDirectory => Get<bool>();
+        public JobCommon JobCommon => Get<JobCommon>();
 
         public sealed class Builder : BuilderBase
         {
@@ -126,6 +188,8 @@ namespace Elravo.Common.Descriptor.Workflow
             public Builder SetFileActionSetting(Application.FileActionSetting value) => Set(value);
             public bool AutoCreateDirectory => Get<bool>();
             public Builder SetAutoCreateDirectory(bool value) => Set(value);
+            public JobCommon JobCommon => Get<JobCommon>();
+            public Builder SetJobCommon(JobCommon value) => Set(value);
         }
     }
 }

@@ -1,4 +1,8 @@
-// Stand-in for the maker's error codes (Elravo.Common.Error): the codes the program names.
+// Stand-in for the maker's error codes (Elravo.Common.Error): the codes the program names, and the
+// function each belongs to (told by its name).
+using System;
+using System.Linq;
+
 namespace Elravo.Common.Error
 {
     public enum ElravoCoreErrorCode
@@ -119,5 +123,41 @@ namespace Elravo.Common.Error
         UAI_FOLDER_ACCESSIBILITY_ERROR_DIR_USED,
         UCA_PROFILEANALYZER_ERROR_APP_NOT_FOUND,
         UNEXPECTED_ERROR,
+    }
+
+    /// <summary>The function an error code belongs to.</summary>
+    public enum FunctionCode
+    {
+        GeneralError,
+        Scan,
+        SaveFile,
+        SendEmail,
+        OpenByApp,
+        Workflow,
+        Acceptor,
+    }
+
+    /// <summary>The functions under the names the program gives them.</summary>
+    public static class ElravoFunctionCode
+    {
+        public const FunctionCode ElravoCoreFunctionWF = FunctionCode.Workflow;
+        public const FunctionCode ACCEPTOR_WF = FunctionCode.Acceptor;
+    }
+
+    public static class ElravoCoreErrorCodeExtensions
+    {
+        /// <summary>The function of an error code; the local save's file system errors are general errors.</summary>
+        public static FunctionCode GetFunctionCode(this ElravoCoreErrorCode errorCode)
+        {
+            var name = errorCode.ToString();
+            bool Starts(params string[] prefixes) => prefixes.Any(p => name.StartsWith(p, StringComparison.Ordinal));
+            if (Starts("SCAN_", "Device", "Capability")) return FunctionCode.Scan;
+            if (Starts("SAVE_", "AppSave")) return FunctionCode.SaveFile;
+            if (Starts("SEND_", "AppEmail")) return FunctionCode.SendEmail;
+            if (Starts("OPEN_", "AppOpen", "UCA_")) return FunctionCode.OpenByApp;
+            if (Starts("ElravoCoreErrorWF")) return FunctionCode.Workflow;
+            if (Starts("ACCEPT_")) return FunctionCode.Acceptor;
+            return FunctionCode.GeneralError;
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the maker's execution environment information (Elravo.Common.ExecutionEnvironment,
-// with its Windows implementation): the running operating system's version.
+// with its Windows implementation): the running operating system's version, and the shared file access.
 using System;
 using Elravo.Common.ExecutionEnvironment;
 
@@ -16,6 +16,11 @@ namespace Elravo.Common.ExecutionEnvironment
     {
         PlatformInfo GetPlatformInfo();
     }
+
+    /// <summary>The file access the maker's libraries share; the program calls none of its members.</summary>
+    public interface IFileIO
+    {
+    }
 }
 
 namespace Elravo.Libraries.Windows.ExecutionEnvironment
@@ -27,5 +32,9 @@ namespace Elravo.Libraries.Windows.ExecutionEnvironment
             var version = Environment.OSVersion.Version;
             return new PlatformInfo { MajorVersion = version.Major.ToString(), MinorVersion = version.Minor.ToString() };
         }
+    }
+
+    public class FileIO : IFileIO
+    {
     }
 }

@@ -37,8 +37,8 @@ namespace Elravo.Functions.Device
     {
         private CancellationTokenSource cancellation;
 
-        /// <summary>Starts a search in the background; a running search is stopped first.</summary>
-        public void Start(DiscoverCondition condition, Action<DeviceSearchStatus> onStatus, Action<DeviceSearchResult> onFound)
+        /// <summary>Starts a search in the background; a running search is stopped first. The stand-in reports all it has at once, fetching or not.</summary>
+        public void Start(DiscoverCondition condition, Action<DeviceSearchStatus> onStatus, Action<DeviceSearchResult> onFound, bool fetchCapability = false)
         {
             Stop();
             cancellation = new CancellationTokenSource();

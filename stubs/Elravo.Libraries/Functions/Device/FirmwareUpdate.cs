@@ -1,5 +1,5 @@
-// Stand-in for the maker's device firmware libraries (Elravo.Libraries.Common.Umbrella: checking
-// and loading new firmware; Elravo.Common.Device: the automatic update setting). Only the stand-in
+// Stand-in for the maker's device firmware libraries (Elravo.Libraries.Common.Umbrella, WinDesktop.Umbrella:
+// checking and loading new firmware; Windows.Device: the automatic update setting). Only the stand-in
 // device answers: its firmware is up to date, and it keeps the automatic update setting it is given
 // (in memory, for as long as the program runs); any other device cannot be found.
 using System.Threading.Tasks;
@@ -9,6 +9,12 @@ using Elravo.Functions.Device;
 
 namespace Elravo.Libraries.Common.Umbrella
 {
+    public interface IFirmwareUpdateSetup
+    {
+        /// <summary>Sets how the device updates its firmware.</summary>
+        Task<ElravoCoreErrorCode> UpdateAsync(DeviceInfoCapability deviceInfo, string password, FirmwareUpdateSetup setup);
+    }
+
     public interface ILoadFirmware
     {
         /// <summary>Whether the device has newer firmware to load.</summary>
@@ -17,6 +23,11 @@ namespace Elravo.Libraries.Common.Umbrella
         /// <summary>Loads the newer firmware into the device.</summary>
         Task<ElravoCoreErrorCode> LoadFirmware(DeviceInfoCapability deviceInfo, string password);
     }
+}
+
+namespace Elravo.Libraries.WinDesktop.Umbrella
+{
+    using Elravo.Libraries.Common.Umbrella;
 
     public class LoadFirmwareWrapper : ILoadFirmware
     {
@@ -32,13 +43,9 @@ namespace Elravo.Libraries.Common.Umbrella
     }
 }
 
-namespace Elravo.Common.Device
+namespace Elravo.Libraries.Windows.Device
 {
-    public interface IFirmwareUpdateSetup
-    {
-        /// <summary>Sets how the device updates its firmware.</summary>
-        Task<ElravoCoreErrorCode> UpdateAsync(DeviceInfoCapability deviceInfo, string password, FirmwareUpdateSetup setup);
-    }
+    using Elravo.Libraries.Common.Umbrella;
 
     public class FirmwareUpdateSetupWrapper : IFirmwareUpdateSetup
     {
@@ -65,6 +72,8 @@ namespace Elravo.Common.Error
         }
 
         public ElravoCoreErrorCode ErrorCode { get; }
+
+        public ElravoCoreErrorCode ElravoCoreErrorCode => ErrorCode;
 
         public override string ToString() => ErrorCode.ToString();
     }

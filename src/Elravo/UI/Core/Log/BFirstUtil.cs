@@ -9,6 +9,17 @@ namespace Elravo.UI.Core.Log
     public static class BFirstUtil
     {
         /// <summary>
+        /// インストールの記録: インストール後の初めての起動
+        /// </summary>
+        public static Dictionary<string, string> CreateInstallDictionary()
+        {
+            return new Dictionary<string, string>
+            {
+                { "Event", "Install" },
+            };
+        }
+
+        /// <summary>
         /// ファームウェアの自動更新の設定の記録: 機種と設定(Off, AutoCheck, AutoUpdate)
         /// </summary>
         public static Dictionary<string, string> CreateFWAutoUpdateSettingDictionary(DeviceInfoCapability deviceInfo, string method)

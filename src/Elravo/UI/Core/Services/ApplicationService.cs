@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Elravo.Common.Descriptor.Device;
+using Elravo.Common.DI;
 using Elravo.Common.Log;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.Services
 {
@@ -26,8 +28,47 @@ namespace Elravo.UI.Core.Services
         {
         }
 
-        /// <summary>機能カスタマイズ設定</summary>
-        public FeatureCustomizeSetting FeatureCustomizeSetting { get; set; } = new FeatureCustomizeSetting();
+        private FeatureCustomizeSetting featureCustomizeSetting;
+
+        /// <summary>機能カスタマイズ設定 (初めて使うときに読み込む。読み込むサービスが無ければ既定の設定)</summary>
+        public FeatureCustomizeSetting FeatureCustomizeSetting
+        {
+            get => featureCustomizeSetting ?? (featureCustomizeSetting = RDI.IsRegistered<IFeatureCustomizeSettingService>() && RDI.IsRegistered<IDataStoreService>()
+                ? RDI.Resolve<IFeatureCustomizeSettingService>().LoadSetting(RDI.Resolve<IDataStoreService>())
+                : new FeatureCustomizeSetting());
+            set => featureCustomizeSetting = value;
+        }
+
+        /// <summary>ウィンドウを出さずに動作している (-nodisplay で起動した)</summary>
+        public bool IsDisplayedWithoutWindow { get; set; }
+
+        /// <summary>品質向上プログラムに同意している</summary>
+        public bool UserAgreedToApplicationImprovementProgram { get; set; }
+
+        /// <summary>インストール後の初めての起動 (アプリケーションの設定がまだ保存されていなかった)</summary>
+        public bool IsFirstLaunchAfterInstall { get; set; }
+
+        /// <summary>
+        /// 起動時の準備: 使ったことのあるデバイスの記録を読み込み、前回選んでいたデバイスを選択中にする
+        /// </summary>
+        public void InitializeApp()
+        {
+            DeviceManager = new DeviceManager(Mvx.Resolve<IDataStoreService>().GetDeviceMgrDirectory().Path);
+            var currentDevice = Mvx.Resolve<ICurrentDeviceService>().CurrentDevice;
+            if (currentDevice != null)
+            {
+                CurrentDevice = currentDevice;
+                DeviceManager.CurrentDevice = DeviceManager.GetDeviceContext(currentDevice);
+            }
+        }
+
+        /// <summary>
+        /// 正常に終了したことを記録する (更新のプロセスはこれで正常な終了を知る)
+        /// </summary>
+        public void CleanupApp()
+        {
+            LogOutput.LogWriteAsync(LogOutput.Event.Info, "App End").Wait();
+        }
 
         /// <summary>使ったことのあるデバイスの記録 (起動時に作る)</summary>
         public DeviceManager DeviceManager { get; set; }

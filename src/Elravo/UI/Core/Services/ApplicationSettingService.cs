@@ -12,7 +12,16 @@ namespace Elravo.UI.Core.Services
         public ApplicationSettingService(ISettingStoreToXMLService settingStore)
         {
             this.settingStore = settingStore;
-            AppSetting = settingStore.LoadApplicationSetting() ?? new ApplicationSetting();
+            var stored = settingStore.LoadApplicationSetting();
+            if (stored == null)
+            {
+                ApplicationService.Instance.IsFirstLaunchAfterInstall = true;
+            }
+            AppSetting = stored ?? new ApplicationSetting();
+            if (string.IsNullOrEmpty(AppSetting.ClientID))
+            {
+                AppSetting.ClientID = System.Guid.NewGuid().ToString();
+            }
         }
 
         public ApplicationSetting AppSetting { get; }
@@ -20,6 +29,13 @@ namespace Elravo.UI.Core.Services
         public bool Save()
         {
             return settingStore.SaveApplicationSetting(AppSetting);
+        }
+
+        /// <summary>ファイル名のカウンターに使うスキャンの合計を保存する</summary>
+        public bool UpdateScanTotalCountForMacro(long count)
+        {
+            AppSetting.ScanTotalCountForMacro = count;
+            return Save();
         }
     }
 }

@@ -39,6 +39,10 @@ namespace Elravo.UI.Core.Services
         /// <summary>サポートサーバーの環境(Prod, Qas, Dev。ないか読めなければ Prod)</summary>
         [DataMember]
         public string SSSConfig { get; set; }
+
+        /// <summary>利用記録のサーバーの環境(Qas, Dev。ないかほかの値なら本番)</summary>
+        [DataMember]
+        public string BfirstConfig { get; set; }
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace Elravo.UI.Core.Services
     {
         string GetDesktopPathFromMonitor();
         string GetMonitorPathFromDesktop();
-        Task<int> StartMonitorFromDesktop(string args);
+        Task<int> StartMonitorFromDesktop(string args = null);
         void KillMonitorFromDesktop();
         bool IsMonitorExist();
     }

@@ -8,5 +8,8 @@ namespace Elravo.UI.Core.Services
     public interface IIntegrationInstalledCheckService
     {
         bool CheckIntegrationInstalled(string serialNumber);
+
+        /// <summary> シリアル番号のデバイスとの接続: USB ならベンダーIDとプロダクトID、ネットワークなら IP アドレス </summary>
+        (string vid, string pid, string ipAddress) GetConnectionInformation(string serialNumber, bool viaNetwork);
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using Elravo.Common.Descriptor.Workflow;
+using Elravo.Functions.WF.Job.Input;
+using Elravo.Functions.WF.Job.Output;
 using Elravo.UI.Core.ValueObjects;
 using Elravo.UI.Core.ValueObjects.WorkflowHandling;
 using Google.ProtocolBuffers;
@@ -12,18 +14,18 @@ namespace Elravo.UI.Core.Services
     /// </summary>
     public static class WorkflowJobHelper
     {
-        /// <summary> スキャンする入力ジョブのID </summary>
-        public const string ScanJobId = "Scan";
+        /// <summary> スキャンする入力ジョブのID (ワークフローエンジンでジョブを行う型の名前) </summary>
+        public static readonly string ScanJobId = typeof(ScanJobExecutor).FullName;
 
-        /// <summary> アクションと、それを行う出力ジョブのID、ジョブのアクションの種類 </summary>
+        /// <summary> アクションと、それを行う出力ジョブのID (エンジンの型の名前。エンジンにないものは名前だけ)、ジョブのアクションの種類 </summary>
         private static readonly (ScanAction Action, string JobId, WorkflowActionType ActionType)[] outputJobs =
         {
-            (ScanAction.ShowSaveToPC, "SaveFileToLocal", WorkflowActionType.SaveToPC),
-            (ScanAction.SaveToApplication, "OpenWithApplication", WorkflowActionType.SaveToApp),
+            (ScanAction.ShowSaveToPC, typeof(SaveFileToLocalExecutor).FullName, WorkflowActionType.SaveToPC),
+            (ScanAction.SaveToApplication, typeof(OpenByApplicationExecutor).FullName, WorkflowActionType.SaveToApp),
             (ScanAction.AttachToEmail, "AttachToEmail", WorkflowActionType.SendMail),
             (ScanAction.SaveToCloud, "SaveToCloud", WorkflowActionType.SaveToCloud),
             (ScanAction.SaveToSharePoint, "SaveToSharePoint", WorkflowActionType.SaveToSharePoint),
-            (ScanAction.SendEmail, "SendByEmail", WorkflowActionType.SendToEmail),
+            (ScanAction.SendEmail, typeof(SendEmailExecutor).FullName, WorkflowActionType.SendToEmail),
             (ScanAction.SaveToFTP, "SaveToFtp", WorkflowActionType.SaveToFTP),
             (ScanAction.SaveToSharePointOnline, "SaveToSharePointOnline", WorkflowActionType.SaveToSharePointOnline),
         };
@@ -49,6 +51,12 @@ namespace Elravo.UI.Core.Services
         public static ScanJobParam CreateScanJobParam(SerializedJob job)
         {
             return Parse(job, ScanJobParam.ParseFrom);
+        }
+
+        /// <summary> スキャンジョブのスキャンの設定。ジョブがないか読めなければ null </summary>
+        public static Elravo.Common.Descriptor.BaseFunc.ScanParam CreateScanParam(SerializedJob job)
+        {
+            return CreateScanJobParam(job)?.ScanParam;
         }
 
         /// <summary> 保存ジョブのパラメーター。ジョブがないか読めなければ null </summary>

@@ -37,7 +37,7 @@ namespace Elravo.UI.Core.Services
         /// <summary> ジョブからワークフローを組み立てる(ないジョブ、ID、日付は null) </summary>
         public static Workflow CreatePartialWorkflow(Workflow.Types.WorkflowType type, SerializedJob inputJob, SerializedJob filterJob, SerializedJob outputJob, string uuid, string createdDate, string uuidWhenExport, string applicationVersionWhenExport)
         {
-            var builder = Workflow.CreateBuilder().SetType(type).AddInputJobs(inputJob);
+            var builder = Workflow.CreateBuilder().SetWorkflowType(type).AddInputJobs(inputJob);
             if (filterJob != null)
             {
                 builder.AddFilterJobs(filterJob);
@@ -89,6 +89,19 @@ namespace Elravo.UI.Core.Services
                 builder.SetCreatedDate(DateTime.Now.ToString("o"));
             }
             return builder.SetApplicationVersionWhenLastSave(Mvx.Resolve<IApplicationInformationService>().GetVersion()).Build();
+        }
+
+        /// <summary>
+        /// 実行するワークフロー: 仕上げたワークフロー。デバイスから始めるとき(プッシュスキャン)は画面の前に人がいないので、実行前に確かめない
+        /// </summary>
+        public static Workflow CreateValidatedWorkflow(Workflow workflow, bool isPushScan)
+        {
+            if (workflow == null)
+            {
+                throw new ArgumentNullException(nameof(workflow));
+            }
+            var validated = CreateWorkflow(workflow);
+            return isPushScan ? validated.ToBuilder().SetRequireConfirmation(false).Build() : validated;
         }
     }
 }

@@ -34,6 +34,12 @@ namespace Elravo.UI.Core.ValueObjects
 
         /// <summary> メッセージのアカウントに最後に知らせたアプリのバージョン </summary>
         public string AppVersion { get; set; }
+
+        /// <summary> 利用記録でこのインストールを表す ID (初めての起動で作る) </summary>
+        public string ClientID { get; set; }
+
+        /// <summary> ファイル名のカウンター($cc)に使うスキャンの合計 </summary>
+        public long ScanTotalCountForMacro { get; set; }
     }
 
     /// <summary>

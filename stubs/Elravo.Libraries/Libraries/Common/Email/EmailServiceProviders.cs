@@ -39,3 +39,21 @@ namespace Elravo.Libraries.Common.Email
         public OutlookServerInfo ServerInfo { get; }
     }
 }
+
+namespace Elravo.Libraries.Common.Email
+{
+    /// <summary>The SMTP and Outlook clients the program registers; it calls none of their members.</summary>
+    public interface ISMTPServiceWrapper { }
+
+    public interface IOutLookServiceWrapper { }
+}
+
+namespace Elravo.Libraries.Windows.Email
+{
+    public class SMTPServiceWrapper : Common.Email.ISMTPServiceWrapper { }
+}
+
+namespace Elravo.Libraries.WinDesktop.Email
+{
+    public class OutLookServiceWrapper : Common.Email.IOutLookServiceWrapper { }
+}

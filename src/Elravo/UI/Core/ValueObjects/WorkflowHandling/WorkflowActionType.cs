@@ -12,6 +12,7 @@ namespace Elravo.UI.Core.ValueObjects.WorkflowHandling
         Pc = SaveToPC,
         OUTPUT = SaveToPC,
         OutputToFile = SaveToPC,
+        Transfer = SaveToPC,
         SaveToApp,
         App = SaveToApp,
         SendMail,

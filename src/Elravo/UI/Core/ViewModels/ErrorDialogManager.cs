@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Elravo.UI.Core.Services;
 using MvvmCross.Platform;
 
-namespace Elravo.UI.Wpf.Services
+namespace Elravo.UI.Core.ViewModels
 {
     /// <summary>
     /// エラーのメッセージダイアログを出す(OK で閉じる)

@@ -1,0 +1,9 @@
+namespace Elravo.UI.Core.Services
+{
+    /// <summary>
+    /// 表示するスキャンの設定 (Setup が登録する。呼ばれるメンバーはまだ無い)
+    /// </summary>
+    public interface IScanSettingFilteringService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Elravo.UI.Core.Services;
+
+namespace Elravo.UI.Wpf.Services
+{
+    /// <summary>
+    /// ライセンス管理システムへの接続
+    /// </summary>
+    public class LicenseManagementSystemAccessService : ILicenseManagementSystemAccessService
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Elravo.UI.Core.Services;
+
+namespace Elravo.UI.Wpf.Services
+{
+    /// <summary>
+    /// スキャンしたファイルの名前
+    /// </summary>
+    public class ScanFileNameService : IScanFileNameService
+    {
+    }
+}

@@ -1,0 +1,302 @@
+// Stand-in for the maker's workflow job executors (Elravo.Functions.WF.Job...): the scan from the
+// stand-in device (its pages are drawn as images), saving the pages as files, opening them with an
+// application and sending them by mail (there is no mail server here, so that job fails).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using Elravo.Common.Descriptor.Application;
+using Elravo.Common.Descriptor.Element;
+using Elravo.Common.Descriptor.Workflow;
+using Elravo.Common.DI;
+using Elravo.Common.Error;
+using Elravo.Functions.Device;
+using Elravo.Libraries.Common.Email;
+using Elravo.Libraries.Common.Util;
+using Google.ProtocolBuffers;
+
+namespace Elravo.Functions.WF.Job
+{
+    /// <summary>The kind of job a progress comes from; the spellings of the input job share one value.</summary>
+    public enum JobKind
+    {
+        Input,
+        ScanJob = Input,
+        Capture = Input,
+        Filter,
+        Output,
+    }
+
+    public enum JobEventType
+    {
+        None,
+        FileNameUpdated,
+    }
+
+    /// <summary>Something a job tells while it runs, with its details.</summary>
+    public class JobEvent
+    {
+        public JobEventType Event { get; set; }
+
+        public Metadata.JobMetadata Metadata { get; set; }
+    }
+
+    /// <summary>What an executor may ask of the workflow it runs in.</summary>
+    public interface IJobContext
+    {
+        /// <summary>Where the job may put the files it makes for the next job.</summary>
+        string WorkDirectory { get; }
+
+        EmailServerInfo EmailServer { get; }
+
+        /// <summary>Reports the pages done so far; throws when the workflow was cancelled.</summary>
+        void PageDone(int pageCount);
+    }
+
+    /// <summary>Runs one kind of job: takes the pages of the job before and gives the pages for the next.</summary>
+    public abstract class JobExecutor
+    {
+        public abstract IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context);
+
+        /// <summary>The executor a job ID names (its type name); a job nobody runs fails.</summary>
+        public static JobExecutor Create(string jobId)
+        {
+            var type = typeof(JobExecutor).Assembly.GetType(jobId ?? string.Empty);
+            if (type == null || !typeof(JobExecutor).IsAssignableFrom(type) || type.IsAbstract)
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.ElravoCoreErrorGeneric);
+            }
+            return (JobExecutor)Activator.CreateInstance(type);
+        }
+    }
+}
+
+namespace Elravo.Functions.WF.Metadata
+{
+    public enum MetadataKey
+    {
+        FileActionScanFileInfo,
+    }
+
+    public class JobMetadata
+    {
+        private readonly Dictionary<MetadataKey, object> values = new Dictionary<MetadataKey, object>();
+
+        public bool ContainsKey(MetadataKey key) => values.ContainsKey(key);
+
+        public object GetValue(MetadataKey key) => values[key];
+    }
+}
+
+namespace Elravo.Functions.WF.Job.Input
+{
+    using Elravo.Common.Descriptor.Device;
+
+    /// <summary>
+    /// Scans on the stand-in device: one page a side (two with duplex), each drawn as an image at
+    /// the job's resolution (100 dpi when none is set) and document size (A4 when none is set).
+    /// </summary>
+    public class ScanJobExecutor : JobExecutor
+    {
+        /// <summary>Blank pages the last scan left out; the stand-in's pages are never blank.</summary>
+        public static int BlankPageCount { get; private set; }
+
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            var param = ScanJobParam.ParseFrom(jobData);
+            if (!DeviceSearcher.IsStandIn(param.DeviceInfo))
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
+            }
+            BlankPageCount = 0;
+            Directory.CreateDirectory(context.WorkDirectory);
+            var dpi = param.ScanParam.Resolution.Xdpi > 0 ? param.ScanParam.Resolution.Xdpi : 100;
+            var (width, height) = param.ScanParam.ScanDocument.DocumentSize == DocumentSize.Letter ? (8.5, 11.0) : (8.27, 11.69);
+            var sides = param.ScanParam.Duplex == Duplex.SimplexTypeUnknown ? 1 : 2;
+            var scanned = new List<string>();
+            for (var page = 1; page <= sides; page++)
+            {
+                var path = Path.Combine(context.WorkDirectory, $"scan{page}.png");
+                using (var image = new Bitmap((int)(width * dpi), (int)(height * dpi)))
+                using (var graphics = Graphics.FromImage(image))
+                using (var font = new Font(FontFamily.GenericSansSerif, dpi / 4f))
+                {
+                    graphics.Clear(Color.White);
+                    graphics.DrawString($"{param.DeviceInfo.ModelName} {page}", font, Brushes.Black, dpi / 2f, dpi / 2f);
+                    image.SetResolution(dpi, dpi);
+                    image.Save(path, ImageFormat.Png);
+                }
+                scanned.Add(path);
+                context.PageDone(scanned.Count);
+            }
+            return scanned;
+        }
+    }
+}
+
+namespace Elravo.Functions.WF.Job.Output
+{
+    using Elravo.Common.Descriptor.Element;
+
+    /// <summary>
+    /// Saves the pages in the output folder of the setting's current file type, named by its file
+    /// name rule ("Scan" when it gives no name): JPEG, PNG and BMP a file a page, TIFF one file.
+    /// </summary>
+    public class SaveFileToLocalExecutor : JobExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            var param = SaveFileToLocalJobParam.ParseFrom(jobData);
+            return Save(param.FileActionSetting, param.AutoCreateDirectory, pages, context);
+        }
+
+        protected static IEnumerable<string> Save(FileActionSetting setting, bool autoCreateDirectory, IList<string> pages, IJobContext context)
+        {
+            var fileSaveSetting = CurrentParam(setting).FileSaveSetting;
+            var directory = fileSaveSetting.OutputDirectory;
+            if (string.IsNullOrEmpty(directory) || (!Directory.Exists(directory) && !autoCreateDirectory))
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.ElravoCoreErrorGWAccessCreateDirectoryFailed);
+            }
+            Directory.CreateDirectory(directory);
+            var (format, extension) = Format(fileSaveSetting.FileTypeOption);
+            var name = FileName(fileSaveSetting.FileNameRule);
+            var saved = new List<string>();
+            try
+            {
+                if (format == ImageFormat.Tiff)
+                {
+                    saved.Add(SaveTiff(pages, UniquePath(directory, name, extension)));
+                }
+                else
+                {
+                    for (var i = 0; i < pages.Count; i++)
+                    {
+                        var path = UniquePath(directory, pages.Count == 1 ? name : $"{name}_{i + 1}", extension);
+                        using (var image = Image.FromFile(pages[i]))
+                        {
+                            image.Save(path, format);
+                        }
+                        saved.Add(path);
+                    }
+                }
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.SAVEFORLOCAL_ERROR_OUTPUT_FS_LIMIT);
+            }
+            context.PageDone(saved.Count);
+            return saved;
+        }
+
+        protected static FileActionParam CurrentParam(FileActionSetting setting)
+        {
+            return setting.ParamsByFileTypeList.FirstOrDefault(p => p.FileSaveSetting.FileTypeOption == setting.CurrentFileType)
+                ?? setting.ParamsByFileTypeList.FirstOrDefault()
+                ?? FileActionParam.DefaultInstance;
+        }
+
+        private static (ImageFormat, string) Format(FileType fileType)
+        {
+            switch (fileType)
+            {
+                case FileType.JPEG: return (ImageFormat.Jpeg, ".jpg");
+                case FileType.PNG: return (ImageFormat.Png, ".png");
+                case FileType.BMP: return (ImageFormat.Bmp, ".bmp");
+                case FileType.TIFF: return (ImageFormat.Tiff, ".tif");
+                default: throw new JobFailedException(ElravoCoreErrorCode.SAVE_WARN_INDIVIDUAL);
+            }
+        }
+
+        /// <summary>The rule's text, macros (with the scan counter) and dates, in order.</summary>
+        private static string FileName(FileNameRule rule)
+        {
+            var counter = RDI.IsRegistered<ICcCounterService>() ? RDI.Resolve<ICcCounterService>().Increment() : 0;
+            var macro = new MacroReplaceServiceWrapper();
+            macro.CreateService(rule.IncludesInvariantDateTime);
+            var now = DateTime.Now;
+            var name = string.Concat(rule.NameBlockList.Select(block =>
+            {
+                switch (block.NamingType)
+                {
+                    case NameBlock.Types.NamingTypeEnum.Macro: return macro.GetReplacedString(block.Body, (int)counter, now, null);
+                    case NameBlock.Types.NamingTypeEnum.Date: return now.ToString(string.IsNullOrEmpty(block.Body) ? "yyyyMMdd" : block.Body);
+                    case NameBlock.Types.NamingTypeEnum.JobNumber: return counter.ToString();
+                    default: return block.Body;
+                }
+            })).Trim();
+            return string.IsNullOrEmpty(name) ? "Scan" : string.Concat(name.Split(Path.GetInvalidFileNameChars()));
+        }
+
+        private static string UniquePath(string directory, string name, string extension)
+        {
+            var path = Path.Combine(directory, name + extension);
+            for (var n = 1; File.Exists(path); n++)
+            {
+                path = Path.Combine(directory, $"{name}({n}){extension}");
+            }
+            return path;
+        }
+
+        private static string SaveTiff(IList<string> pages, string path)
+        {
+            var codec = ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Tiff.Guid);
+            var images = pages.Select(p => Image.FromFile(p)).ToList();
+            try
+            {
+                using (var parameters = new EncoderParameters(1))
+                {
+                    parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.MultiFrame);
+                    images[0].Save(path, codec, parameters);
+                    parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.FrameDimensionPage);
+                    foreach (var image in images.Skip(1))
+                    {
+                        images[0].SaveAdd(image, parameters);
+                    }
+                    parameters.Param[0] = new EncoderParameter(Encoder.SaveFlag, (long)EncoderValue.Flush);
+                    images[0].SaveAdd(parameters);
+                }
+            }
+            finally
+            {
+                images.ForEach(i => i.Dispose());
+            }
+            return path;
+        }
+    }
+
+    /// <summary>Saves a push scan's pages, as SaveFileToLocalExecutor does.</summary>
+    public class PushScanSaveFileExecutor : SaveFileToLocalExecutor
+    {
+        /// <summary>The file name event value when HTML that cannot be converted was passed.</summary>
+        public const string JobEventValue_UnsupportedHTMLPassed = "UnsupportedHTMLPassed";
+    }
+
+    /// <summary>Opens the pages with the application of the setting's current file type.</summary>
+    public class OpenByApplicationExecutor : SaveFileToLocalExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            var setting = FileActionSetting.ParseFrom(jobData);
+            var application = CurrentParam(setting).LaunchAppOption.ApplicationPath;
+            if (string.IsNullOrEmpty(application) || !File.Exists(application))
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.UCA_PROFILEANALYZER_ERROR_APP_NOT_FOUND);
+            }
+            Process.Start(application, string.Join(" ", pages.Select(p => "\"" + p + "\"")));
+            return pages;
+        }
+    }
+
+    /// <summary>Sends the pages by mail: there is no mail server here, so the job fails.</summary>
+    public class SendEmailExecutor : JobExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            throw new JobFailedException(ElravoCoreErrorCode.AppSaveSendEmailInternalServerError);
+        }
+    }
+}
