@@ -35,7 +35,7 @@ namespace Elravo.UI.Tests
             store = Mvx.Resolve<ISettingStoreService>();
             foreach (var workflow in store.LoadWorkflows())
             {
-                File.Delete(Path.Combine(Mvx.Resolve<IDataStoreService>().GetUserApplicationDataDirectory().Path, "Workflows", workflow.Uuid + ".wf"));
+                File.Delete(Path.Combine(Mvx.Resolve<IDataStoreService>().GetWorkflowDataDirectory().Path, workflow.Uuid + ".wf"));
             }
             ApplicationService.Instance.DeviceManager = new DeviceManager(folder);
         }

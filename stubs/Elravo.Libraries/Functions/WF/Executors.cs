@@ -143,7 +143,7 @@ namespace Elravo.Functions.WF.Job.Output
 
     /// <summary>
     /// Saves the pages in the output folder of the setting's current file type, named by its file
-    /// name rule ("Scan" when it gives no name): JPEG, PNG and BMP a file a page, TIFF one file.
+    /// name rule ("Scan" when it gives no name): JPEG, PNG and BMP a file a page, TIFF and PDF one file.
     /// </summary>
     public class SaveFileToLocalExecutor : JobExecutor
     {
@@ -170,6 +170,10 @@ namespace Elravo.Functions.WF.Job.Output
                 if (format == ImageFormat.Tiff)
                 {
                     saved.Add(SaveTiff(pages, UniquePath(directory, name, extension)));
+                }
+                else if (format == null)
+                {
+                    saved.Add(SavePdf(pages, UniquePath(directory, name, extension)));
                 }
                 else
                 {
@@ -207,6 +211,7 @@ namespace Elravo.Functions.WF.Job.Output
                 case FileType.PNG: return (ImageFormat.Png, ".png");
                 case FileType.BMP: return (ImageFormat.Bmp, ".bmp");
                 case FileType.TIFF: return (ImageFormat.Tiff, ".tif");
+                case FileType.PDF: return (null, ".pdf");
                 default: throw new JobFailedException(ElravoCoreErrorCode.SAVE_WARN_INDIVIDUAL);
             }
         }
@@ -237,6 +242,49 @@ namespace Elravo.Functions.WF.Job.Output
             for (var n = 1; File.Exists(path); n++)
             {
                 path = Path.Combine(directory, $"{name}({n}){extension}");
+            }
+            return path;
+        }
+
+        /// <summary>A PDF with a page a scanned page, each page its image (JPEG) at the image's size.</summary>
+        private static string SavePdf(IList<string> pages, string path)
+        {
+            using (var file = new FileStream(path, FileMode.CreateNew))
+            {
+                var offsets = new List<long>();
+                void Write(string text) { var bytes = System.Text.Encoding.ASCII.GetBytes(text); file.Write(bytes, 0, bytes.Length); }
+                void Begin() { offsets.Add(file.Position); Write($"{offsets.Count} 0 obj\n"); }
+                Write("%PDF-1.4\n");
+                Begin();
+                Write("<< /Type /Catalog /Pages 2 0 R >>\nendobj\n");
+                Begin();
+                Write($"<< /Type /Pages /Kids [{string.Join(" ", pages.Select((p, i) => $"{3 + i * 3} 0 R"))}] /Count {pages.Count} >>\nendobj\n");
+                foreach (var page in pages)
+                {
+                    byte[] jpeg;
+                    int width, height, pageWidth, pageHeight;
+                    using (var image = Image.FromFile(page))
+                    using (var stream = new MemoryStream())
+                    {
+                        image.Save(stream, ImageFormat.Jpeg);
+                        jpeg = stream.ToArray();
+                        var points = 72f / (image.HorizontalResolution > 0 ? image.HorizontalResolution : 72f);
+                        (width, height, pageWidth, pageHeight) = (image.Width, image.Height, (int)(image.Width * points), (int)(image.Height * points));
+                    }
+                    var number = offsets.Count + 1;
+                    var content = $"q {pageWidth} 0 0 {pageHeight} 0 0 cm /Im0 Do Q";
+                    Begin();
+                    Write($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {pageWidth} {pageHeight}] /Resources << /XObject << /Im0 {number + 1} 0 R >> >> /Contents {number + 2} 0 R >>\nendobj\n");
+                    Begin();
+                    Write($"<< /Type /XObject /Subtype /Image /Width {width} /Height {height} /ColorSpace /DeviceRGB /BitsPerComponent 8 /Filter /DCTDecode /Length {jpeg.Length} >>\nstream\n");
+                    file.Write(jpeg, 0, jpeg.Length);
+                    Write("\nendstream\nendobj\n");
+                    Begin();
+                    Write($"<< /Length {content.Length} >>\nstream\n{content}\nendstream\nendobj\n");
+                }
+                var xref = file.Position;
+                Write($"xref\n0 {offsets.Count + 1}\n0000000000 65535 f \n{string.Concat(offsets.Select(o => $"{o:D10} 00000 n \n"))}");
+                Write($"trailer\n<< /Size {offsets.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n");
             }
             return path;
         }
