@@ -14,11 +14,12 @@ namespace Elravo.UI.Tests
         [Fact]
         public void MonitorSettingsAreSavedReadBackAndResidentCanBeTurnedOffByCustomisation()
         {
+            // As at the program's start, before Setup fills the Mvx container: App registers these in RDI.
             Mvx.Initialize();
-            Mvx.RegisterType<IDataStoreService, DataStoreService>();
-            Mvx.RegisterType<ISettingStoreToXMLService, SettingStoreToXMLService>();
+            Mvx.RegisterType<ISettingStoreToXMLService>(() => new SettingStoreToXMLService(new DataStoreService()));
+            RDI.RegisterType<IDataStoreService, DataStoreService>();
             RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
-            var featureFile = Path.Combine(Mvx.Resolve<IDataStoreService>().GetUserApplicationDataDirectory().Path, "FeatureCustomizeSetting");
+            var featureFile = Path.Combine(RDI.Resolve<IDataStoreService>().GetUserApplicationDataDirectory().Path, "FeatureCustomizeSetting");
             File.Delete(featureFile);
             var first = new MonitorSettingService();
             var saved = first.DeviceCountOnBrMfInfo;

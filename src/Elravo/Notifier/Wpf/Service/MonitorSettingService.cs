@@ -86,7 +86,7 @@ namespace Elravo.Notifier.Wpf.Service
             {
                 try
                 {
-                    var featureCustomizeSetting = RDI.Resolve<IFeatureCustomizeSettingService>().LoadSetting(Mvx.Resolve<IDataStoreService>());
+                    var featureCustomizeSetting = RDI.Resolve<IFeatureCustomizeSettingService>().LoadSetting(RDI.Resolve<IDataStoreService>());
                     // A feature customization that disables residency overrides the stored value
                     // and persists false.
                     if (featureCustomizeSetting.DisableResidentSetting)

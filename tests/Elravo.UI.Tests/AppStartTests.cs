@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using CommandLine;
+using Elravo.Common.Descriptor.Device;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ViewModels;
+using Elravo.UI.Wpf.Services;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using Xunit;
+
+namespace Elravo.UI.Tests
+{
+    /// <summary> The command line as App parses it, and the start the application registers. </summary>
+    public class AppStartTests
+    {
+        /// <summary>Records the view models that the WPF presenter would show (by name: some hold WPF types, which Mono cannot load).</summary>
+        private class ShownScreens : IMvxViewDispatcher
+        {
+            public readonly List<string> Shown = new List<string>();
+            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add(request.ViewModelType.Name); return true; }
+            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
+        }
+
+        private class Options : ICommandLineOptionService
+        {
+            public static ICommandLineOptions Parsed;
+            public ICommandLineOptions Get() => Parsed;
+        }
+
+        private class ChosenDevice : ICurrentDeviceService
+        {
+            public static readonly ManualResetEventSlim Chosen = new ManualResetEventSlim(false);
+            public DeviceInfoCapability CurrentDevice { get; private set; }
+            public void SetActionOnFileChanged(Action action) { }
+            public void UpdateCurrentDevice(DeviceInfoCapability value) { CurrentDevice = value; Chosen.Set(); }
+        }
+
+        /// <summary> As App.OnStartup parses its arguments: null when they cannot be read. </summary>
+        private static ICommandLineOptions Parse(params string[] args)
+        {
+            ICommandLineOptions options = null;
+            Parser.Default.ParseArguments<Wpf.CommandLineOptions>(args).WithParsed(option => options = option);
+            return options;
+        }
+
+        private static List<string> Start(ICommandLineOptions options)
+        {
+            var screens = new ShownScreens();
+            Mvx.Initialize();
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
+            Mvx.RegisterType<INavigationService, NavigationService>();
+            Mvx.RegisterType<ICommandLineOptionService, Options>();
+            Mvx.RegisterType<ICurrentDeviceService, ChosenDevice>();
+            Options.Parsed = options;
+            new Core.App().Initialize();
+            Mvx.Resolve<IMvxAppStart>().Start();
+            return screens.Shown;
+        }
+
+        [Fact]
+        public void TheCommandLineOpensAPageOrChoosesTheDevice()
+        {
+            var show = Parse("--show", "setting_scan");
+            Assert.Equal(CommandLineOptions.ScreenIDs.setting_scan, show.Show);
+            Assert.Equal(new[] { nameof(TopViewModel), nameof(InformationViewModel) }, Start(show));
+
+            var device = Parse("--currentdevice", "Stand-in Scanner", "--interface", "usb");
+            Assert.Equal(CommandLineOptions.Interfaces.usb, device.Interface);
+            Assert.Equal(new[] { nameof(TopViewModel) }, Start(device));
+            Assert.True(ChosenDevice.Chosen.Wait(TimeSpan.FromSeconds(15)));
+            Assert.Equal("Stand-in Scanner", ApplicationService.Instance.CurrentDevice.ModelName);
+
+            Assert.Null(Parse("--show", "nowhere"));
+            Assert.Equal(new[] { nameof(TopViewModel) }, Start(null));
+        }
+    }
+}
