@@ -23,16 +23,7 @@ namespace Elravo.UI.Wpf.Services
                 .SetJobId(WorkflowJobHelper.ScanJobId)
                 .SetJobData(ScanJobParam.CreateBuilder().SetDeviceInfo(deviceInfoCapability).SetScanParam(scanParam).Build().ToByteString())
                 .Build();
-            var fileActionSetting = FileActionSetting.CreateBuilder()
-                .SetFileActionType(FileActionSetting.Types.FileActionType.SAVE)
-                .SetCurrentFileType(FileType.PDF)
-                .AddParamsByFileType(FileActionParam.CreateBuilder()
-                    .SetFileSaveSetting(FileSaveSetting.CreateBuilder()
-                        .SetFileTypeOption(FileType.PDF)
-                        .SetOutputDirectory(Mvx.Resolve<IDefaultDirectoryService>().GetPath(FileActionSetting.Types.FileActionType.SAVE, true))
-                        .Build())
-                    .Build())
-                .Build();
+            var fileActionSetting = PushScanSettingInfoExt.CreateDefaultFileActionSetting(FileActionSetting.Types.FileActionType.SAVE, FileType.PDF);
             var saveJob = SerializedJob.CreateBuilder()
                 .SetJobId(WorkflowJobHelper.GetJobId(Core.ValueObjects.ScanAction.ShowSaveToPC))
                 .SetJobData(SaveFileToLocalJobParam.CreateBuilder().SetFileActionSetting(fileActionSetting).SetAutoCreateDirectory(true).Build().ToByteString())

@@ -14,7 +14,6 @@ using Elravo.Common.Descriptor.Workflow;
 using Elravo.Common.DI;
 using Elravo.Common.Error;
 using Elravo.Functions.Device;
-using Elravo.Libraries.Common.Email;
 using Elravo.Libraries.Common.Util;
 using Google.ProtocolBuffers;
 
@@ -50,8 +49,6 @@ namespace Elravo.Functions.WF.Job
         /// <summary>Where the job may put the files it makes for the next job.</summary>
         string WorkDirectory { get; }
 
-        EmailServerInfo EmailServer { get; }
-
         /// <summary>Reports the pages done so far; throws when the workflow was cancelled.</summary>
         void PageDone(int pageCount);
     }
@@ -60,6 +57,14 @@ namespace Elravo.Functions.WF.Job
     public abstract class JobExecutor
     {
         public abstract IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context);
+
+        /// <summary>The setting's entry for its current file type (else its first).</summary>
+        protected static FileActionParam CurrentParam(FileActionSetting setting)
+        {
+            return setting.ParamsByFileTypeList.FirstOrDefault(p => p.FileSaveSetting.FileTypeOption == setting.CurrentFileType)
+                ?? setting.ParamsByFileTypeList.FirstOrDefault()
+                ?? FileActionParam.DefaultInstance;
+        }
 
         /// <summary>The executor a job ID names (its type name); a job nobody runs fails.</summary>
         public static JobExecutor Create(string jobId)
@@ -196,13 +201,6 @@ namespace Elravo.Functions.WF.Job.Output
             return saved;
         }
 
-        protected static FileActionParam CurrentParam(FileActionSetting setting)
-        {
-            return setting.ParamsByFileTypeList.FirstOrDefault(p => p.FileSaveSetting.FileTypeOption == setting.CurrentFileType)
-                ?? setting.ParamsByFileTypeList.FirstOrDefault()
-                ?? FileActionParam.DefaultInstance;
-        }
-
         private static (ImageFormat, string) Format(FileType fileType)
         {
             switch (fileType)
@@ -324,7 +322,7 @@ namespace Elravo.Functions.WF.Job.Output
     }
 
     /// <summary>Opens the pages with the application of the setting's current file type.</summary>
-    public class OpenByApplicationExecutor : SaveFileToLocalExecutor
+    public class OpenByApplicationExecutor : JobExecutor
     {
         public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
         {

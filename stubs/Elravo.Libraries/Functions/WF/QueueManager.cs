@@ -145,7 +145,6 @@ namespace Elravo.Functions.WF
                 StateCallback = stateCallback,
                 ProgressCallback = progressCallback,
                 CompletedCallback = completedCallback,
-                EmailServerInfo = emailServerInfo,
             };
             lock (sync)
             {
@@ -215,7 +214,6 @@ namespace Elravo.Functions.WF
             public Action<WorkflowStateResult> StateCallback { get; set; }
             public Action<WorkflowProgress> ProgressCallback { get; set; }
             public Action CompletedCallback { get; set; }
-            public EmailServerInfo EmailServerInfo { get; set; }
             public volatile bool IsCancelled;
             public WorkflowState State { get; private set; } = WorkflowState.Waiting;
 
@@ -264,8 +262,6 @@ namespace Elravo.Functions.WF
                 Report(result);
                 Call(() => CompletedCallback?.Invoke());
             }
-
-            public EmailServerInfo EmailServer => EmailServerInfo;
 
             public string WorkDirectory => System.IO.Path.Combine(System.IO.Path.GetTempPath(), "workflowcache", RegisterID);
 

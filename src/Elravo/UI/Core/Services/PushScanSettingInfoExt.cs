@@ -20,7 +20,6 @@ namespace Elravo.UI.Core.Services
         public static PushScanSettingInfo SetScanKeySettingList(PushScanSettingInfo settingInfo, ScanParam scanParam, ScanCapability scanCapability, DeviceInfoCapability deviceInfo)
         {
             var builder = settingInfo.ToBuilder();
-            var directoryService = Mvx.Resolve<IDefaultDirectoryService>();
             var changeDefaultService = Mvx.Resolve<IChangeDefaultService>();
             foreach (var keyType in Enum.GetValues(typeof(PushScanSettingInfo.Types.ScanKeyType)).Cast<PushScanSettingInfo.Types.ScanKeyType>().Distinct())
             {
@@ -28,22 +27,30 @@ namespace Elravo.UI.Core.Services
                     keyType == PushScanSettingInfo.Types.ScanKeyType.File ? (FileActionSetting.Types.FileActionType.SAVE, FileType.PDF)
                     : keyType == PushScanSettingInfo.Types.ScanKeyType.Email ? (FileActionSetting.Types.FileActionType.SEND, FileType.JPEG)
                     : (FileActionSetting.Types.FileActionType.REVIEW_IMAGE, keyType == PushScanSettingInfo.Types.ScanKeyType.Image ? FileType.JPEG : FileType.PDF);
-                var fileActionSetting = FileActionSetting.CreateBuilder()
-                    .SetFileActionType(actionType)
-                    .SetCurrentFileType(fileType)
-                    .AddParamsByFileType(FileActionParam.CreateBuilder()
-                        .SetFileSaveSetting(FileSaveSetting.CreateBuilder()
-                            .SetFileTypeOption(fileType)
-                            .SetOutputDirectory(directoryService.GetPath(actionType, true))
-                            .Build())
-                        .Build())
-                    .Build();
+                var fileActionSetting = CreateDefaultFileActionSetting(actionType, fileType);
                 builder.AddScanKeySettings(PushScanSettingInfo.Types.ScanKeySetting.CreateBuilder()
                     .SetScanParam(scanParam)
                     .SetFileActionSetting(changeDefaultService.GetChangedDefaultSaveSetting(fileActionSetting, ScanMode.PushScan, actionType, keyType))
                     .Build());
             }
             return builder.Build();
+        }
+
+        /// <summary>
+        /// デバイスから始めるスキャンの既定の保存: その種類の既定のフォルダに、そのファイル形式で
+        /// </summary>
+        public static FileActionSetting CreateDefaultFileActionSetting(FileActionSetting.Types.FileActionType actionType, FileType fileType)
+        {
+            return FileActionSetting.CreateBuilder()
+                .SetFileActionType(actionType)
+                .SetCurrentFileType(fileType)
+                .AddParamsByFileType(FileActionParam.CreateBuilder()
+                    .SetFileSaveSetting(FileSaveSetting.CreateBuilder()
+                        .SetFileTypeOption(fileType)
+                        .SetOutputDirectory(Mvx.Resolve<IDefaultDirectoryService>().GetPath(actionType, true))
+                        .Build())
+                    .Build())
+                .Build();
         }
     }
 }
