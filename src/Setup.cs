@@ -447,6 +447,9 @@ namespace Elravo.UI.Wpf
                 offeringCapabilityRequestSevice.OnAppStartuUpNotStationed(settingService.AppSetting.NotificationSetting.IsAgreeReceiveOfferings);
                 offeringCapabilityRequestSevice.OfferingUpdateService();
             }
+
+            // The old status monitor's devices are imported once the services and the device records exist.
+            StatusMonitorImport.ImportIfAccepted();
         }
 
         /// <summary>

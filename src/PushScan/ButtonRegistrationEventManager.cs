@@ -180,7 +180,8 @@ namespace Elravo.UI.Wpf.PushScan
       ScanCapability scanCapability, DeviceInfoCapability deviceInfoCapability)
     {
       var resolve = Mvx.Resolve<IButtonRegistrationSettingParameterService>();
-      return resolve.GetDefaultButtonRegistrationParam(buttonNumber, scanCapability, deviceInfoCapability);
+      // The stored record may not know the scan capability yet: then it is asked of the device.
+      return resolve.GetDefaultButtonRegistrationParam(buttonNumber, scanCapability ?? ScanUtils.CreateScanCapability(deviceInfoCapability), deviceInfoCapability);
     }
 
     protected override string GetShatikuID()

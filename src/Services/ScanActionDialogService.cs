@@ -225,7 +225,7 @@ namespace Elravo.UI.Wpf.Services
             string title = _displayStringService.GetString("SCN_LAUNCH_OTHER_APP_TITLE");
             string message = _displayStringService.GetString("SCN_LAUNCH_OTHER_APP_MESSAGE");
             // Shows the title and the message as two separate arguments, while the local-save
-            // error passes a single content string.
+            // error passes them as one error information.
             _errorDialogManager.ShowError(title, message, null);
         }
 

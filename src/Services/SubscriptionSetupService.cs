@@ -902,8 +902,6 @@ namespace Elravo.UI.Wpf.Services
       {
         log.WriteAsync(LogOutput.Event.Success, @"NewBenefitPage " + result.Url);
         stopwatch = Stopwatch.StartNew();
-        // The extra null argument differs from the named-argument call in OpenNewBenefitPage, so
-        // this relies on the positional order of Show's optional parameters.
         service.Show(WebViewDialogType.LoadUrlToWebView, result.Url, webView2Settings, false, () => { subscriptionBenefitPageListenService.CancelListening(); }, false, null, null, null, null, onBeforeWindowDisposedAction: onBeforeWindowDisposedAction);
       }
       else

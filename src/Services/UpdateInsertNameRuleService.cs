@@ -86,7 +86,7 @@ namespace Elravo.UI.Wpf.Services
                         if (IsWorkflowNeedUpdate(workflow))
                         {
                             LogOutput.GetInstance().WriteAsync(LogOutput.Event.Trace, "WorkflowのInsertNameRuleが更新必要:" + workflow.ApplicationVersionWhenLastSave + ", " + workflow.Uuid);
-                            var newWorkflow = this.UpdateFileNameInWorkflow(workflow);
+                            var newWorkflow = Elravo.UI.Core.Services.WorkflowManager.CreateWorkflow(this.UpdateFileNameInWorkflow(workflow));
                             settingStoreService.SaveWorkflow(newWorkflow.Uuid, newWorkflow);
                             // Logged once per saved workflow, not once per pass.
                             LogOutput.GetInstance().WriteAsync(LogOutput.Event.Complete, "Check InsertNameRule");

@@ -42,6 +42,22 @@ namespace Elravo.UI.Tests
         }
 
         [Fact]
+        public void WholeDeviceRecordIsReadBackAtTheNextStart()
+        {
+            var pushScan = PushScanSettingInfo.CreateBuilder().SetIsSetPushScan(true)
+                .AddScanKeySettings(PushScanSettingInfo.Types.ScanKeySetting.CreateBuilder().SetFileActionSetting(FileActionSetting.CreateBuilder().SetShouldOpenDirectory(true).Build())).Build();
+            var context = new DeviceContext(Device("Kept")) { PushScanSettingInfo = pushScan, IsWatching = true };
+            new DeviceManager(folder).SaveDeviceContextAsync(context).Wait();
+
+            var restored = new DeviceManager(folder).DeviceHistoryList.Single();
+
+            Assert.Equal("Kept", restored.DeviceInfoCapability.ModelName);
+            Assert.Equal(pushScan, restored.PushScanSettingInfo);
+            Assert.True(restored.IsWatching);
+            Assert.Null(restored.ScanActionSetting);
+        }
+
+        [Fact]
         public void DemoDeviceIsReadFromTheConfigFile()
         {
             var file = Path.Combine(folder, DemoModeService.DemoConfigFileName);

@@ -29,8 +29,14 @@ namespace Elravo.Libraries.Windows.ExecutionEnvironment
     {
         public PlatformInfo GetPlatformInfo()
         {
+            // Without a manifest that declares Windows 10, OSVersion says 6.2 there: the registry holds the real version.
             var version = Environment.OSVersion.Version;
-            return new PlatformInfo { MajorVersion = version.Major.ToString(), MinorVersion = version.Minor.ToString() };
+            using (var key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"))
+            {
+                var major = key?.GetValue("CurrentMajorVersionNumber");
+                var minor = key?.GetValue("CurrentMinorVersionNumber");
+                return new PlatformInfo { MajorVersion = (major ?? version.Major).ToString(), MinorVersion = (minor ?? version.Minor).ToString() };
+            }
         }
     }
 

@@ -54,11 +54,12 @@ namespace Elravo.UI.Core.Services
         public void InitializeApp()
         {
             DeviceManager = new DeviceManager(Mvx.Resolve<IDataStoreService>().GetDeviceMgrDirectory().Path);
+            // 古い版で保存したファイル名の規則を新しい書き方にする (新しい版で保存し直すので、二度目は何も変えない)
+            RDI.Resolve<IUpdateInsertNameRuleService>().UpdateInsertNameRule();
             var currentDevice = Mvx.Resolve<ICurrentDeviceService>().CurrentDevice;
             if (currentDevice != null)
             {
                 CurrentDevice = currentDevice;
-                DeviceManager.CurrentDevice = DeviceManager.GetDeviceContext(currentDevice);
             }
         }
 
@@ -73,8 +74,21 @@ namespace Elravo.UI.Core.Services
         /// <summary>使ったことのあるデバイスの記録 (起動時に作る)</summary>
         public DeviceManager DeviceManager { get; set; }
 
-        /// <summary>選択中のデバイス</summary>
-        public DeviceInfoCapability CurrentDevice { get; set; }
+        private DeviceInfoCapability currentDevice;
+
+        /// <summary>選択中のデバイス (選ぶとその記録がデバイスの記録の選択中のデバイスになる)</summary>
+        public DeviceInfoCapability CurrentDevice
+        {
+            get => currentDevice;
+            set
+            {
+                currentDevice = value;
+                if (DeviceManager != null)
+                {
+                    DeviceManager.CurrentDevice = value == null ? null : DeviceManager.GetDeviceContext(value);
+                }
+            }
+        }
 
         /// <summary>選択中のデバイスの状態 (受け取るまでは null)</summary>
         public DeviceStatusService DeviceStatusService { get; set; }

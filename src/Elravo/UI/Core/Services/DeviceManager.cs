@@ -2,7 +2,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Elravo.Common.Descriptor.Application;
+using Elravo.Common.Descriptor.BaseFunc;
 using Elravo.Common.Descriptor.Device;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.Services
 {
@@ -27,7 +30,7 @@ namespace Elravo.UI.Core.Services
             {
                 try
                 {
-                    deviceHistoryList.Add(new DeviceContext(DeviceInfoCapability.ParseFrom(File.ReadAllBytes(file))));
+                    deviceHistoryList.Add(Read(File.ReadAllBytes(file)));
                 }
                 catch (System.Exception)
                 {
@@ -87,7 +90,11 @@ namespace Elravo.UI.Core.Services
                     deviceHistoryList[index] = context;
                 }
             }
-            var bytes = context.DeviceInfoCapability.ToByteArray();
+            if (Mvx.TryResolve<IApplicationInformationService>(out var applicationInformation))
+            {
+                context.AppVersion = applicationInformation.GetVersion();
+            }
+            var bytes = Write(context);
             return Task.Run(() =>
             {
                 var path = GetFilePath(context.DeviceInfoCapability);
@@ -99,6 +106,62 @@ namespace Elravo.UI.Core.Services
                 }
                 File.Move(temporary, path);
             });
+        }
+
+        /// <summary>
+        /// 記録のすべてをファイルの形にする: 記述子はそれぞれの長さと内容(無ければ長さ -1)、続いてフラグ、日時、アプリのバージョン
+        /// </summary>
+        private static byte[] Write(DeviceContext context)
+        {
+            using (var stream = new MemoryStream())
+            using (var writer = new BinaryWriter(stream))
+            {
+                foreach (var message in new[] { context.DeviceInfoCapability?.ToByteArray(), context.ScanCapability?.ToByteArray(), context.PrintCapability?.ToByteArray(),
+                    context.ServiceInformation?.ToByteArray(), context.ScanActionSetting?.ToByteArray(), context.ButtonRegistrationSettingInfo?.ToByteArray(), context.PushScanSettingInfo?.ToByteArray() })
+                {
+                    writer.Write(message?.Length ?? -1);
+                    writer.Write(message ?? new byte[0]);
+                }
+                foreach (var flag in new[] { context.IsSerialNumberNeverConnectedBefore, context.IsSerialNumberNeverConnectedViaNetworkBefore, context.IsServiceIntroductionShow,
+                    context.IsFirmwareUpdate, context.IsJustImported, context.IsWatching, context.IsBocBolLinked })
+                {
+                    writer.Write(flag);
+                }
+                writer.Write(context.FirmwareUpdateRejectedDate.ToBinary());
+                writer.Write(context.AppVersion ?? "");
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary> Write で書いた記録を読む </summary>
+        private static DeviceContext Read(byte[] data)
+        {
+            using (var reader = new BinaryReader(new MemoryStream(data)))
+            {
+                T Message<T>(System.Func<byte[], T> parse) where T : class
+                {
+                    var length = reader.ReadInt32();
+                    return length < 0 ? null : parse(reader.ReadBytes(length));
+                }
+                return new DeviceContext(Message(DeviceInfoCapability.ParseFrom))
+                {
+                    ScanCapability = Message(ScanCapability.ParseFrom),
+                    PrintCapability = Message(PrintCapability.ParseFrom),
+                    ServiceInformation = Message(ServiceInformation.ParseFrom),
+                    ScanActionSetting = Message(ScanActionSetting.ParseFrom),
+                    ButtonRegistrationSettingInfo = Message(ButtonRegistrationSettingInfo.ParseFrom),
+                    PushScanSettingInfo = Message(PushScanSettingInfo.ParseFrom),
+                    IsSerialNumberNeverConnectedBefore = reader.ReadBoolean(),
+                    IsSerialNumberNeverConnectedViaNetworkBefore = reader.ReadBoolean(),
+                    IsServiceIntroductionShow = reader.ReadBoolean(),
+                    IsFirmwareUpdate = reader.ReadBoolean(),
+                    IsJustImported = reader.ReadBoolean(),
+                    IsWatching = reader.ReadBoolean(),
+                    IsBocBolLinked = reader.ReadBoolean(),
+                    FirmwareUpdateRejectedDate = System.DateTime.FromBinary(reader.ReadInt64()),
+                    AppVersion = reader.ReadString(),
+                };
+            }
         }
 
         private static bool IsSameDevice(DeviceInfoCapability a, DeviceInfoCapability b)

@@ -13,8 +13,11 @@ namespace Elravo.UI.Core.Services
             RDI.Resolve<IStatusMonitorImportService>().CheckStatusMonitorDriver();
         }
 
+        /// <summary> 引き継ぐと答えた (引き継ぎは Setup の後) </summary>
+        private static bool isImportAccepted;
+
         /// <summary>
-        /// まだ引き継いでいなければ、引き継ぐかを尋ねて、引き継ぐならデバイスを引き継ぐ(尋ねるのは一度だけ)
+        /// まだ引き継いでいなければ、引き継ぐかを尋ねる(尋ねるのは一度だけ)。引き継ぐなら ImportIfAccepted で引き継ぐ
         /// </summary>
         public static void ImportStatusMonitor()
         {
@@ -23,10 +26,26 @@ namespace Elravo.UI.Core.Services
             {
                 return;
             }
-            if (service.ShowImportConfirmUI())
+            isImportAccepted = service.ShowImportConfirmUI();
+            if (!isImportAccepted)
             {
-                service.Import();
+                service.SetFirstStatusMonitorRegistry();
+                service.DismissUI();
             }
+        }
+
+        /// <summary>
+        /// 引き継ぐと答えていれば、デバイスを引き継ぐ (Setup がサービスとデバイスの記録を用意してから呼ぶ)
+        /// </summary>
+        public static void ImportIfAccepted()
+        {
+            if (!isImportAccepted)
+            {
+                return;
+            }
+            isImportAccepted = false;
+            var service = RDI.Resolve<IStatusMonitorImportService>();
+            service.Import();
             service.SetFirstStatusMonitorRegistry();
             service.DismissUI();
         }

@@ -141,7 +141,7 @@ namespace Elravo.UI.Core.ValueObjects
                 .SetAutoDeskew(ShouldAdjustSkewedPage)
                 .SetAutoRotate(ShouldAdjustRotatedPage)
                 .SetDetectPageEnd(DetectPageEnd)
-                .SetSmoothingFlag(ShouldBleedThroughRemoval)
+                .SetSmoothingFlag(ShouldBleedThroughRemoval || ShouldBackgroundRemoval)
                 .SetSmoothingType(ShouldBackgroundRemoval ? ScanAdvancedOption.Types.SmoothingType.Color : ScanAdvancedOption.Types.SmoothingType.Blur)
                 .SetSmoothingLevel(ShouldBackgroundRemoval ? BackgroundRemovalLevel : BleedThroughRemovalLevel)
                 .SetEdgeFillFlag(EdgeFillFlag)

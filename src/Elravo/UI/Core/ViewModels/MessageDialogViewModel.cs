@@ -29,9 +29,12 @@ namespace Elravo.UI.Core.ViewModels
         public Action OpenCommandAction { get; set; }
         public bool ShouldShowWindowCloseButton { get; set; }
 
-        /// <summary>ボタンが押された: ダイアログを出した側に知らせる</summary>
-        public IMvxCommand ButtonSelectedCommand => new MvxCommand<MessageDialogButton>(
-            button => service.GetListener()?.MessageDialogButtonSelected(service, button));
+        /// <summary>ボタンが押された: ダイアログを出した側に知らせ、ボタンの非同期の処理を始める</summary>
+        public IMvxCommand ButtonSelectedCommand => new MvxCommand<MessageDialogButton>(button =>
+        {
+            service.GetListener()?.MessageDialogButtonSelected(service, button);
+            button?.PressedActionAsync?.Invoke();
+        });
 
         /// <summary>「開く」ボタン</summary>
         public IMvxCommand OpenCommand => new MvxCommand(() => OpenCommandAction?.Invoke());
