@@ -70,7 +70,7 @@ namespace Elravo.UI.Tests
             Assert.Equal(CommandLineOptions.Interfaces.usb, device.Interface);
             Assert.Equal(new[] { nameof(TopViewModel) }, Start(device));
             Assert.True(ChosenDevice.Chosen.Wait(TimeSpan.FromSeconds(15)));
-            Assert.Equal("Stand-in Scanner", ApplicationService.Instance.CurrentDevice.ModelName);
+            Assert.True(SpinWait.SpinUntil(() => ApplicationService.Instance.CurrentDevice?.ModelName == "Stand-in Scanner", TimeSpan.FromSeconds(15)));
 
             Assert.Null(Parse("--show", "nowhere"));
             Assert.Equal(new[] { nameof(TopViewModel) }, Start(null));

@@ -158,13 +158,33 @@ namespace Elravo.UI.Tests
             Assert.Empty(Saved());
         }
 
+        /// <summary> A workflow that scans on the stand-in and saves PNG files in the output folder (made when missing, if asked). </summary>
+        private Workflow ScanToPng(bool autoCreateDirectory)
+        {
+            var saveJob = SaveFileToLocalJobParam.CreateBuilder().SetFileActionSetting(SaveAs(FileType.PNG)).SetAutoCreateDirectory(autoCreateDirectory).Build();
+            return Workflow.CreateBuilder().SetUuid("wf-1").SetDescription(WorkflowDescription.CreateBuilder().SetName("To PNG").Build())
+                .AddInputJobs(SerializedJob.CreateBuilder().SetJobId(WorkflowJobHelper.ScanJobId).SetJobData(ScanJobParam.CreateBuilder().SetDeviceInfo(device).Build().ToByteString()).Build())
+                .AddOutputJobs(SerializedJob.CreateBuilder().SetJobId(WorkflowJobHelper.GetJobId(ScanAction.SaveFileToLocal)).SetJobData(saveJob.ToByteString()).Build()).Build();
+        }
+
+        /// <summary> Registers the workflow on the device's button 2 and presses it. </summary>
+        private void PressButtonWithWorkflow(string id, Workflow workflow)
+        {
+            var context = ApplicationService.Instance.DeviceManager.GetDeviceContext(device);
+            context.ButtonRegistrationSettingInfo = ButtonRegistrationSettingInfo.CreateBuilder().SetIsSetButtonRegistration(true)
+                .AddButtonRegistrationSettings(ButtonRegistrationSettingInfo.Types.ButtonRegistrationSetting.CreateBuilder().SetButtonNumber(2).SetButtonRegistrationParam(workflow).Build()).Build();
+            Deliver(SHCNamedPipeDataObject.DataTypeEnum.ButtonWorkflowCommand, RequestCommand<ButtonWorkflowParam>.Serialize(new RequestCommand<ButtonWorkflowParam>
+            {
+                ID = id,
+                Command = RequestCommand<ButtonWorkflowParam>.CommandType.Start,
+                Param = new ButtonWorkflowParam { ButtonNumber = 2, Device = device.ModelName, SerialNumber = "SN42", ViaNetwork = false },
+            }));
+        }
+
         [Fact]
         public void AWorkflowFileAndADeviceButtonWorkflowRunTheirJobs()
         {
-            var saveJob = SaveFileToLocalJobParam.CreateBuilder().SetFileActionSetting(SaveAs(FileType.PNG)).SetAutoCreateDirectory(true).Build();
-            var workflow = Workflow.CreateBuilder().SetUuid("wf-1").SetDescription(WorkflowDescription.CreateBuilder().SetName("To PNG").Build())
-                .AddInputJobs(SerializedJob.CreateBuilder().SetJobId(WorkflowJobHelper.ScanJobId).SetJobData(ScanJobParam.CreateBuilder().SetDeviceInfo(device).Build().ToByteString()).Build())
-                .AddOutputJobs(SerializedJob.CreateBuilder().SetJobId(WorkflowJobHelper.GetJobId(ScanAction.SaveFileToLocal)).SetJobData(saveJob.ToByteString()).Build()).Build();
+            var workflow = ScanToPng(true);
             var path = Path.Combine(folder, "wf-1.wf");
             File.WriteAllBytes(path, workflow.ToByteArray());
             Deliver(SHCNamedPipeDataObject.DataTypeEnum.WorkflowCommand, RequestCommand<string>.Serialize(new RequestCommand<string> { ID = "wf-1", Command = RequestCommand<string>.CommandType.Start, Param = path }));
@@ -172,18 +192,25 @@ namespace Elravo.UI.Tests
             Assert.Equal("Wait InProgress Completed", StatesUntilEnd("wf-1"));
             Assert.Equal(".png", Path.GetExtension(Assert.Single(Saved())));
 
-            var context = ApplicationService.Instance.DeviceManager.GetDeviceContext(device);
-            context.ButtonRegistrationSettingInfo = ButtonRegistrationSettingInfo.CreateBuilder().SetIsSetButtonRegistration(true)
-                .AddButtonRegistrationSettings(ButtonRegistrationSettingInfo.Types.ButtonRegistrationSetting.CreateBuilder().SetButtonNumber(2).SetButtonRegistrationParam(workflow).Build()).Build();
-            Deliver(SHCNamedPipeDataObject.DataTypeEnum.ButtonWorkflowCommand, RequestCommand<ButtonWorkflowParam>.Serialize(new RequestCommand<ButtonWorkflowParam>
-            {
-                ID = "button-2",
-                Command = RequestCommand<ButtonWorkflowParam>.CommandType.Start,
-                Param = new ButtonWorkflowParam { ButtonNumber = 2, Device = device.ModelName, SerialNumber = "SN42", ViaNetwork = false },
-            }));
+            PressButtonWithWorkflow("button-2", workflow);
 
             Assert.Equal("Wait InProgress Completed", StatesUntilEnd("button-2"));
             Assert.Equal(2, Saved().Length);
+        }
+
+        [Fact]
+        public void ADeviceButtonWorkflowWhoseFolderIsMissingReportsTheFolderError()
+        {
+            PressButtonWithWorkflow("button-3", ScanToPng(false));
+
+            Assert.EndsWith("Error", StatesUntilEnd("button-3"));
+            var display = Mvx.Resolve<IDisplayStringService>();
+            lock (states)
+            {
+                Assert.Equal(display.GetString("APP_DIRECTORY_NOT_FOUND_ERROR_TITLE") + ": " + display.GetString("WFL_PUSHWORKFLOW_FOLDER_NOT_FOUND_ERROR_MESSAGE"),
+                    states.Last(s => s.ID == "button-3").MessageBody);
+            }
+            Assert.Empty(Saved());
         }
     }
 }

@@ -121,7 +121,8 @@ namespace BolService.SSS
             {
                 return new ServiceResult<ServiceCapabilityResponse> { ResultCode = ResultCode.ConnectionFailed };
             }
-            var url = server.TrimEnd('/') + "/capabilities?model=" + Uri.EscapeDataString(modelName) + "&region=" + Uri.EscapeDataString(region ?? "")
+            // The caller gives the model name escaped already.
+            var url = server.TrimEnd('/') + "/capabilities?model=" + modelName + "&region=" + Uri.EscapeDataString(region ?? "")
                 + "&language=" + Uri.EscapeDataString(language ?? "") + "&config=" + config;
             try
             {

@@ -9,7 +9,6 @@ namespace Elravo.Common.Error
     {
         ERROR_NONE = 0x28FFFF,
         Success = ERROR_NONE,
-        ACCEPT_JOB_CANCEL_BY_USER,
         AbandonChangesII,
         AppAuthCancelError,
         AppAuthTokenExpireError,
@@ -107,10 +106,14 @@ namespace Elravo.Common.Error
         ERROR_DEV_SETUP_SUCCEED,
         ERROR_NOT_INIT,
         ElravoCoreErrorGWAccessCreateDirectoryFailed,
+        UAI_FOLDER_ACCESSIBILITY_ERROR_DIR_USED = ElravoCoreErrorGWAccessCreateDirectoryFailed,
         ElravoCoreErrorGeneric,
         ElravoCoreErrorPSAuthentication,
+        UAI_DF_ACCESSIBILITY_ERROR_WRITE = ElravoCoreErrorPSAuthentication,
         ElravoCoreErrorUIAppNotExists,
+        UCA_PROFILEANALYZER_ERROR_APP_NOT_FOUND = ElravoCoreErrorUIAppNotExists,
         ElravoCoreErrorWFCancelResult,
+        ACCEPT_JOB_CANCEL_BY_USER = ElravoCoreErrorWFCancelResult,
         OPEN_WARN_INDIVIDUAL,
         SAVEFORLOCAL_ERROR_OUTPUT_DEVICE_NOT_READY,
         SAVEFORLOCAL_ERROR_OUTPUT_FS_LIMIT,
@@ -119,9 +122,6 @@ namespace Elravo.Common.Error
         SAVE_WARN_INDIVIDUAL,
         SCAN_WARN_INDIVIDUAL,
         SEND_WARN_INDIVIDUAL,
-        UAI_DF_ACCESSIBILITY_ERROR_WRITE,
-        UAI_FOLDER_ACCESSIBILITY_ERROR_DIR_USED,
-        UCA_PROFILEANALYZER_ERROR_APP_NOT_FOUND,
         UNEXPECTED_ERROR,
     }
 
@@ -134,7 +134,7 @@ namespace Elravo.Common.Error
         SendEmail,
         OpenByApp,
         Workflow,
-        Acceptor,
+        Acceptor = Workflow,
     }
 
     /// <summary>The functions under the names the program gives them.</summary>
@@ -146,10 +146,18 @@ namespace Elravo.Common.Error
 
     public static class ElravoCoreErrorCodeExtensions
     {
-        /// <summary>The function of an error code; the local save's file system errors are general errors.</summary>
+        /// <summary>
+        /// The function of an error code, told by the names of its value (one of them names a
+        /// function, whichever spelling the caller used); the local save's file system errors are general errors.
+        /// </summary>
         public static FunctionCode GetFunctionCode(this ElravoCoreErrorCode errorCode)
         {
-            var name = errorCode.ToString();
+            return Enum.GetNames(typeof(ElravoCoreErrorCode)).Where(name => Enum.Parse(typeof(ElravoCoreErrorCode), name).Equals(errorCode))
+                .Select(FunctionOf).FirstOrDefault(function => function != FunctionCode.GeneralError);
+        }
+
+        private static FunctionCode FunctionOf(string name)
+        {
             bool Starts(params string[] prefixes) => prefixes.Any(p => name.StartsWith(p, StringComparison.Ordinal));
             if (Starts("SCAN_", "Device", "Capability")) return FunctionCode.Scan;
             if (Starts("SAVE_", "AppSave")) return FunctionCode.SaveFile;

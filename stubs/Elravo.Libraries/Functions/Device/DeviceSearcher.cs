@@ -1,6 +1,7 @@
 // Stand-in for the maker's device search (Elravo.Functions.Device). No real scanner or printer is
 // searched: the search finds the one configured stand-in device, over USB and over the network at
-// the configured host. ELRAVO_STANDIN_DEVICE names its model ("Stand-in Scanner" when unset) and
+// the configured host (asked for by its address or its name), with a serial number, an ID for each
+// connection, and the scan function it can do. ELRAVO_STANDIN_DEVICE names its model ("Stand-in Scanner" when unset) and
 // ELRAVO_STANDIN_DEVICE_HOST its host name or address ("localhost", this machine, when unset).
 using System;
 using System.Collections.Generic;
@@ -115,18 +116,24 @@ namespace Elravo.Functions.Device
                 {
                     return null;
                 }
-                if (address == null || (searchAddresses.Count > 0 && !searchAddresses.Contains(address.ToString())))
+                // A search by node name names the host itself.
+                if (address == null || (searchAddresses.Count > 0 && !searchAddresses.Contains(address.ToString())
+                    && !searchAddresses.Contains(host, StringComparer.OrdinalIgnoreCase)))
                 {
                     return null;
                 }
                 connectionInfo.IpAddress = address.ToString();
                 connectionInfo.NodeName = host;
             }
+            // Its serial number is made from its model; each connection has an ID of its own.
+            var serialNumber = "SN" + string.Concat(StandInModelName.Where(char.IsLetterOrDigit)).ToUpperInvariant();
             return new DeviceInfoCapability.Builder
             {
                 ModelName = StandInModelName,
+                SerialNumber = serialNumber,
+                UniqueId = serialNumber + (connection == ConnectionType.Usb ? "-usb" : "-net"),
                 ConnectionInfo = connectionInfo.Build(),
-            }.Build();
+            }.AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Scan).Build();
         }
     }
 }

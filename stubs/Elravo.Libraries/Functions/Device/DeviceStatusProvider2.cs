@@ -1,6 +1,7 @@
-// Stand-in for the maker's device status library (Elravo.Functions.Device). Only the
-// stand-in device answers: it reports status code "0" (no state) and no subscription, supplies,
-// page counter or replacement counts; any other device cannot be reached.
+// Stand-in for the maker's device status library (Elravo.Functions.Device), with the device's log
+// sending service (BocProvider). Only the stand-in device answers: it reports that it is ready, and
+// no subscription, supplies, page counter, replacement counts or log sending service; any other
+// device cannot be reached.
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
@@ -145,6 +146,9 @@ namespace Elravo.Functions.Device
         /// <summary>The stand-in device's automatic firmware update setting.</summary>
         internal static FirmwareUpdateSetup StandInFirmwareUpdateSetup { get; set; } = new FirmwareUpdateSetup();
 
+        /// <summary>The code of a device that is ready (connected, no warning or error).</summary>
+        private const string ReadyStatusCode = "10001";
+
         private readonly bool reachable;
 
         private DeviceStatusProvider2(bool reachable)
@@ -164,7 +168,7 @@ namespace Elravo.Functions.Device
         /// <summary>The device's status; null when it cannot be reached.</summary>
         public Task<DeviceStatusResult> GetDeviceStatus(bool includeSubscription)
         {
-            return Task.FromResult(reachable ? new DeviceStatusResult { DeviceStatus = new DeviceStatus { StatusCode = "0" } } : null);
+            return Task.FromResult(reachable ? new DeviceStatusResult { DeviceStatus = new DeviceStatus { StatusCode = ReadyStatusCode } } : null);
         }
 
         public void Dispose()

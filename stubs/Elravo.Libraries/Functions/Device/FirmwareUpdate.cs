@@ -1,7 +1,8 @@
 // Stand-in for the maker's device firmware libraries (Elravo.Libraries.Common.Umbrella, WinDesktop.Umbrella:
 // checking and loading new firmware; Windows.Device: the automatic update setting). Only the stand-in
 // device answers: its firmware is up to date, and it keeps the automatic update setting it is given
-// (in memory, for as long as the program runs); any other device cannot be found.
+// (in memory, for as long as the program runs); any other device cannot be reached. With them, the
+// error information of a failed job (Elravo.Common.Error.ElravoErrorInfo): its error code.
 using System.Threading.Tasks;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Error;
@@ -33,12 +34,12 @@ namespace Elravo.Libraries.WinDesktop.Umbrella
     {
         public Task<ElravoCoreErrorCode> DoCheckFirmwareUpdate(DeviceInfoCapability deviceInfo)
         {
-            return Task.FromResult(DeviceSearcher.IsStandIn(deviceInfo) ? ElravoCoreErrorCode.ERROR_DEV_NO_NEED_UPDATE : ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
+            return Task.FromResult(DeviceSearcher.IsStandIn(deviceInfo) ? ElravoCoreErrorCode.ERROR_DEV_NO_NEED_UPDATE : ElravoCoreErrorCode.DeviceErrorDeviceAccessFailed);
         }
 
         public Task<ElravoCoreErrorCode> LoadFirmware(DeviceInfoCapability deviceInfo, string password)
         {
-            return Task.FromResult(DeviceSearcher.IsStandIn(deviceInfo) ? ElravoCoreErrorCode.ERROR_DEV_NO_NEED_UPDATE : ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
+            return Task.FromResult(DeviceSearcher.IsStandIn(deviceInfo) ? ElravoCoreErrorCode.ERROR_DEV_NO_NEED_UPDATE : ElravoCoreErrorCode.DeviceErrorDeviceAccessFailed);
         }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for the maker's workflow job executors (Elravo.Functions.WF.Job...): the scan from the
-// stand-in device (its pages are drawn as images), saving the pages as files, opening them with an
-// application and sending them by mail (there is no mail server here, so that job fails).
+// stand-in device (its pages are drawn as images in the colour type asked for; where the job asks
+// for it, the program's prompt is asked for a next page and shown a device error), saving the pages
+// as files (and opening their folder when asked), opening them with an application, handing them to
+// the mail program, and sending them by mail (there is no mail server here, so that job fails).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,6 +16,7 @@ using Elravo.Common.Descriptor.Workflow;
 using Elravo.Common.DI;
 using Elravo.Common.Error;
 using Elravo.Functions.Device;
+using Elravo.Libraries.Common.Email;
 using Elravo.Libraries.Common.Util;
 using Google.ProtocolBuffers;
 
@@ -49,8 +52,8 @@ namespace Elravo.Functions.WF.Job
         /// <summary>Where the job may put the files it makes for the next job.</summary>
         string WorkDirectory { get; }
 
-        /// <summary>Reports the pages done so far; throws when the workflow was cancelled.</summary>
-        void PageDone(int pageCount);
+        /// <summary>Reports the pages done so far (their files); throws when the workflow was cancelled.</summary>
+        void PageDone(IList<string> pages);
     }
 
     /// <summary>Runs one kind of job: takes the pages of the job before and gives the pages for the next.</summary>
@@ -112,8 +115,12 @@ namespace Elravo.Functions.WF.Job.Input
         public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
         {
             var param = ScanJobParam.ParseFrom(jobData);
+            // The program's prompt (next page, device error), where the job asks to be notified.
+            var waiting = param.JobCommon.ExeValidationMode == JobCommon.Types.Interactivity.AlwaysNotification && RDI.IsRegistered<IScanJobOperationWaiting>()
+                ? RDI.Resolve<IScanJobOperationWaiting>() : null;
             if (!DeviceSearcher.IsStandIn(param.DeviceInfo))
             {
+                waiting?.ShowError(ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND, param.DeviceInfo);
                 throw new JobFailedException(ElravoCoreErrorCode.ERROR_DEVICE_NOT_FOUND);
             }
             BlankPageCount = 0;
@@ -122,22 +129,51 @@ namespace Elravo.Functions.WF.Job.Input
             var (width, height) = param.ScanParam.ScanDocument.DocumentSize == DocumentSize.Letter ? (8.5, 11.0) : (8.27, 11.69);
             var sides = param.ScanParam.Duplex == Duplex.SimplexTypeUnknown ? 1 : 2;
             var scanned = new List<string>();
-            for (var page = 1; page <= sides; page++)
+            do
             {
-                var path = Path.Combine(context.WorkDirectory, $"scan{page}.png");
-                using (var image = new Bitmap((int)(width * dpi), (int)(height * dpi)))
-                using (var graphics = Graphics.FromImage(image))
-                using (var font = new Font(FontFamily.GenericSansSerif, dpi / 4f))
+                for (var side = 1; side <= sides; side++)
                 {
-                    graphics.Clear(Color.White);
-                    graphics.DrawString($"{param.DeviceInfo.ModelName} {page}", font, Brushes.Black, dpi / 2f, dpi / 2f);
-                    image.SetResolution(dpi, dpi);
-                    image.Save(path, ImageFormat.Png);
+                    var path = Path.Combine(context.WorkDirectory, $"scan{scanned.Count + 1}.png");
+                    using (var image = new Bitmap((int)(width * dpi), (int)(height * dpi), PixelFormat.Format32bppArgb))
+                    {
+                        using (var graphics = Graphics.FromImage(image))
+                        using (var font = new Font(FontFamily.GenericSansSerif, dpi / 4f))
+                        {
+                            graphics.Clear(Color.White);
+                            graphics.FillRectangle(Brushes.SteelBlue, 0, 0, image.Width, dpi / 4f);
+                            graphics.DrawString($"{param.DeviceInfo.ModelName} {scanned.Count + 1}", font, Brushes.DarkRed, dpi / 2f, dpi / 2f);
+                        }
+                        ToColorType(image, param.ScanParam.ScanColorType);
+                        image.SetResolution(dpi, dpi);
+                        image.Save(path, ImageFormat.Png);
+                    }
+                    scanned.Add(path);
+                    context.PageDone(scanned);
                 }
-                scanned.Add(path);
-                context.PageDone(scanned.Count);
             }
+            while (waiting != null && waiting.Wait(scanned.Count));
             return scanned;
+        }
+
+        /// <summary>Turns the drawn colour page into grey shades, or into black and white, as the colour type asks.</summary>
+        private static void ToColorType(Bitmap image, Elravo.Common.Descriptor.Element.ScanColorType colorType)
+        {
+            var isBlackWhite = colorType == Elravo.Common.Descriptor.Element.ScanColorType.BlackWhiteSettings;
+            if (!isBlackWhite && colorType != Elravo.Common.Descriptor.Element.ScanColorType.GrayScaleSettings
+                && colorType != Elravo.Common.Descriptor.Element.ScanColorType.TrueGray)
+            {
+                return;
+            }
+            var data = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+            var pixels = new byte[data.Stride * data.Height];
+            System.Runtime.InteropServices.Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+            for (var i = 0; i < pixels.Length; i += 4)
+            {
+                var gray = (byte)((pixels[i] * 114 + pixels[i + 1] * 587 + pixels[i + 2] * 299) / 1000);
+                pixels[i] = pixels[i + 1] = pixels[i + 2] = isBlackWhite ? (gray < 128 ? (byte)0 : (byte)255) : gray;
+            }
+            System.Runtime.InteropServices.Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+            image.UnlockBits(data);
         }
     }
 }
@@ -197,7 +233,11 @@ namespace Elravo.Functions.WF.Job.Output
             {
                 throw new JobFailedException(ElravoCoreErrorCode.SAVEFORLOCAL_ERROR_OUTPUT_FS_LIMIT);
             }
-            context.PageDone(saved.Count);
+            context.PageDone(saved);
+            if (setting.ShouldOpenDirectory)
+            {
+                Process.Start("explorer.exe", "\"" + directory + "\"");
+            }
             return saved;
         }
 
@@ -225,10 +265,10 @@ namespace Elravo.Functions.WF.Job.Output
             {
                 switch (block.NamingType)
                 {
-                    case NameBlock.Types.NamingTypeEnum.Macro: return macro.GetReplacedString(block.Body, (int)counter, now, null);
                     case NameBlock.Types.NamingTypeEnum.Date: return now.ToString(string.IsNullOrEmpty(block.Body) ? "yyyyMMdd" : block.Body);
                     case NameBlock.Types.NamingTypeEnum.JobNumber: return counter.ToString();
-                    default: return block.Body;
+                    // Text keeps macros too, and "$$" for a plain "$".
+                    default: return macro.GetReplacedString(block.Body, (int)counter, now, null);
                 }
             })).Trim();
             return string.IsNullOrEmpty(name) ? "Scan" : string.Concat(name.Split(Path.GetInvalidFileNameChars()));
@@ -342,7 +382,31 @@ namespace Elravo.Functions.WF.Job.Output
     {
         public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
         {
-            throw new JobFailedException(ElravoCoreErrorCode.AppSaveSendEmailInternalServerError);
+            throw new JobFailedException(ElravoCoreErrorCode.AppEmailInternetError);
+        }
+    }
+
+    /// <summary>Hands the pages to the mail program (the system's default that the mailer manager lists), started with them.</summary>
+    public class AttachToEmailExecutor : JobExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            var mailer = new MailerManager().GetSupportedMailers().FirstOrDefault();
+            var command = mailer == null ? null : new[] { Microsoft.Win32.Registry.CurrentUser, Microsoft.Win32.Registry.LocalMachine }.Select(root =>
+            {
+                using (var key = root.OpenSubKey($@"SOFTWARE\Clients\Mail\{mailer}\shell\open\command"))
+                {
+                    return key?.GetValue(null) as string;
+                }
+            }).FirstOrDefault(c => c != null);
+            // The command line starts with the program: quoted, or up to the first space.
+            var program = command == null ? null : command.StartsWith("\"") ? command.Substring(1).Split('"')[0] : command.Split(' ')[0];
+            if (string.IsNullOrEmpty(program) || !File.Exists(program))
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.SEND_WARN_INDIVIDUAL);
+            }
+            Process.Start(program, string.Join(" ", pages.Select(p => "\"" + p + "\"")));
+            return pages;
         }
     }
 }

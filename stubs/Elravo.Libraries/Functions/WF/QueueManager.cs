@@ -265,9 +265,10 @@ namespace Elravo.Functions.WF
 
             public string WorkDirectory => System.IO.Path.Combine(System.IO.Path.GetTempPath(), "workflowcache", RegisterID);
 
-            public void PageDone(int pageCount)
+            /// <summary>The files written so far go with the progress, as the program reads them there.</summary>
+            public void PageDone(IList<string> pages)
             {
-                Progress(JobState.InProgress, pageCount);
+                Progress(JobState.InProgress, pages.Count, new JobResult { ImagePathArray = pages.ToArray() });
                 CheckCancelled();
             }
 

@@ -22,7 +22,7 @@ namespace Elravo.UI.Core.Services
         {
             (ScanAction.ShowSaveToPC, typeof(SaveFileToLocalExecutor).FullName, WorkflowActionType.SaveToPC),
             (ScanAction.SaveToApplication, typeof(OpenByApplicationExecutor).FullName, WorkflowActionType.SaveToApp),
-            (ScanAction.AttachToEmail, "AttachToEmail", WorkflowActionType.SendMail),
+            (ScanAction.AttachToEmail, typeof(AttachToEmailExecutor).FullName, WorkflowActionType.SendMail),
             (ScanAction.SaveToCloud, "SaveToCloud", WorkflowActionType.SaveToCloud),
             (ScanAction.SaveToSharePoint, "SaveToSharePoint", WorkflowActionType.SaveToSharePoint),
             (ScanAction.SendEmail, typeof(SendEmailExecutor).FullName, WorkflowActionType.SendToEmail),

@@ -1,5 +1,6 @@
 // Stand-in for the maker's image conversion library (Elravo.Libraries.Common.Converter): the
-// conversions the program asks for, done with System.Drawing.
+// conversions the program asks for, done with System.Drawing; and the OCR engine's licence handler
+// interface (ICSDKLicenseHandler), which the program implements.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
