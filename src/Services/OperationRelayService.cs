@@ -11,6 +11,8 @@ using static Elravo.UI.Grpc.PB.OperationRelayService;
 
 namespace Elravo.UI.Wpf.Services
 {
+    using CommandLineOptions = Elravo.UI.Core.Services.CommandLineOptions;
+
     /// <summary>
     /// Monitor との操作連携サービスクラス
     /// </summary>

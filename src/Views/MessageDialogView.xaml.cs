@@ -39,6 +39,14 @@ namespace Elravo.UI.Wpf.Views
             // async void means Loaded does not wait for this log write to complete.
             await LogOutput.GetInstance().WriteAsync(LogOutput.Event.ENTERING, "TraceView", 1u, null, null, "", "", "", 0, 0);
         }
+
+        /// <summary>
+        /// ウィンドウが閉じた: ダイアログを出した側の閉じたときの処理を行う
+        /// </summary>
+        private void MetroWindow_Closed(object sender, System.EventArgs e)
+        {
+            (this.DataContext as Elravo.UI.Core.ViewModels.MessageDialogViewModel)?.ClosedCommand.Execute(null);
+        }
         #endregion
     }
 }

@@ -35,5 +35,13 @@ namespace Elravo.UI.Wpf.Views
         {
             await LogOutput.GetInstance().WriteAsync(LogOutput.Event.Information, "TraceView");
         }
+
+        /// <summary>
+        /// 閉じるボタン: このダイアログはビューモデルを持たないので、ここで閉じる
+        /// </summary>
+        private void CloseButton_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }

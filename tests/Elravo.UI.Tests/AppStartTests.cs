@@ -19,7 +19,8 @@ namespace Elravo.UI.Tests
         private class ShownScreens : IMvxViewDispatcher
         {
             public readonly List<string> Shown = new List<string>();
-            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add(request.ViewModelType.Name); return true; }
+            public readonly List<object> Parameters = new List<object>();
+            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add(request.ViewModelType.Name); Parameters.Add(request.ParameterValuesObject); return true; }
             public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
         }
 
@@ -45,35 +46,39 @@ namespace Elravo.UI.Tests
             return options;
         }
 
-        private static List<string> Start(ICommandLineOptions options)
+        private static ShownScreens Start(ICommandLineOptions options)
         {
             var screens = new ShownScreens();
             Mvx.Initialize();
             Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
+            Mvx.RegisterSingleton<IOperationRelayService>(new RelayStandIn());
             Mvx.RegisterType<INavigationService, NavigationService>();
             Mvx.RegisterType<ICommandLineOptionService, Options>();
             Mvx.RegisterType<ICurrentDeviceService, ChosenDevice>();
             Options.Parsed = options;
             new Core.App().Initialize();
             Mvx.Resolve<IMvxAppStart>().Start();
-            return screens.Shown;
+            return screens;
         }
 
         [Fact]
         public void TheCommandLineOpensAPageOrChoosesTheDevice()
         {
-            var show = Parse("--show", "setting_scan");
-            Assert.Equal(CommandLineOptions.ScreenIDs.setting_scan, show.Show);
-            Assert.Equal(new[] { nameof(TopViewModel), nameof(InformationViewModel) }, Start(show));
+            var show = Parse("--show", "setting_cloud");
+            Assert.Equal(CommandLineOptions.ScreenIDs.setting_cloud, show.Show);
+            var shown = Start(show);
+            Assert.Equal(new[] { nameof(TopViewModel), nameof(InformationViewModel) }, shown.Shown);
+            Assert.Equal(InformationCategory.Cloud, shown.Parameters[1]);
+            Assert.Equal(new[] { nameof(TopViewModel), nameof(TopViewModel) }, Start(Parse("--show", "home")).Shown);
 
             var device = Parse("--currentdevice", "Stand-in Scanner", "--interface", "usb");
             Assert.Equal(CommandLineOptions.Interfaces.usb, device.Interface);
-            Assert.Equal(new[] { nameof(TopViewModel) }, Start(device));
+            Assert.Equal(new[] { nameof(TopViewModel) }, Start(device).Shown);
             Assert.True(ChosenDevice.Chosen.Wait(TimeSpan.FromSeconds(15)));
             Assert.True(SpinWait.SpinUntil(() => ApplicationService.Instance.CurrentDevice?.ModelName == "Stand-in Scanner", TimeSpan.FromSeconds(15)));
 
             Assert.Null(Parse("--show", "nowhere"));
-            Assert.Equal(new[] { nameof(TopViewModel) }, Start(null));
+            Assert.Equal(new[] { nameof(TopViewModel) }, Start(null).Shown);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Elravo.UI.Core
 
     /// <summary>
     /// 起動時の画面: ホーム画面を出し、起動引数で画面が指定されていればその画面を開く。
-    /// デバイスが指定されていればそのデバイスを探して選択中にする
+    /// デバイスが指定されていればそのデバイスを探して選択中にする。常駐するアプリが求めた画面も同じように開く
     /// </summary>
     public class AppStart : MvxNavigatingObject, IMvxAppStart
     {
@@ -27,15 +27,19 @@ namespace Elravo.UI.Core
         {
             ShowViewModel<TopViewModel>(hint);
 
+            // 常駐するアプリの求めはタイマーのスレッドで来る: 画面は UI のスレッドで開き、ウィンドウを前に出す
+            Mvx.Resolve<IOperationRelayService>().SetActionToShowScreen(id => Mvx.Resolve<IMainThreadService>().InvokeOnMainThreadSynchronously(() =>
+            {
+                ShowScreen(id);
+                Mvx.Resolve<INavigationService>().Focus();
+            }));
+
             var options = Mvx.Resolve<ICommandLineOptionService>().Get();
             if (options == null)
             {
                 return;
             }
-            if (options.Show != CommandLineOptions.ScreenIDs.None)
-            {
-                Mvx.Resolve<INavigationService>().MoveTo(options.Show == CommandLineOptions.ScreenIDs.home ? Pages.HomePage : Pages.SettingPage);
-            }
+            ShowScreen(options.Show);
             if (!string.IsNullOrEmpty(options.CurrentDevice))
             {
                 var currentDeviceService = Mvx.Resolve<ICurrentDeviceService>();
@@ -49,6 +53,28 @@ namespace Elravo.UI.Core
                         ApplicationService.Instance.CurrentDevice = device;
                     }
                 });
+            }
+        }
+
+        /// <summary>
+        /// 画面の ID の画面を開く: ホーム画面、設定画面のその項目(設定の ID と項目は同じ順)、デバイスの Web ページの案内
+        /// </summary>
+        public static void ShowScreen(CommandLineOptions.ScreenIDs id)
+        {
+            var navigationService = Mvx.Resolve<INavigationService>();
+            switch (id)
+            {
+                case CommandLineOptions.ScreenIDs.None:
+                    break;
+                case CommandLineOptions.ScreenIDs.home:
+                    navigationService.MoveTo(Pages.HomePage);
+                    break;
+                case CommandLineOptions.ScreenIDs.setting_ews:
+                    Mvx.Resolve<IEWSGuidanceDialogService>().Show(ApplicationService.Instance.DeviceManager?.CurrentDevice);
+                    break;
+                default:
+                    navigationService.MoveTo(Pages.SettingPage, (InformationCategory)(id - CommandLineOptions.ScreenIDs.setting_guidance));
+                    break;
             }
         }
     }

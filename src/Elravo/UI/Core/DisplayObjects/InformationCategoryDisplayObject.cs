@@ -14,6 +14,9 @@ namespace Elravo.UI.Core.DisplayObjects
 
         public InformationCategory InformationCategory { get; }
 
+        /// <summary> 項目の名前 </summary>
+        public string DisplayName { get; set; }
+
         /// <summary>
         /// 本体に関する項目は「本体の情報」、それ以外は「アプリケーションの情報」にまとめる
         /// </summary>

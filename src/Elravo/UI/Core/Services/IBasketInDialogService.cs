@@ -13,5 +13,8 @@ namespace Elravo.UI.Core.Services
         void Show(DeviceStatusDisplayObject deviceStatusDisplayObject, StartFrom startFrom, bool showInWindowCenter = false, string offeringId = "", System.Action<bool, InduceError> onOfferingCompleted = null);
 
         void Dismiss();
+
+        /// <summary> デバイスが消耗品のオンライン注文に対応するか、オンラインショップがあるか(null なら選択中のデバイス) </summary>
+        bool IsSupportBasketInOrOnlineShop(Elravo.Common.Descriptor.Device.DeviceInfoCapability deviceInfoCap = null);
     }
 }

@@ -10,5 +10,8 @@ namespace Elravo.UI.Core.Services
     {
         /// <summary> ファームウェアを更新する(更新したら true) </summary>
         Task<bool> UpdateAsync(DeviceInfoDisplayObject obj, bool fromService = false);
+
+        /// <summary> 新しいファームウェアがあれば、更新するかを尋ねる(断ってから間がなければ尋ねない) </summary>
+        void NotifyIfNeed(DeviceInfoDisplayObject obj);
     }
 }

@@ -9,5 +9,8 @@ namespace Elravo.UI.Core.Services
     {
         /// <summary> アカウントに結び付けられなかった理由を直す管理者のページを開く </summary>
         void OpenAdminPage(DeviceInfoCapability device, SetupErrorType errorType);
+
+        /// <summary> デバイスの Web ページを開く(開けるアドレスがなければ開かない) </summary>
+        void Open(DeviceInfoCapability device);
     }
 }

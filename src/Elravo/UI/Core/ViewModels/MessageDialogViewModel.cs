@@ -36,6 +36,9 @@ namespace Elravo.UI.Core.ViewModels
             button?.PressedActionAsync?.Invoke();
         });
 
+        /// <summary>サポートサイトのボタン: サポートサイトをブラウザーで開く</summary>
+        public IMvxCommand OpenSupportSiteCommand => new MvxCommand(() => MvvmCross.Platform.Mvx.Resolve<IWebBrowserService>().Open(Url));
+
         /// <summary>「開く」ボタン</summary>
         public IMvxCommand OpenCommand => new MvxCommand(() => OpenCommandAction?.Invoke());
 

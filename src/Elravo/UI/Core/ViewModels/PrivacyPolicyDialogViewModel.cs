@@ -15,6 +15,9 @@ namespace Elravo.UI.Core.ViewModels
             this.service = service;
         }
 
+        /// <summary> 題名 </summary>
+        public string Title => MvvmCross.Platform.Mvx.Resolve<IDisplayStringService>().GetString("APP_COMMON_PRIVACYPOLICY_TITLE");
+
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());
     }

@@ -2,13 +2,14 @@ using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.Element;
 using Elravo.UI.Core.Services;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels
 {
     /// <summary>
     /// デバイス選択ダイアログ: ネットワークと USB で端末を探し、選ばれたデバイスをリスナーに渡す
     /// </summary>
-    public class SelectDeviceViewModel : MvxViewModel
+    public class SelectDeviceViewModel : MvxViewModel, INetworkSearchOptionSettingDialogListener
     {
         private readonly ISelectDeviceDialogService service;
         private ConnectionType underSelectedConnectionType = ConnectionType.Lan;
@@ -48,6 +49,14 @@ namespace Elravo.UI.Core.ViewModels
             service.GetListener()?.DeviceSelected(deviceInfo);
             service.Dismiss();
         });
+
+        /// <summary>見つかったデバイスの情報のダイアログを開く</summary>
+        public IMvxCommand ShowDeviceInformationCommand => new MvxCommand<DeviceInfoCapability>(deviceInfo =>
+            Mvx.Resolve<ISelectDeviceInformationDialogService>().Show(deviceInfo));
+
+        /// <summary>ネットワーク検索のオプション設定ダイアログを開く</summary>
+        public IMvxCommand NetworkSearchOptionCommand => new MvxCommand(() =>
+            Mvx.Resolve<INetworkSearchOptionSettingDialogService>().Show(this));
 
         public void StopSearch()
         {

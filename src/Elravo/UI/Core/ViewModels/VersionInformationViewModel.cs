@@ -1,3 +1,4 @@
+using Elravo.UI.Core;
 using Elravo.UI.Core.Services;
 using MvvmCross.Core.ViewModels;
 
@@ -13,7 +14,20 @@ namespace Elravo.UI.Core.ViewModels
         public VersionInformationViewModel(IInformationDialogService service)
         {
             this.service = service;
+            var applicationInformation = MvvmCross.Platform.Mvx.Resolve<IApplicationInformationService>();
+            Version = applicationInformation.GetVersion();
+            Copyright = applicationInformation.GetCopyright();
+            ProductName = applicationInformation.GetProductName();
+            CompanyName = applicationInformation.GetCompanyName();
         }
+
+        public string Version { get; }
+
+        public string Copyright { get; }
+
+        public string ProductName { get; }
+
+        public string CompanyName { get; }
 
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());

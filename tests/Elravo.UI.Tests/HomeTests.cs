@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Elravo.Common.Descriptor.Device;
+using Elravo.Common.DI;
+using Elravo.UI.Core;
+using Elravo.UI.Core.DisplayObjects;
+using Elravo.UI.Core.Log;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ViewModels;
+using Elravo.UI.Wpf.Services;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using MvvmCross.Platform.Core;
+using Xunit;
+
+namespace Elravo.UI.Tests
+{
+    /// <summary> The resident monitor is a separate program: its relay does nothing here. </summary>
+    internal class RelayStandIn : IOperationRelayService
+    {
+        public void OnIsAgreeReceiveOfferingsChanged(bool isAgree) { }
+        public void OnDeviceAdded(string unique_id) { }
+        public void OnOfferingInduceSuccess(string id) { }
+        public void SetActionToShowScreen(Action<CommandLineOptions.ScreenIDs> action) { }
+        public void SetActionToInduce(Action<InduceParam> action) { }
+        public void SetActionOnAutoRepairConnectionSettingChanged(Action<bool> action) { }
+        public void OnScanNotifySettingChanged() { }
+        public void OnDeviceDeleted(string unique_id) { }
+        public void OnResidentSettingChanged(bool ShouldResident) { }
+    }
+
+    /// <summary> The home screen's view model with the services Setup registers (the dialogs, which are windows, stand in). </summary>
+    public class HomeTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Screens screens = new Screens();
+        private readonly DeviceInfoCapability savedCurrentDevice;
+
+        /// <summary> Records the pages shown (by name: some view models hold WPF types). </summary>
+        private class Screens : IMvxViewDispatcher
+        {
+            public readonly List<(string, object)> Shown = new List<(string, object)>();
+            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); return true; }
+            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
+        }
+
+        /// <summary> The print source dialog, where the user chooses documents. </summary>
+        private class DocumentsChosen : IPrintSourceDialogService
+        {
+            public void Show(IPrintSourceDialogListener listener) => listener.PrintSourceSelected(PrintSource.PrintDocument);
+            public void Dismiss() { }
+            public void ItemSelected(PrintSource printSource) { }
+        }
+
+        /// <summary> The supplies dialog: no shop for the stand-in device. </summary>
+        private class NoShop : IBasketInDialogService
+        {
+            public void Show(DeviceStatusDisplayObject deviceStatusDisplayObject, StartFrom startFrom, bool showInWindowCenter = false, string offeringId = "", Action<bool, InduceError> onOfferingCompleted = null) { }
+            public void Dismiss() { }
+            public bool IsSupportBasketInOrOnlineShop(DeviceInfoCapability deviceInfoCap = null) => false;
+        }
+
+        public HomeTests()
+        {
+            Mvx.Initialize();
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
+            Mvx.RegisterSingleton<IMvxMainThreadDispatcher>(screens);
+            Mvx.RegisterType<IDataStoreService, DataStoreService>();
+            Mvx.RegisterType<IFileService, FileService>();
+            Mvx.RegisterType<ISettingStoreService, SettingStoreService>();
+            Mvx.RegisterType<ISettingStoreToXMLService, SettingStoreToXMLService>();
+            Mvx.RegisterType<ILocalizeService, LocalizeService>();
+            Mvx.RegisterType<IChangeDefaultService, ChangeDefaultService>();
+            Mvx.RegisterType<IFunctionListService, FunctionListService>();
+            Mvx.RegisterType<IFunctionDisplayService, FunctionDisplayService>();
+            Mvx.RegisterType<IDisplayNameService, DisplayNameService>();
+            Mvx.RegisterType<IDisplayStringService, DisplayStringService>();
+            Mvx.RegisterType<IErrorMessageService, ErrorMessageService>();
+            Mvx.RegisterType<INavigationService, NavigationService>();
+            Mvx.RegisterType<ICurrentDeviceService, CurrentDeviceService>();
+            Mvx.RegisterType<ICheckDeviceInfoService, CheckDeviceInfoService>();
+            Mvx.RegisterType<ISubscriptionService, SubscriptionService>();
+            Mvx.RegisterType<IServiceVisibilityChecker, ServiceVisibilityChecker>();
+            Mvx.RegisterType<IDeviceIconService, DeviceIconService>();
+            Mvx.RegisterType<IMainThreadService, MainThreadService>();
+            // Setup's own (internal) firmware notice.
+            Mvx.RegisterType(typeof(IFirmwareUpdateDialogService), typeof(SubscriptionService).Assembly.GetType("Elravo.UI.Wpf.Services.FirmwareUpdateDialogService"));
+            Mvx.RegisterType<IPrintSourceDialogService, DocumentsChosen>();
+            Mvx.RegisterType<IBasketInDialogService, NoShop>();
+            Mvx.RegisterSingleton<IOperationRelayService>(new RelayStandIn());
+            RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
+            savedCurrentDevice = Mvx.Resolve<ISettingStoreService>().LoadCurrentDevice();
+            ApplicationService.Instance.DeviceManager = new DeviceManager(folder);
+            ApplicationService.Instance.CurrentDevice = null;
+        }
+
+        public void Dispose()
+        {
+            Mvx.Resolve<ISettingStoreService>().SaveCurrentDevice(savedCurrentDevice);
+            ApplicationService.Instance.CurrentDevice = null;
+            ApplicationService.Instance.DeviceManager = null;
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ChoosingADeviceMakesItCurrentInBothPlacesAndListsItsFunctions()
+        {
+            var home = (TopViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(TopViewModel), null));
+            Assert.Equal(new[] { Function.Print, Function.Scan }, home.Functions.Select(f => f.Function).ToArray());
+            var (found, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
+            Assert.True(found);
+
+            home.ChooseDevice(device).Wait();
+
+            Assert.Same(device, ApplicationService.Instance.CurrentDevice);
+            Assert.Equal(device.UniqueId, ApplicationService.Instance.DeviceManager.CurrentDevice.DeviceInfoCapability.UniqueId);
+            Assert.Equal(device.UniqueId, new CurrentDeviceService().CurrentDevice.UniqueId);
+            Assert.Equal(device.UniqueId, new DeviceManager(folder).DeviceHistoryList.Single().DeviceInfoCapability.UniqueId);
+            Assert.Equal(new[] { Function.Scan }, home.Functions.Select(f => f.Function).ToArray());
+            Assert.Equal("Start scan process", home.Functions[0].DisplayName);
+        }
+
+        [Fact]
+        public void AFunctionsCommandOpensItsPage()
+        {
+            var home = (TopViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(TopViewModel), null));
+
+            home.RunFunctionCommand.Execute(Function.Scan);
+            home.RunFunctionCommand.Execute(Function.Print);
+
+            Assert.Equal(new[] { (nameof(ScanBeforeViewModel), (object)null), (nameof(DocumentSelectViewModel), PrintSource.PrintDocument) }, screens.Shown);
+        }
+    }
+}
