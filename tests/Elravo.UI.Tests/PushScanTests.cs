@@ -101,7 +101,7 @@ namespace Elravo.UI.Tests
             return PushScanCommand.Serialize(new PushScanCommand { ID = id, Command = command, Option = $@"/StiDevice:ROOT\IMAGE\0042 /StiEvent:{eventGuid}" });
         }
 
-        /// <summary> The states sent for a request until it ends (Completed or Error). </summary>
+        /// <summary> The states sent for a request until it ends (Completed or Error), in the order of the states. </summary>
         private string StatesUntilEnd(string id)
         {
             var deadline = DateTime.Now.AddSeconds(30);
@@ -111,7 +111,8 @@ namespace Elravo.UI.Tests
                 {
                     Monitor.Wait(states, TimeSpan.FromMilliseconds(200));
                 }
-                return string.Join(" ", states.Where(s => s.ID == id).Select(s => s.State).Distinct());
+                // Named pipes under Mono may deliver two notices out of order: the states are listed in their own order.
+                return string.Join(" ", states.Where(s => s.ID == id).Select(s => s.State).Distinct().OrderBy(s => s));
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using Elravo.UI.Core.ValueObjects;
 
 namespace Elravo.UI.Core.DisplayObjects
 {
@@ -7,7 +8,16 @@ namespace Elravo.UI.Core.DisplayObjects
     /// </summary>
     public class SettingDisplayObject
     {
+        /// <summary> 設定項目の種類 </summary>
+        public SettingType SettingType { get; set; }
+
+        /// <summary> 設定項目の名前 </summary>
+        public string DisplayName { get; set; }
+
         /// <summary> 選べる値の一覧 </summary>
         public ObservableCollection<SettingParameterDisplayObject> SettingParameterDisplayObjectCollection { get; } = new ObservableCollection<SettingParameterDisplayObject>();
+
+        /// <summary> 選んでいる値 </summary>
+        public SettingParameterDisplayObject SelectedParameter { get; set; }
     }
 }

@@ -9,5 +9,11 @@ namespace Elravo.UI.Core.DisplayObjects
     {
         /// <summary> 値の種類 </summary>
         public SettingType SettingType { get; set; }
+
+        /// <summary> 値 </summary>
+        public object Value { get; set; }
+
+        /// <summary> 値の名前 </summary>
+        public string DisplayName { get; set; }
     }
 }

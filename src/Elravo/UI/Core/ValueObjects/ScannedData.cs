@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Elravo.UI.Core.ValueObjects
 {
     /// <summary>
@@ -5,5 +7,7 @@ namespace Elravo.UI.Core.ValueObjects
     /// </summary>
     public class ScannedData
     {
+        /// <summary> スキャンしたページのファイル(ページ順) </summary>
+        public IList<string> Pages { get; set; } = new List<string>();
     }
 }

@@ -15,5 +15,8 @@ namespace Elravo.UI.Core.ViewModels
 
         /// <summary> ファイル名ルールの編集 </summary>
         public NameRuleEditor NameRule { get; } = new NameRuleEditor();
+
+        /// <summary> ファイル名 (画面で編集していればその名前) </summary>
+        public string FileName => NameRule.Rule ?? BaseFileName;
     }
 }

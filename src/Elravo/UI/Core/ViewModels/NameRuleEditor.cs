@@ -8,16 +8,15 @@ namespace Elravo.UI.Core.ViewModels
     /// </summary>
     public class NameRuleEditor
     {
-        /// <summary> 編集に使う RichTextBox </summary>
-        private RichTextBox richTextBox;
+        /// <summary> 画面で編集した規則 (まだ編集していなければ null) </summary>
+        public string Rule { get; private set; }
 
-        /// <summary>
-        /// 編集する RichTextBox を受け取り、現在のルールの文字列を表示する
-        /// </summary>
+        /// <summary> 規則を編集欄に出し、編集を Rule に写す </summary>
         public void Init(string rule, RichTextBox richTextBox)
         {
-            this.richTextBox = richTextBox;
-            this.richTextBox.Document = new FlowDocument(new Paragraph(new Run(rule ?? string.Empty)));
+            richTextBox.Document = new FlowDocument(new Paragraph(new Run(rule ?? string.Empty)));
+            richTextBox.TextChanged += (sender, e) =>
+                Rule = new TextRange(richTextBox.Document.ContentStart, richTextBox.Document.ContentEnd).Text.TrimEnd('\r', '\n');
         }
     }
 }

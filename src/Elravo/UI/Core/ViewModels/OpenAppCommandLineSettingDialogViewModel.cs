@@ -21,7 +21,17 @@ namespace Elravo.UI.Core.ViewModels
         public ExternalAppInfo ExternalAppInfo { get; }
 
         /// <summary> 今のコマンドライン </summary>
-        public string CommandLine { get; }
+        public string CommandLine { get; set; }
+
+        /// <summary> コマンドラインを開いたアプリの設定に戻して閉じる </summary>
+        public IMvxCommand SaveCommand => new MvxCommand(() =>
+        {
+            if (service.GetListener() is FileActionSettingViewModel.OpenByAppActionSettingViewModel listener)
+            {
+                listener.CommandLine = CommandLine;
+            }
+            service.Dismiss();
+        });
 
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());

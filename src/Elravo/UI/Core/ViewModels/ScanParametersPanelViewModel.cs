@@ -1,12 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Elravo.Common.Descriptor.BaseFunc;
 using Elravo.Common.Descriptor.Device;
+using Elravo.Common.Descriptor.Element;
+using Elravo.UI.Core.DisplayObjects;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels
 {
     /// <summary>
-    /// スキャン設定パネル
+    /// スキャン設定パネル: デバイスでできる原稿サイズ、カラー、解像度、両面の選択と、詳細スキャン設定
     /// </summary>
-    public class ScanParametersPanelViewModel : MvxViewModel
+    public class ScanParametersPanelViewModel : MvxViewModel, IAdvancedScanSettingDialogListener
     {
         /// <summary>
         /// パネルをどこで使うか
@@ -21,7 +30,135 @@ namespace Elravo.UI.Core.ViewModels
             AdvancedSetting_AnotherWorkflowSetting,
         }
 
+        private IList<SettingDisplayObject> parameterListItemsSource = new List<SettingDisplayObject>();
+        private UIScanDisplayCapability capability = new UIScanDisplayCapability();
+        private UIScanDisplaySetting defaultSetting = new UIScanDisplaySetting();
+        private bool scanUiSettingsVisibility;
+
         /// <summary>スキャンするデバイス</summary>
         public DeviceInfoCapability DeviceInfoCapability { get; set; }
+
+        /// <summary>アプリの名前</summary>
+        public string AppName => Mvx.Resolve<IDisplayStringService>().GetString("APP_APPLICATION_NAME");
+
+        /// <summary>設定を出すか (デバイスのスキャンの機能がわかってから)</summary>
+        public bool ScanUiSettingsVisibility
+        {
+            get => scanUiSettingsVisibility;
+            private set => SetProperty(ref scanUiSettingsVisibility, value);
+        }
+
+        /// <summary>選べる設定項目</summary>
+        public IList<SettingDisplayObject> ParameterListItemsSource
+        {
+            get => parameterListItemsSource;
+            private set => SetProperty(ref parameterListItemsSource, value);
+        }
+
+        /// <summary>今の設定 (詳細スキャン設定で変える)</summary>
+        public UIScanDisplaySetting CurrentSetting { get; private set; } = new UIScanDisplaySetting();
+
+        /// <summary>詳細スキャン設定のダイアログを開く</summary>
+        public IMvxCommand AdvancedSettingCommand => new MvxCommand(() =>
+        {
+            SyncCurrentSetting();
+            Mvx.Resolve<IAdvancedScanSettingDialogService>().Show(this, capability, new UIScanDisplaySetting(CurrentSetting), defaultSetting, this,
+                PresetSettingType.None, AdvancedScanSettingCategory.BasicScan, ScanMode.Others);
+        });
+
+        /// <summary>
+        /// デバイスのスキャンの機能と既定のスキャン設定から、選べる設定項目を並べる
+        /// </summary>
+        public void Load(DeviceInfoCapability deviceInfo, ScanCapability scanCapability, ScanParam defaultScanParam)
+        {
+            DeviceInfoCapability = deviceInfo;
+            capability = UIScanDisplayCapability.CreateUIScanDisplayCapability(scanCapability, deviceInfo, false);
+            defaultSetting = new UIScanDisplaySetting
+            {
+                DocumentSize = defaultScanParam.ScanDocument.DocumentSize,
+                ScanColorType = defaultScanParam.ScanColorType,
+                Resolution = defaultScanParam.Resolution,
+                Duplex = defaultScanParam.Duplex,
+            };
+            ApplyAdvancedSetting(defaultSetting);
+            ScanUiSettingsVisibility = true;
+        }
+
+        /// <summary>
+        /// 詳細スキャン設定で保存した設定を今の設定にし、設定項目を並べ直す
+        /// </summary>
+        public void ApplyAdvancedSetting(UIScanSetting setting)
+        {
+            CurrentSetting = Mvx.Resolve<IScanDisplaySettingGenerateService>().Generate(setting);
+            var displayNameService = Mvx.Resolve<IDisplayNameService>();
+            var localizeService = Mvx.Resolve<ILocalizeService>();
+            ParameterListItemsSource = Mvx.Resolve<ISettingTypeFilteringService>().Filtering(capability).Select(settingType =>
+            {
+                switch (settingType)
+                {
+                    case SettingType.SCAN_PAPER_SIZE:
+                        return CreateSetting(settingType, capability.UIDocumentSizeList, CurrentSetting.UIDocumentSize, size => displayNameService.Get(size, localizeService));
+                    case SettingType.SCAN_COLOR_TYPE:
+                        return CreateSetting(settingType, capability.ScanColorTypeList, CurrentSetting.ScanColorType, displayNameService.Get);
+                    case SettingType.SCAN_RESOLUTION:
+                        return CreateSetting(settingType, capability.ResolutionList, CurrentSetting.Resolution, displayNameService.Get);
+                    default:
+                        return CreateSetting(settingType, capability.DuplexList, CurrentSetting.Duplex, displayNameService.Get);
+                }
+            }).ToList();
+        }
+
+        /// <summary>
+        /// スキャンの設定: 既定の設定に、選んだ原稿サイズ、カラー、解像度、両面を入れたもの
+        /// </summary>
+        public ScanParam GetScanParam(ScanParam defaultScanParam)
+        {
+            SyncCurrentSetting();
+            var builder = ScanParam.CreateBuilder(defaultScanParam)
+                .SetScanColorType(CurrentSetting.ScanColorType)
+                .SetDuplex(CurrentSetting.Duplex)
+                .SetScanDocument(ScanDocument.CreateBuilder(defaultScanParam.ScanDocument).SetDocumentSize(CurrentSetting.DocumentSize).Build());
+            if (CurrentSetting.Resolution != null)
+            {
+                builder.SetResolution(CurrentSetting.Resolution);
+            }
+            return builder.Build();
+        }
+
+        /// <summary> 選んだ値を今の設定に写す </summary>
+        private void SyncCurrentSetting()
+        {
+            foreach (var setting in ParameterListItemsSource.Where(s => s.SelectedParameter != null))
+            {
+                var value = setting.SelectedParameter.Value;
+                switch (setting.SettingType)
+                {
+                    case SettingType.SCAN_PAPER_SIZE:
+                        CurrentSetting.UIDocumentSize = (UIDocumentSize)value;
+                        break;
+                    case SettingType.SCAN_COLOR_TYPE:
+                        CurrentSetting.ScanColorType = (ScanColorType)value;
+                        break;
+                    case SettingType.SCAN_RESOLUTION:
+                        CurrentSetting.Resolution = (Resolution)value;
+                        break;
+                    default:
+                        CurrentSetting.Duplex = (Duplex)value;
+                        break;
+                }
+            }
+        }
+
+        private static SettingDisplayObject CreateSetting<T>(SettingType settingType, IEnumerable<T> values, T current, Func<T, string> getName)
+        {
+            var setting = new SettingDisplayObject { SettingType = settingType, DisplayName = Mvx.Resolve<IDisplayNameService>().Get(settingType) };
+            foreach (var value in values)
+            {
+                setting.SettingParameterDisplayObjectCollection.Add(new SettingParameterDisplayObject { SettingType = settingType, Value = value, DisplayName = getName(value) });
+            }
+            setting.SelectedParameter = setting.SettingParameterDisplayObjectCollection.FirstOrDefault(p => Equals(p.Value, current))
+                ?? setting.SettingParameterDisplayObjectCollection.FirstOrDefault();
+            return setting;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
+using Elravo.UI.Core.ViewModels.FileActionSettingViewModel;
 
 namespace Elravo.UI.Core.ViewModels
 {
@@ -11,6 +12,9 @@ namespace Elravo.UI.Core.ViewModels
         public ScanToEmailDialogViewModel(IScanActionDialogService service, ScannedData scannedData, FileActionSettingContainer settingContainer)
             : base(service, scannedData, settingContainer)
         {
+            SettingViewModel = new EmailActionSettingViewModel(settingContainer, GetSupportedFileTypes(), null, ScanMode.BasicScan);
         }
+
+        protected override ScanAction ScanAction => ScanAction.AttachToEmail;
     }
 }

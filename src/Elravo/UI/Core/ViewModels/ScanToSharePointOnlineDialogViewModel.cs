@@ -1,5 +1,6 @@
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
+using Elravo.UI.Core.ViewModels.FileActionSettingViewModel;
 
 namespace Elravo.UI.Core.ViewModels
 {
@@ -11,6 +12,9 @@ namespace Elravo.UI.Core.ViewModels
         public ScanToSharePointOnlineDialogViewModel(IScanActionDialogService service, ScannedData scannedData, FileActionSettingContainer settingContainer)
             : base(service, scannedData, settingContainer)
         {
+            SettingViewModel = new SaveSharePointOnlineActionViewModel(settingContainer, GetSupportedFileTypes(), null);
         }
+
+        protected override ScanAction ScanAction => ScanAction.SaveToSharePointOnline;
     }
 }

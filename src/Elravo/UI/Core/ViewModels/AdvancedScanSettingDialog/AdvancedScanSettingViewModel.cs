@@ -1,4 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
+using Elravo.Common.DI;
 using Elravo.Common.Descriptor.Device;
+using Elravo.Common.Descriptor.Element;
+using Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog.OptionDialog;
+using MvvmCross.Platform;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
 using MvvmCross.Core.ViewModels;
@@ -8,7 +14,7 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog
     /// <summary>
     /// 詳細スキャン設定ダイアログ
     /// </summary>
-    public class AdvancedScanSettingViewModel : MvxViewModel
+    public class AdvancedScanSettingViewModel : MvxViewModel, IDropOutCustomColorDialogServiceListener, IAdvancedScanOptionSettingDialogListener
     {
         private readonly IAdvancedScanSettingDialogService service;
         private readonly AdvancedScanSettingCategory initCategory;
@@ -26,6 +32,36 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog
             ScanParametersPanelViewModel = scanParametersPanelViewModel;
             DeviceInfoCapability = deviceInfoCapability;
             this.initCategory = initCategory;
+            Categories = Mvx.Resolve<IAdvancedScanSettingCategoryService>()
+                .GetCategoryList(capabilities, ScanParametersPanelViewModel.ScanSettingMode.PresetMode, deviceInfoCapability).ToList();
+            ImprinterSetting = new ImprinterSettingViewModel { CurrentUIScanDisplaySetting = currentSettings };
+        }
+
+        /// <summary>設定の項目</summary>
+        public IList<AdvancedScanSettingCategory> Categories { get; }
+
+        /// <summary>インプリンターのオプションの設定</summary>
+        public ImprinterSettingViewModel ImprinterSetting { get; }
+
+        /// <summary>設定をパネルに戻して閉じる</summary>
+        public IMvxCommand SaveCommand => new MvxCommand(() =>
+        {
+            ScanParametersPanelViewModel?.ApplyAdvancedSetting(Mvx.Resolve<IScanDisplaySettingGenerateService>().GenerateBack(CurrentSettings));
+            service.Dismiss();
+        });
+
+        /// <summary>ドロップアウトする色を選ぶダイアログ</summary>
+        public IMvxCommand DropOutColorCommand => new MvxCommand(() =>
+            RDI.Resolve<IDropOutCustomColorDialogService>().ShowDialog(CurrentSettings.DropOutCustmColor, this));
+
+        /// <summary>オプションの設定のダイアログ</summary>
+        public IMvxCommand OptionCommand => new MvxCommand<AdvancedScanOptionSettingViewModelBase>(option =>
+            Mvx.Resolve<IAdvancedScanOptionSettingDialogService>().Show(this, option));
+
+        /// <summary>ドロップアウトする色が選ばれた</summary>
+        public void ColorSelected(DropOutCustomColor color)
+        {
+            CurrentSettings.DropOutCustmColor = color;
         }
 
         public UIScanDisplayCapability Capabilities { get; }

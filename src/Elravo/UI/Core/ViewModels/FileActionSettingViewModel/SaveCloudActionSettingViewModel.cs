@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Elravo.Common.Descriptor.Element;
 using System.Linq;
+using MvvmCross.Core.ViewModels;
 using Elravo.UI.Core.Services.Cloud;
 using Elravo.UI.Core.ValueObjects;
 using MvvmCross.Platform;
@@ -29,6 +30,9 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
         public CloudServiceType SelectedService { get; set; }
 
         /// <summary> 選べるクラウドのサービスを読み直す </summary>
+        /// <summary> 保存先のクラウドのサービスを選ぶダイアログ </summary>
+        public IMvxCommand SelectCloudServiceCommand => new MvxCommand(() => Mvx.Resolve<ICloudTypeService>().ShowCloudServiceSelectionDialog(this));
+
         public void LoadCloudServiceInfos()
         {
             CloudServiceInfos = Mvx.Resolve<ICloudTypeService>().GetSupportedCloudTypes().ToList();

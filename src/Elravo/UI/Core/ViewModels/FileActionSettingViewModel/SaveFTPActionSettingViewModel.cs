@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Elravo.UI.Core.Services;
+using MvvmCross.Core.ViewModels;
 using Elravo.Common.Descriptor.Element;
 using Elravo.UI.Core.ValueObjects;
 using FileType = Elravo.UI.Core.ValueObjects.FileType;
@@ -18,5 +20,8 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
 
         /// <summary> メタデータの設定(なければ null) </summary>
         public MetadataSetting MetadataSetting { get; }
+
+        /// <summary> FTP サーバーの設定のダイアログ </summary>
+        public IMvxCommand FTPServerSettingCommand => new MvxCommand(() => Elravo.Common.DI.RDI.Resolve<IOpenFTPServerSettingDialogService>().Show(this));
     }
 }

@@ -49,7 +49,7 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
                 device?.DeviceInfoCapability, ScanMode == ScanMode.PushScan);
             var setting = new UIScanDisplaySetting();
             var panel = new ScanParametersPanelViewModel { DeviceInfoCapability = device?.DeviceInfoCapability };
-            Mvx.Resolve<IAdvancedScanSettingDialogService>().Show(this, capability, setting, new UIScanDisplaySetting(setting), panel,
+            Mvx.Resolve<IAdvancedScanSettingDialogService>().Show(panel, capability, setting, new UIScanDisplaySetting(setting), panel,
                 PresetSettingType.None, AdvancedScanSettingCategory.BasicScan, ScanMode);
         }
     }

@@ -6,7 +6,7 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog.OptionDialog
     /// <summary>
     /// 詳細スキャン設定のオプション: インプリンター
     /// </summary>
-    public class ImprinterSettingViewModel : MvxViewModel
+    public class ImprinterSettingViewModel : AdvancedScanOptionSettingViewModelBase
     {
         /// <summary> 現在のスキャン設定 </summary>
         public UIScanDisplaySetting CurrentUIScanDisplaySetting { get; set; } = new UIScanDisplaySetting();

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Elravo.Common.Descriptor.Application;
+using Elravo.Common.DI;
+using Elravo.UI.Core;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
+using Elravo.UI.Core.ViewModels;
+using Elravo.UI.Wpf.Services;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using MvvmCross.Platform.Core;
+using Xunit;
+
+namespace Elravo.UI.Tests
+{
+    /// <summary> The in-app scan from the scan page to the after-scan actions, with the services Setup registers (windows stand in). </summary>
+    public class ScanPageTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Screens screens = new Screens();
+        private readonly Messages messages = new Messages();
+
+        private class Screens : IMvxViewDispatcher
+        {
+            public readonly List<(string Name, object Parameter)> Shown = new List<(string, object)>();
+            public bool ShowViewModel(MvxViewModelRequest request) { lock (Shown) { Shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); } return true; }
+            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
+        }
+
+        /// <summary> The message dialog: records what it was asked to show. </summary>
+        private class Messages : IMessageDialogService
+        {
+            public readonly List<(string Title, string Message)> Shown = new List<(string, string)>();
+            public void Show(IMessageDialogListener listener, MessageDialogType type, string title, string message, List<MessageDialogButton> buttons, bool shouldShowSupportSiteButton = false, string url = "", Action dialogClosedAciton = null, bool shouldShowOpenButton = false, string openButtonTitle = "", Action openCommandAction = null, bool isShowCenterScreen = false, bool shouldShowWindowCloseButton = true)
+                => Shown.Add((title, message));
+            public IMessageDialogListener GetListener() => null;
+            public void Dismiss() { }
+        }
+
+        /// <summary> The after-scan action dialog's window: records that it was closed. </summary>
+        private class ActionDialog : IScanActionDialogService
+        {
+            public bool IsDismissed;
+            public void Show(IScanActionDialogListener listener, ScanAction scanAction, ScannedData scannedData) { }
+            public void Dismiss() => IsDismissed = true;
+            public IScanActionDialogListener GetListener() => null;
+        }
+
+        public ScanPageTests()
+        {
+            Directory.CreateDirectory(folder);
+            Mvx.Initialize();
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
+            Mvx.RegisterSingleton<IMvxMainThreadDispatcher>(screens);
+            Mvx.RegisterSingleton<IMessageDialogService>(messages);
+            Mvx.RegisterType<IDataStoreService, DataStoreService>();
+            Mvx.RegisterType<IFileService, FileService>();
+            Mvx.RegisterType<ILocalizeService, LocalizeService>();
+            Mvx.RegisterType<IChangeDefaultService, ChangeDefaultService>();
+            Mvx.RegisterType<IDefaultSettingService, DefaultSettingService>();
+            Mvx.RegisterType<IDefaultDirectoryService, DefaultDirectoryService>();
+            Mvx.RegisterType<IDisplayNameService, DisplayNameService>();
+            Mvx.RegisterType<IDisplayStringService, DisplayStringService>();
+            Mvx.RegisterType<IErrorMessageService, ErrorMessageService>();
+            Mvx.RegisterType<INavigationService, NavigationService>();
+            Mvx.RegisterType<IMainThreadService, MainThreadService>();
+            Mvx.RegisterType<ISettingTypeFilteringService, SettingTypeFilteringService>();
+            Mvx.RegisterType<IDeviceTableService, DeviceTableService>();
+            Mvx.RegisterType<IScanDisplaySettingGenerateService, ScanDisplaySettingGenerateService>();
+            Mvx.RegisterType<IScanFileTypeService, ScanFileTypeService>();
+            Mvx.RegisterType<ISupportFileTypeFilterService, SupportFileTypeFilterService>();
+            Mvx.RegisterType<INameValidationService, NameValidationService>();
+            RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
+            ApplicationService.Instance.DeviceManager = new DeviceManager(folder);
+        }
+
+        public void Dispose()
+        {
+            ApplicationService.Instance.CurrentDevice = null;
+            ApplicationService.Instance.DeviceManager = null;
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void AScanFromTheScanPageReachesTheAfterScanPageWithItsPages()
+        {
+            var (found, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
+            Assert.True(found);
+            ApplicationService.Instance.CurrentDevice = device;
+            var scanPage = (ScanBeforeViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(ScanBeforeViewModel), null));
+            Assert.NotEmpty(scanPage.ScanParametersPanel.ParameterListItemsSource);
+
+            scanPage.ExecuteCommand.Execute();
+
+            Assert.True(SpinWait.SpinUntil(() => { lock (screens.Shown) { return screens.Shown.Any(s => s.Name == nameof(ScanAfterViewModel)); } }, TimeSpan.FromSeconds(30)));
+            var scanned = (ScannedData)screens.Shown.Single(s => s.Name == nameof(ScanAfterViewModel)).Parameter;
+            Assert.NotEmpty(scanned.Pages);
+            Assert.All(scanned.Pages, page => Assert.True(File.Exists(page)));
+        }
+
+        [Fact]
+        public void TheSaveActionWritesThePagesUnderTheChosenNameAndRefusesAnEmptyName()
+        {
+            var pages = Enumerable.Range(1, 2).Select(n => Path.Combine(folder, $"page{n}.png")).ToList();
+            foreach (var page in pages)
+            {
+                using (var image = new Bitmap(20, 30))
+                {
+                    image.Save(page, ImageFormat.Png);
+                }
+            }
+            var window = new ActionDialog();
+            var dialog = new ScanSaveDialogViewModel(window, new ScannedData { Pages = pages },
+                FileActionSettingContainer.CreateDefaultScanActionSetting(FileActionSetting.Types.FileActionType.LocalSave));
+            var output = Path.Combine(folder, "out");
+            dialog.SettingViewModel.OutputDirectory = output;
+            dialog.SettingViewModel.SelectedFileType = FileType.JPEG;
+
+            dialog.SettingViewModel.FileSaveSettingViewModel.BaseFileName = "";
+            dialog.OkCommand.Execute();
+            var emptyName = Mvx.Resolve<IErrorMessageService>().GetErrorInfo(FileNameError.EmptyFileName, null);
+            Assert.Equal((emptyName.Title, emptyName.Message), messages.Shown.Single());
+            Assert.False(window.IsDismissed);
+            Assert.False(Directory.Exists(output));
+
+            dialog.SettingViewModel.FileSaveSettingViewModel.BaseFileName = "Receipt";
+            dialog.OkCommand.Execute();
+            Assert.True(window.IsDismissed);
+            Assert.Equal(new[] { "Receipt_1.jpg", "Receipt_2.jpg" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+        }
+    }
+}
