@@ -16,5 +16,8 @@ namespace Elravo.UI.Core.DisplayObjects
 
         /// <summary> ワークフローの名前 </summary>
         public string Name => Workflow.Description?.Name;
+
+        /// <summary> 一覧で選んでいる (エクスポートするもの) </summary>
+        public bool IsSelected { get; set; }
     }
 }

@@ -31,6 +31,9 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary>項目一覧 (まとまりの分け方は画面が設定する)</summary>
         public CollectionViewSource InformationCategoryDisplayObjectCollectionViewSource { get; }
 
+        /// <summary>ワークフローの一覧 (ワークフローの項目)</summary>
+        public WorkflowManagementViewModel WorkflowManagement { get; } = new WorkflowManagementViewModel();
+
         /// <summary>選んでいる項目 (その項目の設定を表示する)</summary>
         public InformationCategoryDisplayObject SelectedCategory
         {

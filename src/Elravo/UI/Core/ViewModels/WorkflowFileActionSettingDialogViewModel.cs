@@ -27,5 +27,12 @@ namespace Elravo.UI.Core.ViewModels
 
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());
+
+        /// <summary> 画面で選んだ設定を、ダイアログを開いた側の設定に戻して閉じる </summary>
+        public IMvxCommand OkCommand => new MvxCommand(() =>
+        {
+            FileActionSettingViewModel.SettingContainer.FileActionSetting = FileActionSettingViewModel.CreateFileActionSetting();
+            service.Dismiss();
+        });
     }
 }

@@ -1,4 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Elravo.UI.Core.Services;
+using MvvmCross.Platform;
 using MvvmCross.Core.ViewModels;
 
 namespace Elravo.UI.Core.ViewModels
@@ -15,7 +19,13 @@ namespace Elravo.UI.Core.ViewModels
             this.service = service;
             CanControlShowNextTime = canControlShowNextTime;
             CanCreateWorkflow = canCreateWorkflow;
+            var displayNameService = Mvx.Resolve<IDisplayNameService>();
+            Pages = Enum.GetValues(typeof(WorkflowGuidancePage)).Cast<WorkflowGuidancePage>()
+                .Select(page => new KeyValuePair<string, string>(displayNameService.GetTitle(page), displayNameService.GetMessage(page))).ToList();
         }
+
+        /// <summary> 案内の各ページの題名(Key)と説明(Value) </summary>
+        public IList<KeyValuePair<string, string>> Pages { get; }
 
         /// <summary> 「次回から表示しない」を選べるか </summary>
         public bool CanControlShowNextTime { get; }
