@@ -12,6 +12,7 @@ using Elravo.Libraries.Common.Util;
 using Elravo.Libraries.Util;
 using Elravo.UI.Core;
 using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ViewModels;
 using ScanAction = Elravo.UI.Core.ValueObjects.ScanAction;
 using Elravo.UI.Shared.Wpf;
 using Elravo.UI.Wpf.PushScan;
@@ -211,6 +212,36 @@ namespace Elravo.UI.Tests
                 Assert.Equal(display.GetString("APP_DIRECTORY_NOT_FOUND_ERROR_TITLE") + ": " + display.GetString("WFL_PUSHWORKFLOW_FOLDER_NOT_FOUND_ERROR_MESSAGE"),
                     states.Last(s => s.ID == "button-3").MessageBody);
             }
+            Assert.Empty(Saved());
+        }
+
+        /// <summary> The push scan setting dialog's window: its view model only. </summary>
+        private class ScanKeyDialog : IPushScanSettingDialogService
+        {
+            public void Show(DeviceContext context, PushScanSettingInfo.Types.ScanKeyType scanKeyType) { }
+            public void Dismiss() { }
+        }
+
+        [Fact]
+        public void AScanKeySettingSavedInItsDialogIsTheOneTheKeyUses()
+        {
+            Mvx.RegisterType<ILocalizeService, LocalizeService>();
+            Mvx.RegisterType<IChangeDefaultService, ChangeDefaultService>();
+            Mvx.RegisterType<IDefaultSettingService, DefaultSettingService>();
+            Mvx.RegisterType<IDefaultDirectoryService, DefaultDirectoryService>();
+            Mvx.RegisterType<IScanFileTypeService, ScanFileTypeService>();
+            Mvx.RegisterType<IFileService, FileService>();
+            RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
+            var context = ApplicationService.Instance.DeviceManager.GetDeviceContext(device);
+            var dialog = new PushScanSettingDialogViewModel(new ScanKeyDialog(), context, PushScanSettingInfo.Types.ScanKeyType.File);
+            dialog.SettingViewModel.SelectedFileType = Core.ValueObjects.FileType.PNG;
+            dialog.SettingViewModel.OutputDirectory = Path.Combine(folder, "keyed");
+            dialog.SaveCommand.Execute();
+
+            Deliver(SHCNamedPipeDataObject.DataTypeEnum.PushScanCommand, PushScan("scan-4", PushScanCommand.CommandType.StartScan));
+
+            Assert.Equal("Wait InProgress Completed", StatesUntilEnd("scan-4"));
+            Assert.Equal(".png", Path.GetExtension(Assert.Single(Directory.GetFiles(Path.Combine(folder, "keyed")))));
             Assert.Empty(Saved());
         }
     }

@@ -16,7 +16,7 @@ namespace Elravo.UI.Wpf.ViewModels.PushFunctionSetting
             this.wizardService = wizardService;
         }
 
-        /// <summary> 次のページへ </summary>
-        public IMvxCommand NextCommand => new MvxCommand(() => wizardService.NextPage());
+        /// <summary> 最後のページ: ウィザードを終える </summary>
+        public IMvxCommand NextCommand => new MvxCommand(() => wizardService.Dismiss());
     }
 }

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Data;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using Elravo.UI.Core.Services.PushFunctionSetting;
 using Elravo.UI.Core.DisplayObjects;
 using Elravo.UI.Core.Services;
 
@@ -49,6 +51,63 @@ namespace Elravo.UI.Core.ViewModels
 
         /// <summary>バージョンかライセンスのダイアログを開く</summary>
         public IMvxCommand ShowInformationCommand => new MvxCommand<InformationType>(type => informationDialogService.Show(type));
+
+        /// <summary>スキャンキーの設定のボタンを出すか (管理者が隠していなければ)</summary>
+        public bool ShouldShowScanKeySettingButton => !Mvx.Resolve<IChangeDefaultService>().ShouldHidePushScanSettingButton();
+
+        /// <summary>
+        /// スキャンキーの設定: 設定が済んでいればスキャンキーの設定のダイアログ、まだならプッシュ機能の案内から設定のウィザードへ
+        /// </summary>
+        public IMvxCommand ScanKeySettingCommand => new MvxCommand(() =>
+        {
+            var context = CurrentDeviceWithScanCapability();
+            if (context == null)
+            {
+                return;
+            }
+            if (context.PushScanSettingInfo?.IsSetPushScan == true)
+            {
+                Mvx.Resolve<IScanKeySettingDialogService>().Show(context);
+            }
+            else if (Mvx.Resolve<IPushFunctionSettingAnnounceDialogService>().Show(context, true))
+            {
+                Mvx.Resolve<IPushFunctionSettingWizardService>().Show(context);
+            }
+        });
+
+        /// <summary>デバイスのボタンに登録するワークフローの設定</summary>
+        public IMvxCommand ButtonRegistrationSettingCommand => new MvxCommand(() =>
+        {
+            var context = CurrentDeviceWithScanCapability();
+            if (context != null)
+            {
+                Mvx.Resolve<IButtonRegistrationSettingDialogService>().Show(context);
+            }
+        });
+
+        /// <summary>デバイスのボタンへの登録の案内</summary>
+        public IMvxCommand ButtonRegistrationGuidanceCommand => new MvxCommand(() =>
+        {
+            var context = ApplicationService.Instance.DeviceManager?.CurrentDevice;
+            if (context != null)
+            {
+                Mvx.Resolve<IButtonRegistrationGuidanceDialogService>().Show(context);
+            }
+        });
+
+        /// <summary>選択中のデバイスの記録 (スキャンの機能を知らなければデバイスに尋ねておく)</summary>
+        private static DeviceContext CurrentDeviceWithScanCapability()
+        {
+            var context = ApplicationService.Instance.DeviceManager?.CurrentDevice;
+            if (context != null && context.ScanCapability == null)
+            {
+                using (var scanProvider = new Elravo.Functions.BaseFunc.ScanProvider(context.DeviceInfoCapability))
+                {
+                    context.ScanCapability = scanProvider.GetScanCapability().Result;
+                }
+            }
+            return context;
+        }
 
         /// <summary>開いたときに選ぶ項目</summary>
         public void Init(InformationCategory category)

@@ -30,5 +30,13 @@ namespace Elravo.UI.Core.ViewModels
 
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());
+
+        /// <summary> キーの設定のダイアログ </summary>
+        public IMvxCommand ScanKeyCommand => new MvxCommand<ScanKeySettingDisplayInfo>(key =>
+            MvvmCross.Platform.Mvx.Resolve<IPushScanSettingDialogService>().Show(Context, key.ScanKeyType));
+
+        /// <summary> プッシュワークフローの設定のダイアログ </summary>
+        public IMvxCommand PushWorkflowCommand => new MvxCommand(() =>
+            MvvmCross.Platform.Mvx.Resolve<IPushWorkflowSettingDialogService>().Show(Context));
     }
 }
