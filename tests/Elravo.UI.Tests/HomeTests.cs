@@ -118,8 +118,8 @@ namespace Elravo.UI.Tests
             Assert.Equal(device.UniqueId, ApplicationService.Instance.DeviceManager.CurrentDevice.DeviceInfoCapability.UniqueId);
             Assert.Equal(device.UniqueId, new CurrentDeviceService().CurrentDevice.UniqueId);
             Assert.Equal(device.UniqueId, new DeviceManager(folder).DeviceHistoryList.Single().DeviceInfoCapability.UniqueId);
-            Assert.Equal(new[] { Function.Scan }, home.Functions.Select(f => f.Function).ToArray());
-            Assert.Equal("Start scan process", home.Functions[0].DisplayName);
+            Assert.Equal(new[] { Function.Print, Function.Scan, Function.Copy }, home.Functions.Select(f => f.Function).ToArray());
+            Assert.Equal("Start scan process", home.Functions[1].DisplayName);
         }
 
         [Fact]

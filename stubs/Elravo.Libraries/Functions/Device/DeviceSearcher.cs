@@ -1,7 +1,7 @@
 // Stand-in for the maker's device search (Elravo.Functions.Device). No real scanner or printer is
 // searched: the search finds the one configured stand-in device, over USB and over the network at
 // the configured host (asked for by its address or its name), with a serial number, an ID for each
-// connection, and the scan function it can do. ELRAVO_STANDIN_DEVICE names its model ("Stand-in Scanner" when unset) and
+// connection, and the print, scan and copy functions it can do. ELRAVO_STANDIN_DEVICE names its model ("Stand-in Scanner" when unset) and
 // ELRAVO_STANDIN_DEVICE_HOST its host name or address ("localhost", this machine, when unset).
 using System;
 using System.Collections.Generic;
@@ -133,7 +133,8 @@ namespace Elravo.Functions.Device
                 SerialNumber = serialNumber,
                 UniqueId = serialNumber + (connection == ConnectionType.Usb ? "-usb" : "-net"),
                 ConnectionInfo = connectionInfo.Build(),
-            }.AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Scan).Build();
+            }.AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Print).AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Scan)
+                .AddSupportedFunctions(DeviceInfoCapability.Types.SupportFunction.Copy).Build();
         }
     }
 }

@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Elravo.UI.Core.ValueObjects;
 
 namespace Elravo.UI.Core.DisplayObjects
@@ -19,5 +22,24 @@ namespace Elravo.UI.Core.DisplayObjects
 
         /// <summary> 選んでいる値 </summary>
         public SettingParameterDisplayObject SelectedParameter { get; set; }
+
+        /// <summary> 選んでいる値 (選んでいなければ既定の値) </summary>
+        public T GetSelectedValue<T>(T defaultValue)
+        {
+            return SelectedParameter?.Value is T value ? value : defaultValue;
+        }
+
+        /// <summary> 設定項目: 選べる値とその名前、今の値(一覧になければ最初の値)を選んだもの </summary>
+        public static SettingDisplayObject Create<T>(SettingType settingType, string displayName, IEnumerable<T> values, T current, Func<T, string> getName)
+        {
+            var setting = new SettingDisplayObject { SettingType = settingType, DisplayName = displayName };
+            foreach (var value in values)
+            {
+                setting.SettingParameterDisplayObjectCollection.Add(new SettingParameterDisplayObject { SettingType = settingType, Value = value, DisplayName = getName(value) });
+            }
+            setting.SelectedParameter = setting.SettingParameterDisplayObjectCollection.FirstOrDefault(p => Equals(p.Value, current))
+                ?? setting.SettingParameterDisplayObjectCollection.FirstOrDefault();
+            return setting;
+        }
     }
 }

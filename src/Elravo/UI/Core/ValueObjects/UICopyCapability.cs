@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Elravo.Common.Descriptor.Element;
 
 namespace Elravo.UI.Core.ValueObjects
@@ -25,5 +26,15 @@ namespace Elravo.UI.Core.ValueObjects
         public IList<CopyRemoveBackgroundColor> RemoveBackgroundColorList { get; set; } = new List<CopyRemoveBackgroundColor>();
 
         public IList<CopyRemoveBackgroundMono> RemoveBackgroundMonoList { get; set; } = new List<CopyRemoveBackgroundMono>();
+
+        /// <summary> デバイスがコピーできる値の一覧から </summary>
+        public static UICopyCapability CreateUICopyCapability(Elravo.Functions.BaseFunc.DeviceCopyCapability capability)
+        {
+            return new UICopyCapability
+            {
+                ColorModeList = capability.ColorModes.ToList(),
+                PaperSizeList = capability.PaperSizes.ToList(),
+            };
+        }
     }
 }

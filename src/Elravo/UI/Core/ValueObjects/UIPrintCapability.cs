@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Elravo.Common.Descriptor.Element;
 
 namespace Elravo.UI.Core.ValueObjects
@@ -19,5 +20,19 @@ namespace Elravo.UI.Core.ValueObjects
         public IList<LayoutType> LayoutTypeList { get; set; } = new List<LayoutType>();
 
         public IList<Duplex> DuplexList { get; set; } = new List<Duplex>();
+
+        /// <summary> デバイスが印刷できる値の一覧から </summary>
+        public static UIPrintCapability CreateUIPrintCapability(Elravo.Functions.BaseFunc.DevicePrintCapability capability)
+        {
+            return new UIPrintCapability
+            {
+                MediaTypeList = capability.MediaTypes.ToList(),
+                MediaSizeList = capability.MediaSizes.ToList(),
+                BorderlessList = capability.Borderless.ToList(),
+                PrintColorTypeList = capability.PrintColors.ToList(),
+                LayoutTypeList = capability.Layouts.ToList(),
+                DuplexList = capability.Duplexes.ToList(),
+            };
+        }
     }
 }

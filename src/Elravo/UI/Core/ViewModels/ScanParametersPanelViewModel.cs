@@ -97,13 +97,13 @@ namespace Elravo.UI.Core.ViewModels
                 switch (settingType)
                 {
                     case SettingType.SCAN_PAPER_SIZE:
-                        return CreateSetting(settingType, capability.UIDocumentSizeList, CurrentSetting.UIDocumentSize, size => displayNameService.Get(size, localizeService));
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.UIDocumentSizeList, CurrentSetting.UIDocumentSize, size => displayNameService.Get(size, localizeService));
                     case SettingType.SCAN_COLOR_TYPE:
-                        return CreateSetting(settingType, capability.ScanColorTypeList, CurrentSetting.ScanColorType, displayNameService.Get);
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.ScanColorTypeList, CurrentSetting.ScanColorType, displayNameService.Get);
                     case SettingType.SCAN_RESOLUTION:
-                        return CreateSetting(settingType, capability.ResolutionList, CurrentSetting.Resolution, displayNameService.Get);
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.ResolutionList, CurrentSetting.Resolution, displayNameService.Get);
                     default:
-                        return CreateSetting(settingType, capability.DuplexList, CurrentSetting.Duplex, displayNameService.Get);
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.DuplexList, CurrentSetting.Duplex, displayNameService.Get);
                 }
             }).ToList();
         }
@@ -147,18 +147,6 @@ namespace Elravo.UI.Core.ViewModels
                         break;
                 }
             }
-        }
-
-        private static SettingDisplayObject CreateSetting<T>(SettingType settingType, IEnumerable<T> values, T current, Func<T, string> getName)
-        {
-            var setting = new SettingDisplayObject { SettingType = settingType, DisplayName = Mvx.Resolve<IDisplayNameService>().Get(settingType) };
-            foreach (var value in values)
-            {
-                setting.SettingParameterDisplayObjectCollection.Add(new SettingParameterDisplayObject { SettingType = settingType, Value = value, DisplayName = getName(value) });
-            }
-            setting.SelectedParameter = setting.SettingParameterDisplayObjectCollection.FirstOrDefault(p => Equals(p.Value, current))
-                ?? setting.SettingParameterDisplayObjectCollection.FirstOrDefault();
-            return setting;
         }
     }
 }

@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using Elravo.ADK;
+using Elravo.ADK.Windows;
+using Elravo.Common.DI;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
+using Elravo.UI.Core.ViewModels;
+using Elravo.UI.Wpf.Services;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+using Xunit;
+
+namespace Elravo.UI.Tests
+{
+    /// <summary> Printing and copying from their pages on the stand-in device, with the services Setup registers (windows stand in). </summary>
+    public class PrintAndCopyTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly List<(string Name, object Parameter)> shown = new List<(string, object)>();
+        private readonly List<(string Title, string Message)> messages = new List<(string, string)>();
+
+        private class Screens : IMvxViewDispatcher
+        {
+            private readonly List<(string, object)> shown;
+            public Screens(List<(string, object)> shown) { this.shown = shown; }
+            public bool ShowViewModel(MvxViewModelRequest request) { shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); return true; }
+            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
+        }
+
+        private class Messages : IMessageDialogService
+        {
+            private readonly List<(string, string)> shown;
+            public Messages(List<(string, string)> shown) { this.shown = shown; }
+            public void Show(IMessageDialogListener listener, MessageDialogType type, string title, string message, List<MessageDialogButton> buttons, bool shouldShowSupportSiteButton = false, string url = "", Action dialogClosedAciton = null, bool shouldShowOpenButton = false, string openButtonTitle = "", Action openCommandAction = null, bool isShowCenterScreen = false, bool shouldShowWindowCloseButton = true)
+                => shown.Add((title, message));
+            public IMessageDialogListener GetListener() => null;
+            public void Dismiss() { }
+        }
+
+        /// <summary> The file choice dialog, where the user picks the given files. </summary>
+        private class FilesPicked : IExternalFileOpenService
+        {
+            public static List<IFile> Picked;
+            public List<IFile> GetSelectFiles(List<FileType> fileTypeList, bool allowMultiSelection, PrintMode printMode) => Picked;
+            public FileSystemResult<IDirectory> GetSelectDirectory(string defaultDirectoryPath) => null;
+            public List<string> GetSelectFileList(List<FileType> fileTypeList, bool allowMultiSelection, PrintMode printMode) => null;
+            public string GetSelectedApplication() => null;
+            public IDirectory GetDirectory(string path) => null;
+            public IDirectory GetDirectory(IFile file) => null;
+        }
+
+        /// <summary> The user's special folders are read from Windows (shell32): none here. </summary>
+        private class NoShortcuts : IShortcutListService
+        {
+            public List<ShortcutInfo> GetShortcutFolderList(PrintSource printSource) => new List<ShortcutInfo>();
+            public List<ShortcutInfo> GetShortcutDriveList() => new List<ShortcutInfo>();
+            public ShortcutInfo GetDocumentFolder() => null;
+            public string GetDisplayDirectoryName(IDirectory directory) => null;
+            public string GetDisplayDirectoryNameWithoutShortcutConvert(IDirectory directory) => null;
+            public bool IsReady(ShortcutInfo shotrcutInfo) => false;
+        }
+
+        public PrintAndCopyTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("ELRAVO_STANDIN_DEVICE_OUTPUT", Path.Combine(folder, "output"));
+            Mvx.Initialize();
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(new Screens(shown));
+            Mvx.RegisterSingleton<IMessageDialogService>(new Messages(messages));
+            Mvx.RegisterType<IDataStoreService, DataStoreService>();
+            Mvx.RegisterType<ILocalizeService, LocalizeService>();
+            Mvx.RegisterType<IDisplayNameService, DisplayNameService>();
+            Mvx.RegisterType<IDisplayStringService, DisplayStringService>();
+            Mvx.RegisterType<IErrorMessageService, ErrorMessageService>();
+            Mvx.RegisterType<IDeviceTableService, DeviceTableService>();
+            Mvx.RegisterType<INavigationService, NavigationService>();
+            Mvx.RegisterType<ISettingTypeFilteringService, SettingTypeFilteringService>();
+            Mvx.RegisterType<IPrintPreviewParameterService, PrintPreviewParameterService>();
+            Mvx.RegisterType<IShortcutListService, NoShortcuts>();
+            Mvx.RegisterType<IFileVisitService, FileVisitService>();
+            Mvx.RegisterType<IPhotoFileFilterService, PhotoFileFilterService>();
+            Mvx.RegisterType<IExternalFileOpenService, FilesPicked>();
+            RDI.RegisterType<IADKPrint, ADKPrint>();
+            RDI.RegisterType<IADKCopy, ADKCopy>();
+            var (_, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
+            ApplicationService.Instance.CurrentDevice = device;
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("ELRAVO_STANDIN_DEVICE_OUTPUT", null);
+            ApplicationService.Instance.CurrentDevice = null;
+            Directory.Delete(folder, true);
+        }
+
+        private T Load<T>(object parameter) where T : IMvxViewModel
+        {
+            return (T)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(T), parameter));
+        }
+
+        [Fact]
+        public void TwoPhotosChosenAndPrintedComeOutAsTwoPages()
+        {
+            var photos = new[] { "one.jpg", "two.jpg" }.Select(name => Path.Combine(folder, name)).ToList();
+            foreach (var photo in photos)
+            {
+                using (var image = new Bitmap(40, 30))
+                {
+                    image.Save(photo, ImageFormat.Jpeg);
+                }
+            }
+            FilesPicked.Picked = photos.Select(photo => (IFile)new FileImpl(new FileInfo(photo))).ToList();
+            var photoPage = Load<PhotoSelectViewModel>(PrintSource.PrintPhoto);
+            photoPage.BrowseCommand.Execute();
+            photoPage.NextCommand.Execute();
+            var preview = Load<PrintPreviewViewModel>(shown.Last().Parameter);
+            Assert.Equal(photos, preview.Pages);
+            Assert.NotEmpty(preview.ParameterListItemsSource);
+
+            preview.ExecuteCommand.Execute();
+
+            Assert.Empty(messages);
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "output"), "*.png").Length);
+            Assert.Equal(nameof(TopViewModel), shown.Last().Name);
+        }
+
+        [Fact]
+        public void ACopyOfNoCopiesIsRefused()
+        {
+            var copy = Load<CopyViewModel>(null);
+            copy.Copies = 0;
+
+            copy.ExecuteCommand.Execute();
+
+            var zero = Mvx.Resolve<IErrorMessageService>().GetNumberOfCopiesIsZeroErrorInfo();
+            Assert.Equal((zero.Title, zero.Message), messages.Single());
+            Assert.False(Directory.Exists(Path.Combine(folder, "output")));
+        }
+    }
+}
