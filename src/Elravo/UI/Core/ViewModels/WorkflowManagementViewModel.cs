@@ -33,10 +33,22 @@ namespace Elravo.UI.Core.ViewModels
         public IList<WorkflowDisplayObject> Workflows { get; }
 
         /// <summary> 作る: ひな形を選ぶダイアログ </summary>
-        public IMvxCommand CreateCommand => new MvxCommand(() => Mvx.Resolve<ISelectWorkflowTemplateDialogService>().Show(this));
+        public IMvxCommand CreateCommand => new MvxCommand(() =>
+        {
+            if (Information.AdministratorSettingViewModel.CanModify(setting => setting.IsRestrictWorkflowModify))
+            {
+                Mvx.Resolve<ISelectWorkflowTemplateDialogService>().Show(this);
+            }
+        });
 
         /// <summary> 編集する画面へ </summary>
-        public IMvxCommand EditCommand => new MvxCommand<WorkflowDisplayObject>(row => Mvx.Resolve<INavigationService>().MoveTo(Pages.EDIT_WORKFLOW_IN_WORKFLOW_LIST, row));
+        public IMvxCommand EditCommand => new MvxCommand<WorkflowDisplayObject>(row =>
+        {
+            if (Information.AdministratorSettingViewModel.CanModify(setting => setting.IsRestrictWorkflowModify))
+            {
+                Mvx.Resolve<INavigationService>().MoveTo(Pages.EDIT_WORKFLOW_IN_WORKFLOW_LIST, row);
+            }
+        });
 
         /// <summary> 実行する画面へ </summary>
         public IMvxCommand RunCommand => new MvxCommand<WorkflowDisplayObject>(row => Mvx.Resolve<INavigationService>().MoveTo(Pages.RUN_WORKFLOW, row));

@@ -1,0 +1,68 @@
+using System;
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+
+namespace Elravo.UI.Core.ViewModels.Information
+{
+    /// <summary>
+    /// 設定画面の管理者の制限の項目: 制限のパスワードの設定、変更、削除と、ワークフローとメール送信の設定の変更の制限
+    /// </summary>
+    public class AdministratorSettingViewModel : MvxViewModel
+    {
+        private ApplicationSettingService settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+
+        private AdministratorSetting Setting => settingService.AppSetting.AdministratorSetting;
+
+        /// <summary> パスワードが設定されている </summary>
+        public bool HasPassword => Setting.EncryptedPassword != null;
+
+        public bool IsRestrictWorkflowModify
+        {
+            get => Setting.IsRestrictWorkflowModify;
+            set
+            {
+                Setting.IsRestrictWorkflowModify = value;
+                settingService.Save();
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsRestrictMailSendSettingsModify
+        {
+            get => Setting.IsRestrictMailSendSettingsModify;
+            set
+            {
+                Setting.IsRestrictMailSendSettingsModify = value;
+                settingService.Save();
+                RaisePropertyChanged();
+            }
+        }
+
+        public IMvxCommand SetPasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Set()));
+
+        public IMvxCommand ChangePasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Change()));
+
+        public IMvxCommand DeletePasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Delete()));
+
+        /// <summary>
+        /// 制限された設定を変えてよいか: 制限されていなければよい、されていればパスワードを尋ねて合っていればよい
+        /// </summary>
+        public static bool CanModify(Func<AdministratorSetting, bool> isRestricted)
+        {
+            var setting = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>()).AppSetting.AdministratorSetting;
+            return setting.EncryptedPassword == null || !isRestricted(setting) || Mvx.Resolve<IRestrictionPasswordService>().Confirm();
+        }
+
+        /// <summary> パスワードのダイアログで変えたら、保存された設定を読み直す </summary>
+        private void Reload(bool isChanged)
+        {
+            if (isChanged)
+            {
+                settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+                RaisePropertyChanged(string.Empty);
+            }
+        }
+    }
+}
