@@ -109,6 +109,18 @@ namespace Elravo.UI.Core.Services
         }
 
         /// <summary>
+        /// 記録を一覧から除き、そのファイルを消す
+        /// </summary>
+        public void RemoveDeviceContext(DeviceContext context)
+        {
+            lock (deviceHistoryList)
+            {
+                deviceHistoryList.RemoveAll(c => IsSameDevice(c.DeviceInfoCapability, context.DeviceInfoCapability));
+            }
+            File.Delete(GetFilePath(context.DeviceInfoCapability));
+        }
+
+        /// <summary>
         /// 記録のすべてをファイルの形にする: 記述子はそれぞれの長さと内容(無ければ長さ -1)、続いてフラグ、日時、アプリのバージョン
         /// </summary>
         private static byte[] Write(DeviceContext context)

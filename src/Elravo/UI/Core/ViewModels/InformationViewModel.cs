@@ -36,6 +36,30 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary>ワークフローの一覧 (ワークフローの項目)</summary>
         public WorkflowManagementViewModel WorkflowManagement { get; } = new WorkflowManagementViewModel();
 
+        /// <summary>本体の情報の項目</summary>
+        public Information.MachineInformationViewModel MachineInformation { get; } = new Information.MachineInformationViewModel();
+
+        /// <summary>通知の項目</summary>
+        public Information.NotificationSettingViewModel Notification { get; } = new Information.NotificationSettingViewModel();
+
+        /// <summary>アカウントの項目</summary>
+        public Information.AccountSettingViewModel Account { get; } = new Information.AccountSettingViewModel();
+
+        /// <summary>お知らせの項目</summary>
+        public Information.OfferingSettingViewModel Offering { get; } = new Information.OfferingSettingViewModel();
+
+        /// <summary>メールの項目</summary>
+        public Information.MailServerSettingViewModel MailServer { get; } = new Information.MailServerSettingViewModel();
+
+        /// <summary>クラウドの項目</summary>
+        public Information.CloudSettingViewModel Cloud { get; } = new Information.CloudSettingViewModel();
+
+        /// <summary>管理者の制限の項目</summary>
+        public Information.AdministratorSettingViewModel Administrator { get; } = new Information.AdministratorSettingViewModel();
+
+        /// <summary>デバイスの一覧の項目</summary>
+        public Information.DeviceListViewModel DeviceList { get; } = new Information.DeviceListViewModel();
+
         /// <summary>選んでいる項目 (その項目の設定を表示する)</summary>
         public InformationCategoryDisplayObject SelectedCategory
         {

@@ -1,0 +1,51 @@
+using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
+using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
+
+namespace Elravo.UI.Core.ViewModels.Information
+{
+    /// <summary>
+    /// 設定画面のお知らせの項目: お知らせを受け取る同意と、受け取るお知らせの種類
+    /// </summary>
+    public class OfferingSettingViewModel : MvxViewModel
+    {
+        private ApplicationSettingService settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+
+        private NotificationSetting Setting => settingService.AppSetting.NotificationSetting;
+
+        /// <summary> お知らせを受け取ることに同意している </summary>
+        public bool IsAgreeReceiveOfferings => Setting.IsAgreeReceiveOfferings;
+
+        public bool IsReceiveSupplyInformation
+        {
+            get => Setting.IsReceiveSupplyInformation;
+            set
+            {
+                Setting.IsReceiveSupplyInformation = value;
+                settingService.Save();
+            }
+        }
+
+        public bool IsReceiveServiceInformation
+        {
+            get => Setting.IsReceiveServiceInformation;
+            set
+            {
+                Setting.IsReceiveServiceInformation = value;
+                settingService.Save();
+            }
+        }
+
+        /// <summary> 同意を変えるダイアログ (閉じたら読み直す) </summary>
+        public IMvxCommand ChangeOfferingConsentCommand => new MvxCommand(() =>
+        {
+            Mvx.Resolve<IOfferingPrepareDialogService>().ShowDialog(false);
+            settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+            RaisePropertyChanged(string.Empty);
+        });
+
+        /// <summary> お知らせで使う情報の説明 </summary>
+        public IMvxCommand ShowOfferingPermissionCommand => new MvxCommand(() => Mvx.Resolve<IInformationDialogService>().Show(InformationType.OfferingPermissionDescription));
+    }
+}
