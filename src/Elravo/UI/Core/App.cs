@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
@@ -32,6 +33,21 @@ namespace Elravo.UI.Core
             {
                 ShowScreen(id);
                 Mvx.Resolve<INavigationService>().Focus();
+            }));
+
+            // お知らせからの誘導: お知らせがあれば見守っているデバイスで、なければ(ブックマークからの開始)選んでいるデバイスで、サービスの画面へ
+            Mvx.Resolve<IOperationRelayService>().SetActionToInduce(induceParam => Mvx.Resolve<IMainThreadService>().InvokeOnMainThreadSynchronously(() =>
+            {
+                var induceService = Mvx.Resolve<IInduceService>();
+                if (!string.IsNullOrEmpty(induceParam.OfferingId))
+                {
+                    induceService.MoveToSubscriptionServiceWithDevices(ApplicationService.Instance.DeviceManager.DeviceHistoryList.Where(c => c.IsWatching).ToList(), induceParam);
+                }
+                else
+                {
+                    induceService.SetInduceParam(induceParam);
+                    induceService.MoveToSubscriptionService(null, induceParam);
+                }
             }));
 
             var options = Mvx.Resolve<ICommandLineOptionService>().Get();

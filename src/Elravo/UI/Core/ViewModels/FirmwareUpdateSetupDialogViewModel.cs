@@ -21,6 +21,9 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary>編集中の設定</summary>
         public FirmwareUpdateSetup Setup { get; }
 
+        /// <summary> 選べる更新のしかた (しない、確かめるだけ、自動で更新する) </summary>
+        public System.Collections.Generic.IList<Method> Methods { get; } = new[] { Method.OFF, Method.CHECKONLY, Method.AUTOUPDATE };
+
         /// <summary>更新方法</summary>
         public Method Method
         {

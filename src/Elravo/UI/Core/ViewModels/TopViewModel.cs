@@ -134,6 +134,13 @@ namespace Elravo.UI.Core.ViewModels
             Mvx.Resolve<IMainThreadService>().InvokeOnMainThreadSynchronously(() =>
                 Mvx.Resolve<IFirmwareUpdateDialogService>().NotifyIfNeed(new DeviceInfoDisplayObject(context, Mvx.Resolve<IDisplayNameService>())));
             UpdateFunctions();
+            // 定期購入のサービスがあるデバイスなら、まだ紹介していなければ紹介する
+            if (context.ServiceInformation?.HasSubscriptionServiceCapability == true && !context.IsServiceIntroductionShow)
+            {
+                var isSubscriptionMode = await Mvx.Resolve<ICheckSubscriptionModeService>().CheckSubscriptionMode(context);
+                Mvx.Resolve<IMainThreadService>().InvokeOnMainThreadSynchronously(() =>
+                    Mvx.Resolve<ISubscriptionServiceIntroductionDialogService>().Show(context, isSubscriptionMode));
+            }
         }
 
         /// <summary>
