@@ -132,5 +132,61 @@ namespace Elravo.UI.Tests
 
             Assert.Equal(new[] { (nameof(ScanBeforeViewModel), (object)null), (nameof(DocumentSelectViewModel), PrintSource.PrintDocument) }, screens.Shown);
         }
+
+        /// <summary> The plan's introduction dialog (a window): records the device it was shown for. </summary>
+        private class Introduction : ISubscriptionServiceIntroductionDialogService
+        {
+            public static DeviceContext ShownFor;
+            public void Show(DeviceContext context, bool isSubscriptionMode) => ShownFor = context;
+            public void Dismiss() { }
+        }
+
+        [Fact]
+        public void ChoosingADeviceFetchesItsServicesAndIntroducesItsPlan()
+        {
+            // The support server stand-in asks the server the setting names: here a local answer, with every picture the same bytes.
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            var prefix = "http://localhost:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            var answer = System.Text.Encoding.UTF8.GetBytes("{\"Capabilities\":{\"ServiceCapabilities\":[{\"ID\":\"PC_LinkToProgramRegistration2\",\"Parameters\":{"
+                + "\"DefaultLanguage\":\"en\",\"ServiceTitles\":{\"en\":\"Plan\"},\"ServiceDescriptions\":{\"en\":\"Ink by post\"},\"RedirectPage\":\"" + prefix + "redirect\","
+                + "\"SquareIcon\":\"" + prefix + "icon.png\",\"ServiceIntroductionIllustration\":\"" + prefix + "intro.png\","
+                + "\"ServiceIntroductionTitles\":{\"en\":\"Plan\"},\"ServiceIntroductionDescriptions\":{\"en\":\"Try it\"}}}]}}");
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add(prefix);
+                server.Start();
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    while (server.IsListening)
+                    {
+                        var request = server.GetContext();
+                        request.Response.OutputStream.Write(answer, 0, answer.Length);
+                        request.Response.Close();
+                    }
+                });
+                Environment.SetEnvironmentVariable(BolService.SSS.ShenlongSupportServerService.ServerSetting, prefix);
+                Mvx.RegisterType<ISubscriptionServiceIntroductionDialogService, Introduction>();
+                Mvx.RegisterType<ICheckSubscriptionModeService, CheckSubscriptionModeService>();
+                Mvx.RegisterType<ICheckUseBrYnSvcService, CheckUseBrYnSvcService>();
+                try
+                {
+                    var home = (TopViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(TopViewModel), null));
+                    var (_, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
+
+                    home.ChooseDevice(device).Wait();
+
+                    var context = ApplicationService.Instance.DeviceManager.CurrentDevice;
+                    Assert.True(context.ServiceInformation.HasSubscriptionServiceCapability);
+                    Assert.Same(context, Introduction.ShownFor);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable(BolService.SSS.ShenlongSupportServerService.ServerSetting, null);
+                    server.Stop();
+                }
+            }
+        }
     }
 }
