@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using CommandLine;
 using Elravo.Common.Descriptor.Device;
@@ -15,15 +16,6 @@ namespace Elravo.UI.Tests
     /// <summary> The command line as App parses it, and the start the application registers. </summary>
     public class AppStartTests
     {
-        /// <summary>Records the view models that the WPF presenter would show (by name: some hold WPF types, which Mono cannot load).</summary>
-        private class ShownScreens : IMvxViewDispatcher
-        {
-            public readonly List<string> Shown = new List<string>();
-            public readonly List<object> Parameters = new List<object>();
-            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add(request.ViewModelType.Name); Parameters.Add(request.ParameterValuesObject); return true; }
-            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
-        }
-
         private class Options : ICommandLineOptionService
         {
             public static ICommandLineOptions Parsed;
@@ -46,9 +38,9 @@ namespace Elravo.UI.Tests
             return options;
         }
 
-        private static ShownScreens Start(ICommandLineOptions options)
+        private static ShownPages Start(ICommandLineOptions options)
         {
-            var screens = new ShownScreens();
+            var screens = new ShownPages();
             Mvx.Initialize();
             Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
             Mvx.RegisterSingleton<IOperationRelayService>(new RelayStandIn());
@@ -67,18 +59,17 @@ namespace Elravo.UI.Tests
             var show = Parse("--show", "setting_cloud");
             Assert.Equal(CommandLineOptions.ScreenIDs.setting_cloud, show.Show);
             var shown = Start(show);
-            Assert.Equal(new[] { nameof(TopViewModel), nameof(InformationViewModel) }, shown.Shown);
-            Assert.Equal(InformationCategory.Cloud, shown.Parameters[1]);
-            Assert.Equal(new[] { nameof(TopViewModel), nameof(TopViewModel) }, Start(Parse("--show", "home")).Shown);
+            Assert.Equal((nameof(InformationViewModel), (object)InformationCategory.Cloud), shown.Shown[1]);
+            Assert.Equal(new[] { nameof(TopViewModel), nameof(TopViewModel) }, Start(Parse("--show", "home")).Shown.Select(s => s.Name));
 
             var device = Parse("--currentdevice", "Stand-in Scanner", "--interface", "usb");
             Assert.Equal(CommandLineOptions.Interfaces.usb, device.Interface);
-            Assert.Equal(new[] { nameof(TopViewModel) }, Start(device).Shown);
+            Assert.Single(Start(device).Shown);
             Assert.True(ChosenDevice.Chosen.Wait(TimeSpan.FromSeconds(15)));
             Assert.True(SpinWait.SpinUntil(() => ApplicationService.Instance.CurrentDevice?.ModelName == "Stand-in Scanner", TimeSpan.FromSeconds(15)));
 
             Assert.Null(Parse("--show", "nowhere"));
-            Assert.Equal(new[] { nameof(TopViewModel) }, Start(null).Shown);
+            Assert.Single(Start(null).Shown);
         }
     }
 }

@@ -17,34 +17,12 @@ using Xunit;
 
 namespace Elravo.UI.Tests
 {
-    /// <summary> The resident monitor is a separate program: its relay does nothing here. </summary>
-    internal class RelayStandIn : IOperationRelayService
-    {
-        public void OnIsAgreeReceiveOfferingsChanged(bool isAgree) { }
-        public void OnDeviceAdded(string unique_id) { }
-        public void OnOfferingInduceSuccess(string id) { }
-        public void SetActionToShowScreen(Action<CommandLineOptions.ScreenIDs> action) { }
-        public void SetActionToInduce(Action<InduceParam> action) { }
-        public void SetActionOnAutoRepairConnectionSettingChanged(Action<bool> action) { }
-        public void OnScanNotifySettingChanged() { }
-        public void OnDeviceDeleted(string unique_id) { }
-        public void OnResidentSettingChanged(bool ShouldResident) { }
-    }
-
     /// <summary> The home screen's view model with the services Setup registers (the dialogs, which are windows, stand in). </summary>
     public class HomeTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Screens screens = new Screens();
+        private readonly ShownPages screens = new ShownPages();
         private readonly DeviceInfoCapability savedCurrentDevice;
-
-        /// <summary> Records the pages shown (by name: some view models hold WPF types). </summary>
-        private class Screens : IMvxViewDispatcher
-        {
-            public readonly List<(string, object)> Shown = new List<(string, object)>();
-            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); return true; }
-            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
-        }
 
         /// <summary> The print source dialog, where the user chooses documents. </summary>
         private class DocumentsChosen : IPrintSourceDialogService

@@ -21,26 +21,8 @@ namespace Elravo.UI.Tests
     public class PrintAndCopyTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly List<(string Name, object Parameter)> shown = new List<(string, object)>();
-        private readonly List<(string Title, string Message)> messages = new List<(string, string)>();
-
-        private class Screens : IMvxViewDispatcher
-        {
-            private readonly List<(string, object)> shown;
-            public Screens(List<(string, object)> shown) { this.shown = shown; }
-            public bool ShowViewModel(MvxViewModelRequest request) { shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); return true; }
-            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
-        }
-
-        private class Messages : IMessageDialogService
-        {
-            private readonly List<(string, string)> shown;
-            public Messages(List<(string, string)> shown) { this.shown = shown; }
-            public void Show(IMessageDialogListener listener, MessageDialogType type, string title, string message, List<MessageDialogButton> buttons, bool shouldShowSupportSiteButton = false, string url = "", Action dialogClosedAciton = null, bool shouldShowOpenButton = false, string openButtonTitle = "", Action openCommandAction = null, bool isShowCenterScreen = false, bool shouldShowWindowCloseButton = true)
-                => shown.Add((title, message));
-            public IMessageDialogListener GetListener() => null;
-            public void Dismiss() { }
-        }
+        private readonly ShownPages screens = new ShownPages();
+        private readonly ShownMessages messages = new ShownMessages();
 
         /// <summary> The file choice dialog, where the user picks the given files. </summary>
         private class FilesPicked : IExternalFileOpenService
@@ -70,8 +52,8 @@ namespace Elravo.UI.Tests
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("ELRAVO_STANDIN_DEVICE_OUTPUT", Path.Combine(folder, "output"));
             Mvx.Initialize();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(new Screens(shown));
-            Mvx.RegisterSingleton<IMessageDialogService>(new Messages(messages));
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
+            Mvx.RegisterSingleton<IMessageDialogService>(messages);
             Mvx.RegisterType<IDataStoreService, DataStoreService>();
             Mvx.RegisterType<ILocalizeService, LocalizeService>();
             Mvx.RegisterType<IDisplayNameService, DisplayNameService>();
@@ -118,15 +100,15 @@ namespace Elravo.UI.Tests
             var photoPage = Load<PhotoSelectViewModel>(PrintSource.PrintPhoto);
             photoPage.BrowseCommand.Execute();
             photoPage.NextCommand.Execute();
-            var preview = Load<PrintPreviewViewModel>(shown.Last().Parameter);
+            var preview = Load<PrintPreviewViewModel>(screens.Shown.Last().Parameter);
             Assert.Equal(photos, preview.Pages);
             Assert.NotEmpty(preview.ParameterListItemsSource);
 
             preview.ExecuteCommand.Execute();
 
-            Assert.Empty(messages);
+            Assert.Empty(messages.Shown);
             Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "output"), "*.png").Length);
-            Assert.Equal(nameof(TopViewModel), shown.Last().Name);
+            Assert.Equal(nameof(TopViewModel), screens.Shown.Last().Name);
         }
 
         [Fact]
@@ -138,7 +120,7 @@ namespace Elravo.UI.Tests
             copy.ExecuteCommand.Execute();
 
             var zero = Mvx.Resolve<IErrorMessageService>().GetNumberOfCopiesIsZeroErrorInfo();
-            Assert.Equal((zero.Title, zero.Message), messages.Single());
+            Assert.Equal((zero.Title, zero.Message), messages.Shown.Single());
             Assert.False(Directory.Exists(Path.Combine(folder, "output")));
         }
     }

@@ -23,25 +23,8 @@ namespace Elravo.UI.Tests
     public class ScanPageTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Screens screens = new Screens();
-        private readonly Messages messages = new Messages();
-
-        private class Screens : IMvxViewDispatcher
-        {
-            public readonly List<(string Name, object Parameter)> Shown = new List<(string, object)>();
-            public bool ShowViewModel(MvxViewModelRequest request) { lock (Shown) { Shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); } return true; }
-            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
-        }
-
-        /// <summary> The message dialog: records what it was asked to show. </summary>
-        private class Messages : IMessageDialogService
-        {
-            public readonly List<(string Title, string Message)> Shown = new List<(string, string)>();
-            public void Show(IMessageDialogListener listener, MessageDialogType type, string title, string message, List<MessageDialogButton> buttons, bool shouldShowSupportSiteButton = false, string url = "", Action dialogClosedAciton = null, bool shouldShowOpenButton = false, string openButtonTitle = "", Action openCommandAction = null, bool isShowCenterScreen = false, bool shouldShowWindowCloseButton = true)
-                => Shown.Add((title, message));
-            public IMessageDialogListener GetListener() => null;
-            public void Dismiss() { }
-        }
+        private readonly ShownPages screens = new ShownPages();
+        private readonly ShownMessages messages = new ShownMessages();
 
         /// <summary> The after-scan action dialog's window: records that it was closed. </summary>
         private class ActionDialog : IScanActionDialogService

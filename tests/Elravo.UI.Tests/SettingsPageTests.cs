@@ -20,17 +20,9 @@ namespace Elravo.UI.Tests
     /// <summary> The settings page's categories, with the services Setup registers (windows stand in). </summary>
     public class SettingsPageTests : IDisposable
     {
-        private readonly List<string> shown = new List<string>();
+        private readonly ShownPages screens = new ShownPages();
         private readonly PasswordDialogs dialogs = new PasswordDialogs();
         private readonly ApplicationSetting saved;
-
-        private class Screens : IMvxViewDispatcher
-        {
-            private readonly List<string> shown;
-            public Screens(List<string> shown) { this.shown = shown; }
-            public bool ShowViewModel(MvxViewModelRequest request) { shown.Add(request.ViewModelType.Name); return true; }
-            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
-        }
 
         /// <summary> The password dialogs (windows): the user types the given password and presses OK, then cancels if it was refused. </summary>
         private class PasswordDialogs : IRestrictionPasswordService
@@ -74,7 +66,7 @@ namespace Elravo.UI.Tests
         public SettingsPageTests()
         {
             Mvx.Initialize();
-            Mvx.RegisterSingleton<IMvxViewDispatcher>(new Screens(shown));
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
             Mvx.RegisterType<IDataStoreService, DataStoreService>();
             Mvx.RegisterType<IFileService, FileService>();
             Mvx.RegisterType<ISettingStoreService, SettingStoreService>();
@@ -109,11 +101,11 @@ namespace Elravo.UI.Tests
             dialogs.Typed = "guess";
             new WorkflowManagementViewModel().EditCommand.Execute(row);
             Assert.Equal(1, dialogs.ConfirmAsked);
-            Assert.Empty(shown);
+            Assert.Empty(screens.Shown);
 
             dialogs.Typed = "secret";
             new WorkflowManagementViewModel().EditCommand.Execute(row);
-            Assert.Equal(new[] { "EditWorkflow2ViewModel" }, shown);
+            Assert.Equal("EditWorkflow2ViewModel", Assert.Single(screens.Shown).Name);
         }
 
         [Fact]

@@ -25,25 +25,8 @@ namespace Elravo.UI.Tests
     public class WorkflowPagesTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "elravo-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Screens screens = new Screens();
-        private readonly List<(string Title, string Message)> messages = new List<(string, string)>();
-
-        private class Screens : IMvxViewDispatcher
-        {
-            public readonly List<(string Name, object Parameter)> Shown = new List<(string, object)>();
-            public bool ShowViewModel(MvxViewModelRequest request) { Shown.Add((request.ViewModelType.Name, request.ParameterValuesObject)); return true; }
-            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
-        }
-
-        private class Messages : IMessageDialogService
-        {
-            private readonly List<(string, string)> shown;
-            public Messages(List<(string, string)> shown) { this.shown = shown; }
-            public void Show(IMessageDialogListener listener, MessageDialogType type, string title, string message, List<MessageDialogButton> buttons, bool shouldShowSupportSiteButton = false, string url = "", Action dialogClosedAciton = null, bool shouldShowOpenButton = false, string openButtonTitle = "", Action openCommandAction = null, bool isShowCenterScreen = false, bool shouldShowWindowCloseButton = true)
-                => shown.Add((title, message));
-            public IMessageDialogListener GetListener() => null;
-            public void Dismiss() { }
-        }
+        private readonly ShownPages screens = new ShownPages();
+        private readonly ShownMessages messages = new ShownMessages();
 
         /// <summary> The scan setting dialog (a window): its view model only. </summary>
         private class ScanSettingWindow : IWorkflowSettingDialogService
@@ -60,7 +43,7 @@ namespace Elravo.UI.Tests
             Mvx.Initialize();
             Mvx.RegisterSingleton<IMvxViewDispatcher>(screens);
             Mvx.RegisterSingleton<IMvxMainThreadDispatcher>(screens);
-            Mvx.RegisterSingleton<IMessageDialogService>(new Messages(messages));
+            Mvx.RegisterSingleton<IMessageDialogService>(messages);
             Mvx.RegisterType<IDataStoreService, DataStoreService>();
             Mvx.RegisterType<IFileService, FileService>();
             Mvx.RegisterType<ISettingStoreService, SettingStoreService>();
@@ -115,7 +98,7 @@ namespace Elravo.UI.Tests
             save.Name = "To/PNG";
             save.SaveCommand.Execute();
             var unusable = Mvx.Resolve<IErrorMessageService>().GetErrorInfo(WorkflowNameError.UnusableCharacter);
-            Assert.Equal((unusable.Title, unusable.Message), messages.Single());
+            Assert.Equal((unusable.Title, unusable.Message), messages.Shown.Single());
             Assert.Empty(new WorkflowManagementViewModel().Workflows);
 
             save.Name = "To PNG";
