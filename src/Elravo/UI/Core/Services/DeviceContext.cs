@@ -86,6 +86,20 @@ namespace Elravo.UI.Core.Services
         }
 
         /// <summary>
+        /// スキャンの機能を知らなければ、デバイスに尋ねて記す
+        /// </summary>
+        public void FillScanCapabilityIfUnknown()
+        {
+            if (ScanCapability == null)
+            {
+                using (var scanProvider = new Elravo.Functions.BaseFunc.ScanProvider(DeviceInfoCapability))
+                {
+                    ScanCapability = scanProvider.GetScanCapability().Result;
+                }
+            }
+        }
+
+        /// <summary>
         /// 上位機種かを機能から決め直す(カラーマッチに対応する機種が上位機種)
         /// </summary>
         public void UpdateIsHighEndModel()

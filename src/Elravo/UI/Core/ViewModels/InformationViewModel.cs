@@ -123,13 +123,7 @@ namespace Elravo.UI.Core.ViewModels
         private static DeviceContext CurrentDeviceWithScanCapability()
         {
             var context = ApplicationService.Instance.DeviceManager?.CurrentDevice;
-            if (context != null && context.ScanCapability == null)
-            {
-                using (var scanProvider = new Elravo.Functions.BaseFunc.ScanProvider(context.DeviceInfoCapability))
-                {
-                    context.ScanCapability = scanProvider.GetScanCapability().Result;
-                }
-            }
+            context?.FillScanCapabilityIfUnknown();
             return context;
         }
 

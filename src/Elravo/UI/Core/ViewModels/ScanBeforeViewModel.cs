@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Elravo.Common.Descriptor.BaseFunc;
 using Elravo.Common.Descriptor.Workflow;
 using Elravo.Common.Error;
-using Elravo.Functions.BaseFunc;
 using Elravo.Functions.WF;
 using Elravo.Functions.WF.Job;
 using Elravo.UI.Core.Services;
@@ -72,13 +71,7 @@ namespace Elravo.UI.Core.ViewModels
             {
                 return;
             }
-            if (context.ScanCapability == null)
-            {
-                using (var scanProvider = new ScanProvider(context.DeviceInfoCapability))
-                {
-                    context.ScanCapability = scanProvider.GetScanCapability().Result;
-                }
-            }
+            context.FillScanCapabilityIfUnknown();
             defaultScanParam = Mvx.Resolve<IDefaultSettingService>().GetDefaultScanSettings(context.DeviceInfoCapability, Mvx.Resolve<ILocalizeService>(),
                 context.ScanCapability, PresetSettingType.None, ScanMode.BasicScan);
             ScanParametersPanel.Load(context.DeviceInfoCapability, context.ScanCapability, defaultScanParam);

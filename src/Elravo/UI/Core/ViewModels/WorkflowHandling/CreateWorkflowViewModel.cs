@@ -35,13 +35,7 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
         public void Init(Function template)
         {
             Template = template;
-            if (Context != null && Context.ScanCapability == null)
-            {
-                using (var scanProvider = new Elravo.Functions.BaseFunc.ScanProvider(Context.DeviceInfoCapability))
-                {
-                    Context.ScanCapability = scanProvider.GetScanCapability().Result;
-                }
-            }
+            Context?.FillScanCapabilityIfUnknown();
             FillDefaultSaveSetting();
         }
     }
