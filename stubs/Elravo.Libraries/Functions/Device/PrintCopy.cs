@@ -102,28 +102,27 @@ namespace Elravo.Functions.Device
             var (width, height) = isA4 ? ((int)(8.27 * Dpi), (int)(11.69 * Dpi)) : ((int)(8.5 * Dpi), 11 * Dpi);
             var path = Path.Combine(Folder, $"page_{DateTime.Now:yyyyMMddHHmmssfff}_{Guid.NewGuid():N}.png");
             using (var page = new Bitmap(width, height))
-            using (var graphics = Graphics.FromImage(page))
-            using (var attributes = new ImageAttributes())
             {
-                graphics.Clear(Color.White);
+                using (var graphics = Graphics.FromImage(page))
+                {
+                    graphics.Clear(Color.White);
+                    if (image != null)
+                    {
+                        var scale = Math.Min((float)width / image.Width, (float)height / image.Height);
+                        graphics.DrawImage(image, 0, 0, image.Width * scale, image.Height * scale);
+                    }
+                    else
+                    {
+                        using (var font = new Font(FontFamily.GenericSansSerif, 10))
+                        {
+                            graphics.DrawString(text, font, isMonochrome ? Brushes.Black : Brushes.DarkBlue, new RectangleF(Dpi / 2, Dpi / 2, width - Dpi, height - Dpi));
+                        }
+                    }
+                }
                 if (isMonochrome)
                 {
-                    attributes.SetColorMatrix(new ColorMatrix(new[]
-                    {
-                        new[] { .3f, .3f, .3f, 0, 0 }, new[] { .59f, .59f, .59f, 0, 0 }, new[] { .11f, .11f, .11f, 0, 0 }, new[] { 0f, 0, 0, 1, 0 }, new[] { 0f, 0, 0, 0, 1 },
-                    }));
-                }
-                if (image != null)
-                {
-                    var scale = Math.Min((float)width / image.Width, (float)height / image.Height);
-                    graphics.DrawImage(image, new Rectangle(0, 0, (int)(image.Width * scale), (int)(image.Height * scale)), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
-                }
-                else
-                {
-                    using (var font = new Font(FontFamily.GenericSansSerif, 10))
-                    {
-                        graphics.DrawString(text, font, isMonochrome ? Brushes.Black : Brushes.DarkBlue, new RectangleF(Dpi / 2, Dpi / 2, width - Dpi, height - Dpi));
-                    }
+                    // The same grey as a grey scan.
+                    WF.Job.Input.ScanJobExecutor.ToColorType(page, ScanColorType.GrayScaleSettings);
                 }
                 page.Save(path, ImageFormat.Png);
             }

@@ -156,7 +156,7 @@ namespace Elravo.Functions.WF.Job.Input
         }
 
         /// <summary>Turns the drawn colour page into grey shades, or into black and white, as the colour type asks.</summary>
-        private static void ToColorType(Bitmap image, Elravo.Common.Descriptor.Element.ScanColorType colorType)
+        internal static void ToColorType(Bitmap image, Elravo.Common.Descriptor.Element.ScanColorType colorType)
         {
             var isBlackWhite = colorType == Elravo.Common.Descriptor.Element.ScanColorType.BlackWhiteSettings;
             if (!isBlackWhite && colorType != Elravo.Common.Descriptor.Element.ScanColorType.GrayScaleSettings
