@@ -53,7 +53,7 @@ namespace Elravo.UI.Wpf.Services
             var smtpServerInfo = sMTPEmailService ?? new SMTPEmailServiceProvider(ApplicationService.Instance.GetEmailServerInfo());
             var outlookServerInfo = outlookEmailServiceProvider ?? new OutlookEmailServiceProvider(EmailServerSettingService.LoadOutlookServerInfo());
 
-            viewModel = new EmailSettingsDialogViewModel(listener, outlookServerInfo, smtpServerInfo);
+            viewModel = new EmailSettingsDialogViewModel(listener, outlookServerInfo, smtpServerInfo, this);
             window.DataContext = viewModel;
 
             window.ShowDialog();

@@ -92,7 +92,7 @@ namespace Elravo.UI.Tests
         public void ARestrictedWorkflowAsksForThePasswordAndRefusesAWrongOne()
         {
             dialogs.Typed = "secret";
-            var administrator = new AdministratorSettingViewModel();
+            var administrator = new AdministratorSettingViewModel(new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>()));
             administrator.SetPasswordCommand.Execute();
             Assert.True(administrator.HasPassword);
             administrator.IsRestrictWorkflowModify = true;
@@ -109,21 +109,20 @@ namespace Elravo.UI.Tests
         }
 
         [Fact]
-        public void NotificationSettingsChangedOnThePageAreSavedAndReadBack()
+        public void ThePartsShareOneSettingsRecordSoASaveKeepsTheOthersChanges()
         {
-            var page = new NotificationSettingViewModel
-            {
-                IsNotifyDeviceError = false,
-                Sound = NotificationSetting.Sounds.Chime,
-                PrintResultDisplayDuration = NotificationSetting.DisplayDurations.Ten,
-                IsNotifyScanProgress = false,
-            };
+            var shared = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+            var administrator = new AdministratorSettingViewModel(shared);
+            var notification = new NotificationSettingViewModel(shared);
+            dialogs.Typed = "secret";
+            administrator.SetPasswordCommand.Execute();
+            notification.IsNotifyDeviceError = false;
+            notification.Sound = NotificationSetting.Sounds.Chime;
 
-            var readBack = new NotificationSettingViewModel();
-            Assert.False(readBack.IsNotifyDeviceError);
-            Assert.Equal(NotificationSetting.Sounds.Chime, readBack.Sound);
-            Assert.Equal(NotificationSetting.DisplayDurations.Ten, readBack.PrintResultDisplayDuration);
-            Assert.False(readBack.IsNotifyScanProgress);
+            var readBack = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>()).AppSetting;
+            Assert.NotNull(readBack.AdministratorSetting.EncryptedPassword);
+            Assert.False(readBack.NotificationSetting.IsNotifyDeviceError);
+            Assert.Equal(NotificationSetting.Sounds.Chime, readBack.NotificationSetting.Sound);
         }
     }
 }

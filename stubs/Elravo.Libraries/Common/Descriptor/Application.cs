@@ -98,6 +98,12 @@ namespace Elravo.Common.Descriptor.Application
         public bool ShouldOpenSharepointOnlinePage => Get<bool>();
         public bool ShouldOpenDirectory => Get<bool>();
         public bool IsAdvancedMode => Get<bool>();
+        /// <summary>The FTP server the files are uploaded to: host, port, user, password and folder.</summary>
+        public string FtpHost => Get<string>();
+        public int FtpPort => Get<int>();
+        public string FtpUserName => Get<string>();
+        public string FtpPassword => Get<string>();
+        public string FtpDirectory => Get<string>();
 
         public sealed class Builder : BuilderBase
         {
@@ -124,6 +130,11 @@ namespace Elravo.Common.Descriptor.Application
             public Builder SetShouldOpenDirectory(bool value) => Set(value);
             public bool IsAdvancedMode => Get<bool>();
             public Builder SetIsAdvancedMode(bool value) => Set(value);
+            public Builder SetFtpHost(string value) => Set(value);
+            public Builder SetFtpPort(int value) => Set(value);
+            public Builder SetFtpUserName(string value) => Set(value);
+            public Builder SetFtpPassword(string value) => Set(value);
+            public Builder SetFtpDirectory(string value) => Set(value);
         }
     }
 

@@ -24,7 +24,13 @@ namespace Elravo.UI.Core.Services
             }
         }
 
-        public ApplicationSetting AppSetting { get; }
+        public ApplicationSetting AppSetting { get; private set; }
+
+        /// <summary>ほかで保存された設定を読み直す</summary>
+        public void Reload()
+        {
+            AppSetting = settingStore.LoadApplicationSetting() ?? AppSetting;
+        }
 
         public bool Save()
         {

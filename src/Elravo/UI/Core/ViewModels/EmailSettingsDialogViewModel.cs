@@ -1,6 +1,9 @@
 using Elravo.Libraries.Common.Email;
+using Elravo.UI.Core.Services;
 using Elravo.UI.Core.Services.Email;
+using Elravo.UI.Core.ViewModels.Information;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels
 {
@@ -9,11 +12,14 @@ namespace Elravo.UI.Core.ViewModels
     /// </summary>
     public class EmailSettingsDialogViewModel : MvxViewModel
     {
-        public EmailSettingsDialogViewModel(IEmailSettingDialogListener listener, OutlookEmailServiceProvider outlookEmailServiceProvider, SMTPEmailServiceProvider smtpEmailServiceProvider)
+        private readonly IEmailSettingDialogService service;
+
+        public EmailSettingsDialogViewModel(IEmailSettingDialogListener listener, OutlookEmailServiceProvider outlookEmailServiceProvider, SMTPEmailServiceProvider smtpEmailServiceProvider, IEmailSettingDialogService service = null)
         {
             Listener = listener;
             OutlookEmailServiceProvider = outlookEmailServiceProvider;
             SmtpEmailServiceProvider = smtpEmailServiceProvider;
+            this.service = service;
         }
 
         public IEmailSettingDialogListener Listener { get; }
@@ -23,5 +29,29 @@ namespace Elravo.UI.Core.ViewModels
 
         /// <summary> SMTP サーバー </summary>
         public SMTPEmailServiceProvider SmtpEmailServiceProvider { get; }
+
+        /// <summary> メールを送るサーバーの設定 (設定画面のメールの項目と同じに保存する) </summary>
+        public MailServerSettingViewModel MailServer { get; } = new MailServerSettingViewModel(new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>()));
+
+        /// <summary> 保存して、開いたときのサーバーにも入れて閉じる </summary>
+        public IMvxCommand OKCommand => new MvxCommand(() =>
+        {
+            if (!MailServer.Save())
+            {
+                return;
+            }
+            var saved = EmailServerSettingService.GetEmailServerSettingInfo();
+            var smtp = SmtpEmailServiceProvider.ServerInfo;
+            smtp.Host = saved.Host;
+            smtp.Port = saved.Port;
+            smtp.UseSsl = saved.UseSsl;
+            smtp.UserName = saved.UserName;
+            smtp.SenderAddress = saved.SenderAddress;
+            OutlookEmailServiceProvider.ServerInfo.Account = EmailServerSettingService.LoadOutlookServerInfo().Account;
+            service?.Dismiss();
+        });
+
+        /// <summary> 保存しないで閉じる </summary>
+        public IMvxCommand CancelCommand => new MvxCommand(() => service?.SettingFinished(false));
     }
 }

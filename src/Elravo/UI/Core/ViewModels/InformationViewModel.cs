@@ -28,6 +28,12 @@ namespace Elravo.UI.Core.ViewModels
             selectedCategory = categories.FirstOrDefault();
             VersionTitle = displayNameService.Get(InformationType.Version);
             LicenseTitle = displayNameService.Get(InformationType.License);
+            // 項目が一つの設定を共有する (別々に読み込むと、保存した項目がほかの項目の変更を戻してしまう)
+            var settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+            Notification = new Information.NotificationSettingViewModel(settingService);
+            Offering = new Information.OfferingSettingViewModel(settingService);
+            MailServer = new Information.MailServerSettingViewModel(settingService);
+            Administrator = new Information.AdministratorSettingViewModel(settingService);
         }
 
         /// <summary>項目一覧 (まとまりの分け方は画面が設定する)</summary>
@@ -40,22 +46,22 @@ namespace Elravo.UI.Core.ViewModels
         public Information.MachineInformationViewModel MachineInformation { get; } = new Information.MachineInformationViewModel();
 
         /// <summary>通知の項目</summary>
-        public Information.NotificationSettingViewModel Notification { get; } = new Information.NotificationSettingViewModel();
+        public Information.NotificationSettingViewModel Notification { get; }
 
         /// <summary>アカウントの項目</summary>
         public Information.AccountSettingViewModel Account { get; } = new Information.AccountSettingViewModel();
 
         /// <summary>お知らせの項目</summary>
-        public Information.OfferingSettingViewModel Offering { get; } = new Information.OfferingSettingViewModel();
+        public Information.OfferingSettingViewModel Offering { get; }
 
         /// <summary>メールの項目</summary>
-        public Information.MailServerSettingViewModel MailServer { get; } = new Information.MailServerSettingViewModel();
+        public Information.MailServerSettingViewModel MailServer { get; }
 
         /// <summary>クラウドの項目</summary>
         public Information.CloudSettingViewModel Cloud { get; } = new Information.CloudSettingViewModel();
 
         /// <summary>管理者の制限の項目</summary>
-        public Information.AdministratorSettingViewModel Administrator { get; } = new Information.AdministratorSettingViewModel();
+        public Information.AdministratorSettingViewModel Administrator { get; }
 
         /// <summary>デバイスの一覧の項目</summary>
         public Information.DeviceListViewModel DeviceList { get; } = new Information.DeviceListViewModel();

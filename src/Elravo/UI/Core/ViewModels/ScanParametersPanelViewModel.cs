@@ -90,20 +90,28 @@ namespace Elravo.UI.Core.ViewModels
         public void ApplyAdvancedSetting(UIScanSetting setting)
         {
             CurrentSetting = Mvx.Resolve<IScanDisplaySettingGenerateService>().Generate(setting);
+            ParameterListItemsSource = CreateSettingRows(capability, CurrentSetting);
+        }
+
+        /// <summary>
+        /// デバイスが選べる設定項目 (原稿サイズ、カラー、解像度、両面) を、設定の値を選んだ行にする
+        /// </summary>
+        public static IList<SettingDisplayObject> CreateSettingRows(UIScanDisplayCapability capability, UIScanDisplaySetting setting)
+        {
             var displayNameService = Mvx.Resolve<IDisplayNameService>();
             var localizeService = Mvx.Resolve<ILocalizeService>();
-            ParameterListItemsSource = Mvx.Resolve<ISettingTypeFilteringService>().Filtering(capability).Select(settingType =>
+            return Mvx.Resolve<ISettingTypeFilteringService>().Filtering(capability).Select(settingType =>
             {
                 switch (settingType)
                 {
                     case SettingType.SCAN_PAPER_SIZE:
-                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.UIDocumentSizeList, CurrentSetting.UIDocumentSize, size => displayNameService.Get(size, localizeService));
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.UIDocumentSizeList, setting.UIDocumentSize, size => displayNameService.Get(size, localizeService));
                     case SettingType.SCAN_COLOR_TYPE:
-                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.ScanColorTypeList, CurrentSetting.ScanColorType, displayNameService.Get);
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.ScanColorTypeList, setting.ScanColorType, displayNameService.Get);
                     case SettingType.SCAN_RESOLUTION:
-                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.ResolutionList, CurrentSetting.Resolution, displayNameService.Get);
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.ResolutionList, setting.Resolution, displayNameService.Get);
                     default:
-                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.DuplexList, CurrentSetting.Duplex, displayNameService.Get);
+                        return SettingDisplayObject.Create(settingType, displayNameService.Get(settingType), capability.DuplexList, setting.Duplex, displayNameService.Get);
                 }
             }).ToList();
         }
@@ -128,22 +136,28 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary> 選んだ値を今の設定に写す </summary>
         private void SyncCurrentSetting()
         {
-            foreach (var setting in ParameterListItemsSource.Where(s => s.SelectedParameter != null))
+            CopySelectedValues(ParameterListItemsSource, CurrentSetting);
+        }
+
+        /// <summary> 行で選んだ値を設定に写す </summary>
+        public static void CopySelectedValues(IEnumerable<SettingDisplayObject> rows, UIScanDisplaySetting setting)
+        {
+            foreach (var row in rows.Where(s => s.SelectedParameter != null))
             {
-                var value = setting.SelectedParameter.Value;
-                switch (setting.SettingType)
+                var value = row.SelectedParameter.Value;
+                switch (row.SettingType)
                 {
                     case SettingType.SCAN_PAPER_SIZE:
-                        CurrentSetting.UIDocumentSize = (UIDocumentSize)value;
+                        setting.UIDocumentSize = (UIDocumentSize)value;
                         break;
                     case SettingType.SCAN_COLOR_TYPE:
-                        CurrentSetting.ScanColorType = (ScanColorType)value;
+                        setting.ScanColorType = (ScanColorType)value;
                         break;
                     case SettingType.SCAN_RESOLUTION:
-                        CurrentSetting.Resolution = (Resolution)value;
+                        setting.Resolution = (Resolution)value;
                         break;
                     default:
-                        CurrentSetting.Duplex = (Duplex)value;
+                        setting.Duplex = (Duplex)value;
                         break;
                 }
             }

@@ -35,10 +35,40 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog
             Categories = Mvx.Resolve<IAdvancedScanSettingCategoryService>()
                 .GetCategoryList(capabilities, ScanParametersPanelViewModel.ScanSettingMode.PresetMode, deviceInfoCapability).ToList();
             ImprinterSetting = new ImprinterSettingViewModel { CurrentUIScanDisplaySetting = currentSettings };
+            foreach (var row in ScanParametersPanelViewModel.CreateSettingRows(capabilities, currentSettings))
+            {
+                ScanBasicSetting.SettingDisplayObjectCollection.Add(row);
+            }
         }
 
         /// <summary>設定の項目</summary>
         public IList<AdvancedScanSettingCategory> Categories { get; }
+
+        /// <summary>基本設定のページ</summary>
+        public ScanBasicSettingViewModel ScanBasicSetting { get; } = new ScanBasicSettingViewModel();
+
+        /// <summary>インデックスファイルのページ</summary>
+        public IndexSettingViewModel IndexSetting { get; } = new IndexSettingViewModel();
+
+        /// <summary>選んでいる項目のページ (ページのない項目は null)</summary>
+        public object SelectedPage
+        {
+            get
+            {
+                switch (SelectedCategory)
+                {
+                    case AdvancedScanSettingCategory.BasicScan:
+                    case AdvancedScanSettingCategory.OriginalSize:
+                    case AdvancedScanSettingCategory.Format:
+                    case AdvancedScanSettingCategory.Resolution:
+                        return ScanBasicSetting;
+                    case AdvancedScanSettingCategory.Index:
+                        return IndexSetting;
+                    default:
+                        return null;
+                }
+            }
+        }
 
         /// <summary>インプリンターのオプションの設定</summary>
         public ImprinterSettingViewModel ImprinterSetting { get; }
@@ -46,13 +76,15 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog
         /// <summary>設定をパネルに戻して閉じる</summary>
         public IMvxCommand SaveCommand => new MvxCommand(() =>
         {
+            ScanParametersPanelViewModel.CopySelectedValues(ScanBasicSetting.SettingDisplayObjectCollection, CurrentSettings);
+            CurrentSettings.ImprinterString = ImprinterSetting.PrintString.Rule ?? CurrentSettings.ImprinterString;
             ScanParametersPanelViewModel?.ApplyAdvancedSetting(Mvx.Resolve<IScanDisplaySettingGenerateService>().GenerateBack(CurrentSettings));
             service.Dismiss();
         });
 
-        /// <summary>ドロップアウトする色を選ぶダイアログ</summary>
+        /// <summary>ドロップアウトする色を選ぶダイアログ (まだ選んでいなければ既定の色で開く)</summary>
         public IMvxCommand DropOutColorCommand => new MvxCommand(() =>
-            RDI.Resolve<IDropOutCustomColorDialogService>().ShowDialog(CurrentSettings.DropOutCustmColor, this));
+            RDI.Resolve<IDropOutCustomColorDialogService>().ShowDialog(CurrentSettings.DropOutCustmColor ?? DropOutCustomColor.DefaultInstance, this));
 
         /// <summary>オプションの設定のダイアログ</summary>
         public IMvxCommand OptionCommand => new MvxCommand<AdvancedScanOptionSettingViewModelBase>(option =>
@@ -78,7 +110,11 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog
         public AdvancedScanSettingCategory SelectedCategory
         {
             get => selectedCategory;
-            set => SetProperty(ref selectedCategory, value);
+            set
+            {
+                SetProperty(ref selectedCategory, value);
+                RaisePropertyChanged(nameof(SelectedPage));
+            }
         }
 
         /// <summary>画面表示時: 最初に開く項目を選ぶ</summary>

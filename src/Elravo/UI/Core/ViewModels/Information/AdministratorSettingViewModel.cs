@@ -11,7 +11,13 @@ namespace Elravo.UI.Core.ViewModels.Information
     /// </summary>
     public class AdministratorSettingViewModel : MvxViewModel
     {
-        private ApplicationSettingService settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+        private readonly ApplicationSettingService settingService;
+
+        /// <param name="settingService">設定画面の項目が共有する設定</param>
+        public AdministratorSettingViewModel(ApplicationSettingService settingService)
+        {
+            this.settingService = settingService;
+        }
 
         private AdministratorSetting Setting => settingService.AppSetting.AdministratorSetting;
 
@@ -55,12 +61,12 @@ namespace Elravo.UI.Core.ViewModels.Information
             return setting.EncryptedPassword == null || !isRestricted(setting) || Mvx.Resolve<IRestrictionPasswordService>().Confirm();
         }
 
-        /// <summary> パスワードのダイアログで変えたら、保存された設定を読み直す </summary>
+        /// <summary> パスワードのダイアログで変えたら、保存された設定を共有する設定に読み直す </summary>
         private void Reload(bool isChanged)
         {
             if (isChanged)
             {
-                settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+                settingService.Reload();
                 RaisePropertyChanged(string.Empty);
             }
         }

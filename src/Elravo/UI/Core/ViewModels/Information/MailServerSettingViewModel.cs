@@ -1,7 +1,6 @@
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
 using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels.Information
 {
@@ -10,17 +9,42 @@ namespace Elravo.UI.Core.ViewModels.Information
     /// </summary>
     public class MailServerSettingViewModel : MvxViewModel
     {
-        private readonly ApplicationSettingService settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+        private readonly ApplicationSettingService settingService;
 
-        /// <summary> メールを送るサーバーの設定 </summary>
-        public EmailServerSetting Setting => settingService.AppSetting.EmailServerSetting;
-
-        public IMvxCommand SaveCommand => new MvxCommand(() =>
+        /// <param name="settingService">設定画面の項目が共有する設定</param>
+        public MailServerSettingViewModel(ApplicationSettingService settingService)
         {
-            if (AdministratorSettingViewModel.CanModify(setting => setting.IsRestrictMailSendSettingsModify))
+            this.settingService = settingService;
+            Setting = Copy(settingService.AppSetting.EmailServerSetting);
+        }
+
+        /// <summary> 画面で変えているメールを送るサーバーの設定 (保存するまで共有する設定には入れない) </summary>
+        public EmailServerSetting Setting { get; private set; }
+
+        public IMvxCommand SaveCommand => new MvxCommand(() => Save());
+
+        /// <summary> 変えてよければ保存する(保存したら true) </summary>
+        public bool Save()
+        {
+            if (!AdministratorSettingViewModel.CanModify(setting => setting.IsRestrictMailSendSettingsModify))
             {
-                settingService.Save();
+                return false;
             }
-        });
+            settingService.AppSetting.EmailServerSetting = Copy(Setting);
+            return settingService.Save();
+        }
+
+        private static EmailServerSetting Copy(EmailServerSetting setting)
+        {
+            return new EmailServerSetting
+            {
+                SmtpHost = setting.SmtpHost,
+                SmtpPort = setting.SmtpPort,
+                SmtpUseSsl = setting.SmtpUseSsl,
+                SmtpUserName = setting.SmtpUserName,
+                SenderAddress = setting.SenderAddress,
+                OutlookAccount = setting.OutlookAccount,
+            };
+        }
     }
 }

@@ -14,11 +14,13 @@ namespace Elravo.UI.Core.ViewModels.Information
     /// </summary>
     public class NotificationSettingViewModel : MvxViewModel
     {
-        private readonly ApplicationSettingService settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+        private readonly ApplicationSettingService settingService;
         private readonly IOperationRelayService relayService = Mvx.Resolve<IOperationRelayService>();
 
-        public NotificationSettingViewModel()
+        /// <param name="settingService">設定画面の項目が共有する設定</param>
+        public NotificationSettingViewModel(ApplicationSettingService settingService)
         {
+            this.settingService = settingService;
             // 常駐するアプリで接続の自動修復が変わったら、画面の値も変える
             relayService.SetActionOnAutoRepairConnectionSettingChanged(isAutoRepair => IsAutoRepairConnection = isAutoRepair);
         }

@@ -10,7 +10,13 @@ namespace Elravo.UI.Core.ViewModels.Information
     /// </summary>
     public class OfferingSettingViewModel : MvxViewModel
     {
-        private ApplicationSettingService settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+        private readonly ApplicationSettingService settingService;
+
+        /// <param name="settingService">設定画面の項目が共有する設定</param>
+        public OfferingSettingViewModel(ApplicationSettingService settingService)
+        {
+            this.settingService = settingService;
+        }
 
         private NotificationSetting Setting => settingService.AppSetting.NotificationSetting;
 
@@ -41,7 +47,7 @@ namespace Elravo.UI.Core.ViewModels.Information
         public IMvxCommand ChangeOfferingConsentCommand => new MvxCommand(() =>
         {
             Mvx.Resolve<IOfferingPrepareDialogService>().ShowDialog(false);
-            settingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
+            settingService.Reload();
             RaisePropertyChanged(string.Empty);
         });
 

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Elravo.Common.Descriptor.Element;
 using Elravo.UI.Core.ValueObjects;
 using MvvmCross.Core.ViewModels;
 
@@ -10,6 +14,9 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog.OptionDialog
     {
         /// <summary> 現在のスキャン設定 </summary>
         public UIScanDisplaySetting CurrentUIScanDisplaySetting { get; set; } = new UIScanDisplaySetting();
+
+        /// <summary> 印字の向き </summary>
+        public IList<ScanAdvancedOption.Types.RotateDegree> RotateDegrees { get; } = Enum.GetValues(typeof(ScanAdvancedOption.Types.RotateDegree)).Cast<ScanAdvancedOption.Types.RotateDegree>().ToList();
 
         /// <summary> 印字文字列の編集 </summary>
         public NameRuleEditor PrintString { get; } = new NameRuleEditor();
