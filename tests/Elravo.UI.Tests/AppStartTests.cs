@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using CommandLine;
-using Elravo.Common.Descriptor.Device;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ViewModels;
 using Elravo.UI.Wpf.Services;
@@ -22,14 +20,6 @@ namespace Elravo.UI.Tests
             public ICommandLineOptions Get() => Parsed;
         }
 
-        private class ChosenDevice : ICurrentDeviceService
-        {
-            public static readonly ManualResetEventSlim Chosen = new ManualResetEventSlim(false);
-            public DeviceInfoCapability CurrentDevice { get; private set; }
-            public void SetActionOnFileChanged(Action action) { }
-            public void UpdateCurrentDevice(DeviceInfoCapability value) { CurrentDevice = value; Chosen.Set(); }
-        }
-
         /// <summary> As App.OnStartup parses its arguments: null when they cannot be read. </summary>
         private static ICommandLineOptions Parse(params string[] args)
         {
@@ -46,7 +36,6 @@ namespace Elravo.UI.Tests
             Mvx.RegisterSingleton<IOperationRelayService>(new RelayStandIn());
             Mvx.RegisterType<INavigationService, NavigationService>();
             Mvx.RegisterType<ICommandLineOptionService, Options>();
-            Mvx.RegisterType<ICurrentDeviceService, ChosenDevice>();
             Options.Parsed = options;
             new Core.App().Initialize();
             Mvx.Resolve<IMvxAppStart>().Start();
@@ -64,9 +53,8 @@ namespace Elravo.UI.Tests
 
             var device = Parse("--currentdevice", "Stand-in Scanner", "--interface", "usb");
             Assert.Equal(CommandLineOptions.Interfaces.usb, device.Interface);
-            Assert.Single(Start(device).Shown);
-            Assert.True(ChosenDevice.Chosen.Wait(TimeSpan.FromSeconds(15)));
-            Assert.True(SpinWait.SpinUntil(() => ApplicationService.Instance.CurrentDevice?.ModelName == "Stand-in Scanner", TimeSpan.FromSeconds(15)));
+            // The home screen chooses the device (HomeTests)
+            Assert.Same(device, Start(device).Shown.Single().Parameter);
 
             Assert.Null(Parse("--show", "nowhere"));
             Assert.Single(Start(null).Shown);

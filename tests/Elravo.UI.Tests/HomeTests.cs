@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using CommandLine;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.DI;
 using Elravo.UI.Core;
@@ -98,6 +100,18 @@ namespace Elravo.UI.Tests
             Assert.Equal(device.UniqueId, new DeviceManager(folder).DeviceHistoryList.Single().DeviceInfoCapability.UniqueId);
             Assert.Equal(new[] { Function.Print, Function.Scan, Function.Copy }, home.Functions.Select(f => f.Function).ToArray());
             Assert.Equal("Start scan process", home.Functions[1].DisplayName);
+        }
+
+        [Fact]
+        public void TheCommandLinesDeviceIsChosenAsTheHomeScreenChoosesIt()
+        {
+            ICommandLineOptions options = null;
+            Parser.Default.ParseArguments<Wpf.CommandLineOptions>(new[] { "--currentdevice", "Stand-in Scanner", "--interface", "usb" }).WithParsed(option => options = option);
+
+            var home = (TopViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(TopViewModel), options));
+
+            Assert.True(SpinWait.SpinUntil(() => home.Functions.Any(f => f.Function == Function.Copy), TimeSpan.FromSeconds(15)));
+            Assert.Equal("Stand-in Scanner", new DeviceManager(folder).DeviceHistoryList.Single().DeviceInfoCapability.ModelName);
         }
 
         [Fact]

@@ -96,11 +96,12 @@ namespace Elravo.UI.Tests
             administrator.SetPasswordCommand.Execute();
             Assert.True(administrator.HasPassword);
             administrator.IsRestrictWorkflowModify = true;
+            Assert.Equal(1, dialogs.ConfirmAsked);
             var row = new WorkflowDisplayObject(Workflow.CreateBuilder().SetUuid("wf-r").Build());
 
             dialogs.Typed = "guess";
             new WorkflowManagementViewModel().EditCommand.Execute(row);
-            Assert.Equal(1, dialogs.ConfirmAsked);
+            Assert.Equal(2, dialogs.ConfirmAsked);
             Assert.Empty(screens.Shown);
 
             dialogs.Typed = "secret";

@@ -1,6 +1,7 @@
 using Elravo.UI.Core.Services;
 using Elravo.UI.Wpf.Services.PushFunctionSetting;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Wpf.ViewModels.PushFunctionSetting
 {
@@ -20,7 +21,11 @@ namespace Elravo.UI.Wpf.ViewModels.PushFunctionSetting
         /// <summary> 対象のデバイス </summary>
         public DeviceContext Context { get; }
 
-        /// <summary> 次のページへ </summary>
-        public IMvxCommand NextCommand => new MvxCommand(() => wizardService.NextPage());
+        /// <summary> スキャンキーの設定のダイアログで設定してから次のページへ (キーを設定すれば設定済みのページ) </summary>
+        public IMvxCommand NextCommand => new MvxCommand(() =>
+        {
+            Mvx.Resolve<IScanKeySettingDialogService>().Show(Context);
+            wizardService.NextPage();
+        });
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading.Tasks;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
 using Elravo.UI.Core.Services;
@@ -26,7 +25,9 @@ namespace Elravo.UI.Core
     {
         public void Start(object hint = null)
         {
-            ShowViewModel<TopViewModel>(hint);
+            // 起動引数はホーム画面に渡す (指定されたデバイスはホーム画面がデバイスを選ぶように選ぶ)
+            var options = Mvx.Resolve<ICommandLineOptionService>().Get();
+            ShowViewModel<TopViewModel>(options ?? hint);
 
             // 常駐するアプリの求めはタイマーのスレッドで来る: 画面は UI のスレッドで開き、ウィンドウを前に出す
             Mvx.Resolve<IOperationRelayService>().SetActionToShowScreen(id => Mvx.Resolve<IMainThreadService>().InvokeOnMainThreadSynchronously(() =>
@@ -50,25 +51,9 @@ namespace Elravo.UI.Core
                 }
             }));
 
-            var options = Mvx.Resolve<ICommandLineOptionService>().Get();
-            if (options == null)
+            if (options != null)
             {
-                return;
-            }
-            ShowScreen(options.Show);
-            if (!string.IsNullOrEmpty(options.CurrentDevice))
-            {
-                var currentDeviceService = Mvx.Resolve<ICurrentDeviceService>();
-                Task.Run(() =>
-                {
-                    var condition = TopViewModel.CreateDiscoverCondition(options.Interface == CommandLineOptions.Interfaces.net, options.IpAddress, options.NodeName);
-                    var (found, device, _) = TopViewModel.SearchDeviceActually(condition, options.CurrentDevice);
-                    if (found)
-                    {
-                        currentDeviceService.UpdateCurrentDevice(device);
-                        ApplicationService.Instance.CurrentDevice = device;
-                    }
-                });
+                ShowScreen(options.Show);
             }
         }
 

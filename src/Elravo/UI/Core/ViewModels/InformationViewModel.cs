@@ -79,6 +79,9 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary>ライセンスのボタンの名前</summary>
         public string LicenseTitle { get; }
 
+        /// <summary>ホーム画面に戻る</summary>
+        public IMvxCommand HomeCommand => new MvxCommand(() => Mvx.Resolve<INavigationService>().MoveTo(Pages.HomePage));
+
         /// <summary>バージョンかライセンスのダイアログを開く</summary>
         public IMvxCommand ShowInformationCommand => new MvxCommand<InformationType>(type => informationDialogService.Show(type));
 

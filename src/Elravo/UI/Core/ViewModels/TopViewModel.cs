@@ -28,6 +28,7 @@ namespace Elravo.UI.Core.ViewModels
         private readonly IFunctionListService functionListService;
         private readonly IFunctionDisplayService functionDisplayService;
         private readonly INavigationService navigationService;
+        private ICommandLineOptions startOptions;
         private IList<FunctionDisplayObject> functions = new List<FunctionDisplayObject>();
 
         public TopViewModel(IFunctionListService functionListService, IFunctionDisplayService functionDisplayService, INavigationService navigationService)
@@ -57,28 +58,49 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary> 機器選択ボタン: デバイス選択ダイアログを開く </summary>
         public IMvxCommand SelectDeviceCommand => new MvxCommand(() => Mvx.Resolve<ISelectDeviceDialogService>().Show(this));
 
+        /// <summary> 設定画面を開く </summary>
+        public IMvxCommand SettingCommand => new MvxCommand(() => navigationService.MoveTo(Pages.SettingPage));
+
+        /// <summary> 起動引数 (起動時に出したときだけ。起動引数のデバイスを探して選ぶ) </summary>
+        public void Init(ICommandLineOptions startOptions)
+        {
+            this.startOptions = startOptions;
+        }
+
         /// <summary>
-        /// 画面を出した: 機能を並べ、デバイスの状態を受け取る。管理者が機器選択ボタンを隠してデバイスのアドレスを決めていれば、そのデバイスを選ぶ
+        /// 画面を出した: 機能を並べ、デバイスの状態を受け取る。管理者が機器選択ボタンを隠してデバイスのアドレスを決めていれば、そのデバイスを選ぶ。
+        /// 起動引数でデバイスが指定されていれば、そのデバイスを選ぶ
         /// </summary>
         public override void Start()
         {
             UpdateFunctions();
             Task.Run(() => TopStatus.Refresh());
             var changeDefaultService = Mvx.Resolve<IChangeDefaultService>();
+            DiscoverCondition condition = null;
+            string usbModelName = null;
             if (changeDefaultService.ShouldHideSelectDeviceButton())
             {
                 var (result, ipAddress) = changeDefaultService.GetDeviceIPAddress();
                 if (result)
                 {
-                    Task.Run(async () =>
-                    {
-                        var (found, device, _) = SearchDeviceActually(CreateDiscoverCondition(true, ipAddress, null), null);
-                        if (found)
-                        {
-                            await ChooseDevice(device);
-                        }
-                    });
+                    condition = CreateDiscoverCondition(true, ipAddress, null);
                 }
+            }
+            if (condition == null && !string.IsNullOrEmpty(startOptions?.CurrentDevice))
+            {
+                condition = CreateDiscoverCondition(startOptions.Interface == CommandLineOptions.Interfaces.net, startOptions.IpAddress, startOptions.NodeName);
+                usbModelName = startOptions.CurrentDevice;
+            }
+            if (condition != null)
+            {
+                Task.Run(async () =>
+                {
+                    var (found, device, _) = SearchDeviceActually(condition, usbModelName);
+                    if (found)
+                    {
+                        await ChooseDevice(device);
+                    }
+                });
             }
         }
 

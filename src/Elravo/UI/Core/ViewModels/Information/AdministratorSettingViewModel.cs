@@ -29,8 +29,12 @@ namespace Elravo.UI.Core.ViewModels.Information
             get => Setting.IsRestrictWorkflowModify;
             set
             {
-                Setting.IsRestrictWorkflowModify = value;
-                settingService.Save();
+                // パスワードがあれば、制限を変えるのにもパスワードを確かめる
+                if (CanModify(setting => true))
+                {
+                    Setting.IsRestrictWorkflowModify = value;
+                    settingService.Save();
+                }
                 RaisePropertyChanged();
             }
         }
@@ -40,17 +44,22 @@ namespace Elravo.UI.Core.ViewModels.Information
             get => Setting.IsRestrictMailSendSettingsModify;
             set
             {
-                Setting.IsRestrictMailSendSettingsModify = value;
-                settingService.Save();
+                // パスワードがあれば、制限を変えるのにもパスワードを確かめる
+                if (CanModify(setting => true))
+                {
+                    Setting.IsRestrictMailSendSettingsModify = value;
+                    settingService.Save();
+                }
                 RaisePropertyChanged();
             }
         }
 
-        public IMvxCommand SetPasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Set()));
+        /// <summary> パスワードを設定する (まだないときだけ。あれば変更か削除) </summary>
+        public IMvxCommand SetPasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Set()), () => !HasPassword);
 
-        public IMvxCommand ChangePasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Change()));
+        public IMvxCommand ChangePasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Change()), () => HasPassword);
 
-        public IMvxCommand DeletePasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Delete()));
+        public IMvxCommand DeletePasswordCommand => new MvxCommand(() => Reload(Mvx.Resolve<IRestrictionPasswordService>().Delete()), () => HasPassword);
 
         /// <summary>
         /// 制限された設定を変えてよいか: 制限されていなければよい、されていればパスワードを尋ねて合っていればよい

@@ -35,7 +35,7 @@ namespace Elravo.UI.Core.ViewModels.Information
             Devices = LoadDevices();
         });
 
-        /// <summary> 見守るかを変える (見守れるのは TopViewModel.MaxOfWatchingDevices 台まで)。見守るならステータスモニターに登録する </summary>
+        /// <summary> 見守るかを変える (見守れるのは TopViewModel.MaxOfWatchingDevices 台まで)。見守るならステータスモニターに登録し、登録できたときだけ見守る </summary>
         public IMvxCommand WatchCommand => new MvxCommand<DeviceInfoDisplayObject>(device =>
         {
             var context = device.DeviceContext;
@@ -44,10 +44,10 @@ namespace Elravo.UI.Core.ViewModels.Information
             {
                 return;
             }
-            context.IsWatching = !context.IsWatching;
-            if (context.IsWatching)
+            // 見守るのはステータスモニターが登録を受け入れたときだけ
+            if (context.IsWatching || RDI.Resolve<IStatusMonitorImportService>().Register(context, false))
             {
-                RDI.Resolve<IStatusMonitorImportService>().Register(context, false);
+                context.IsWatching = !context.IsWatching;
             }
             deviceManager.UpdateDeviceContextAsync(context).Wait();
             Devices = LoadDevices();

@@ -37,11 +37,12 @@ namespace Elravo.UI.Core.ViewModels.Information
         /// <summary> ファームウェアを更新する </summary>
         public IMvxCommand UpdateFirmwareCommand => new MvxCommand(() => Mvx.Resolve<IFirmwareUpdateDialogService>().UpdateAsync(CurrentDevice), () => CurrentDevice != null);
 
-        /// <summary> ファームウェアの自動更新の設定のダイアログ (閉じたら読み直す) </summary>
-        public IMvxCommand EditFirmwareUpdateSetupCommand => new MvxCommand(() =>
+        /// <summary> ファームウェアの自動更新の設定のダイアログ (デバイスの設定を読んでから開き、閉じたら読み直す) </summary>
+        public IMvxCommand EditFirmwareUpdateSetupCommand => new MvxCommand(async () =>
         {
             var service = Mvx.Resolve<IFirmwareUpdateSetupService>();
             service.SetDevice(CurrentDevice.DeviceInfo);
+            await service.GetAsync();
             service.Edit();
             Task.Run(LoadFirmwareUpdateMethod);
         }, () => CurrentDevice != null);
