@@ -11,6 +11,7 @@ using Elravo.UI.Core;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
 using Elravo.UI.Core.ViewModels;
+using Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog;
 using Elravo.UI.Wpf.Services;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
@@ -33,6 +34,20 @@ namespace Elravo.UI.Tests
             public void Show(IScanActionDialogListener listener, ScanAction scanAction, ScannedData scannedData) { }
             public void Dismiss() => IsDismissed = true;
             public IScanActionDialogListener GetListener() => null;
+        }
+
+        /// <summary> The advanced scan setting dialog's window: the user sets the brightness and saves. </summary>
+        private class BrightnessSaved : IAdvancedScanSettingDialogService
+        {
+            public void Show(IAdvancedScanSettingDialogListener listener, UIScanDisplayCapability capabilities, UIScanDisplaySetting currentSettings,
+                UIScanDisplaySetting defaultUISetting, ScanParametersPanelViewModel panel, PresetSettingType presetSettingType, AdvancedScanSettingCategory initCategory, ScanMode scanMode)
+            {
+                var dialog = new AdvancedScanSettingViewModel(this, capabilities, currentSettings, defaultUISetting, panel, panel.DeviceInfoCapability, initCategory);
+                dialog.CurrentSettings.Brightness = 25;
+                dialog.SaveCommand.Execute();
+            }
+            public IAdvancedScanSettingDialogListener GetListener() => null;
+            public void Dismiss() { }
         }
 
         public ScanPageTests()
@@ -59,6 +74,8 @@ namespace Elravo.UI.Tests
             Mvx.RegisterType<IScanFileTypeService, ScanFileTypeService>();
             Mvx.RegisterType<ISupportFileTypeFilterService, SupportFileTypeFilterService>();
             Mvx.RegisterType<INameValidationService, NameValidationService>();
+            Mvx.RegisterType<IAdvancedScanSettingCategoryService, AdvancedScanSettingCategoryService>();
+            Mvx.RegisterType<IAdvancedScanSettingDialogService, BrightnessSaved>();
             RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
             ApplicationService.Instance.DeviceManager = new DeviceManager(folder);
         }
@@ -88,7 +105,21 @@ namespace Elravo.UI.Tests
         }
 
         [Fact]
-        public void TheSaveActionWritesThePagesUnderTheChosenNameAndRefusesAnEmptyName()
+        public void ABrightnessSavedInTheAdvancedDialogReachesTheScanJob()
+        {
+            var (_, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
+            ApplicationService.Instance.CurrentDevice = device;
+            var scanPage = (ScanBeforeViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(ScanBeforeViewModel), null));
+            var context = ApplicationService.Instance.DeviceManager.CurrentDevice;
+            var defaults = Mvx.Resolve<IDefaultSettingService>().GetDefaultScanSettings(device, Mvx.Resolve<ILocalizeService>(), context.ScanCapability, PresetSettingType.None, ScanMode.BasicScan);
+
+            scanPage.ScanParametersPanel.AdvancedSettingCommand.Execute();
+
+            Assert.Equal(25, scanPage.ScanParametersPanel.GetScanParam(defaults).ScanImageQualityOption.Brightness);
+        }
+
+        [Fact]
+        public void TheSaveActionWritesThePagesUnderTheChosenNameWithItsMacrosAndRefusesAnEmptyName()
         {
             var pages = Enumerable.Range(1, 2).Select(n => Path.Combine(folder, $"page{n}.png")).ToList();
             foreach (var page in pages)
@@ -112,10 +143,12 @@ namespace Elravo.UI.Tests
             Assert.False(window.IsDismissed);
             Assert.False(Directory.Exists(output));
 
-            dialog.SettingViewModel.FileSaveSettingViewModel.BaseFileName = "Receipt";
+            // A macro of the name stays a macro: the file is named with the year
+            dialog.SettingViewModel.FileSaveSettingViewModel.BaseFileName = "Receipt_$yyyy";
             dialog.OkCommand.Execute();
             Assert.True(window.IsDismissed);
-            Assert.Equal(new[] { "Receipt_1.jpg", "Receipt_2.jpg" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            var year = DateTime.Now.Year;
+            Assert.Equal(new[] { $"Receipt_{year}_1.jpg", $"Receipt_{year}_2.jpg" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n).ToArray());
         }
     }
 }

@@ -32,6 +32,7 @@ namespace Elravo.UI.Core.ViewModels
 
         private IList<SettingDisplayObject> parameterListItemsSource = new List<SettingDisplayObject>();
         private UIScanDisplayCapability capability = new UIScanDisplayCapability();
+        private UIScanCapability scanCapability = new UIScanCapability();
         private UIScanDisplaySetting defaultSetting = new UIScanDisplaySetting();
         private bool scanUiSettingsVisibility;
 
@@ -73,13 +74,8 @@ namespace Elravo.UI.Core.ViewModels
         {
             DeviceInfoCapability = deviceInfo;
             capability = UIScanDisplayCapability.CreateUIScanDisplayCapability(scanCapability, deviceInfo, false);
-            defaultSetting = new UIScanDisplaySetting
-            {
-                DocumentSize = defaultScanParam.ScanDocument.DocumentSize,
-                ScanColorType = defaultScanParam.ScanColorType,
-                Resolution = defaultScanParam.Resolution,
-                Duplex = defaultScanParam.Duplex,
-            };
+            this.scanCapability = UIScanCapability.CreateUIScanCapability(scanCapability);
+            defaultSetting = Mvx.Resolve<IScanDisplaySettingGenerateService>().Generate(new ScanSettingValidator().Validate(defaultScanParam, this.scanCapability));
             ApplyAdvancedSetting(defaultSetting);
             ScanUiSettingsVisibility = true;
         }
@@ -117,20 +113,12 @@ namespace Elravo.UI.Core.ViewModels
         }
 
         /// <summary>
-        /// スキャンの設定: 既定の設定に、選んだ原稿サイズ、カラー、解像度、両面を入れたもの
+        /// スキャンの設定: 既定の設定に、今の設定 (選んだ原稿サイズ、カラー、解像度、両面と詳細スキャン設定) のすべてを入れたもの
         /// </summary>
         public ScanParam GetScanParam(ScanParam defaultScanParam)
         {
             SyncCurrentSetting();
-            var builder = ScanParam.CreateBuilder(defaultScanParam)
-                .SetScanColorType(CurrentSetting.ScanColorType)
-                .SetDuplex(CurrentSetting.Duplex)
-                .SetScanDocument(ScanDocument.CreateBuilder(defaultScanParam.ScanDocument).SetDocumentSize(CurrentSetting.DocumentSize).Build());
-            if (CurrentSetting.Resolution != null)
-            {
-                builder.SetResolution(CurrentSetting.Resolution);
-            }
-            return builder.Build();
+            return ScanParam.CreateBuilder(defaultScanParam).MergeFrom(CurrentSetting.GetScanParam(scanCapability, PresetSettingType.None)).Build();
         }
 
         /// <summary> 選んだ値を今の設定に写す </summary>

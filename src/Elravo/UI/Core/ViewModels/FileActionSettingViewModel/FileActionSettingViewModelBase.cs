@@ -17,6 +17,7 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
     {
         private FileType selectedFileType;
         private string outputDirectory;
+        private readonly FileNameRule fileNameRule;
 
         protected FileActionSettingViewModelBase(FileActionSettingContainer settingContainer, IEnumerable<FileType> supportedFileTypes)
         {
@@ -31,7 +32,9 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
                 selectedFileType = SupportedFileTypes.FirstOrDefault();
             }
             outputDirectory = string.IsNullOrEmpty(current?.OutputDirectory) ? Mvx.Resolve<IDefaultDirectoryService>().GetPath(setting.FileActionType) : current.OutputDirectory;
-            FileSaveSettingViewModel.BaseFileName = current?.FileNameRule.NameBlockList.FirstOrDefault()?.Body.Replace("$$", "$") ?? FileSaveSettingViewModel.DefaultFileNameForBasicScanMode;
+            // ファイル名はルールの先頭のブロック (マクロはマクロのまま、"$" は "$$")。ほかのブロックと設定は保存するときに戻す
+            fileNameRule = new FileNameRule(current?.FileNameRule ?? Elravo.Common.Descriptor.Element.FileNameRule.DefaultInstance, setting.IsAdvancedMode);
+            FileSaveSettingViewModel.BaseFileName = current?.FileNameRule.NameBlockList.Count > 0 ? fileNameRule.BaseName : FileSaveSettingViewModel.DefaultFileNameForBasicScanMode;
         }
 
         /// <summary> 画面で変える設定 </summary>
@@ -68,16 +71,17 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
         public FileSaveSettingViewModel FileSaveSettingViewModel { get; } = new FileSaveSettingViewModel();
 
         /// <summary>
-        /// 画面で選んだ値の設定: 選んだ種類を今の種類にし、その保存先とファイル名(ただの文字。"$" は "$$" と書く)を持たせる
+        /// 画面で選んだ値の設定: 選んだ種類を今の種類にし、その保存先とファイル名ルール(入力した名前を先頭のブロックにし、
+        /// ほかのブロックと設定はそのまま)を持たせる。その種類の保存の設定のほかの値は残す
         /// </summary>
         public FileActionSetting CreateFileActionSetting()
         {
             var fileType = FileTypeManager.ConvertFileType(SelectedFileType);
-            var fileSaveSetting = FileSaveSetting.CreateBuilder().SetFileTypeOption(fileType).SetOutputDirectory(OutputDirectory ?? string.Empty)
-                .SetFileNameRule(Elravo.Common.Descriptor.Element.FileNameRule.CreateBuilder().AddNameBlock(NameBlock.CreateBuilder()
-                    .SetNamingType(NameBlock.Types.NamingTypeEnum.Text).SetBody((FileSaveSettingViewModel.FileName ?? string.Empty).Replace("$", "$$")).Build()).Build())
-                .Build();
             var param = SettingContainer.FileActionSetting.ParamsByFileTypeList.FirstOrDefault(p => p.FileSaveSetting.FileTypeOption == fileType);
+            fileNameRule.BaseName = FileSaveSettingViewModel.FileName ?? string.Empty;
+            var fileSaveSetting = FileSaveSetting.CreateBuilder(param?.FileSaveSetting).SetFileTypeOption(fileType).SetOutputDirectory(OutputDirectory ?? string.Empty)
+                .SetFileNameRule(fileNameRule.ConvertFileNameRule())
+                .Build();
             var builder = FileActionSetting.CreateBuilder(SettingContainer.FileActionSetting).SetCurrentFileType(fileType).ClearParamsByFileType()
                 .AddParamsByFileType(CompleteParam(FileActionParam.CreateBuilder(param).SetFileSaveSetting(fileSaveSetting)).Build());
             foreach (var other in SettingContainer.FileActionSetting.ParamsByFileTypeList.Where(p => p.FileSaveSetting.FileTypeOption != fileType))
