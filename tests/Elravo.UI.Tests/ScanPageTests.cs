@@ -149,6 +149,14 @@ namespace Elravo.UI.Tests
             Assert.True(window.IsDismissed);
             var year = DateTime.Now.Year;
             Assert.Equal(new[] { $"Receipt_{year}_1.jpg", $"Receipt_{year}_2.jpg" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+
+            // A folder that cannot be made (under a plain file) is the save error, in the message dialog
+            var underFile = new ScanSaveDialogViewModel(window, new ScannedData { Pages = pages },
+                FileActionSettingContainer.CreateDefaultScanActionSetting(FileActionSetting.Types.FileActionType.LocalSave));
+            underFile.SettingViewModel.OutputDirectory = Path.Combine(pages[0], "out");
+            Assert.False(underFile.Perform());
+            var notMade = Mvx.Resolve<IErrorMessageService>().GetSaveFileToLocalErrorInfo(Elravo.Common.Error.ElravoCoreErrorCode.AppSaveDirectoryNotFoundError, null);
+            Assert.Equal((notMade.Title, notMade.Message), messages.Shown.Last());
         }
     }
 }

@@ -17,11 +17,18 @@ namespace Elravo.Common.Descriptor.Application
         }
     }
 
+    /// <summary>The mail that sends the files: to whom, its subject and its text.</summary>
     public sealed class EmailSetting : DescriptorMessage<EmailSetting, EmailSetting.Builder>
     {
+        public string Receiver => Get<string>();
+        public string Subject => Get<string>();
+        public string MainMessage => Get<string>();
 
         public sealed class Builder : BuilderBase
         {
+            public Builder SetReceiver(string value) => Set(value);
+            public Builder SetSubject(string value) => Set(value);
+            public Builder SetMainMessage(string value) => Set(value);
         }
     }
 

@@ -2,7 +2,8 @@
 // stand-in device (its pages are drawn as images in the colour type asked for; where the job asks
 // for it, the program's prompt is asked for a next page and shown a device error), saving the pages
 // as files (and opening their folder when asked), opening them with an application, handing them to
-// the mail program, and sending them by mail (there is no mail server here, so that job fails).
+// the mail program, uploading them to an FTP server, and sending them by mail or to a cloud or
+// SharePoint site (there is no mail server, cloud account or SharePoint site here, so those jobs fail).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -198,16 +199,20 @@ namespace Elravo.Functions.WF.Job.Output
         {
             var fileSaveSetting = CurrentParam(setting).FileSaveSetting;
             var directory = fileSaveSetting.OutputDirectory;
-            if (string.IsNullOrEmpty(directory) || (!Directory.Exists(directory) && !autoCreateDirectory))
+            var (format, extension) = Format(fileSaveSetting.FileTypeOption);
+            var saved = new List<string>();
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory) && !autoCreateDirectory)
             {
                 throw new JobFailedException(ElravoCoreErrorCode.ElravoCoreErrorGWAccessCreateDirectoryFailed);
             }
-            Directory.CreateDirectory(directory);
-            var (format, extension) = Format(fileSaveSetting.FileTypeOption);
-            var name = FileName(fileSaveSetting.FileNameRule);
-            var saved = new List<string>();
             try
             {
+                if (string.IsNullOrEmpty(directory))
+                {
+                    throw new DirectoryNotFoundException();
+                }
+                Directory.CreateDirectory(directory);
+                var name = FileName(fileSaveSetting.FileNameRule);
                 if (format == ImageFormat.Tiff)
                 {
                     saved.Add(SaveTiff(pages, UniquePath(directory, name, extension)));
@@ -229,9 +234,18 @@ namespace Elravo.Functions.WF.Job.Output
                     }
                 }
             }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            catch (UnauthorizedAccessException)
             {
-                throw new JobFailedException(ElravoCoreErrorCode.SAVEFORLOCAL_ERROR_OUTPUT_FS_LIMIT);
+                throw new JobFailedException(ElravoCoreErrorCode.AppSaveUnauthorizedAccessError);
+            }
+            catch (PathTooLongException)
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.AppSavePathTooLongError);
+            }
+            catch (Exception e) when (e is IOException || e is NotSupportedException || e is ArgumentException)
+            {
+                // The folder cannot be made or written (a plain file in its path, a bad name, ...)
+                throw new JobFailedException(ElravoCoreErrorCode.AppSaveDirectoryNotFoundError);
             }
             context.PageDone(saved);
             if (setting.ShouldOpenDirectory)
@@ -239,6 +253,28 @@ namespace Elravo.Functions.WF.Job.Output
                 Process.Start("explorer.exe", "\"" + directory + "\"");
             }
             return saved;
+        }
+
+        /// <summary>
+        /// The files of the setting's file type in its folder: the pages themselves when a save job before
+        /// this one wrote them there, else the pages written as the save job writes them.
+        /// </summary>
+        protected static IList<string> SavedFiles(FileActionSetting setting, IList<string> pages, IJobContext context)
+        {
+            var fileSaveSetting = CurrentParam(setting).FileSaveSetting;
+            var extension = Format(fileSaveSetting.FileTypeOption).Item2;
+            var directory = Path.GetFullPath(string.IsNullOrEmpty(fileSaveSetting.OutputDirectory) ? "." : fileSaveSetting.OutputDirectory);
+            if (pages.Count > 0 && pages.All(p => Path.GetDirectoryName(Path.GetFullPath(p)) == directory.TrimEnd(Path.DirectorySeparatorChar) && Path.GetExtension(p) == extension))
+            {
+                return pages;
+            }
+            return Save(setting, true, pages, context).ToList();
+        }
+
+        /// <summary>The files quoted, one after another, for a command line.</summary>
+        protected static string Quoted(IEnumerable<string> files)
+        {
+            return string.Join(" ", files.Select(f => "\"" + f + "\""));
         }
 
         private static (ImageFormat, string) Format(FileType fileType)
@@ -361,19 +397,23 @@ namespace Elravo.Functions.WF.Job.Output
         public const string JobEventValue_UnsupportedHTMLPassed = "UnsupportedHTMLPassed";
     }
 
-    /// <summary>Opens the pages with the application of the setting's current file type.</summary>
-    public class OpenByApplicationExecutor : JobExecutor
+    /// <summary>
+    /// Opens the pages, written as files of the setting's current file type, with its application: its
+    /// command line with "{0}" replaced by the files (the files alone when it has none).
+    /// </summary>
+    public class OpenByApplicationExecutor : SaveFileToLocalExecutor
     {
         public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
         {
             var setting = FileActionSetting.ParseFrom(jobData);
-            var application = CurrentParam(setting).LaunchAppOption.ApplicationPath;
-            if (string.IsNullOrEmpty(application) || !File.Exists(application))
+            var launch = CurrentParam(setting).LaunchAppOption;
+            if (string.IsNullOrEmpty(launch.ApplicationPath) || !File.Exists(launch.ApplicationPath))
             {
                 throw new JobFailedException(ElravoCoreErrorCode.UCA_PROFILEANALYZER_ERROR_APP_NOT_FOUND);
             }
-            Process.Start(application, string.Join(" ", pages.Select(p => "\"" + p + "\"")));
-            return pages;
+            var files = SavedFiles(setting, pages, context);
+            Process.Start(launch.ApplicationPath, string.IsNullOrEmpty(launch.CommandLine) ? Quoted(files) : launch.CommandLine.Replace("{0}", Quoted(files)));
+            return files;
         }
     }
 
@@ -386,8 +426,8 @@ namespace Elravo.Functions.WF.Job.Output
         }
     }
 
-    /// <summary>Hands the pages to the mail program (the system's default that the mailer manager lists), started with them.</summary>
-    public class AttachToEmailExecutor : JobExecutor
+    /// <summary>Hands the pages, written as files of the setting's current file type, to the mail program (the system's default that the mailer manager lists), started with them.</summary>
+    public class AttachToEmailExecutor : SaveFileToLocalExecutor
     {
         public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
         {
@@ -405,8 +445,72 @@ namespace Elravo.Functions.WF.Job.Output
             {
                 throw new JobFailedException(ElravoCoreErrorCode.SEND_WARN_INDIVIDUAL);
             }
-            Process.Start(program, string.Join(" ", pages.Select(p => "\"" + p + "\"")));
-            return pages;
+            var files = SavedFiles(FileActionSetting.ParseFrom(jobData), pages, context);
+            Process.Start(program, Quoted(files));
+            return files;
+        }
+    }
+
+    /// <summary>Uploads the pages, written as files of the setting's current file type, to the FTP server of the setting (the framework's FTP client).</summary>
+    public class SaveFileToFTPExecutor : SaveFileToLocalExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            var setting = FileActionSetting.ParseFrom(jobData);
+            if (Uri.CheckHostName(setting.FtpHost) == UriHostNameType.Unknown)
+            {
+                throw new JobFailedException(ElravoCoreErrorCode.AppSaveInvaildFtpIpAddressError);
+            }
+            var files = SavedFiles(setting, pages, context);
+            var folder = new UriBuilder("ftp", setting.FtpHost, setting.FtpPort == 0 ? 21 : setting.FtpPort, setting.FtpDirectory.Trim('/')).Uri;
+            foreach (var file in files)
+            {
+                var request = (System.Net.FtpWebRequest)System.Net.WebRequest.Create(new Uri(folder.AbsoluteUri.TrimEnd('/') + "/" + Uri.EscapeDataString(Path.GetFileName(file))));
+                request.Method = System.Net.WebRequestMethods.Ftp.UploadFile;
+                request.Credentials = new System.Net.NetworkCredential(string.IsNullOrEmpty(setting.FtpUserName) ? "anonymous" : setting.FtpUserName, setting.FtpPassword);
+                try
+                {
+                    using (var stream = request.GetRequestStream())
+                    using (var input = File.OpenRead(file))
+                    {
+                        input.CopyTo(stream);
+                    }
+                    request.GetResponse().Dispose();
+                }
+                catch (System.Net.WebException e)
+                {
+                    var status = (e.Response as System.Net.FtpWebResponse)?.StatusCode;
+                    throw new JobFailedException(status == System.Net.FtpStatusCode.NotLoggedIn ? ElravoCoreErrorCode.AppSaveInvaildLoginCredentialsError : ElravoCoreErrorCode.AppSaveFtpServerConnectionError);
+                }
+            }
+            return files;
+        }
+    }
+
+    /// <summary>Saves the pages to a cloud service: there is no cloud account here (none is signed in), so the job fails.</summary>
+    public class SaveFileToCloudExecutor : JobExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            throw new JobFailedException(ElravoCoreErrorCode.AppAuthenticationError);
+        }
+    }
+
+    /// <summary>Saves the pages to a SharePoint site: there is no SharePoint site here, so the job fails (no site can be reached).</summary>
+    public class SaveFileToSharePointExecutor : JobExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            throw new JobFailedException(ElravoCoreErrorCode.AppCommunicationError);
+        }
+    }
+
+    /// <summary>Saves the pages to SharePoint Online: there is no SharePoint Online server here, so the job fails.</summary>
+    public class SaveFileToSharePointOnlineExecutor : JobExecutor
+    {
+        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
+        {
+            throw new JobFailedException(ElravoCoreErrorCode.AppSaveSendsharepointonlineInternalServerError);
         }
     }
 }

@@ -17,17 +17,17 @@ namespace Elravo.UI.Core.Services
         /// <summary> スキャンする入力ジョブのID (ワークフローエンジンでジョブを行う型の名前) </summary>
         public static readonly string ScanJobId = typeof(ScanJobExecutor).FullName;
 
-        /// <summary> アクションと、それを行う出力ジョブのID (エンジンの型の名前。エンジンにないものは名前だけ)、ジョブのアクションの種類 </summary>
+        /// <summary> アクションと、それを行う出力ジョブのID (エンジンの型の名前)、ジョブのアクションの種類 </summary>
         private static readonly (ScanAction Action, string JobId, WorkflowActionType ActionType)[] outputJobs =
         {
             (ScanAction.ShowSaveToPC, typeof(SaveFileToLocalExecutor).FullName, WorkflowActionType.SaveToPC),
             (ScanAction.SaveToApplication, typeof(OpenByApplicationExecutor).FullName, WorkflowActionType.SaveToApp),
             (ScanAction.AttachToEmail, typeof(AttachToEmailExecutor).FullName, WorkflowActionType.SendMail),
-            (ScanAction.SaveToCloud, "SaveToCloud", WorkflowActionType.SaveToCloud),
-            (ScanAction.SaveToSharePoint, "SaveToSharePoint", WorkflowActionType.SaveToSharePoint),
+            (ScanAction.SaveToCloud, typeof(SaveFileToCloudExecutor).FullName, WorkflowActionType.SaveToCloud),
+            (ScanAction.SaveToSharePoint, typeof(SaveFileToSharePointExecutor).FullName, WorkflowActionType.SaveToSharePoint),
             (ScanAction.SendEmail, typeof(SendEmailExecutor).FullName, WorkflowActionType.SendToEmail),
-            (ScanAction.SaveToFTP, "SaveToFtp", WorkflowActionType.SaveToFTP),
-            (ScanAction.SaveToSharePointOnline, "SaveToSharePointOnline", WorkflowActionType.SaveToSharePointOnline),
+            (ScanAction.SaveToFTP, typeof(SaveFileToFTPExecutor).FullName, WorkflowActionType.SaveToFTP),
+            (ScanAction.SaveToSharePointOnline, typeof(SaveFileToSharePointOnlineExecutor).FullName, WorkflowActionType.SaveToSharePointOnline),
         };
 
         /// <summary> アクションを行う出力ジョブのID(出力ジョブのないアクションは空文字) </summary>

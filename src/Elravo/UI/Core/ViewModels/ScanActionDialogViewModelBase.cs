@@ -78,6 +78,7 @@ namespace Elravo.UI.Core.ViewModels
             }
             var setting = SettingViewModel.CreateFileActionSetting();
             SettingContainer.FileActionSetting = setting;
+            RememberSetting(setting);
             try
             {
                 JobExecutor.Create(WorkflowJobHelper.GetJobId(ScanAction)).Execute(CreateJobData(setting), ScannedData.Pages, new ActionJobContext());
@@ -85,9 +86,23 @@ namespace Elravo.UI.Core.ViewModels
             }
             catch (JobFailedException e)
             {
-                new ErrorDialogManager().ShowError(WorkflowExecutor.GetErrorInfo(e.ErrorCode, ApplicationService.Instance.CurrentDevice));
+                new ErrorDialogManager().ShowError(WorkflowExecutor.GetErrorInfo(e.ErrorCode, ApplicationService.Instance.CurrentDevice, ScanAction));
                 return false;
             }
+        }
+
+        /// <summary> 選んだ設定を選択中のデバイスの記録に、この動作の設定として保存する (次に開いたときの設定) </summary>
+        private static void RememberSetting(FileActionSetting setting)
+        {
+            var deviceManager = ApplicationService.Instance.DeviceManager;
+            var context = deviceManager?.CurrentDevice;
+            if (context == null)
+            {
+                return;
+            }
+            var others = context.ScanActionSetting?.FileActionSettingsList.Where(s => s.FileActionType != setting.FileActionType) ?? Enumerable.Empty<FileActionSetting>();
+            context.ScanActionSetting = ScanActionSetting.CreateBuilder().AddRangeFileActionSettings(others).AddFileActionSettings(setting).Build();
+            deviceManager.UpdateDeviceContextAsync(context).Wait();
         }
 
         /// <summary> 動作を行う前に確かめる (行うなら true) </summary>

@@ -32,11 +32,12 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary> メールサーバーの設定のダイアログ </summary>
         public IMvxCommand EmailSettingCommand => new MvxCommand(() => Mvx.Resolve<IEmailSettingDialogService>().Show(this, false, OutlookEmailService, SmtpEmailService));
 
-        /// <summary> 送る前に、差出人とファイルの大きさのメールを見せて確かめる </summary>
+        /// <summary> 送る前に、差出人、宛先、件名、本文とファイルの大きさのメールを見せて確かめる </summary>
         protected override bool ConfirmBeforePerform()
         {
             var fileSize = ScannedData.Pages.Sum(page => new System.IO.FileInfo(page).Length);
-            return Mvx.Resolve<IEmailPreviewDialogService>().Show(this, SmtpEmailService.ServerInfo.SenderAddress, string.Empty, fileSize.ToString(), string.Empty, string.Empty);
+            var mail = (SendByEmailActionSettingViewModel)SettingViewModel;
+            return Mvx.Resolve<IEmailPreviewDialogService>().Show(this, SmtpEmailService.ServerInfo.SenderAddress, mail.Receiver, fileSize.ToString(), mail.Subject, mail.MainMessage);
         }
     }
 }

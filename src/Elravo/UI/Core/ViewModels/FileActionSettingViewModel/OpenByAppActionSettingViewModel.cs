@@ -16,6 +16,7 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
     public class OpenByAppActionSettingViewModel : FileActionSettingViewModelBase, IOpenAppCommandLineSettingDialogListener
     {
         private string applicationPath;
+        private string commandLine;
 
         public OpenByAppActionSettingViewModel(FileActionSettingContainer settingContainer, IEnumerable<FileType> supportedFileTypes, ScanMode mode)
             : base(settingContainer, supportedFileTypes)
@@ -35,7 +36,11 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
         }
 
         /// <summary> アプリに渡すコマンドライン </summary>
-        public string CommandLine { get; set; }
+        public string CommandLine
+        {
+            get => commandLine;
+            set => SetProperty(ref commandLine, value);
+        }
 
         /// <summary> 開くアプリを変えるダイアログ </summary>
         public IMvxCommand ChangeApplicationCommand => new MvxCommand(() => RDI.Resolve<IOpenChangeTheApplicationDialogService>().Show(this));

@@ -14,6 +14,9 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
     /// </summary>
     public class SaveCloudActionSettingViewModel : FileActionSettingViewModelBase
     {
+        private IReadOnlyList<CloudServiceType> cloudServiceInfos = new CloudServiceType[0];
+        private CloudServiceType selectedService;
+
         public SaveCloudActionSettingViewModel(FileActionSettingContainer settingContainer, IEnumerable<FileType> supportedFileTypes, MetadataSetting metaDataSetting)
             : base(settingContainer, supportedFileTypes)
         {
@@ -24,15 +27,23 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
         public MetadataSetting MetadataSetting { get; }
 
         /// <summary> 保存先に選べるクラウドのサービス </summary>
-        public IReadOnlyList<CloudServiceType> CloudServiceInfos { get; private set; } = new CloudServiceType[0];
+        public IReadOnlyList<CloudServiceType> CloudServiceInfos
+        {
+            get => cloudServiceInfos;
+            private set => SetProperty(ref cloudServiceInfos, value);
+        }
 
         /// <summary> 保存先のクラウドのサービス </summary>
-        public CloudServiceType SelectedService { get; set; }
+        public CloudServiceType SelectedService
+        {
+            get => selectedService;
+            set => SetProperty(ref selectedService, value);
+        }
 
-        /// <summary> 選べるクラウドのサービスを読み直す </summary>
         /// <summary> 保存先のクラウドのサービスを選ぶダイアログ </summary>
         public IMvxCommand SelectCloudServiceCommand => new MvxCommand(() => Mvx.Resolve<ICloudTypeService>().ShowCloudServiceSelectionDialog(this));
 
+        /// <summary> 選べるクラウドのサービスを読み直す </summary>
         public void LoadCloudServiceInfos()
         {
             CloudServiceInfos = Mvx.Resolve<ICloudTypeService>().GetSupportedCloudTypes().ToList();

@@ -1,6 +1,7 @@
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Error;
 using Elravo.UI.Core.Services;
+using Elravo.UI.Core.ValueObjects;
 using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels.WorkflowHandling
@@ -27,6 +28,34 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
                     return errorMessageService.GetOpenByApplicationErrorInfo(errorCode, deviceInfo);
                 default:
                     return errorMessageService.GetScanErrorInfo(errorCode, deviceInfo);
+            }
+        }
+
+        /// <summary>
+        /// スキャン後の動作のエラーの知らせ: ファイルを書けなかったときは保存のエラー、ほかは動作(メールで送る、クラウド、
+        /// SharePoint、FTP、SharePoint Online)ごとのメッセージ。そのほかの動作は機能ごとのメッセージ
+        /// </summary>
+        public static ErrorInfo GetErrorInfo(ElravoCoreErrorCode errorCode, DeviceInfoCapability deviceInfo, ScanAction scanAction)
+        {
+            var errorMessageService = Mvx.Resolve<IErrorMessageService>();
+            if (errorCode == ElravoCoreErrorCode.AppSaveDirectoryNotFoundError || errorCode == ElravoCoreErrorCode.AppSaveUnauthorizedAccessError || errorCode == ElravoCoreErrorCode.AppSavePathTooLongError)
+            {
+                return errorMessageService.GetSaveFileToLocalErrorInfo(errorCode, deviceInfo);
+            }
+            switch (scanAction)
+            {
+                case ScanAction.SendEmail:
+                    return errorMessageService.GetSendToEmailErrorInfo(errorCode, deviceInfo);
+                case ScanAction.SaveToCloud:
+                    return errorMessageService.GetSaveFileToCloudErrorInfo(errorCode, deviceInfo);
+                case ScanAction.SaveToSharePoint:
+                    return errorMessageService.GetSharePointError(errorCode, true, deviceInfo);
+                case ScanAction.SaveToFTP:
+                    return errorMessageService.GetSaveFileToFTPServerErrorInfo(errorCode, deviceInfo);
+                case ScanAction.SaveToSharePointOnline:
+                    return errorMessageService.GetSaveFileToSharePointOnlineErrorInfo(errorCode, deviceInfo);
+                default:
+                    return GetErrorInfo(errorCode, deviceInfo);
             }
         }
     }
