@@ -13,10 +13,11 @@ namespace Elravo.UI.Wpf.Services
         public void Show(bool isHighEndModel)
         {
             // The view model is static, so every instance of this service shares the last one
-            // created; the close callback reaches whichever window this instance last opened.
+            // created; the close callback reaches whichever window this instance last opened. The
+            // new one keeps the page that the last one served, whose scan setting it changes.
             _workflowSettingViewModel = new WorkflowSettingViewModel(() => {
                 window?.Close();
-            }, isHighEndModel, ScanMode.Invalid, null);
+            }, isHighEndModel, ScanMode.Invalid, _workflowSettingViewModel?.Listener);
             // High-end models skip the dialog and go straight to the advanced setting, so no
             // window is created and the field keeps any earlier window.
             if (isHighEndModel)

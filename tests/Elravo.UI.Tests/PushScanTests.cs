@@ -112,7 +112,8 @@ namespace Elravo.UI.Tests
                 {
                     Monitor.Wait(states, TimeSpan.FromMilliseconds(200));
                 }
-                // Named pipes under Mono may deliver two notices out of order: the states are listed in their own order.
+                // Named pipes under Mono may deliver two notices out of order: a late one is waited for, and the states are listed in their own order.
+                Monitor.Wait(states, TimeSpan.FromMilliseconds(300));
                 return string.Join(" ", states.Where(s => s.ID == id).Select(s => s.State).Distinct().OrderBy(s => s));
             }
         }

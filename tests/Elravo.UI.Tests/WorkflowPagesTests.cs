@@ -61,6 +61,9 @@ namespace Elravo.UI.Tests
             Mvx.RegisterType<IScanFileTypeService, ScanFileTypeService>();
             Mvx.RegisterType<INameValidationService, NameValidationService>();
             Mvx.RegisterType<IWorkflowSettingDialogService, ScanSettingWindow>();
+            Mvx.RegisterType<IScanDisplaySettingGenerateService, ScanDisplaySettingGenerateService>();
+            Mvx.RegisterType<ISettingTypeFilteringService, SettingTypeFilteringService>();
+            Mvx.RegisterType<IDisplayNameService, DisplayNameService>();
             RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
             RDI.RegisterType<IMacroReplaceServiceWrapper, MacroReplaceServiceWrapper>();
             ApplicationService.Instance.DeviceManager = new DeviceManager(folder);
@@ -84,7 +87,7 @@ namespace Elravo.UI.Tests
         }
 
         [Fact]
-        public void AWorkflowMadeFromATemplateIsListedAndRunsToASavedFile()
+        public void AWorkflowMadeFromATemplateKeepsItsScanSettingIsListedAndRunsToASavedFile()
         {
             var (_, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
             ApplicationService.Instance.CurrentDevice = device;
@@ -92,6 +95,10 @@ namespace Elravo.UI.Tests
             // The save setting dialog's OK: the folder chosen there.
             var saveSetting = new SaveActionSettingViewModel(create.SettingContainer, new[] { Core.ValueObjects.FileType.PNG }, null, ScanMode.Workflow) { OutputDirectory = Path.Combine(folder, "out") };
             create.SettingContainer.FileActionSetting = saveSetting.CreateFileActionSetting();
+            // The scan setting dialog's OK: a resolution chosen there.
+            var resolution = create.WorkflowSettingViewModel.ScanParametersPanel.ParameterListItemsSource.Single(row => row.SettingType == Core.ValueObjects.SettingType.SCAN_RESOLUTION);
+            resolution.SelectedParameter = resolution.SettingParameterDisplayObjectCollection.Last();
+            create.WorkflowSettingViewModel.OkCommand.Execute();
             create.NextCommand.Execute();
             var save = Load<SaveWorkflowViewModel>(screens.Shown.Last().Parameter);
 
@@ -106,6 +113,7 @@ namespace Elravo.UI.Tests
             Assert.Equal((nameof(InformationViewModel), (object)InformationCategory.Workflow), screens.Shown.Last());
             var listed = new WorkflowManagementViewModel().Workflows.Single();
             Assert.Equal("To PNG", listed.Name);
+            Assert.Equal(resolution.SelectedParameter.Value, WorkflowJobHelper.CreateScanParam(listed.Workflow.InputJobsList[0]).Resolution);
 
             var run = Load<RunWorkflowViewModel>(listed);
             Assert.True(SpinWait.SpinUntil(() => run.State == WorkflowState.Completed, TimeSpan.FromSeconds(30)));

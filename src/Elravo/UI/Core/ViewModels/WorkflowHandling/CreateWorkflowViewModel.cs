@@ -24,18 +24,19 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
         /// <summary> 次へ: スキャンと保存のジョブのワークフローを、名前を付けて保存する画面へ </summary>
         public IMvxCommand NextCommand => new MvxCommand(() =>
         {
-            var scanParam = Mvx.Resolve<IDefaultSettingService>().GetDefaultScanSettings(Context.DeviceInfoCapability, Mvx.Resolve<ILocalizeService>(),
-                Context.ScanCapability, PresetSettingType.None, ScanMode.Workflow);
-            var scanJob = ScanJobParam.CreateBuilder().SetDeviceInfo(Context.DeviceInfoCapability).SetScanParam(scanParam).Build();
-            var inputJob = SerializedJob.CreateBuilder().SetJobId(WorkflowJobHelper.ScanJobId).SetJobData(scanJob.ToByteString()).Build();
             NavigationService.MoveTo(Pages.SAVE_WORKFLOW,
-                WorkflowManager.CreatePartialWorkflow(Workflow.Types.WorkflowType.Scan, inputJob, null, CreateSaveJob(), null, null, null, null));
+                WorkflowManager.CreatePartialWorkflow(Workflow.Types.WorkflowType.Scan, CreateScanJob(null), null, CreateSaveJob(), null, null, null, null));
         });
 
         public void Init(Function template)
         {
             Template = template;
             Context?.FillScanCapabilityIfUnknown();
+            if (Context != null)
+            {
+                ScanParam = Mvx.Resolve<IDefaultSettingService>().GetDefaultScanSettings(Context.DeviceInfoCapability, Mvx.Resolve<ILocalizeService>(),
+                    Context.ScanCapability, PresetSettingType.None, ScanMode.Workflow);
+            }
             FillDefaultSaveSetting();
         }
     }

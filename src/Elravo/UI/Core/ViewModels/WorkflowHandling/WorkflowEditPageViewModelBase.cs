@@ -35,6 +35,9 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
         /// <summary> スキャンの設定 </summary>
         public WorkflowSettingViewModel WorkflowSettingViewModel { get; private set; }
 
+        /// <summary> ワークフローのスキャンの設定 (スキャンの設定のダイアログで変える) </summary>
+        public ScanParam ScanParam { get; set; }
+
         /// <summary> スキャンしたものの保存の設定 </summary>
         public FileActionSettingContainer SettingContainer { get; } = FileActionSettingContainer.CreateDefaultScanActionSetting(FileActionSetting.Types.FileActionType.SAVE);
 
@@ -71,6 +74,17 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
         {
             dialogService.Dismiss();
             button.PressedAction?.Invoke();
+        }
+
+        /// <summary> スキャンのジョブ: ワークフローのスキャンの設定で、ジョブのデバイス(なければ選択中のデバイス)でスキャンする </summary>
+        protected SerializedJob CreateScanJob(ScanJobParam scanJob)
+        {
+            var job = ScanJobParam.CreateBuilder(scanJob).SetScanParam(ScanParam);
+            if (scanJob?.HasDeviceInfo != true)
+            {
+                job.SetDeviceInfo(Context.DeviceInfoCapability);
+            }
+            return SerializedJob.CreateBuilder().SetJobId(WorkflowJobHelper.ScanJobId).SetJobData(job.Build().ToByteString()).Build();
         }
 
         /// <summary> 保存のジョブ: 保存の設定で(保存先のフォルダがなければ作って)保存する </summary>

@@ -17,9 +17,12 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
         /// </summary>
         public interface IWorkflowSettingViewModelListener
         {
+            /// <summary> ワークフローのスキャンの設定 (ダイアログの OK で変わる) </summary>
+            ScanParam ScanParam { get; set; }
         }
 
         private readonly Action closeAction;
+        private ScanParametersPanelViewModel scanParametersPanel;
 
         public WorkflowSettingViewModel(Action closeAction, bool isHighEndModel, ScanMode scanMode, IWorkflowSettingViewModelListener listener)
         {
@@ -40,17 +43,44 @@ namespace Elravo.UI.Core.ViewModels.WorkflowHandling
         public IMvxCommand CloseCommand => new MvxCommand(closeAction);
 
         /// <summary>
-        /// 選択中のデバイスでの詳細スキャン設定のダイアログを出す(閉じるまで戻らない)
+        /// 選択中のデバイスのスキャンの設定 (スキャンの画面と同じ)。ワークフローのスキャンの設定から始める
+        /// </summary>
+        public ScanParametersPanelViewModel ScanParametersPanel => scanParametersPanel ?? (scanParametersPanel = CreateScanParametersPanel());
+
+        /// <summary> 設定をワークフローのスキャンの設定にして閉じる </summary>
+        public IMvxCommand OkCommand => new MvxCommand(() =>
+        {
+            ApplyToListener();
+            closeAction();
+        });
+
+        /// <summary>
+        /// 選択中のデバイスでの詳細スキャン設定のダイアログを、スキャンの設定に出す(閉じるまで戻らない)。閉じたらワークフローのスキャンの設定にする
         /// </summary>
         public void ShowAdvancedSetting()
         {
+            ScanParametersPanel.AdvancedSettingCommand.Execute();
+            ApplyToListener();
+        }
+
+        private ScanParametersPanelViewModel CreateScanParametersPanel()
+        {
             var device = ApplicationService.Instance.DeviceManager?.CurrentDevice;
-            var capability = UIScanDisplayCapability.CreateUIScanDisplayCapability(device?.ScanCapability ?? ScanCapability.CreateBuilder().Build(),
-                device?.DeviceInfoCapability, ScanMode == ScanMode.PushScan);
-            var setting = new UIScanDisplaySetting();
-            var panel = new ScanParametersPanelViewModel { DeviceInfoCapability = device?.DeviceInfoCapability };
-            Mvx.Resolve<IAdvancedScanSettingDialogService>().Show(panel, capability, setting, new UIScanDisplaySetting(setting), panel,
-                PresetSettingType.None, AdvancedScanSettingCategory.BasicScan, ScanMode);
+            var panel = new ScanParametersPanelViewModel();
+            if (device != null && Listener?.ScanParam != null)
+            {
+                device.FillScanCapabilityIfUnknown();
+                panel.Load(device.DeviceInfoCapability, device.ScanCapability, Listener.ScanParam);
+            }
+            return panel;
+        }
+
+        private void ApplyToListener()
+        {
+            if (Listener?.ScanParam != null)
+            {
+                Listener.ScanParam = ScanParametersPanel.GetScanParam(Listener.ScanParam);
+            }
         }
     }
 }
