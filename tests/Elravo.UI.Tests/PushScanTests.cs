@@ -232,6 +232,7 @@ namespace Elravo.UI.Tests
             Mvx.RegisterType<IDefaultDirectoryService, DefaultDirectoryService>();
             Mvx.RegisterType<IScanFileTypeService, ScanFileTypeService>();
             Mvx.RegisterType<IFileService, FileService>();
+            Mvx.RegisterType<INameValidationService, NameValidationService>();
             RDI.RegisterType<IFeatureCustomizeSettingService, FeatureCustomizeSettingService>();
             var context = ApplicationService.Instance.DeviceManager.GetDeviceContext(device);
             var dialog = new PushScanSettingDialogViewModel(new ScanKeyDialog(), context, PushScanSettingInfo.Types.ScanKeyType.File);

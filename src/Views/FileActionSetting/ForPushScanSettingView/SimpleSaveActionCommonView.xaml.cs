@@ -69,8 +69,8 @@ namespace Elravo.UI.Wpf.Views.FileActionSetting.ForPushScanSettingView
         {
             FileSaveSettingViewModel fileSaveSetting = null;
 
-            // Only the save and e-mail action view models carry a FileSaveSettingViewModel; any
-            // other data context, including null, gives null.
+            // The save, e-mail and open-with-application (the Image key's page) view models carry
+            // a FileSaveSettingViewModel; any other data context, including null, gives null.
             switch (this.DataContext)
             {
                 case SaveActionSettingViewModel saveActionSettingViewModel:
@@ -78,6 +78,9 @@ namespace Elravo.UI.Wpf.Views.FileActionSetting.ForPushScanSettingView
                     break;
                 case EmailActionSettingViewModel emailActionSettingViewModel:
                     fileSaveSetting = emailActionSettingViewModel.FileSaveSettingViewModel;
+                    break;
+                case OpenByAppActionSettingViewModel openByAppActionSettingViewModel:
+                    fileSaveSetting = openByAppActionSettingViewModel.FileSaveSettingViewModel;
                     break;
                 default:
                     break;

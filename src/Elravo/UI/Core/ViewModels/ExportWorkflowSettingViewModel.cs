@@ -26,7 +26,7 @@ namespace Elravo.UI.Core.ViewModels
         public IReadOnlyList<WorkflowDisplayObject> ExportWorkflows { get; }
 
         /// <summary>
-        /// 選んだワークフローを、選んだフォルダに、エクスポート用にしてワークフローのファイル(名前.wf)で書き出す。書けなければその知らせ
+        /// 選んだワークフローを、選んだフォルダに、エクスポート用にしてワークフローのファイル(名前.wf。同じ名前が続けば 名前(1).wf)で書き出す。書けなければその知らせ
         /// </summary>
         public IMvxCommand ExportCommand => new MvxCommand(() =>
         {
@@ -37,12 +37,19 @@ namespace Elravo.UI.Core.ViewModels
             }
             var fileService = Mvx.Resolve<IFileService>();
             var importExportService = Mvx.Resolve<IWorkflowImportExportService>();
+            var written = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (var workflow in ExportWorkflows.Where(w => w.IsSelected))
             {
                 var exported = importExportService.UpdateExportWorkflow(workflow.Workflow, workflow.Workflow.IsPushWorkflowForImport);
+                // 同じ名前のワークフローは、先に書いたファイルを残して 名前(1).wf のように書く
+                var path = Path.Combine(folder.Value.Path, workflow.Name + ".wf");
+                for (var n = 1; !written.Add(path); n++)
+                {
+                    path = Path.Combine(folder.Value.Path, $"{workflow.Name}({n}).wf");
+                }
                 try
                 {
-                    using (var stream = fileService.GetFileStream(Path.Combine(folder.Value.Path, workflow.Name + ".wf"), FileOpenMode.CreateOrOverwrite))
+                    using (var stream = fileService.GetFileStream(path, FileOpenMode.CreateOrOverwrite))
                     {
                         exported.WriteTo(stream);
                     }

@@ -39,18 +39,27 @@ namespace Elravo.UI.Core.ViewModels
             }
         }
 
+        /// <summary> 対象のデバイス </summary>
         public DeviceContext Context { get; }
 
+        /// <summary> 設定するスキャンキー </summary>
         public PushScanSettingInfo.Types.ScanKeyType ScanKeyType { get; }
 
         /// <summary> キーの動作の設定 </summary>
         public FileActionSettingViewModelBase SettingViewModel { get; }
 
+        /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());
 
-        /// <summary> キーの設定をデバイスの記録に保存して閉じる(保存できなければその知らせ) </summary>
+        /// <summary> ファイル名を確かめてから、キーの設定をデバイスの記録に保存して閉じる(だめなとき、保存できなければその知らせ) </summary>
         public IMvxCommand SaveCommand => new MvxCommand(() =>
         {
+            var fileNameError = Mvx.Resolve<INameValidationService>().ValidateFileName(SettingViewModel.FileSaveSettingViewModel.FileName);
+            if (fileNameError != FileNameError.None)
+            {
+                new ErrorDialogManager().ShowError(Mvx.Resolve<IErrorMessageService>().GetErrorInfo(fileNameError, null));
+                return;
+            }
             var settings = GetScanKeySettings().ToBuilder()
                 .SetScanKeySettings((int)ScanKeyType, keySetting.ToBuilder().SetFileActionSetting(SettingViewModel.CreateFileActionSetting()).Build())
                 .SetIsSetPushScan(true)
