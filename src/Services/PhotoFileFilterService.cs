@@ -24,7 +24,13 @@ namespace Elravo.UI.Wpf.Services
             FileType.IOS_VCF,
             FileType.CSV,
             FileType.VND_MS_EXCEL,
-            FileType.OPENXML_XLSX
+            FileType.OPENXML_XLSX,
+            // 写真: ファイルを開くダイアログのフィルターにある画像の種類
+            FileType.BMP,
+            FileType.JPEG,
+            FileType.TIFF,
+            FileType.PNG,
+            FileType.GIF
         };
         #endregion
 
@@ -48,7 +54,7 @@ namespace Elravo.UI.Wpf.Services
         /// <returns>If true, the file will be processed</returns>
         public bool ShouldHandleFile(IFile file)
         {
-            // Only these contact-book file types are accepted.
+            // Only the photo and contact-book file types of the set are accepted.
             return fileTypeSet.Contains(FileTypeManager.GetFileTypeByFilePath(file.Path));
         }
 

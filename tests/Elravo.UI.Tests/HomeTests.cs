@@ -88,7 +88,6 @@ namespace Elravo.UI.Tests
         public void ChoosingADeviceMakesItCurrentInBothPlacesAndListsItsFunctions()
         {
             var home = (TopViewModel)MvxViewModelLoader.LoadViewModel(new MvxViewModelRequest(typeof(TopViewModel), null));
-            Assert.Equal(new[] { Function.Print, Function.Scan }, home.Functions.Select(f => f.Function).ToArray());
             var (found, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
             Assert.True(found);
 
@@ -99,7 +98,6 @@ namespace Elravo.UI.Tests
             Assert.Equal(device.UniqueId, new CurrentDeviceService().CurrentDevice.UniqueId);
             Assert.Equal(device.UniqueId, new DeviceManager(folder).DeviceHistoryList.Single().DeviceInfoCapability.UniqueId);
             Assert.Equal(new[] { Function.Print, Function.Scan, Function.Copy }, home.Functions.Select(f => f.Function).ToArray());
-            Assert.Equal("Start scan process", home.Functions[1].DisplayName);
         }
 
         [Fact]

@@ -47,6 +47,28 @@ namespace Elravo.UI.Tests
             public bool IsReady(ShortcutInfo shotrcutInfo) => false;
         }
 
+        /// <summary> The print detail dialog's window: the user chooses Letter and presses OK. </summary>
+        private class LetterChosen : IPrintDetailSettingDialogService
+        {
+            private IPrintDetailSettingDialogListener listener;
+            public void Show(IPrintDetailSettingDialogListener listener, UIPrintCapability capabilities, UIPrintSetting currentSettings, UIPrintSetting defaultUISetting)
+            {
+                this.listener = listener;
+                var dialog = new Core.ViewModels.Options.PrintDetailSettingViewModel(this, capabilities, currentSettings, defaultUISetting);
+                dialog.CurrentSettings.MediaSize = Elravo.Common.Descriptor.Element.MediaSize.Letter;
+                dialog.OkCommand.Execute();
+            }
+            public IPrintDetailSettingDialogListener GetListener() => listener;
+            public void Dismiss() { }
+        }
+
+        /// <summary> The windows' presenter: builds each page's view model as the program shows it. </summary>
+        private class PagesLoaded : IMvxViewDispatcher
+        {
+            public bool ShowViewModel(MvxViewModelRequest request) { MvxViewModelLoader.LoadViewModel(request); return true; }
+            public bool RequestMainThreadAction(Action action, bool maskExceptions = true) { action(); return true; }
+        }
+
         public PrintAndCopyTests()
         {
             Directory.CreateDirectory(folder);
@@ -67,6 +89,7 @@ namespace Elravo.UI.Tests
             Mvx.RegisterType<IFileVisitService, FileVisitService>();
             Mvx.RegisterType<IPhotoFileFilterService, PhotoFileFilterService>();
             Mvx.RegisterType<IExternalFileOpenService, FilesPicked>();
+            Mvx.RegisterType<IPrintDetailSettingDialogService, LetterChosen>();
             RDI.RegisterType<IADKPrint, ADKPrint>();
             RDI.RegisterType<IADKCopy, ADKCopy>();
             var (_, device, _) = TopViewModel.SearchDeviceActually(TopViewModel.CreateDiscoverCondition(false, null, null), null);
@@ -109,6 +132,37 @@ namespace Elravo.UI.Tests
             Assert.Empty(messages.Shown);
             Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "output"), "*.png").Length);
             Assert.Equal(nameof(TopViewModel), screens.Shown.Last().Name);
+        }
+
+        [Fact]
+        public void ThePaperChosenInTheDetailDialogIsPrinted()
+        {
+            var document = Path.Combine(folder, "letter.txt");
+            File.WriteAllText(document, "text");
+            var preview = Load<PrintPreviewViewModel>(new { files = new List<string> { document }, printSource = PrintSource.PrintDocument });
+
+            preview.DetailCommand.Execute();
+            preview.ExecuteCommand.Execute();
+
+            using (var page = Image.FromFile(Directory.GetFiles(Path.Combine(folder, "output"), "*.png").Single()))
+            {
+                Assert.Equal(11 / 8.5, (double)page.Height / page.Width, 2);
+            }
+        }
+
+        [Fact]
+        public void ADeviceThatCannotBeReachedGivesItsCapabilityErrorAndStays()
+        {
+            ApplicationService.Instance.CurrentDevice = Elravo.Common.Descriptor.Device.DeviceInfoCapability.CreateBuilder().SetModelName("Gone Printer").Build();
+            FilesPicked.Picked = new List<IFile> { new FileImpl(new FileInfo(Path.Combine(folder, "gone.jpg"))) };
+            var photoPage = Load<PhotoSelectViewModel>(PrintSource.PrintPhoto);
+            photoPage.BrowseCommand.Execute();
+
+            Mvx.RegisterSingleton<IMvxViewDispatcher>(new PagesLoaded());
+            photoPage.NextCommand.Execute();
+
+            var unreachable = Mvx.Resolve<IErrorMessageService>().GetPrintCapabilityErrorInfo(Elravo.Common.Error.ElravoCoreErrorCode.DevicePrintNetworkUnreachableError, ApplicationService.Instance.CurrentDevice);
+            Assert.Equal((unreachable.Title, unreachable.Message), messages.Shown.Single());
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Elravo.UI.Tests
         }
 
         [Fact]
-        public void PhotoFilterTakesItsFileTypesByExtensionAndEveryFolder()
+        public void PhotoFilterTakesPhotosAndItsOtherFileTypesByExtensionAndEveryFolder()
         {
             Mvx.Initialize();
             Mvx.RegisterType<IPhotoFileFilterService, PhotoFileFilterService>();
@@ -31,6 +31,8 @@ namespace Elravo.UI.Tests
             Assert.True(filter.ShouldHandleDirectory(folder));
             Assert.True(filter.ShouldHandleFile(new FileImpl(new FileInfo(Path.Combine(Path.GetTempPath(), "list.CSV")))));
             Assert.True(filter.ShouldHandleFile(new FileImpl(new FileInfo(Path.Combine(Path.GetTempPath(), "list.xlsx")))));
+            Assert.True(filter.ShouldHandleFile(new FileImpl(new FileInfo(Path.Combine(Path.GetTempPath(), "beach.jpg")))));
+            Assert.True(filter.ShouldHandleFile(new FileImpl(new FileInfo(Path.Combine(Path.GetTempPath(), "garden.png")))));
             Assert.False(filter.ShouldHandleFile(new FileImpl(new FileInfo(Path.Combine(Path.GetTempPath(), "note.doc")))));
         }
     }

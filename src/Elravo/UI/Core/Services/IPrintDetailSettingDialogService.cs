@@ -19,5 +19,7 @@ namespace Elravo.UI.Core.Services
     /// </summary>
     public interface IPrintDetailSettingDialogListener
     {
+        /// <summary> 詳細設定のダイアログの OK: その設定にする </summary>
+        void PrintDetailSettingChanged(UIPrintSetting setting);
     }
 }

@@ -39,7 +39,7 @@ namespace Elravo.UI.Core.ViewModels
         public int Copies { get; set; } = 1;
 
         /// <summary> 実行ボタンの名前 </summary>
-        public string FunctionName => displayNameService.Get(Function.Copy);
+        public string FunctionName => Mvx.Resolve<IFunctionDisplayService>().GetDisplayName(Function.Copy);
 
         /// <summary> 実行ボタン: 部数が 0 なら知らせ、でなければデバイスがコピーする。済んだらホーム画面へ、だめならその理由を知らせる </summary>
         public IMvxCommand ExecuteCommand => new MvxCommand(() =>

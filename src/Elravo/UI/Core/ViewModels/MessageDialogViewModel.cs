@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 using Elravo.UI.Core.Services;
 
 namespace Elravo.UI.Core.ViewModels
@@ -37,7 +38,7 @@ namespace Elravo.UI.Core.ViewModels
         });
 
         /// <summary>サポートサイトのボタン: サポートサイトをブラウザーで開く</summary>
-        public IMvxCommand OpenSupportSiteCommand => new MvxCommand(() => MvvmCross.Platform.Mvx.Resolve<IWebBrowserService>().Open(Url));
+        public IMvxCommand OpenSupportSiteCommand => new MvxCommand(() => Mvx.Resolve<IWebBrowserService>().Open(Url));
 
         /// <summary>「開く」ボタン</summary>
         public IMvxCommand OpenCommand => new MvxCommand(() => OpenCommandAction?.Invoke());

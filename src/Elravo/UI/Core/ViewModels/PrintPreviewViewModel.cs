@@ -66,7 +66,7 @@ namespace Elravo.UI.Core.ViewModels
         public IMvxCommand DetailCommand => new MvxCommand(() =>
         {
             SyncCurrentSetting();
-            Mvx.Resolve<IPrintDetailSettingDialogService>().Show(this, capability, CurrentSetting, new UIPrintSetting());
+            Mvx.Resolve<IPrintDetailSettingDialogService>().Show(this, capability, CurrentSetting.Copy(), new UIPrintSetting());
         });
 
         /// <summary> 実行ボタン: 選んだ設定でデバイスが印刷する。済んだらホーム画面へ、だめならその理由を知らせる </summary>
@@ -74,7 +74,8 @@ namespace Elravo.UI.Core.ViewModels
         {
             SyncCurrentSetting();
             var deviceInfo = ApplicationService.Instance.CurrentDevice;
-            var result = RDI.Resolve<IADKPrint>().Print(deviceInfo, Pages, CurrentSetting.CreatePrintJobSetting());
+            // デバイスを選んでいなければ印刷できない (印刷のエラー)
+            var result = deviceInfo == null ? ElravoCoreErrorCode.ElravoCoreErrorGeneric : RDI.Resolve<IADKPrint>().Print(deviceInfo, Pages, CurrentSetting.CreatePrintJobSetting());
             if (result != ElravoCoreErrorCode.Success)
             {
                 new ErrorDialogManager().ShowError(Mvx.Resolve<IErrorMessageService>().GetPrintErrorInfo(result, deviceInfo));
@@ -104,6 +105,21 @@ namespace Elravo.UI.Core.ViewModels
             {
                 capability = UIPrintCapability.CreateUIPrintCapability(printProvider.GetPrintCapability().Result);
             }
+            LoadSettingRows();
+        }
+
+        /// <summary> 詳細設定のダイアログの OK: その設定にし、設定を並べ直す </summary>
+        public void PrintDetailSettingChanged(UIPrintSetting setting)
+        {
+            CurrentSetting = setting;
+            LoadSettingRows();
+            RaisePropertyChanged(nameof(PreviewWidth));
+            RaisePropertyChanged(nameof(PreviewHeight));
+        }
+
+        /// <summary> デバイスが印刷できる値で、今の設定を選んだ設定を並べる </summary>
+        private void LoadSettingRows()
+        {
             var localizeService = Mvx.Resolve<ILocalizeService>();
             ParameterListItemsSource = Mvx.Resolve<ISettingTypeFilteringService>().Filtering(capability, PrintSource).Select(settingType =>
             {

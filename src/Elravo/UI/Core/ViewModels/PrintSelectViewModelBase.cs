@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Elravo.Common.Error;
 using Elravo.UI.Core.DisplayObjects;
 using Elravo.UI.Core.Services;
 using Elravo.UI.Core.ValueObjects;
@@ -68,7 +69,8 @@ namespace Elravo.UI.Core.ViewModels
             var selected = Files.Where(f => f.IsSelected).Select(f => f.File.Path).Concat(BrowsedFiles.Select(f => f.Path)).ToList();
             if (selected.Count > 0)
             {
-                navigationService.MoveTo(Pages.PRINT_PREVIEW, new { files = selected, printSource = PrintSource });
+                TopViewModel.MoveToDevicePage(navigationService, Pages.PRINT_PREVIEW, new { files = selected, printSource = PrintSource }, (device, isUsb) =>
+                    Mvx.Resolve<IErrorMessageService>().GetPrintCapabilityErrorInfo(ElravoCoreErrorCode.DevicePrintNetworkUnreachableError, device));
             }
         });
 

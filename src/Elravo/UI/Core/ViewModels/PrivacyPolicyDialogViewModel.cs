@@ -1,5 +1,6 @@
 using Elravo.UI.Core.Services;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels
 {
@@ -16,7 +17,7 @@ namespace Elravo.UI.Core.ViewModels
         }
 
         /// <summary> 題名 </summary>
-        public string Title => MvvmCross.Platform.Mvx.Resolve<IDisplayStringService>().GetString("APP_COMMON_PRIVACYPOLICY_TITLE");
+        public string Title => Mvx.Resolve<IDisplayStringService>().GetString("APP_COMMON_PRIVACYPOLICY_TITLE");
 
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Elravo.UI.Core.Services;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels
 {
@@ -33,10 +34,10 @@ namespace Elravo.UI.Core.ViewModels
 
         /// <summary> キーの設定のダイアログ </summary>
         public IMvxCommand ScanKeyCommand => new MvxCommand<ScanKeySettingDisplayInfo>(key =>
-            MvvmCross.Platform.Mvx.Resolve<IPushScanSettingDialogService>().Show(Context, key.ScanKeyType));
+            Mvx.Resolve<IPushScanSettingDialogService>().Show(Context, key.ScanKeyType));
 
         /// <summary> プッシュワークフローの設定のダイアログ </summary>
         public IMvxCommand PushWorkflowCommand => new MvxCommand(() =>
-            MvvmCross.Platform.Mvx.Resolve<IPushWorkflowSettingDialogService>().Show(Context));
+            Mvx.Resolve<IPushWorkflowSettingDialogService>().Show(Context));
     }
 }

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Elravo.Common.Descriptor.Device;
 using Elravo.Common.Descriptor.Element;
+using Elravo.Common.Error;
 using Elravo.Functions.Device;
 using Elravo.UI.Core.DisplayObjects;
 using Elravo.UI.Core.Log;
@@ -29,6 +30,7 @@ namespace Elravo.UI.Core.ViewModels
         private readonly IFunctionDisplayService functionDisplayService;
         private readonly INavigationService navigationService;
         private ICommandLineOptions startOptions;
+        private IPrintSourceDialogService printSourceDialogService;
         private IList<FunctionDisplayObject> functions = new List<FunctionDisplayObject>();
 
         public TopViewModel(IFunctionListService functionListService, IFunctionDisplayService functionDisplayService, INavigationService navigationService)
@@ -110,9 +112,10 @@ namespace Elravo.UI.Core.ViewModels
             Task.Run(() => ChooseDevice(deviceInfo));
         }
 
-        /// <summary> 印刷するものが選ばれた: 写真か文書を選ぶ画面へ </summary>
+        /// <summary> 印刷するものが選ばれた: ダイアログを閉じて、写真か文書を選ぶ画面へ </summary>
         public void PrintSourceSelected(PrintSource printSource)
         {
+            printSourceDialogService?.Dismiss();
             navigationService.MoveTo(printSource == PrintSource.PrintPhoto ? Pages.PHOTO_SELECT : Pages.DOCUMENT_SELECT, printSource);
         }
 
@@ -166,6 +169,24 @@ namespace Elravo.UI.Core.ViewModels
         }
 
         /// <summary>
+        /// 選択中のデバイスを使う画面へ。デバイスに届かずその機能を受け取れなければ、デバイスの機能のエラーを知らせて今の画面のまま
+        /// </summary>
+        public static void MoveToDevicePage(INavigationService navigationService, Pages page, object parameter, Func<DeviceInfoCapability, bool, ErrorInfo> getCapabilityErrorInfo)
+        {
+            var currentPage = navigationService.CurrentPage;
+            try
+            {
+                navigationService.MoveTo(page, parameter);
+            }
+            catch (AggregateException)
+            {
+                navigationService.CurrentPage = currentPage;
+                var device = ApplicationService.Instance.CurrentDevice;
+                new ErrorDialogManager().ShowError(getCapabilityErrorInfo(device, device?.ConnectionInfo.Interface == ConnectionType.Usb));
+            }
+        }
+
+        /// <summary>
         /// 選択中のデバイスの機能を並べる (プランのサービスのアイコンはそのサービスから、消耗品を買うボタンは目立つアイコンがあればそれ)
         /// </summary>
         private void UpdateFunctions()
@@ -198,13 +219,15 @@ namespace Elravo.UI.Core.ViewModels
             switch (function)
             {
                 case Function.Print:
-                    Mvx.Resolve<IPrintSourceDialogService>().Show(this);
+                    printSourceDialogService = Mvx.Resolve<IPrintSourceDialogService>();
+                    printSourceDialogService.Show(this);
                     break;
                 case Function.Scan:
-                    navigationService.MoveTo(Pages.SCAN_BEFORE);
+                    MoveToDevicePage(navigationService, Pages.SCAN_BEFORE, null, (device, isUsb) => Mvx.Resolve<IErrorMessageService>()
+                        .GetScanCapabilityErrorInfo(isUsb ? ElravoCoreErrorCode.DeviceUsbUnreachableError : ElravoCoreErrorCode.DeviceNetworkUnreachableError, device));
                     break;
                 case Function.Copy:
-                    navigationService.MoveTo(Pages.COPY);
+                    MoveToDevicePage(navigationService, Pages.COPY, null, (device, isUsb) => Mvx.Resolve<IErrorMessageService>().GetCopyErrorInfo(ElravoCoreErrorCode.DeviceCopyStatusUnknown, device));
                     break;
                 case Function.BasketIn:
                     // お知らせからでなく開いた (ブックマークからの開始)

@@ -1,6 +1,7 @@
 using Elravo.UI.Core;
 using Elravo.UI.Core.Services;
 using MvvmCross.Core.ViewModels;
+using MvvmCross.Platform;
 
 namespace Elravo.UI.Core.ViewModels
 {
@@ -14,7 +15,7 @@ namespace Elravo.UI.Core.ViewModels
         public VersionInformationViewModel(IInformationDialogService service)
         {
             this.service = service;
-            var applicationInformation = MvvmCross.Platform.Mvx.Resolve<IApplicationInformationService>();
+            var applicationInformation = Mvx.Resolve<IApplicationInformationService>();
             Version = applicationInformation.GetVersion();
             Copyright = applicationInformation.GetCopyright();
             ProductName = applicationInformation.GetProductName();

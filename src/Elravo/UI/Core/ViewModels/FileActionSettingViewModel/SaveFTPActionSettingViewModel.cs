@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Elravo.Common.DI;
 using Elravo.UI.Core.Services;
 using MvvmCross.Core.ViewModels;
 using Elravo.Common.Descriptor.Element;
@@ -22,6 +23,6 @@ namespace Elravo.UI.Core.ViewModels.FileActionSettingViewModel
         public MetadataSetting MetadataSetting { get; }
 
         /// <summary> FTP サーバーの設定のダイアログ </summary>
-        public IMvxCommand FTPServerSettingCommand => new MvxCommand(() => Elravo.Common.DI.RDI.Resolve<IOpenFTPServerSettingDialogService>().Show(this));
+        public IMvxCommand FTPServerSettingCommand => new MvxCommand(() => RDI.Resolve<IOpenFTPServerSettingDialogService>().Show(this));
     }
 }

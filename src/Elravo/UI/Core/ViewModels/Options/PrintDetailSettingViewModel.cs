@@ -29,6 +29,13 @@ namespace Elravo.UI.Core.ViewModels.Options
         /// <summary> 既定の設定 </summary>
         public UIPrintSetting DefaultUISetting { get; }
 
+        /// <summary> 設定を印刷の設定にして閉じる </summary>
+        public IMvxCommand OkCommand => new MvxCommand(() =>
+        {
+            service.GetListener()?.PrintDetailSettingChanged(CurrentSettings);
+            service.Dismiss();
+        });
+
         /// <summary> 閉じる </summary>
         public IMvxCommand CloseCommand => new MvxCommand(() => service.Dismiss());
     }
