@@ -417,13 +417,26 @@ namespace Elravo.Functions.WF.Job.Output
         }
     }
 
-    /// <summary>Sends the pages by mail: there is no mail server here, so the job fails.</summary>
-    public class SendEmailExecutor : JobExecutor
+    /// <summary>A job for a server that is not here: it always fails with the error of its kind.</summary>
+    public abstract class NoServerExecutor : JobExecutor
     {
+        private readonly ElravoCoreErrorCode errorCode;
+
+        protected NoServerExecutor(ElravoCoreErrorCode errorCode)
+        {
+            this.errorCode = errorCode;
+        }
+
         public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
         {
-            throw new JobFailedException(ElravoCoreErrorCode.AppEmailInternetError);
+            throw new JobFailedException(errorCode);
         }
+    }
+
+    /// <summary>Sends the pages by mail: there is no mail server here, so the job fails.</summary>
+    public class SendEmailExecutor : NoServerExecutor
+    {
+        public SendEmailExecutor() : base(ElravoCoreErrorCode.AppEmailInternetError) { }
     }
 
     /// <summary>Hands the pages, written as files of the setting's current file type, to the mail program (the system's default that the mailer manager lists), started with them.</summary>
@@ -488,29 +501,20 @@ namespace Elravo.Functions.WF.Job.Output
     }
 
     /// <summary>Saves the pages to a cloud service: there is no cloud account here (none is signed in), so the job fails.</summary>
-    public class SaveFileToCloudExecutor : JobExecutor
+    public class SaveFileToCloudExecutor : NoServerExecutor
     {
-        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
-        {
-            throw new JobFailedException(ElravoCoreErrorCode.AppAuthenticationError);
-        }
+        public SaveFileToCloudExecutor() : base(ElravoCoreErrorCode.AppAuthenticationError) { }
     }
 
     /// <summary>Saves the pages to a SharePoint site: there is no SharePoint site here, so the job fails (no site can be reached).</summary>
-    public class SaveFileToSharePointExecutor : JobExecutor
+    public class SaveFileToSharePointExecutor : NoServerExecutor
     {
-        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
-        {
-            throw new JobFailedException(ElravoCoreErrorCode.AppCommunicationError);
-        }
+        public SaveFileToSharePointExecutor() : base(ElravoCoreErrorCode.AppCommunicationError) { }
     }
 
     /// <summary>Saves the pages to SharePoint Online: there is no SharePoint Online server here, so the job fails.</summary>
-    public class SaveFileToSharePointOnlineExecutor : JobExecutor
+    public class SaveFileToSharePointOnlineExecutor : NoServerExecutor
     {
-        public override IEnumerable<string> Execute(ByteString jobData, IList<string> pages, IJobContext context)
-        {
-            throw new JobFailedException(ElravoCoreErrorCode.AppSaveSendsharepointonlineInternalServerError);
-        }
+        public SaveFileToSharePointOnlineExecutor() : base(ElravoCoreErrorCode.AppSaveSendsharepointonlineInternalServerError) { }
     }
 }

@@ -40,14 +40,8 @@ namespace Elravo.UI.Core.ViewModels
             {
                 return;
             }
-            var saved = EmailServerSettingService.GetEmailServerSettingInfo();
-            var smtp = SmtpEmailServiceProvider.ServerInfo;
-            smtp.Host = saved.Host;
-            smtp.Port = saved.Port;
-            smtp.UseSsl = saved.UseSsl;
-            smtp.UserName = saved.UserName;
-            smtp.SenderAddress = saved.SenderAddress;
-            OutlookEmailServiceProvider.ServerInfo.Account = EmailServerSettingService.LoadOutlookServerInfo().Account;
+            SmtpEmailServiceProvider.ServerInfo = EmailServerSettingService.GetEmailServerSettingInfo();
+            OutlookEmailServiceProvider.ServerInfo = EmailServerSettingService.LoadOutlookServerInfo();
             service?.Dismiss();
         });
 

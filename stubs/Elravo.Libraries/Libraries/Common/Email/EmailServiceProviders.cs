@@ -26,7 +26,7 @@ namespace Elravo.Libraries.Common.Email
             ServerInfo = serverInfo ?? new EmailServerInfo();
         }
 
-        public EmailServerInfo ServerInfo { get; }
+        public EmailServerInfo ServerInfo { get; set; }
     }
 
     public class OutlookEmailServiceProvider
@@ -36,7 +36,7 @@ namespace Elravo.Libraries.Common.Email
             ServerInfo = serverInfo ?? new OutlookServerInfo();
         }
 
-        public OutlookServerInfo ServerInfo { get; }
+        public OutlookServerInfo ServerInfo { get; set; }
     }
 }
 
