@@ -15,13 +15,13 @@ namespace Elravo.UI.Core.ValueObjects
         public LayoutType Layout { get; set; }
         public Duplex Duplex { get; set; }
 
-        /// <summary> デバイスに渡す印刷の設定 </summary>
         /// <summary> 同じ値の別の設定 </summary>
         public UIPrintSetting Copy()
         {
             return (UIPrintSetting)MemberwiseClone();
         }
 
+        /// <summary> デバイスに渡す印刷の設定 </summary>
         public PrintJobSetting CreatePrintJobSetting()
         {
             return new PrintJobSetting { MediaType = MediaType, MediaSize = MediaSize, Borderless = Borderless, PrintColor = PrintColor, Layout = Layout, Duplex = Duplex };

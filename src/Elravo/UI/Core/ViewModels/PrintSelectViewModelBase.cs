@@ -69,7 +69,7 @@ namespace Elravo.UI.Core.ViewModels
             var selected = Files.Where(f => f.IsSelected).Select(f => f.File.Path).Concat(BrowsedFiles.Select(f => f.Path)).ToList();
             if (selected.Count > 0)
             {
-                TopViewModel.MoveToDevicePage(navigationService, Pages.PRINT_PREVIEW, new { files = selected, printSource = PrintSource }, (device, isUsb) =>
+                TopViewModel.MoveToDevicePage(navigationService, Pages.PRINT_PREVIEW, new { files = selected, printSource = PrintSource }, device =>
                     Mvx.Resolve<IErrorMessageService>().GetPrintCapabilityErrorInfo(ElravoCoreErrorCode.DevicePrintNetworkUnreachableError, device));
             }
         });

@@ -171,7 +171,7 @@ namespace Elravo.UI.Core.ViewModels
         /// <summary>
         /// 選択中のデバイスを使う画面へ。デバイスに届かずその機能を受け取れなければ、デバイスの機能のエラーを知らせて今の画面のまま
         /// </summary>
-        public static void MoveToDevicePage(INavigationService navigationService, Pages page, object parameter, Func<DeviceInfoCapability, bool, ErrorInfo> getCapabilityErrorInfo)
+        public static void MoveToDevicePage(INavigationService navigationService, Pages page, object parameter, Func<DeviceInfoCapability, ErrorInfo> getCapabilityErrorInfo)
         {
             var currentPage = navigationService.CurrentPage;
             try
@@ -181,8 +181,7 @@ namespace Elravo.UI.Core.ViewModels
             catch (AggregateException)
             {
                 navigationService.CurrentPage = currentPage;
-                var device = ApplicationService.Instance.CurrentDevice;
-                new ErrorDialogManager().ShowError(getCapabilityErrorInfo(device, device?.ConnectionInfo.Interface == ConnectionType.Usb));
+                new ErrorDialogManager().ShowError(getCapabilityErrorInfo(ApplicationService.Instance.CurrentDevice));
             }
         }
 
@@ -223,11 +222,11 @@ namespace Elravo.UI.Core.ViewModels
                     printSourceDialogService.Show(this);
                     break;
                 case Function.Scan:
-                    MoveToDevicePage(navigationService, Pages.SCAN_BEFORE, null, (device, isUsb) => Mvx.Resolve<IErrorMessageService>()
-                        .GetScanCapabilityErrorInfo(isUsb ? ElravoCoreErrorCode.DeviceUsbUnreachableError : ElravoCoreErrorCode.DeviceNetworkUnreachableError, device));
+                    MoveToDevicePage(navigationService, Pages.SCAN_BEFORE, null, device => Mvx.Resolve<IErrorMessageService>()
+                        .GetScanCapabilityErrorInfo(device?.ConnectionInfo.Interface == ConnectionType.Usb ? ElravoCoreErrorCode.DeviceUsbUnreachableError : ElravoCoreErrorCode.DeviceNetworkUnreachableError, device));
                     break;
                 case Function.Copy:
-                    MoveToDevicePage(navigationService, Pages.COPY, null, (device, isUsb) => Mvx.Resolve<IErrorMessageService>().GetCopyErrorInfo(ElravoCoreErrorCode.DeviceCopyStatusUnknown, device));
+                    MoveToDevicePage(navigationService, Pages.COPY, null, device => Mvx.Resolve<IErrorMessageService>().GetCopyErrorInfo(ElravoCoreErrorCode.DeviceCopyStatusUnknown, device));
                     break;
                 case Function.BasketIn:
                     // お知らせからでなく開いた (ブックマークからの開始)

@@ -77,7 +77,6 @@ namespace Elravo.UI.Core.ViewModels.AdvancedScanSettingDialog
         public IMvxCommand SaveCommand => new MvxCommand(() =>
         {
             ScanParametersPanelViewModel.CopySelectedValues(ScanBasicSetting.SettingDisplayObjectCollection, CurrentSettings);
-            CurrentSettings.ImprinterString = ImprinterSetting.PrintString.Rule ?? CurrentSettings.ImprinterString;
             ScanParametersPanelViewModel?.ApplyAdvancedSetting(Mvx.Resolve<IScanDisplaySettingGenerateService>().GenerateBack(CurrentSettings));
             service.Dismiss();
         });

@@ -27,31 +27,13 @@ namespace Elravo.UI.Core.ViewModels.Information
         public bool IsRestrictWorkflowModify
         {
             get => Setting.IsRestrictWorkflowModify;
-            set
-            {
-                // パスワードがあれば、制限を変えるのにもパスワードを確かめる
-                if (CanModify(setting => true))
-                {
-                    Setting.IsRestrictWorkflowModify = value;
-                    settingService.Save();
-                }
-                RaisePropertyChanged();
-            }
+            set => ChangeRestriction(() => Setting.IsRestrictWorkflowModify = value);
         }
 
         public bool IsRestrictMailSendSettingsModify
         {
             get => Setting.IsRestrictMailSendSettingsModify;
-            set
-            {
-                // パスワードがあれば、制限を変えるのにもパスワードを確かめる
-                if (CanModify(setting => true))
-                {
-                    Setting.IsRestrictMailSendSettingsModify = value;
-                    settingService.Save();
-                }
-                RaisePropertyChanged();
-            }
+            set => ChangeRestriction(() => Setting.IsRestrictMailSendSettingsModify = value);
         }
 
         /// <summary> パスワードを設定する (まだないときだけ。あれば変更か削除) </summary>
@@ -68,6 +50,17 @@ namespace Elravo.UI.Core.ViewModels.Information
         {
             var setting = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>()).AppSetting.AdministratorSetting;
             return setting.EncryptedPassword == null || !isRestricted(setting) || Mvx.Resolve<IRestrictionPasswordService>().Confirm();
+        }
+
+        /// <summary> 制限を変えて保存する (パスワードがあれば、制限を変えるのにもパスワードを確かめる) </summary>
+        private void ChangeRestriction(Action change, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (CanModify(setting => true))
+            {
+                change();
+                settingService.Save();
+            }
+            RaisePropertyChanged(propertyName);
         }
 
         /// <summary> パスワードのダイアログで変えたら、保存された設定を共有する設定に読み直す </summary>
