@@ -156,6 +156,7 @@ namespace Elravo.UI.Tests
             ApplicationService.Instance.CurrentDevice = Elravo.Common.Descriptor.Device.DeviceInfoCapability.CreateBuilder().SetModelName("Gone Printer").Build();
             FilesPicked.Picked = new List<IFile> { new FileImpl(new FileInfo(Path.Combine(folder, "gone.jpg"))) };
             var photoPage = Load<PhotoSelectViewModel>(PrintSource.PrintPhoto);
+            ApplicationService.Instance.CurrentPage = Pages.PHOTO_SELECT;
             photoPage.BrowseCommand.Execute();
 
             Mvx.RegisterSingleton<IMvxViewDispatcher>(new PagesLoaded());
@@ -163,6 +164,7 @@ namespace Elravo.UI.Tests
 
             var unreachable = Mvx.Resolve<IErrorMessageService>().GetPrintCapabilityErrorInfo(Elravo.Common.Error.ElravoCoreErrorCode.DevicePrintNetworkUnreachableError, ApplicationService.Instance.CurrentDevice);
             Assert.Equal((unreachable.Title, unreachable.Message), messages.Shown.Single());
+            Assert.Equal(Pages.PHOTO_SELECT, ApplicationService.Instance.CurrentPage);
         }
 
         [Fact]

@@ -174,6 +174,7 @@ namespace Elravo.UI.Core.ViewModels
         public static void MoveToDevicePage(INavigationService navigationService, Pages page, object parameter, Func<DeviceInfoCapability, ErrorInfo> getCapabilityErrorInfo)
         {
             var currentPage = navigationService.CurrentPage;
+            var shownPage = ApplicationService.Instance.CurrentPage;
             try
             {
                 navigationService.MoveTo(page, parameter);
@@ -181,6 +182,7 @@ namespace Elravo.UI.Core.ViewModels
             catch (AggregateException)
             {
                 navigationService.CurrentPage = currentPage;
+                ApplicationService.Instance.CurrentPage = shownPage;
                 new ErrorDialogManager().ShowError(getCapabilityErrorInfo(ApplicationService.Instance.CurrentDevice));
             }
         }
