@@ -31,7 +31,7 @@ namespace Elravo.UI.Wpf.PushScan
         private PushScanCommand command;
         /// <summary>
         /// Null until CreateWorkflow runs, and also null when the device manager has no context for
-        /// the device; several later callbacks read DeviceInfoCapability without a null check.
+        /// the device; later callbacks read DeviceInfoCapability with a null check.
         /// </summary>
         private DeviceContext? deviceContext;
         /// <summary>
@@ -361,9 +361,9 @@ namespace Elravo.UI.Wpf.PushScan
                 case FunctionCode.Scan:
                     if (errorCode != ElravoCoreErrorCode.SCAN_WARN_INDIVIDUAL)
                     {
-                        // This branch needs a non-null deviceContext. The other branches use the
-                        // current device.
-                        errorInfo = errorMessageService.GetScanErrorInfo(errorCode, deviceContext.DeviceInfoCapability);
+                        // This branch uses the deviceContext when there is one, else the current
+                        // device. The other branches use the current device.
+                        errorInfo = errorMessageService.GetScanErrorInfo(errorCode, deviceContext?.DeviceInfoCapability ?? currentDevice);
                     }
                     break;
                 case FunctionCode.SaveFile:
@@ -415,7 +415,7 @@ namespace Elravo.UI.Wpf.PushScan
                 AppName = Resources.APP_APPLICATION_NAME,
                 MessageBody = errorInfo.Message,
                 MessageTitle = errorInfo.Title,
-                ModelName = deviceContext.DeviceInfoCapability.ModelName,
+                ModelName = deviceContext?.DeviceInfoCapability.ModelName,
                 PageCount = pageCount,
                 OutputDirectoryPath = CurrentFileActionParam.FileSaveSetting.OutputDirectory,
                 State = PushScanState.StateType.Error
@@ -445,7 +445,7 @@ namespace Elravo.UI.Wpf.PushScan
                         ID = command.ID,
                         MessageBody = Resources.SCN_PUSH_SCAN_NOTIFY_START_MESSAGE,
                         MessageTitle = Resources.SCN_PUSH_SCAN_NOTIFY_START_TITLE,
-                        ModelName = deviceContext.DeviceInfoCapability.ModelName,
+                        ModelName = deviceContext?.DeviceInfoCapability.ModelName,
                         Event = pushScanEventType,
                         PageCount = totalPage,
                         OutputDirectoryPath = CurrentFileActionParam.FileSaveSetting.OutputDirectory,
@@ -480,7 +480,7 @@ namespace Elravo.UI.Wpf.PushScan
                         ID = command.ID,
                         MessageBody = message,
                         MessageTitle = title,
-                        ModelName = deviceContext.DeviceInfoCapability.ModelName,
+                        ModelName = deviceContext?.DeviceInfoCapability.ModelName,
                         Event = pushScanEventType,
                         PageCount = totalPage,
                         OutputDirectoryPath = CurrentFileActionParam.FileSaveSetting.OutputDirectory,
@@ -542,7 +542,7 @@ namespace Elravo.UI.Wpf.PushScan
                             ID = command.ID,
                             MessageBody = null,
                             MessageTitle = Resources.SCN_PUSH_SCAN_NOTIFY_INPROGRESS_TITLE,
-                            ModelName = deviceContext.DeviceInfoCapability.ModelName,
+                            ModelName = deviceContext?.DeviceInfoCapability.ModelName,
                             Event = pushScanEventType,
                             OutputDirectoryPath = CurrentFileActionParam.FileSaveSetting.OutputDirectory,
                             State = PushScanState.StateType.InProgress
