@@ -175,11 +175,25 @@ namespace Elravo.UI.Wpf.Services
 
                 var deviceInfo = deviceStatusDisplayObject.CurrentDevice.DeviceInfo;
 
-                var needForceUpdate = await Mvx.Resolve<IForceUpdateService>().CheckNeedForceUpdate(deviceInfo, null,
-                    null, ForceUpdateCaller.OnClickSupplyButton);
+                bool needForceUpdate;
+                bool isSupportBasketIn;
+                try
+                {
+                    needForceUpdate = await Mvx.Resolve<IForceUpdateService>().CheckNeedForceUpdate(deviceInfo, null,
+                        null, ForceUpdateCaller.OnClickSupplyButton);
 
-                // Evaluated off the UI thread because it may block on device and shop queries.
-                var isSupportBasketIn = IsSupportBasketIn(deviceInfo);
+                    // Evaluated off the UI thread because it may block on device and shop queries.
+                    isSupportBasketIn = IsSupportBasketIn(deviceInfo);
+                }
+                catch (Exception)
+                {
+                    await dispatcher.InvokeAsync(() =>
+                    {
+                        indicatorDialogService.Dismiss();
+                        onOfferingCompleted?.Invoke(false, InduceError.None);
+                    });
+                    return;
+                }
                 // Dispatcher OnUIThread
                 await dispatcher.InvokeAsync(() =>
                 {
