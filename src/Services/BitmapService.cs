@@ -111,7 +111,7 @@ namespace Elravo.UI.Wpf.Services
         {
             // Delayed creation reads the width without decoding pixels.
             var frame = BitmapFrame.Create(stream, BitmapCreateOptions.DelayCreation, BitmapCacheOption.None);
-            var imageWidth = frame.Width;
+            var imageWidth = frame.PixelWidth;
 
             // The frame read moved the stream, so it is rewound before BitmapImage reads it.
             stream.Seek(0, SeekOrigin.Begin);
