@@ -466,9 +466,9 @@ namespace Elravo.UI.Wpf.Services
                     switch (state)
                     {
                         case BpssApiState.AGREE_BPSS_API:
-                            // Agreement is logged as FAIL and refusal as SUCCESS. The result view
+                            // Agreement is logged as SUCCESS and refusal as FAIL. The result view
                             // gets true only on agreement.
-                            ServiceSetupLogInformation.Instance.BpssApiResult = EventResult.FAIL;
+                            ServiceSetupLogInformation.Instance.BpssApiResult = EventResult.SUCCESS;
                             ShowBPlusEnrollResultView(context, true);
                             var settingService =
                                 new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
@@ -478,12 +478,12 @@ namespace Elravo.UI.Wpf.Services
                                 true);
                             break;
                         case BpssApiState.NO_BPSS_API:
-                            ServiceSetupLogInformation.Instance.BpssApiResult = EventResult.SUCCESS;
+                            ServiceSetupLogInformation.Instance.BpssApiResult = EventResult.FAIL;
                             ShowBPlusEnrollResultView(context, false);
                             break;
                         // Any state that is not listed is handled the same way as NO_BPSS_API.
                         default:
-                            ServiceSetupLogInformation.Instance.BpssApiResult = EventResult.SUCCESS;
+                            ServiceSetupLogInformation.Instance.BpssApiResult = EventResult.FAIL;
                             ShowBPlusEnrollResultView(context, false);
                             break;
 
