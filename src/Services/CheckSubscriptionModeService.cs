@@ -21,7 +21,7 @@ namespace Elravo.UI.Wpf.Services
                 var useDevMgtResolver = Mvx.Resolve<ICheckUseBrYnSvcService>();
 
                 var useDevMgt = useDevMgtResolver.CheckNeedUseBrYnSvc(context.DeviceInfoCapability);
-                subscInformation = (await DeviceStatusProvider2.Create(context.DeviceInfoCapability, CultureInfo.CurrentCulture, TimeSpan.FromMilliseconds(6000), useDevMgt).Result.Item2.GetDeviceStatus(true))?.DeviceStatus?.SubscInformation;
+                subscInformation = (await (await DeviceStatusProvider2.Create(context.DeviceInfoCapability, CultureInfo.CurrentCulture, TimeSpan.FromMilliseconds(6000), useDevMgt)).Item2.GetDeviceStatus(true))?.DeviceStatus?.SubscInformation;
             }
 
             // True only when InSubscriptionMode contains "On"; a null or missing value counts as
