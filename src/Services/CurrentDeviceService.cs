@@ -61,6 +61,7 @@ namespace Elravo.UI.Wpf.Services
             // service is constructed.
             this.CurrentDevice = value;
             this.settingStoreService.SaveCurrentDevice(this.CurrentDevice);
+            this.actionOnFileChanged?.Invoke();
         }
     }
 }
