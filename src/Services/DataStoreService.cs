@@ -260,18 +260,32 @@ namespace Elravo.UI.Wpf.Services
 
         bool IsSandboxDirectory(IDirectory directory)
         {
-            var path = directory.Path;
-            // This is a plain string prefix test with no separator check, so any path starting
-            // with one of these roots counts, including a sibling folder whose name merely extends
-            // the last segment.
-            if(path.StartsWith(UserApplicationDataPath) ||
-               path.StartsWith(UserTempDataPath) ||
-               path.StartsWith(UserCacheDataPath))
+            string path;
+            try
+            {
+                path = Path.GetFullPath(directory.Path).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            // The path is normalised first and must be one of these roots or lie beneath one of
+            // them at a separator boundary.
+            if(IsSameOrUnder(path, UserApplicationDataPath) ||
+               IsSameOrUnder(path, UserTempDataPath) ||
+               IsSameOrUnder(path, UserCacheDataPath))
             {
                 return true;
             }
 
             return false;
+        }
+
+        private static bool IsSameOrUnder(string path, string root)
+        {
+            root = Path.GetFullPath(root).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+            return path.Equals(root, StringComparison.OrdinalIgnoreCase) ||
+                   path.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
