@@ -164,8 +164,8 @@ namespace Elravo.UI.Wpf.Services
         {
             /// <summary>
             /// The two queues are filled together under lock(this), so each address has a matching
-            /// callback. Only the worker drains the address queue, and only a success drains the
-            /// callbacks.
+            /// callback. Only the worker drains the address queue; a success drains the callbacks
+            /// with the path, and the failure of every address with an empty string.
             /// </summary>
             private readonly Queue<(string ipAddress, string nodeName)> IPAddressAndNodeNameQueue = new Queue<(string ipAddress, string nodeName)>();
             private readonly Queue<Action<string>> OnDownloadedQueue = new Queue<Action<string>>();
@@ -232,9 +232,12 @@ namespace Elravo.UI.Wpf.Services
                         {
                             if (IPAddressAndNodeNameQueue.Count == 0)
                             {
-                                // When every queued address has failed, the callbacks stay queued
-                                // and are never invoked. A later registration retries, and those
-                                // callbacks run only if that retry succeeds.
+                                // When every queued address has failed, the queued callbacks
+                                // receive an empty string. A later registration retries.
+                                while (OnDownloadedQueue.Count > 0)
+                                {
+                                    OnDownloadedQueue.Dequeue()(string.Empty);
+                                }
                                 downloadTask = null;
                                 return;
                             }
@@ -244,7 +247,15 @@ namespace Elravo.UI.Wpf.Services
                         }
 
                         // Try downloading
-                        var result = await DownloadAirPrintIcon(ipAddress, nodeName);
+                        bool result;
+                        try
+                        {
+                            result = await DownloadAirPrintIcon(ipAddress, nodeName);
+                        }
+                        catch (Exception)
+                        {
+                            result = false;
+                        }
                         if (!result) continue;
 
                         // Download complitted !
