@@ -1758,10 +1758,10 @@ namespace Elravo.UI.Wpf.Services
                     setting = String.Format(Resources.CPY_FIXED_MAGNIFICATION_TO, Resources.PRT_PAPER_SIZE_A4, Resources.PRT_PAPER_SIZE_HAGAKI);
                     break;
 
-                // For HAGAKI_L, the source passed here is A4, not Hagaki.
+                // For HAGAKI_L, the source passed here is Hagaki.
                 case CopyPaperSizeScale.HAGAKI_L:
-                    setting = localizeService.IsInchNotationArea() ? String.Format(Resources.CPY_FIXED_MAGNIFICATION_TO, Resources.PRT_PAPER_SIZE_A4, Resources.PRT_PAPER_SIZE_PHOTO_L_INCH)
-                        : String.Format(Resources.CPY_FIXED_MAGNIFICATION_TO, Resources.PRT_PAPER_SIZE_A4, Resources.PRT_PAPER_SIZE_PHOTO_L);
+                    setting = localizeService.IsInchNotationArea() ? String.Format(Resources.CPY_FIXED_MAGNIFICATION_TO, Resources.PRT_PAPER_SIZE_HAGAKI, Resources.PRT_PAPER_SIZE_PHOTO_L_INCH)
+                        : String.Format(Resources.CPY_FIXED_MAGNIFICATION_TO, Resources.PRT_PAPER_SIZE_HAGAKI, Resources.PRT_PAPER_SIZE_PHOTO_L);
                     break;
 
                 case CopyPaperSizeScale.L_HAGAKI:
