@@ -87,9 +87,12 @@ namespace Elravo.UI.Wpf.Services
                     resultList.Add(fileName);
                 }
             }
-            // This gives focus back to the owner window after the dialog closes. It throws if no
-            // window was active, because currentWindow is then null.
-            currentWindow.Activate();
+            // This gives focus back to the owner window after the dialog closes, if a window was
+            // active.
+            if (currentWindow != null)
+            {
+                currentWindow.Activate();
+            }
             return resultList;
         }
 
@@ -126,7 +129,10 @@ namespace Elravo.UI.Wpf.Services
                 dialog.InitialDirectory = defaultDirectoryPath;
 
                 var result = dialog.ShowDialog(currentWindow);
-                currentWindow.Activate();
+                if (currentWindow != null)
+                {
+                    currentWindow.Activate();
+                }
 
                 if (result == CommonFileDialogResult.Ok)
                 {
