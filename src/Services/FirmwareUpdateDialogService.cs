@@ -51,6 +51,7 @@ namespace Elravo.UI.Wpf.Services {
 				// Kept on the instance so the success dialog below can be left out when the update
 				// was started by a service.
 				this.fromService = fromService;
+				HasUpdated = false;
 				if (obj.DeviceInfo.ConnectionInfo.Interface == ConnectionType.Network) {
 					// On network devices the password is required; cancelling the prompt ends the
 					// update and returns false.
@@ -100,14 +101,18 @@ namespace Elravo.UI.Wpf.Services {
 						var ret2 = ElravoCoreErrorCode.ERROR_NOT_INIT;
 						// The install runs in its own task and dismisses the indicator when done,
 						// which ends the Show call below.
-						_ = Task.Run(async () => {
-							ret2 = await loadFirmware.LoadFirmware(obj.DeviceInfo, password);
-							this.HasUpdated = (ret2 == ElravoCoreErrorCode.ERROR_DEV_FIRMUPDATE_OK);
-							_mainThreadService.InvokeOnMainThreadSynchronously(() => indicator.Dismiss());
-						});
 						// Show is expected to block until Dismiss, so ret2 is read only after the
 						// install task has assigned it.
 						_mainThreadService.InvokeOnMainThreadSynchronously(() => {
+							_ = Task.Run(async () => {
+								try {
+									ret2 = await loadFirmware.LoadFirmware(obj.DeviceInfo, password);
+									this.HasUpdated = (ret2 == ElravoCoreErrorCode.ERROR_DEV_FIRMUPDATE_OK);
+								}
+								finally {
+									_mainThreadService.InvokeOnMainThreadSynchronously(() => indicator.Dismiss());
+								}
+							});
 							indicator.Show(_displayStringService.GetString("INF_FIRMUPDATE_UPDATING"), WindowStartupLocation.CenterOwner);
 						});
 
