@@ -108,12 +108,14 @@ namespace Elravo.UI.Wpf.Services
                 messageTile = this.displayStringService.GetString("error_bs01_no_network_title");
                 message = this.displayStringService.GetString("error_bs01_no_network_message");
                 buttons = new List<MessageDialogButton>();
+                bool buttonHandled = false;
                 MessageDialogButton okButton = new MessageDialogButton
                 {
                     Title = this.displayStringService.GetString("APP_OK_FUNCTION"),
                     PressedAction =
                         () =>
                         {
+                            buttonHandled = true;
                             notUpdateAction?.Invoke();
                         }
                 };
@@ -146,6 +148,7 @@ namespace Elravo.UI.Wpf.Services
                         Title = this.displayStringService.GetString("APP_FIRMWARE_UPDATE_FUNCTION"),
                         PressedAction = () =>
                         {
+                            buttonHandled = true;
                             this.logEvent = BFirstUtil.CreateUpdateEvent(this.deviceCapability, updateEventnName);
                             Task.WaitAll(getUpdateUrltask);
                             Task.Run(() =>
@@ -180,7 +183,10 @@ namespace Elravo.UI.Wpf.Services
                                     // since it is not cleared here.
                                     Task.Run(async () =>
                                     {
-                                        notUpdateAction?.Invoke();
+                                        if (!buttonHandled)
+                                        {
+                                            notUpdateAction?.Invoke();
+                                        }
                                         if (this.logEvent == null || this.logEvent.Count <= 0)
                                         {
                                             return;
