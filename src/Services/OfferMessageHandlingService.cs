@@ -121,10 +121,6 @@ namespace Elravo.UI.Wpf.Services
             }
             LogOutput.LogWriteAsync(LogOutput.Event.None, $"Support device:{string.Join(",", supportDevice.Select(device => device.ModelName))}",
                 LogOutput.Level.Info);
-            // The list is cleared only once a supported watched device exists; with none, the
-            // earlier messages stay as they were.
-            OfferMessageList.Clear();
-
             offeringCapability.GetDisplayOffering(supportDevice, offeringList);
 
             // The ObservableCollection is filled on the UI thread, since WPF bindings observe it.
@@ -145,6 +141,9 @@ namespace Elravo.UI.Wpf.Services
         {
             var appSettingService = new ApplicationSettingService(Mvx.Resolve<ISettingStoreToXMLService>());
             var isStationed = appSettingService.AppSetting.NotificationSetting.IsStationed;
+            // The list is cleared only once a supported watched device exists; with none, the
+            // earlier messages stay as they were.
+            OfferMessageList.Clear();
 
             foreach (var offering in offeringList)
             {
