@@ -121,11 +121,11 @@ namespace Elravo.UI.Wpf.Services
                 return false;
             }
             devicemodel = GetModelNameWithVendor(devicemodel);
-            // Entries keep their inner spaces, so "Rendatix A, Rendatix B" yields " rendatix b" as the
-            // second entry, which only matches a name with the same leading space.
+            // Each entry is trimmed before comparison, so "Rendatix A, Rendatix B" yields "rendatix b"
+            // as the second entry.
             return !string.IsNullOrEmpty(offeringmodel.Trim().ToLower()
                 .Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .FirstOrDefault(x => x.Equals(devicemodel.Trim().ToLower())));
+                .FirstOrDefault(x => x.Trim().Equals(devicemodel.Trim().ToLower())));
         }
 
         /// <summary>
@@ -1168,11 +1168,11 @@ namespace Elravo.UI.Wpf.Services
             {
                 // The codes map like this: "2" and "4" give "no", "1" and "3" give "yes", and any
                 // other value, including null from a failed lookup, gives "unknown".
-                if (GenuineType[color].Equals("2") || GenuineType[color].Equals("4"))
+                if ("2".Equals(GenuineType[color]) || "4".Equals(GenuineType[color]))
                 {
                     return "no";
                 }
-                else if (GenuineType[color].Equals("1") || GenuineType[color].Equals("3"))
+                else if ("1".Equals(GenuineType[color]) || "3".Equals(GenuineType[color]))
                 {
                     return "yes";
                 }
@@ -1221,9 +1221,9 @@ namespace Elravo.UI.Wpf.Services
                     {
                         if (!GenuineType.ContainsKey(color))
                         {
-                            // This fallback branch reads SupplyStatusType.ID without the null
-                            // check used above.
-                            GenuineType.Add(color, supply.SupplyStatusType.ID != "7" ? "1" : "2");
+                            // A supply with no status type stores null, which IsGenuineType
+                            // reports as "unknown".
+                            GenuineType.Add(color, supply.SupplyStatusType == null ? null : (supply.SupplyStatusType.ID != "7" ? "1" : "2"));
                         }
                     }
                     //Remaining toner amount

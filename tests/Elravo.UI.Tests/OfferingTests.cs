@@ -71,7 +71,7 @@ namespace Elravo.UI.Tests
                 + Offer("102", "info", past, "2021-01-01T00:00:00+00:00", "Rendatix DCP-100")
                 + Offer("103", "info", future, never, "Rendatix DCP-100")
                 + Offer("104", "info", past, never, "Rendatix MFC-9")
-                + Offer("105", "join_service", past, never, "Rendatix DCP-100", "RendatixPlusUS=1\r\n")
+                + Offer("105", "join_service", past, never, "Rendatix MFC-9, Rendatix DCP-100", "RendatixPlusUS=1\r\n")
                 + Offer("106", "info", past, never, "Rendatix DCP-100", "Display=modal_web\r\n"));
             capability.Encrypt(capability.GetFilePath(), plain);
 
