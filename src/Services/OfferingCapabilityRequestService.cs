@@ -464,6 +464,7 @@ namespace Elravo.UI.Wpf.Services
       catch (Exception ex)
       {
         LogOutput.LogWriteAsync(LogOutput.Event.EXCEPTION, $"Offering Service function failed:{ex.Message}").ConfigureAwait(false);
+        return false;
       }
       #endregion
       #region Write-Offering-File
