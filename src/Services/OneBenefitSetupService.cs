@@ -51,7 +51,7 @@ namespace Elravo.UI.Wpf.Services
 
         /// <summary>
         /// Written by the background task in Run and read by the switch on the main thread; it is
-        /// never reset, so a value from an earlier run stays in place if a later run returns early.
+        /// reset to End at the start of each run, so a run that returns early opens no page.
         /// </summary>
         private NextAction nextAction = NextAction.End;
 
@@ -66,6 +66,7 @@ namespace Elravo.UI.Wpf.Services
         /// </returns>
         public bool Run(DeviceContext context, SetupRoot rootType = SetupRoot.Others, string offerId = "")
         {
+            this.nextAction = NextAction.End;
             /// <summary>
             /// In process.
             /// </summary>
@@ -206,7 +207,14 @@ namespace Elravo.UI.Wpf.Services
                     this.indicatorDialogService.Dismiss();
                 });
                 return;
-            });
+            }).ContinueWith(t =>
+            {
+                LogOutput.GetInstance().WriteAsync(LogOutput.Event.Error, "OneBenefitSetupError", container: LogOutput.ObjectContainer(t.Exception));
+                this.mainThreadService.InvokeOnMainThreadSynchronously(() =>
+                {
+                    this.indicatorDialogService.Dismiss();
+                });
+            }, TaskContinuationOptions.OnlyOnFaulted);
 
             /// <summary>
             /// Wait processing until it's finished.
@@ -368,7 +376,14 @@ namespace Elravo.UI.Wpf.Services
                     {
                         this.indicatorDialogService.Dismiss();
                     });
-                });
+                }).ContinueWith(t =>
+                {
+                    log.WriteAsync(LogOutput.Event.Error, "OneBenefitPageError", container: LogOutput.ObjectContainer(t.Exception));
+                    this.mainThreadService.InvokeOnMainThreadSynchronously(() =>
+                    {
+                        this.indicatorDialogService.Dismiss();
+                    });
+                }, TaskContinuationOptions.OnlyOnFaulted);
 
                 /// <summary>
                 /// Wait a bit while to check whether webview2 dialog displayed successfully.
