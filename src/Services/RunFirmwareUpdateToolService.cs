@@ -77,7 +77,9 @@ namespace Elravo.UI.Wpf.Services
                         _WebClient.Proxy = WebRequest.DefaultWebProxy;
                         _WebClient.Proxy.Credentials = CredentialCache.DefaultNetworkCredentials;
 
-                        _WebClient.DownloadFileCompleted += (s, e) => { ev.Set(); };
+                        Exception downloadError = null;
+                        bool downloadCancelled = false;
+                        _WebClient.DownloadFileCompleted += (s, e) => { downloadError = e.Error; downloadCancelled = e.Cancelled; ev.Set(); };
 
                         _WebClient.DownloadProgressChanged += (s, e) =>
                         {
@@ -86,6 +88,11 @@ namespace Elravo.UI.Wpf.Services
                         await Task.Run(() => { _WebClient.DownloadFileAsync(new Uri(updateToolUrl), updateToolPath); }).ConfigureAwait(false);
 
                         ev.WaitOne();
+
+                        if (downloadCancelled)
+                            throw new OperationCanceledException();
+                        if (downloadError != null)
+                            throw downloadError;
 
                         await LogOutput.GetInstance().WriteAsync(
                             LogOutput.Event.VARIABLE_DUMP,
