@@ -161,8 +161,8 @@ namespace Elravo.UI.Wpf.Services
             FileActionSetting scanToEmailAction = ApplicationService.Instance.DeviceManager.CurrentDevice.ScanActionSetting?.FileActionSettingsList?.FirstOrDefault(e => e.FileActionType == FileActionSetting.Types.FileActionType.SendToEmail);
             var fileActionSettingContainer = scanToEmailAction != null ? new FileActionSettingContainer(scanToEmailAction) : FileActionSettingContainer.CreateDefaultScanActionSetting(FileActionSetting.Types.FileActionType.SendToEmail);
             // Any exception while building the e-mail providers or view model, or while the dialog
-            // is open, is swallowed. The method then returns with no error shown, and the dialog
-            // field may still refer to a window that never opened.
+            // is open, is shown through the error dialog, and the dialog field is cleared so it
+            // does not refer to a window that never opened.
             try
             {
                 // Both SMTP and Outlook providers are built every time and handed to the view
@@ -174,9 +174,11 @@ namespace Elravo.UI.Wpf.Services
                 dialog = new SendByEmailDialog() { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow, ShowInTaskbar = false, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner };
                 dialog.ShowDialog();
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                dialog = null;
+                _errorDialogManager = _errorDialogManager ?? new ErrorDialogManager();
+                _errorDialogManager.ShowError(ex.Message, null);
             }
         }
 
@@ -195,16 +197,18 @@ namespace Elravo.UI.Wpf.Services
             FileActionSetting scanToSharePointOnlineAction = ApplicationService.Instance.DeviceManager.CurrentDevice.ScanActionSetting?.FileActionSettingsList?.FirstOrDefault(e => e.FileActionType == FileActionSetting.Types.FileActionType.SaveToSharePointOnline);
             var fileActionSettingContainer = scanToSharePointOnlineAction != null ? new FileActionSettingContainer(scanToSharePointOnlineAction) : FileActionSettingContainer.CreateDefaultScanActionSetting(FileActionSetting.Types.FileActionType.SaveToSharePointOnline);
 
-            // As with send-by-email, any failure in this dialog is dropped silently.
+            // As with send-by-email, any failure in this dialog is shown through the error dialog.
             try
             {
                 var viewModel = new ScanToSharePointOnlineDialogViewModel(this, scannedData, fileActionSettingContainer);
                 dialog = new ScanToSharePointOnlineDialogView { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow, ShowInTaskbar = false, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner };
                 dialog.ShowDialog();
             }
-            catch
+            catch (System.Exception ex)
             {
-                return;
+                dialog = null;
+                _errorDialogManager = _errorDialogManager ?? new ErrorDialogManager();
+                _errorDialogManager.ShowError(ex.Message, null);
             }
         }
         #endregion
