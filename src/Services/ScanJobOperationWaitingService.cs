@@ -57,8 +57,9 @@ namespace Elravo.UI.Wpf.Services
                         window.Close();
                     });
                     // ShowDialog returns when either button closes the window, or when it is
-                    // closed another way. In that last case UIReturnResult keeps its previous
-                    // value, which is false on the first call.
+                    // closed another way. In that last case UIReturnResult stays false, as it
+                    // is cleared before the dialog is shown.
+                    UIReturnResult = false;
                     window.ShowDialog();
                     UIReturn.Set();
                 }));
