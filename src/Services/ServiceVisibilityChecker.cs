@@ -251,10 +251,11 @@ namespace Elravo.UI.Wpf.Services
                         });
             }
 
-            // On an error the Value is still stored and returned as is; callers such as
+            // A missing Value is stored and returned as an empty list; callers such as
             // CheckBplusEnrolledAsync call Contains on it.
-            userAuthenticationService.ServiceList = serviceStatusResult.Value;
-            return serviceStatusResult.Value;
+            var services = serviceStatusResult.Value ?? new List<string>();
+            userAuthenticationService.ServiceList = services;
+            return services;
         }
 
         /// <summary>check if service is visible to user and get user service list.</summary>
@@ -432,7 +433,7 @@ namespace Elravo.UI.Wpf.Services
             var userAuthenticationService = UserAuthenticationService.Instance;
             // Context URL first, then the shared capability, then a fresh device-less query; the
             // result may still be null.
-            string serviceBaseUrl = context?.ServiceInformation.BolServiceCapability?.BaseUrl
+            string serviceBaseUrl = context?.ServiceInformation?.BolServiceCapability?.BaseUrl
                                     ?? userAuthenticationService.BolServiceCapability?.BaseUrl;
             if (string.IsNullOrEmpty(serviceBaseUrl))
             {
