@@ -88,9 +88,8 @@ namespace Elravo.UI.Wpf.Services
         {
             get
             {
-                // This reads targetDirectoryInfo without a null check, so it throws if the target
-                // could not be read in the constructor.
-                return targetDirectoryInfo.Parent != null;
+                // A target that could not be read in the constructor has no parent.
+                return targetDirectoryInfo != null && targetDirectoryInfo.Parent != null;
             }
         }
 
