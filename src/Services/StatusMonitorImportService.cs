@@ -592,9 +592,9 @@ namespace Elravo.UI.Wpf.Services
                         }
 
                         // UniqueId: IP address in case of LAN, SupplierId_SerialNumber in case of USB
-                        var supplierId_pre = supplierId.Substring(8, 4);
-                        var supplierId_post = supplierId.Substring(17, 4);
                         var identifiedByMacAddress = "LAN" == connectionInterface;
+                        var supplierId_pre = identifiedByMacAddress ? string.Empty : supplierId.Substring(8, 4);
+                        var supplierId_post = identifiedByMacAddress ? string.Empty : supplierId.Substring(17, 4);
                         // For LAN the id is the MAC without colons plus "__", e.g.
                         // "AA:BB:CC:DD:EE:FF" gives "AABBCCDDEEFF__". For USB it is
                         // vendor_product_serial, e.g. "04F9_021B_AB16391".
