@@ -302,13 +302,14 @@ namespace Elravo.UI.Wpf.Services
     /// Sign-in is done in an in-app WebView and then the device link is checked. Used only for
     /// US/CA with API version other than "1".
     /// </summary>
-    private void OpenLoginPageWebView(DeviceContext context)
+    private async void OpenLoginPageWebView(DeviceContext context)
     {
       var service = Mvx.Resolve<IBolAuthService>();
       var rootType = ServiceSetupLogInformation.Instance.Root;
       bool result = false;
-      // The lambda is async, so this synchronous invoke may return at the first await. In that
-      // case result is still false when tested below.
+      var loginDone = new TaskCompletionSource<bool>();
+      // The lambda is async, so this synchronous invoke may return at the first await. The
+      // method therefore waits on loginDone before testing result below.
       mainThreadService.InvokeOnMainThreadSynchronously(async () =>
       {
         stopwatch = Stopwatch.StartNew(); ;
@@ -316,12 +317,14 @@ namespace Elravo.UI.Wpf.Services
         stopwatch.Stop();
         ServiceSetupLogInformation.Instance.LoginDisplayTime = (int)Math.Round(stopwatch.Elapsed.TotalSeconds);
         ServiceSetupLogInformation.Instance.LoginResult = result ? EventResult.Success : EventResult.Cancel;
+        loginDone.SetResult(result);
       });
+      await loginDone.Task;
       if (result)
       {
         var bocBolLink = false;
-        // bocBolLink is assigned by a task that is not awaited. The check at line 276 reads
-        // whatever value is present at that moment, which may still be the initial false.
+        // bocBolLink is assigned by this task before it dismisses the indicator, and Show blocks
+        // until then, so the check below reads its final value.
         Task.Run(async () =>
         {
           bocBolLink = await serviceVisibilityChecker.CheckBocBolLink(context);
@@ -459,8 +462,8 @@ namespace Elravo.UI.Wpf.Services
 
       var requestfrom = ConvertToRequestFrom(ServiceSetupLogInformation.Instance.Root);
 
-      // result is filled in by this task, which is not awaited. The State check at line 418
-      // therefore sees the default result unless the task has already finished.
+      // result is filled in by this task before it dismisses the indicator, and Show blocks until
+      // then, so the State check below sees the final result.
       Task.Run(async () =>
       {
         result = await supplyBenefitService.CreateUrlAndStartListening(context.ServiceInformation.SubscriptionServiceCapability.NewBenefitPage,
@@ -799,8 +802,8 @@ namespace Elravo.UI.Wpf.Services
               switch (state)
               {
                 case SubscriptionBenefitState.DidSelection:
-            // serviceList is filled in by a task that is not awaited. The "cmps" check reads it
-            // straight after, possibly while it is still empty.
+            // serviceList is filled in by a task before it dismisses the indicator, and Show blocks
+            // until then, so the "cmps" check reads the filled list.
             List< string > serviceList = new List< string >();
                   mainThreadService.InvokeOnMainThreadSynchronously(() =>
                     {
@@ -866,8 +869,7 @@ namespace Elravo.UI.Wpf.Services
                   service.Dismiss();
                 });
             });
-      // As in OpenNewBenefitPage, result is set by a task that is not awaited before the check at
-      // line 784.
+      // As in OpenNewBenefitPage, result is set by a task before it dismisses the indicator.
       BaseWebPageListenService.StartListeningResult result = new BaseWebPageListenService.StartListeningResult();
       var requestfrom = ConvertToRequestFrom(ServiceSetupLogInformation.Instance.Root);
       Task.Run(async () =>
