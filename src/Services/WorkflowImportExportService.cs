@@ -234,10 +234,10 @@ namespace Elravo.UI.Wpf.Services
             SpecialFolderInfo.Builder builder = SpecialFolderInfo.CreateBuilder();
             foreach (SpecialFolderService.SpecialFolderCSIDL csidl in specialFolderDictionary.Keys)
             {
-                // Matching is by plain string prefix in dictionary order, with case respected. A
-                // path such as a sibling folder whose name extends a special folder name also
-                // matches, with an empty sub-path.
-                if (directory.StartsWith(SpecialFolderService.GetSpecialFolderPath(csidl)) && specialFolderDictionary.TryGetValue(csidl,out SpecialFolderInfo.Types.SpecialFolderType folderType))
+                // Matching is by the exact special folder or a prefix followed by a separator, in
+                // dictionary order, with case respected. A sibling folder whose name extends a
+                // special folder name does not match.
+                if ((directory == SpecialFolderService.GetSpecialFolderPath(csidl) || directory.StartsWith(SpecialFolderService.GetSpecialFolderPath(csidl) + Path.DirectorySeparatorChar)) && specialFolderDictionary.TryGetValue(csidl,out SpecialFolderInfo.Types.SpecialFolderType folderType))
                 {
                     builder.SetSpecialFolderType(folderType);
                     // A sub-path is recorded only when the match is followed by a separator; the
