@@ -224,7 +224,7 @@ namespace Elravo.UI.Wpf.Utils
                     registration.MacAddress,
                     StringComparison.OrdinalIgnoreCase)
                 || (registration.ModelName != device.ModelName
-                    && registration.ModelName != device.ModelName.Replace("Brother ", string.Empty)))
+                    && registration.ModelName != device.ModelName?.Replace("Brother ", string.Empty)))
             {
                 return false;
             }
