@@ -832,7 +832,7 @@ namespace Elravo.UI.Wpf.ViewModels
                     {
                         try
                         {
-                            await Application.Current.Dispatcher.InvokeAsync(async () =>
+                            await await Application.Current.Dispatcher.InvokeAsync(async () =>
                             {
                                 // ExecuteScriptAsync returns the script result JSON-encoded, so
                                 // the string from JSON.stringify comes back quoted with escaped
