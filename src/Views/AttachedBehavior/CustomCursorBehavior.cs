@@ -136,9 +136,13 @@ namespace Elravo.UI.Wpf.Views.AttachedBehavior
         private static void AttachEvents(FrameworkElement element)
         {
             Window window = Window.GetWindow(element);
-            // If the element is not yet in a window nothing is hooked, and nothing retries once it
-            // is.
-            if (window == null) return;
+            // If the element is not yet in a window, hooking is retried once it has loaded.
+            if (window == null)
+            {
+                element.Loaded -= OnElementLoaded;
+                element.Loaded += OnElementLoaded;
+                return;
+            }
 
             // Hook into mouse events of Window instead of element
             window.MouseMove -= OnWindowMouseMove;
@@ -148,13 +152,28 @@ namespace Elravo.UI.Wpf.Views.AttachedBehavior
             window.MouseLeave += OnWindowMouseLeave;
         }
 
+        private static void OnElementLoaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is FrameworkElement element)
+            {
+                element.Loaded -= OnElementLoaded;
+                if (GetIsEnabled(element))
+                {
+                    AttachEvents(element);
+                }
+            }
+        }
+
         private static void DetachEvents(FrameworkElement element)
         {
             Window window = Window.GetWindow(element);
             if (window == null) return;
 
-            window.MouseMove -= OnWindowMouseMove;
-            window.MouseLeave -= OnWindowMouseLeave;
+            if (!FindVisualChildren<FrameworkElement>(window).Any(x => x != element && GetIsEnabled(x)))
+            {
+                window.MouseMove -= OnWindowMouseMove;
+                window.MouseLeave -= OnWindowMouseLeave;
+            }
             // Clears the hidden-cursor override so the normal pointer comes back.
             Mouse.OverrideCursor = null;
             // Reset cursor visibility
@@ -334,14 +353,14 @@ namespace Elravo.UI.Wpf.Views.AttachedBehavior
         // Helper methods
         private static FrameworkElement GetCurrentCursorElement(FrameworkElement sourceElement)
         {
-            // With an unmapped value the name is empty, so the search returns the first element
-            // with an empty Name.
+            // With an unmapped value the name is empty, so no cursor element is returned.
             string targetCursor = GetIsBarcodeCursor(sourceElement) switch
             {
                 2 => ZONAL_OCR_ELEMENT_NAME,
                 1 => BARCODE_ELEMENT_NAME,
                 _ => string.Empty,
             };
+            if (string.IsNullOrEmpty(targetCursor)) return null;
             Window window = Window.GetWindow(sourceElement);
             if (window == null) return null;
 
