@@ -50,9 +50,14 @@ namespace Elravo.UI.Wpf.Views.AttachedBehavior
             // Template がまだ準備出来ていなければ Loaded 時に再試行
             if (control.Template == null)
             {
-                // This handler is never removed, so every later Loaded adds another adorner and
-                // more change handlers.
-                control.Loaded += (s, _) => OnWatermarkChanged(control, e);
+                // This handler removes itself on its first run, so a later Loaded adds nothing more.
+                RoutedEventHandler handler = null;
+                handler = (s, _) =>
+                {
+                    control.Loaded -= handler;
+                    OnWatermarkChanged(control, e);
+                };
+                control.Loaded += handler;
                 return;
             }
 
@@ -70,6 +75,15 @@ namespace Elravo.UI.Wpf.Views.AttachedBehavior
             // With no adorner layer the hint is not shown, yet the change handlers below are still
             // attached.
             var layer = AdornerLayer.GetAdornerLayer(control);
+            var existingAdorners = layer?.GetAdorners(control);
+            if (existingAdorners != null)
+            {
+                foreach (var adorner in existingAdorners)
+                {
+                    if (adorner is WatermarkAdorner)
+                        layer.Remove(adorner);
+                }
+            }
             layer?.Add(new WatermarkAdorner(control, watermark));
 
             // WaterMark を出すか出さないか判定
