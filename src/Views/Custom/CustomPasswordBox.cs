@@ -192,7 +192,12 @@ namespace Elravo.UI.Wpf.Views.Custom
             }
             catch
             {
-                // On any failure the guard flag is reset so later edits are still handled.
+                // On any failure the display is rebuilt from the stored value, and the guard flag is
+                // reset so later edits are still handled.
+                isUpdatingText = true;
+                Text = IsEncrypting == true && IsShowPlainText == false
+                    ? new string(EncryptChar, PlainText?.Length ?? 0)
+                    : PlainText;
                 isUpdatingText = false;
             }
         }
