@@ -37,8 +37,8 @@ namespace Elravo.UI.Wpf.Views.Helper
         {
             // イベントハンドラー登録
             Loaded += VirtualizationListBox_Loaded;
-            // Unloaded removes every handler, including itself and TargetUpdated, and the Loaded
-            // handler removes itself after its first run.
+            // Unloaded removes every handler, including itself and TargetUpdated, and registers
+            // Loaded again; the Loaded handler registers them again and then removes itself.
             Unloaded += VirtualizationListBox_Unloaded;
             // WPF raises TargetUpdated only for bindings that set NotifyOnTargetUpdated=True, so
             // an ItemsSource swap is tracked only through such a binding.
@@ -67,6 +67,11 @@ namespace Elravo.UI.Wpf.Views.Helper
             // 変更イベントハンドラー更新
             UpdateCollectionChangedEvent();
 
+            TargetUpdated -= VirtualizationListBox_TargetUpdated;
+            TargetUpdated += VirtualizationListBox_TargetUpdated;
+            Unloaded -= VirtualizationListBox_Unloaded;
+            Unloaded += VirtualizationListBox_Unloaded;
+
             // 読込時イベントハンドラー削除
             this.Loaded -= VirtualizationListBox_Loaded;
         }
@@ -91,6 +96,8 @@ namespace Elravo.UI.Wpf.Views.Helper
             }
             TargetUpdated -= VirtualizationListBox_TargetUpdated;
             Unloaded -= VirtualizationListBox_Unloaded;
+            Loaded -= VirtualizationListBox_Loaded;
+            Loaded += VirtualizationListBox_Loaded;
         }
 
         /// <summary>
@@ -177,8 +184,7 @@ namespace Elravo.UI.Wpf.Views.Helper
         {
             // スクロールビューの表示領域を取得
             Rect currentViewPort = new Rect(new Point(0, 0), scrollViewer.RenderSize);
-            // Counts only items that have a container; items without one are skipped and do not
-            // advance it.
+            // Counts every item, including items without a container, which still advance it.
             var index = 0;
             // 縦横比が最も大きいアイテムのインデックス番号取得
             var maxAspectRatioItemIndex = GetMaxAspectRatioItemIndex(listBox);
@@ -230,6 +236,10 @@ namespace Elravo.UI.Wpf.Views.Helper
 
                     index++;
                 }
+                else
+                {
+                    index++;
+                }
             }
         }
 
@@ -251,9 +261,9 @@ namespace Elravo.UI.Wpf.Views.Helper
             {
                 var vItem = item as IVirtualizableImageItem;
                 var size = vItem.GetImageSize();
-                // Empty sizes are skipped without advancing the index, so the result counts only
-                // items with a size.
-                if (size.isEmpty()) continue;
+                // Empty sizes are skipped but still advance the index, so the result is the
+                // item's position in the list.
+                if (size.isEmpty()) { currentItemIndex++; continue; }
                 var aspectRatio = (double)size.Height / (double)size.Width;
                 if (aspectRatio > maxAspectRatio)
                 {
