@@ -48,7 +48,7 @@ namespace Elravo.UI.Wpf.Views.Parts
             nameof(SelectedItem), 
             typeof(object), 
             typeof(ComboBox4HierarchicalStructure),
-            new FrameworkPropertyMetadata(default(object?), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            new FrameworkPropertyMetadata(default(object?), FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, SelectedItemPropertyChanged));
 
         /// <summary>
         /// 選択されているアイテムが変わった時に発火するイベントです。
@@ -125,6 +125,30 @@ namespace Elravo.UI.Wpf.Views.Parts
                 // A value that is not a NameRuleSymbol is stored as null.
                 SetValue(SelectedItemProperty, item);
             }
+        }
+
+        /// <summary>
+        /// Marks a leaf and its parent as selected when the value is set without the wrapper.
+        /// </summary>
+        private static void SelectedItemPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (d is not ComboBox4HierarchicalStructure owner || e.NewValue is not NameRuleSymbol item
+                || (item.Children is not null && item.Children.Count() is not 0))
+            {
+                return;
+            }
+
+            if (owner.ItemsSource is IEnumerable<NameRuleSymbol> enumerable)
+            {
+                var parent = enumerable
+                    .FirstOrDefault(x => x.Children is { } nameRuleSymbols
+                    && nameRuleSymbols.Contains(item));
+                if (parent is not null)
+                {
+                    parent.IsSelected = true;
+                }
+            }
+            item.IsSelected = true;
         }
 
         /// <summary>
