@@ -158,8 +158,8 @@ namespace Elravo.UI.Wpf.Views.Parts
             double popuPathOffset = (baseWidth - popupPathWidth) / 2;
             baseGeometry = Geometry.Parse(balloonManager.
                 GetBaseBody(baseWidth, baseHeight));
-            // All four cases now set the same centred placement and tail; indexes past 3 get no
-            // shadow geometry and no balloon data.
+            // All cases set the same centred placement and tail; indexes past 3 are drawn the
+            // same way.
             switch (index)
             {
                 case 0:
@@ -200,6 +200,7 @@ namespace Elravo.UI.Wpf.Views.Parts
 
                     break;
                 case 3:
+                default:
                     //四番目のボタン
                     popup.HorizontalOffset = GetPopupCenterHorizontalOffset(baseWidth);
                     popup.CustomPopupPlacementCallback = BottomPlacePopup;
@@ -210,9 +211,6 @@ namespace Elravo.UI.Wpf.Views.Parts
 
                     path.Data = Geometry.Parse(balloonManager.GetPopupPathData(popupPathWidth, popupPathHeight, TriangleDirection.Up,
                         GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popuPathOffset));
-                    break;
-                default:
-                    shadowGeometry = null;
                     break;
             }
             // StrokeThickness 0 makes the grey stroke invisible; only the white fill is drawn.
