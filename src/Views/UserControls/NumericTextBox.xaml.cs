@@ -44,10 +44,13 @@ namespace Elravo.UI.Wpf.Views.UserControls
         public NumericTextBox()
         {
             InitializeComponent();
-            // Points bindings in this control's XAML at its own properties. It also replaces any
-            // inherited DataContext, so a binding set on this control by a parent without an
-            // explicit source resolves against the control itself.
-            this.DataContext = this;
+            // Points bindings in this control's XAML at its own properties. It is set on the
+            // content only, so a binding set on this control by a parent without an explicit
+            // source still resolves against the inherited DataContext.
+            if (this.Content is FrameworkElement root)
+            {
+                root.DataContext = this;
+            }
         }
 
         #region StyleProperty Methods
