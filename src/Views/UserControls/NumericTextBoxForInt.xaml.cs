@@ -16,7 +16,12 @@ namespace Elravo.UI.Wpf.Views.UserControls
 
         // バインディングすることができるため、MetadataはFrameworkPropertyMetadataを使用する必要がある
         public static readonly DependencyProperty MaxValueProperty = DependencyProperty.RegisterAttached(
-            "MaxValue", typeof(int), typeof(NumericTextBoxForInt), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.None));
+            "MaxValue", typeof(int), typeof(NumericTextBoxForInt), new FrameworkPropertyMetadata(0, FrameworkPropertyMetadataOptions.None, MaxValueChangedCallback));
+
+        private static void MaxValueChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            d.CoerceValue(ValueProperty);
+        }
 
         // バインディングすることができるため、MetadataはFrameworkPropertyMetadataを使用する必要がある
         public static readonly DependencyProperty MinValueProperty = DependencyProperty.RegisterAttached(
@@ -45,10 +50,13 @@ namespace Elravo.UI.Wpf.Views.UserControls
         public NumericTextBoxForInt()
         {
             InitializeComponent();
-            // Points bindings in this control's XAML at its own properties. It also replaces any
-            // inherited DataContext, so a parent's binding on this control without an explicit
-            // source resolves against the control itself.
-            this.DataContext = this;
+            // Points bindings in this control's XAML at its own properties. It is set on the root
+            // content only, so a parent's binding on this control without an explicit source
+            // still resolves against the inherited DataContext.
+            if (this.Content is FrameworkElement root)
+            {
+                root.DataContext = this;
+            }
         }
 
         #region StyleProperty Methods
