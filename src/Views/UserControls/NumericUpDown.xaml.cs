@@ -135,7 +135,7 @@ namespace Elravo.UI.Wpf.Views.UserControls
         // 入力文字が数値でなくなった時に、入力前の値を復元する
         private void Value_Error(object sender, ValidationErrorEventArgs e)
         {
-            ((TextBox)sender).Text = Value.ToString("0.0");
+            ((TextBox)sender).Text = Value.ToString(StringFormat);
         }
 
         public double TextBoxWidth
