@@ -28,11 +28,11 @@ namespace Elravo.UI.Wpf.Views.UserControls
 
         // バインディングすることができるため、MetadataはFrameworkPropertyMetadataを使用する必要がある
         public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(
-            nameof(Maximum), typeof(int), typeof(NumericUpDownForInt), new FrameworkPropertyMetadata(0));
+            nameof(Maximum), typeof(int), typeof(NumericUpDownForInt), new FrameworkPropertyMetadata(0, RangeChangedCallback));
 
         // バインディングすることができるため、MetadataはFrameworkPropertyMetadataを使用する必要がある
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
-            nameof(Minimum), typeof(int), typeof(NumericUpDownForInt), new FrameworkPropertyMetadata(0));
+            nameof(Minimum), typeof(int), typeof(NumericUpDownForInt), new FrameworkPropertyMetadata(0, RangeChangedCallback));
 
         public static readonly DependencyProperty UnitProperty = DependencyProperty.Register(
             nameof(Unit), typeof(string), typeof(NumericUpDownForInt), new PropertyMetadata(""));
@@ -96,15 +96,16 @@ namespace Elravo.UI.Wpf.Views.UserControls
                 int valid = Math.Max(Math.Min(value, control.Maximum), control.Minimum);
                 if (valid != value)
                 {
-                    // SetCurrentValue re-enters this callback with valid. That value is already in
-                    // range, so the inner call returns it unchanged and the recursion stops after
-                    // one level.
-                    d.SetCurrentValue(ValueProperty, valid);
                     return valid;
                 }
             }
 
             return value;
+        }
+
+        private static void RangeChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            d.CoerceValue(ValueProperty);
         }
 
         private void UpButton_Click(object sender, RoutedEventArgs e)
