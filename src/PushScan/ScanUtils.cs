@@ -126,8 +126,7 @@ namespace Elravo.UI.Wpf.PushScan
                     {
                         // Result blocks until the capability arrives; exceptions from it are
                         // logged and null is returned.
-                        var capability = scanProv.GetScanCapability().Result;
-                        return capability;
+                        return scanProv.GetScanCapability().Result;
                     }
                 }
             }

@@ -411,8 +411,7 @@ namespace Elravo.UI.Wpf.Services
             try
             {
                 var filePath = Path.Combine(directory.Path, filename);
-                var bytes = File.ReadAllBytes(filePath);
-                return bytes;
+                return File.ReadAllBytes(filePath);
             }
             catch
             {

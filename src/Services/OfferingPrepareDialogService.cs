@@ -78,7 +78,7 @@ namespace Elravo.UI.Wpf.Services
             // is present but the marker value is not.
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(REG_KEY_SETTINGS))
             {
-                key?.SetValue(REG_KEY_INITIAL, (int)1);
+                key?.SetValue(REG_KEY_INITIAL, 1);
                 key?.Close();
             }
             return true;

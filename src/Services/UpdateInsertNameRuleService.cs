@@ -388,8 +388,7 @@ namespace Elravo.UI.Wpf.Services
             {
                 var blockElements = new Block(oldKey);
                 var splitBlocks = blockElements.Split();
-                var newKey = string.Join(string.Empty, splitBlocks.Select(n => n.Text));
-                return newKey;
+                return string.Join(string.Empty, splitBlocks.Select(n => n.Text));
             }
             else
             {

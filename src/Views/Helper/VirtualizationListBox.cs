@@ -252,7 +252,7 @@ namespace Elravo.UI.Wpf.Views.Helper
         {
             // Height divided by width; for example, 1000 wide by 1414 high gives 1.414. A tie
             // keeps the earlier item.
-            var maxAspectRatio = ((double)0);
+            var maxAspectRatio = 0d;
             // Stays -1 when the list is empty or every size is empty, so no item is treated as the
             // tallest.
             var maxAspectRatioItemIndex = -1;
