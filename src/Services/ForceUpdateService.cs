@@ -20,8 +20,8 @@ namespace Elravo.UI.Wpf.Services
         /// The event names are passed to BFirstUtil.CreateUpdateEvent; a "later" event is prepared
         /// when the dialog opens and is replaced by "update" only if the update button is pressed.
         /// </summary>
-        private const string updateEventnName = "update";
-        private const string laterEventnName = "later";
+        private const string updateEventName = "update";
+        private const string laterEventName = "later";
         private const string ipsWinKey = "iprintscan_win";
         private const string buySuppliesServiceName = "BuySupplies";
         private const string bocBolAndServiceConductorName = "PC_LinkToProgramRegistration2";
@@ -135,7 +135,7 @@ namespace Elravo.UI.Wpf.Services
                     getUpdateUrltask.Start();
                     // This is the log event used if the user closes the dialog without choosing
                     // update.
-                    this.logEvent = BFirstUtil.CreateUpdateEvent(this.deviceCapability, laterEventnName);
+                    this.logEvent = BFirstUtil.CreateUpdateEvent(this.deviceCapability, laterEventName);
 
                     messageDialogType = MessageDialogType.Message;
                     messageTile = this.displayStringService.GetString("FORCE_UPDATE_CHECK_TITLE");
@@ -149,7 +149,7 @@ namespace Elravo.UI.Wpf.Services
                         PressedAction = () =>
                         {
                             buttonHandled = true;
-                            this.logEvent = BFirstUtil.CreateUpdateEvent(this.deviceCapability, updateEventnName);
+                            this.logEvent = BFirstUtil.CreateUpdateEvent(this.deviceCapability, updateEventName);
                             Task.WaitAll(getUpdateUrltask);
                             Task.Run(() =>
                                 {
@@ -226,7 +226,7 @@ namespace Elravo.UI.Wpf.Services
         /// <inheritdoc/>
         public async Task<(string MiniVersion, BolSSS.ResultCode Result)> GetMiniVersionForDistributorService(string modelName, ForceUpdateCaller openFrom)
         {
-            BolSSS.Capability serviceCability = null;
+            BolSSS.Capability serviceCapability = null;
             // This default is returned unchanged for any non-success result.
             string miniVersion = "0,0,0";
             BolSSS.ResultCode result = BolSSS.ResultCode.ServiceNotFound;
@@ -269,9 +269,9 @@ namespace Elravo.UI.Wpf.Services
                         break;
                 }
 
-                // If the service ID is absent, serviceCability stays null and the default minimum
+                // If the service ID is absent, serviceCapability stays null and the default minimum
                 // "0,0,0" is kept. That value does not parse as a Version, so no update is forced.
-                serviceCability = response.Value.Capabilities
+                serviceCapability = response.Value.Capabilities
                     ?.ServiceCapabilities
                     .FirstOrDefault(i => i.ID.Equals(serviceName));
             }
@@ -280,11 +280,11 @@ namespace Elravo.UI.Wpf.Services
             {
                 case BolSSS.ResultCode.Succeeded:
                     result = BolSSS.ResultCode.Succeeded;
-                    if (serviceCability?.Parameters?.Requirements != null)
+                    if (serviceCapability?.Parameters?.Requirements != null)
                     {
                         // If the requirements lack the ipsWinKey entry, the minimum is empty,
                         // which also never forces an update.
-                        miniVersion = serviceCability.Parameters.Requirements.ContainsKey(ipsWinKey) ? serviceCability.Parameters.Requirements[ipsWinKey] : string.Empty;
+                        miniVersion = serviceCapability.Parameters.Requirements.ContainsKey(ipsWinKey) ? serviceCapability.Parameters.Requirements[ipsWinKey] : string.Empty;
                     }
 
                     break;

@@ -155,7 +155,7 @@ namespace Elravo.UI.Wpf.Views.Parts
 
             // Evaluates to 2, centring the balloon and shadow inside the wider base.
             double baseOffset = (baseWidth - popupPathWidth) / 2;
-            double popuPathOffset = (baseWidth - popupPathWidth) / 2;
+            double popupPathOffset = (baseWidth - popupPathWidth) / 2;
             baseGeometry = Geometry.Parse(balloonManager.
                 GetBaseBody(baseWidth, baseHeight));
             // All cases set the same centred placement and tail; indexes past 3 are drawn the
@@ -172,7 +172,7 @@ namespace Elravo.UI.Wpf.Views.Parts
                         GetTriangleCenterHorizontalOffset(popupPathWidth),shadowSize, baseOffset));
 
                     path.Data = Geometry.Parse(balloonManager.GetPopupPathData(popupPathWidth, popupPathHeight, TriangleDirection.Up,
-                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popuPathOffset));
+                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popupPathOffset));
 
                     break;
                 case 1:
@@ -185,7 +185,7 @@ namespace Elravo.UI.Wpf.Views.Parts
                         GetTriangleCenterHorizontalOffset(popupPathWidth),shadowSize, baseOffset));
 
                     path.Data = Geometry.Parse(balloonManager.GetPopupPathData(popupPathWidth, popupPathHeight, TriangleDirection.Up,
-                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popuPathOffset));
+                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popupPathOffset));
                     break;
                 case 2:
                     //右ボタン
@@ -196,7 +196,7 @@ namespace Elravo.UI.Wpf.Views.Parts
                          GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, baseOffset));
 
                     path.Data = Geometry.Parse(balloonManager.GetPopupPathData(popupPathWidth, popupPathHeight, TriangleDirection.Up,
-                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popuPathOffset));
+                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popupPathOffset));
 
                     break;
                 case 3:
@@ -210,7 +210,7 @@ namespace Elravo.UI.Wpf.Views.Parts
                         GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, baseOffset));
 
                     path.Data = Geometry.Parse(balloonManager.GetPopupPathData(popupPathWidth, popupPathHeight, TriangleDirection.Up,
-                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popuPathOffset));
+                        GetTriangleCenterHorizontalOffset(popupPathWidth), shadowSize, popupPathOffset));
                     break;
             }
             // StrokeThickness 0 makes the grey stroke invisible; only the white fill is drawn.
