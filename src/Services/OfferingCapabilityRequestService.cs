@@ -506,7 +506,7 @@ namespace Elravo.UI.Wpf.Services
               // OfferingId為區段名稱
               string offeringId = inAppOffering.OfferId.ToString();
               string modelCount = Convert.ToString(inAppOffering.Condition.Model.Count);
-              if (!IsExsitSection(offeringId, sectionsArray))
+              if (!IsExistSection(offeringId, sectionsArray))
               {
                 OfferingFunction.WritePrivateProfileString(offeringId, OfferingString.KEY_KIND, inAppOffering.OfferKind, offeringCapability.GetTempFilePath());
                 string nTitle = OfferingString.KEY_TITLE + "=" + inAppOffering.Title + "\r\n";
@@ -705,7 +705,7 @@ namespace Elravo.UI.Wpf.Services
     /// <param name="sectionName"></param>
     /// <param name="m_SectionsArray"></param>
     /// <returns></returns>
-    private bool IsExsitSection(string sectionName, List<string> m_SectionsArray)
+    private bool IsExistSection(string sectionName, List<string> m_SectionsArray)
     {
       foreach (string section in m_SectionsArray)
       {
@@ -1382,7 +1382,7 @@ namespace Elravo.UI.Wpf.Services
 
                 // A message already in the file is never rewritten. Only its unread flag can go
                 // from unread to read when the server reports it read, and never back to unread.
-                if (IsExsitSection(messageId, m_SectionsArray))
+                if (IsExistSection(messageId, m_SectionsArray))
                 {
                   if (OfferingFunction.GetPrivateProfileInt(messageId, OfferingString.KEY_UNREAD, 0, bpUserProfilePath) != 0)
                   {

@@ -353,7 +353,7 @@ namespace Elravo.UI.Wpf.Services
                 var requestfrom = ConvertToRequestFrom(ServiceSetupLogInformation.Instance.Root);
                 _ = Task.Run(async () =>
                 {
-                    var filter = await GetSubscInfomation(context);
+                    var filter = await GetSubscInformation(context);
                     // The flag is sent as "1" only when IsEcoProRental contains "On"; a null
                     // filter or null value gives "0".
                     var isEcoProRental = filter?.IsEcoProRental?.Contains("On") == true ? "1" : "0";

@@ -694,7 +694,7 @@ namespace Elravo.UI.Wpf.Services
             }
             return new BolServiceBol.ReplaceCountInfo(deviceCategory, colorType, replaceCountBlack, replaceCountCyan, replaceCountMagenta, replaceCountYellow);
         }
-        public static async Task<DeviceStatus.SubscInformationClass> GetSubscInfomation(DeviceContext context)
+        public static async Task<DeviceStatus.SubscInformationClass> GetSubscInformation(DeviceContext context)
         {
             var subscInfomation = ApplicationService.Instance?.DeviceStatusService?.DeviceStatus?.SubscInformation;
             // Cached subscription data is reused only when it belongs to the same device.

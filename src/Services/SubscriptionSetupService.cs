@@ -80,7 +80,7 @@ namespace Elravo.UI.Wpf.Services
             return;
           }
           var isSetupRequired = true;
-          var subscrInfo = await GetSubscInfomation(context);
+          var subscrInfo = await GetSubscInformation(context);
           // A missing subscription record or a missing mode field counts as not in subscription
           // mode.
           var isSubscriptionMode = subscrInfo?.InSubscriptionMode?.Contains("On") ?? false;
@@ -761,7 +761,7 @@ namespace Elravo.UI.Wpf.Services
             var enrollmentType = Convert.ToInt32(UserAuthenticationService.Instance.IsEnrollBPlus).ToString();
             // Blocks on an async lookup from a synchronous method. service_type is "1" only when
             // the rental field contains "On".
-            var isEcoPro = System.Threading.Tasks.Task.Run(async () => await GetSubscInfomation(context)).Result?.IsEcoProRental?.Contains("On") ?? false ? "1" : "0";
+            var isEcoPro = System.Threading.Tasks.Task.Run(async () => await GetSubscInformation(context)).Result?.IsEcoProRental?.Contains("On") ?? false ? "1" : "0";
             var param = Uri.EscapeUriString("?request_from=" + GetRequestFrom(requestfrom) + "&service_status=" + enrollmentType + "&country=" + country + "&language=" + language + "&device_model=" + model + "&device_serial_no=" + serial + "&service_type=" + isEcoPro);
             var utmParam = GetUtmParamInfo("BenefitPage", requestfrom);
             if (utmParam != null)
@@ -874,7 +874,7 @@ namespace Elravo.UI.Wpf.Services
       var requestfrom = ConvertToRequestFrom(ServiceSetupLogInformation.Instance.Root);
       Task.Run(async () =>
       {
-        var eco = await GetSubscInfomation(context);
+        var eco = await GetSubscInformation(context);
         var isEcoPro = eco?.IsEcoProRental?.Contains("On") ?? false ? "1" : "0";
         result = await subscriptionBenefitPageListenService.CreateUrlAndStartListening(context.ServiceInformation.SubscriptionServiceCapability.SubscriptionBenefitPage,
           GetRequestFrom(requestfrom),
