@@ -98,32 +98,39 @@ namespace Elravo.UI.Wpf.Views.Parts
                 return GetValue(SelectedItemProperty);
             }
 
-            // Only a leaf marks itself and its parent as selected; a parent passed in is stored
-            // without touching any IsSelected flag.
             set
             {
                 var item = value as NameRuleSymbol;
-                if (item != null)
-                {
-                    if (item.Children is null || item.Children.Count() is 0)
-                    {
-                        if (ItemsSource is IEnumerable<NameRuleSymbol> enumerable)
-                        {
-                            // Finds the parent by the exact child instance through Contains, not
-                            // by AutomationID as the other lookups do.
-                            var temp = enumerable
-                                .FirstOrDefault(x => x.Children is { } nameRuleSymbols
-                                && nameRuleSymbols.Contains(item));
-                            if (temp is not null)
-                            {
-                                temp.IsSelected = true;
-                            }
-                        }
-                        item.IsSelected = true;
-                    }
-                }
+                MarkSelected(item);
                 // A value that is not a NameRuleSymbol is stored as null.
                 SetValue(SelectedItemProperty, item);
+            }
+        }
+
+        /// <summary>
+        /// Only a leaf marks itself and its parent as selected; a parent passed in is stored
+        /// without touching any IsSelected flag.
+        /// </summary>
+        private void MarkSelected(NameRuleSymbol? item)
+        {
+            if (item != null)
+            {
+                if (item.Children is null || item.Children.Count() is 0)
+                {
+                    if (ItemsSource is IEnumerable<NameRuleSymbol> enumerable)
+                    {
+                        // Finds the parent by the exact child instance through Contains, not
+                        // by AutomationID as the other lookups do.
+                        var temp = enumerable
+                            .FirstOrDefault(x => x.Children is { } nameRuleSymbols
+                            && nameRuleSymbols.Contains(item));
+                        if (temp is not null)
+                        {
+                            temp.IsSelected = true;
+                        }
+                    }
+                    item.IsSelected = true;
+                }
             }
         }
 
@@ -132,23 +139,7 @@ namespace Elravo.UI.Wpf.Views.Parts
         /// </summary>
         private static void SelectedItemPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            if (d is not ComboBox4HierarchicalStructure owner || e.NewValue is not NameRuleSymbol item
-                || (item.Children is not null && item.Children.Count() is not 0))
-            {
-                return;
-            }
-
-            if (owner.ItemsSource is IEnumerable<NameRuleSymbol> enumerable)
-            {
-                var parent = enumerable
-                    .FirstOrDefault(x => x.Children is { } nameRuleSymbols
-                    && nameRuleSymbols.Contains(item));
-                if (parent is not null)
-                {
-                    parent.IsSelected = true;
-                }
-            }
-            item.IsSelected = true;
+            ((ComboBox4HierarchicalStructure)d).MarkSelected(e.NewValue as NameRuleSymbol);
         }
 
         /// <summary>
