@@ -195,9 +195,7 @@ namespace Elravo.UI.Wpf.Views.Custom
                 // On any failure the display is rebuilt from the stored value, and the guard flag is
                 // reset so later edits are still handled.
                 isUpdatingText = true;
-                Text = IsEncrypting == true && IsShowPlainText == false
-                    ? new string(EncryptChar, PlainText?.Length ?? 0)
-                    : PlainText;
+                Text = GetDisplayText();
                 isUpdatingText = false;
             }
         }
@@ -219,7 +217,7 @@ namespace Elravo.UI.Wpf.Views.Custom
 
         private string Encrypt(string text)
         {
-            return new string(EncryptChar, text.Length);
+            return new string(EncryptChar, text?.Length ?? 0);
         }
 
         protected override AutomationPeer OnCreateAutomationPeer()
