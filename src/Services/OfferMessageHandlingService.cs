@@ -65,10 +65,9 @@ namespace Elravo.UI.Wpf.Services
         {
             try
             {
-                // Contains matches substrings, so deleting "1" also removes "10" and "21". The
-                // matches are copied first because removing while enumerating the collection would
-                // throw.
-                foreach (var offerMessage in OfferMessageList.Where(o => o.Id.Contains(iD)).ToList())
+                // Only messages whose id equals iD are removed. The matches are copied first
+                // because removing while enumerating the collection would throw.
+                foreach (var offerMessage in OfferMessageList.Where(o => o.Id == iD).ToList())
                 {
                     OfferMessageList.Remove(offerMessage);
                 }

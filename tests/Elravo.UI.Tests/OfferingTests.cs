@@ -121,6 +121,8 @@ namespace Elravo.UI.Tests
             Assert.Equal(new[] { "7", "12" }, service.GetList().Select(m => m.Id).ToArray());
             Assert.False(service.GetList()[0].IsAlreadyRead);
 
+            Assert.True(service.Delete("1"));
+            Assert.Equal(2, service.GetList().Count);
             Assert.True(service.Delete("12"));
             Assert.Equal("7", service.GetList().Single().Id);
             service.GetList().Clear();
