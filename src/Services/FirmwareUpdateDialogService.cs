@@ -170,7 +170,7 @@ namespace Elravo.UI.Wpf.Services {
 					PressedAction = () => { },
 				};
 				messageDialogService.Show(this, MessageDialogType.INFO, displayStringService.GetString("INF_FIRMUPDATE_TITLE"),
-					displayStringService.GetString("INF_FIRMUPDATE_SUCCESS_MESSAGE"),
+					displayStringService.GetString("INF_FIRMUPDATE_NO_NEED_UPDATE_MESSAGE"),
 					new List<MessageDialogButton> { button }, false);
 			});
 		}
